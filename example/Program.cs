@@ -2,7 +2,7 @@ using System;
 using UnityEngine;
 
 /// <summary>
-/// The start: `dotnet run --project example -- <level> <input...>`. Builds the scene, opens the
+/// The start: `dotnet run --project example -- <level> <input...>` (or `editor` for the level editor's scene). Builds the scene, opens the
 /// boost screen of the level, feeds the player's input (tap:x,y  drag:x1,y1:x2,y2[:seconds]
 /// wait:seconds; screen pixels, origin bottom-left, screen 960 x 640), prints the game's log as
 /// it runs and the state at the end.
@@ -18,8 +18,14 @@ public static class Program
 			return 2;
 		}
 
-		Scene.Build();
-		Scene.Start(args[0]);
+		bool editor = args[0] == "editor";
+		if (editor)
+			Scene.BuildEditor();
+		else
+		{
+			Scene.Build();
+			Scene.Start(args[0]);
+		}
 		Engine.Run(0.5f);
 
 		for (int i = 1; i < args.Length; i++)
@@ -29,7 +35,7 @@ public static class Program
 		}
 
 		Console.WriteLine("---");
-		Console.WriteLine(Scene.State());
+		Console.WriteLine(editor ? Scene.EditorState() : Scene.State());
 		return 0;
 	}
 }

@@ -86,6 +86,7 @@ public static partial class Scene
 		// Child 0 holds the episode background (ReadFullLevel parents "Backgrounds/BG-<n>" there).
 		BackgroundCamera = Live("BackgroundCamera", 0, 0, -15);
 		BackgroundCamera.AddComponent<Camera>().orthographicSize = 5f;
+		Audio(BackgroundCamera);
 		Child(BackgroundCamera, "Backgrounds", 0, 0, 25);
 
 		// CameraZoomInOut turns drag points into world points with it.

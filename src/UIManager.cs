@@ -60,9 +60,15 @@ public class UIManager : MonoBehaviour
 		FlurryAnalytics.LogEvent(evt, parameters);
 	}
 
+	/// <summary>
+	/// A live copy of a Resources prefab, named as the prefab: the game finds some of them by name
+	/// (GameObject.Find("GamePlayRootObject")).
+	/// </summary>
 	public GameObject SpawnObjectFromResource(string folder, string name)
 	{
-		return Instantiate(Resources.Load(folder + "/" + name)) as GameObject;
+		GameObject spawned = Instantiate(Resources.Load(folder + "/" + name)) as GameObject;
+		spawned.name = spawned.name.Replace("(Clone)", string.Empty);
+		return spawned;
 	}
 
 	/// <summary>

@@ -374,26 +374,29 @@ namespace UnityEngine
 
 			Dictionary<long, bool> now = new Dictionary<long, bool>();
 			List<Action> messages = new List<Action>();
-			for (int i = 0; i < n; i++)
+			List<int> movers = new List<int>();
+			for (int i = 0; i < n; i++) if (!ReferenceEquals(rbs[i], null)) movers.Add(i);
+			foreach (int i in movers)
 			{
-				for (int j = i + 1; j < n; j++)
+				for (int j = 0; j < n; j++)
 				{
+					if (i == j) continue;
 					Rigidbody ra = rbs[i], rb = rbs[j];
-					if (ra == null && rb == null) continue;
-					if (ra != null && ra == rb) continue;
-					if ((ra != null && !ra.detectCollisions) || (rb != null && !rb.detectCollisions)) continue;
+					if (!ReferenceEquals(rb, null) && j < i) continue;
+					if (ReferenceEquals(ra, rb)) continue;
+					if (!bounds[i].Intersects(bounds[j])) continue;
+					if (!ra.detectCollisions || (!ReferenceEquals(rb, null) && !rb.detectCollisions)) continue;
 					Collider a = live[i], b = live[j];
 					if (ignoredLayers[a.gameObject.layer & 31, b.gameObject.layer & 31]) continue;
 					long key = Key(a, b);
 					if (ignoredPairs.Contains(key)) continue;
-					if (!bounds[i].Intersects(bounds[j])) continue;
 					bool trigger = a.isTrigger || b.isTrigger;
-					if (!trigger && (ra == null || ra.isKinematic) && (rb == null || rb.isKinematic)) continue;
+					if (!trigger && ra.isKinematic && (ReferenceEquals(rb, null) || rb.isKinematic)) continue;
 					now[key] = trigger;
 					pairOf[key] = new KeyValuePair<Collider, Collider>(a, b);
 					bool was = touching.ContainsKey(key);
 					Bounds ba = bounds[i], bb = bounds[j];
-					Vector3 rel = (ra != null ? ra.velocity : Vector3.zero) - (rb != null ? rb.velocity : Vector3.zero);
+					Vector3 rel = ra.velocity - (!ReferenceEquals(rb, null) ? rb.velocity : Vector3.zero);
 					if (!trigger) Resolve(a, ra, ba, b, rb, bb);
 					string stage = was ? "Stay" : "Enter";
 					messages.Add(() => Notify(a, b, ba, bb, trigger, stage, rel));
