@@ -14,7 +14,8 @@ using UnityEngine;
 ///   intro zooms out to size 8.
 ///
 /// Further files may add prefabs: declare `static readonly bool x = AddBuilder(MyBuild);` in
-/// another part of this partial class; Build() runs every added builder after its own.
+/// another part of this partial class; Build() runs every added builder after its own. Lines for
+/// the end state are added the same way with AddStateLine.
 /// </summary>
 public static partial class Scene
 {
@@ -29,10 +30,13 @@ public static partial class Scene
 	public static readonly string[] ArrowOrder = { "BombArrow", "BounceArrow", "DrillArrow", "NormalArrow", "TapArrow", "TrippleShotArrow", "LaserArrow", "PoisonArrow", "ShapeCutterArrow" };
 	public static readonly string[] Heroes = { "Granny", "Rugby", "DJ", "Pot" };
 
-	static readonly List<Action> builders = new List<Action>();
+	// Made on first use: the other parts' initializers may run before this part's.
+	static List<Action> builders;
 
 	public static bool AddBuilder(Action build)
 	{
+		if (builders == null)
+			builders = new List<Action>();
 		builders.Add(build);
 		return true;
 	}
@@ -55,8 +59,9 @@ public static partial class Scene
 		BuildLevelPrefabs();
 		BuildResultScreens();
 
-		foreach (Action build in builders)
-			build();
+		if (builders != null)
+			foreach (Action build in builders)
+				build();
 	}
 
 	/// <summary>
@@ -423,7 +428,7 @@ public static partial class Scene
 	}
 
 	/// <summary>
-	/// "Prefabs/Bow" (tag Bow): a tap on its collider draws it. The hands, the Back holding the
+	/// "Prefabs/Bow" (tag Bow): a tap on its trigger draws it. The hands, the Back holding the
 	/// arrow (with its two "Side" pieces), the ropes and the aim dots (TrajectoryLine, which aims
 	/// from the Back through itself, so along the bow's up axis like the arrow).
 	/// </summary>
@@ -439,7 +444,8 @@ public static partial class Scene
 		script.a_arrowrelease2 = Clip("arrowrelease-2");
 		script.a_bowfalldown = Clip("bowfalldown");
 		Audio(bow);
-		Box(bow, 1.6f, 2.2f, 2f);
+		// A trigger: taps land on it, other bows' arrow tips enter it, the arrow leaves through it.
+		Box(bow, 1.6f, 2.2f, 2f, true);
 
 		Sprite(Child(bow, "RightHand", 0.3f, 0f));
 		Sprite(Child(bow, "LeftHand", -0.3f, 0f));
@@ -519,7 +525,8 @@ public static partial class Scene
 	/// <summary>
 	/// One input as the command line gives it (screen pixels, origin bottom-left):
 	/// "tap:x,y", "drag:x1,y1:x2,y2[:seconds]" (held, moved evenly, lifted; 0.5 s by default),
-	/// "wait:seconds".
+	/// "pinch:x1,y1:x2,y2:d[:seconds]" (two fingers moved apart by d pixels each, together if d &lt; 0),
+	/// "wait:seconds", "pause" / "resume" (the app sent to the background and back).
 	/// </summary>
 	public static void Play(string input)
 	{
@@ -532,11 +539,67 @@ public static partial class Scene
 		case "drag":
 			Drag(Point(parts[1]), Point(parts[2]), parts.Length > 3 ? Number(parts[3]) : 0.5f);
 			break;
+		case "pinch":
+			Pinch(Point(parts[1]), Point(parts[2]), Number(parts[3]), parts.Length > 4 ? Number(parts[4]) : 0.5f);
+			break;
 		case "wait":
 			Engine.Run(Number(parts[1]));
 			break;
+		case "pause":
+			ApplicationPause(true);
+			break;
+		case "resume":
+			ApplicationPause(false);
+			break;
 		default:
-			throw new ArgumentException("unknown input " + input + " (tap:x,y  drag:x1,y1:x2,y2[:seconds]  wait:seconds)");
+			throw new ArgumentException("unknown input " + input + " (tap:x,y  drag:x1,y1:x2,y2[:seconds]  pinch:x1,y1:x2,y2:d[:seconds]  wait:seconds  pause  resume)");
+		}
+	}
+
+	/// <summary>
+	/// The saved game before the level is opened: "fresh" wipes it, "save:field=value" writes one
+	/// value of the progress a player earns by playing, as GameDataManager keeps it:
+	/// highestunlocklevel, Energy (up to full), arrow_&lt;name&gt;_status (unlocked at levels),
+	/// level_* (ratings, retries), dc_* (daily challenges). What the game sells (heroes, paid
+	/// spins, currency, power counts) is refused. Then the inventory is read back into Constants.
+	/// Returns false for any other input.
+	/// </summary>
+	public static bool Save(string input)
+	{
+		if (input == "fresh")
+		{
+			PlayerPrefs.DeleteAll();
+		}
+		else if (input.StartsWith("save:"))
+		{
+			string[] pair = input.Substring(5).Split(new[] { '=' }, 2);
+			string key = "gd_" + pair[0];
+			if ((pair[0].StartsWith("arrow_") && pair[0].EndsWith("_status")) || pair[0].StartsWith("level_") || pair[0].StartsWith("dc_"))
+				PlayerPrefs.SetInt(key, int.Parse(pair[1]));
+			else if (pair[0] == "highestunlocklevel" || (pair[0] == "Energy" && int.Parse(pair[1]) <= Constants.FULL_ENERGY))
+				PlayerPrefs.SetString(key, pair[1]);
+			else
+				throw new ArgumentException("not progress earned by playing: " + input);
+		}
+		else
+		{
+			return false;
+		}
+		Constants.LoadFromGameData();
+		return true;
+	}
+
+	/// <summary>
+	/// The player quits: OnApplicationQuit to every script, as the engine does (s_Energy saves).
+	/// </summary>
+	public static void ApplicationQuit()
+	{
+		HashSet<GameObject> sent = new HashSet<GameObject>();
+		foreach (UnityEngine.Object found in UnityEngine.Object.FindObjectsOfType(typeof(MonoBehaviour)))
+		{
+			GameObject go = ((MonoBehaviour)found).gameObject;
+			if (sent.Add(go))
+				go.SendMessage("OnApplicationQuit", SendMessageOptions.DontRequireReceiver);
 		}
 	}
 
@@ -578,6 +641,16 @@ public static partial class Scene
 	// ------------------------------------------------------------------ the state
 
 	static readonly string[] modeNames = { "none", "normal", "ship", "bottom-to-top", "angel", "balloon" };
+	static List<Func<string>> stateLines;
+
+	// A further line for State() (like AddBuilder, from another part of this class).
+	public static bool AddStateLine(Func<string> line)
+	{
+		if (stateLines == null)
+			stateLines = new List<Func<string>>();
+		stateLines.Add(line);
+		return true;
+	}
 
 	// The screen on top of the UI manager's stack (screens destroyed with their level are skipped).
 	public static GameObject TopScreen()
@@ -609,7 +682,8 @@ public static partial class Scene
 			+ "screen on top: " + (top != null ? top.name : "none") + "\n"
 			+ "energy: " + Constants.energy + "\n"
 			+ "gold: " + Constants.gold + "\n"
-			+ "notes: " + Constants.note;
+			+ "notes: " + Constants.note
+			+ (stateLines == null ? "" : string.Concat(stateLines.ConvertAll(line => "\n" + line())));
 	}
 
 	// ------------------------------------------------------------------ helpers

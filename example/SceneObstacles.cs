@@ -4,8 +4,9 @@ using UnityEngine;
 /// <summary>
 /// The obstacles' prefabs (issue 10: jobs 19 and 27), for levels 70 to 89: each with its real
 /// script, the named children and colliders the script looks up, and the pool entries it spawns;
-/// the ground shape they stand on; the bonus banner. Layer 12 is what an arrow tip sticks in,
-/// layer 13 the ground. Entries another part may also register are added only when missing.
+/// the ground shape they stand on (layer 13, where arrow tips stick); the bonus banner. The
+/// obstacles are on the default layer, so an arrow's body hits them. Entries another part may
+/// also register are added only when missing.
 /// </summary>
 public static partial class Scene
 {
@@ -37,7 +38,6 @@ public static partial class Scene
 	static void BuildBlasts()
 	{
 		GameObject box = Prefab("Prefabs/BlastBox", 0, 0, 0);
-		box.layer = 12;
 		Sprite(box);
 		Box(box, 1f, 1f);
 		box.AddComponent<LineRenderer>().material = new Material(Shader.Find("Diffuse"));
@@ -51,7 +51,6 @@ public static partial class Scene
 		Sprite(Prefab("Prefabs/BlastBoxDynamite", 0, 0, 0));
 
 		GameObject dynamite = Prefab("Prefabs/Dynamite", 0, 0, 0);
-		dynamite.layer = 12;
 		Sprite(dynamite);
 		Box(dynamite, 0.4f, 1f);
 		dynamite.AddComponent<DynamiteScript>();
@@ -64,15 +63,17 @@ public static partial class Scene
 		bomb.AddComponent<Rigidbody>();
 		bomb.AddComponent<RedBombScript>();
 
-		foreach (string blast in new[] { "BlastBoxExplosion", "DynamiteExplosion", "RedBombExplosion" })
-			ObstacleBlast(Pool(blast));
+		ObstacleBlast(Pool("BlastBoxExplosion"));
+		ObstacleBlast(Pool("DynamiteExplosion"));
+		// The red bomb does not set its blast's radius: the prefab's.
+		ObstacleBlast(Pool("RedBombExplosion")).radius = 2f;
 		if (!PoolPrefabs.ContainsKey("GlassBreak"))
 			Audio(Pool("GlassBreak"));
 	}
 
-	// An explosion: its trigger "Sphere" (SpearCollisionScript; the script that spawns it sets the
-	// radius), kinematic so it meets static things too.
-	static void ObstacleBlast(GameObject root)
+	// An explosion: its trigger "Sphere" (SpearCollisionScript; the box and the dynamite set its
+	// radius when they spawn it), kinematic so it meets static things too.
+	static SphereCollider ObstacleBlast(GameObject root)
 	{
 		GameObject sphere = Child(root, "Sphere");
 		SphereCollider collider = sphere.AddComponent<SphereCollider>();
@@ -85,13 +86,13 @@ public static partial class Scene
 		spear.a_glassbreak = Clip("glassbreak");
 		spear.a_blastwithglassbreak = Clip("blastwithglassbreak");
 		Audio(sphere);
+		return collider;
 	}
 
 	// The eye switch and the doors it opens, and the glass pane.
 	static void BuildSwitches()
 	{
 		GameObject eye = Prefab("Prefabs/EyeSwitch", 0, 0, 0);
-		eye.layer = 12;
 		Sprite(eye);
 		Audio(eye);
 		Box(eye, 1f, 1f);
@@ -167,7 +168,6 @@ public static partial class Scene
 		tramp.a_trampoline2 = Clip("trampoline-2");
 
 		GameObject belt = Prefab("Prefabs/ConveyorBelt", 0, 0, 0);
-		belt.layer = 12;
 		Sprite(belt);
 		Box(belt, 4f, 0.4f);
 		belt.AddComponent<ConveyorBeltScript>();
@@ -201,7 +201,6 @@ public static partial class Scene
 			Pool("StoneGroundCollision");
 
 		GameObject moai = Prefab("Prefabs/Moai", 0, 0, 0);
-		moai.layer = 12;
 		Sprite(moai);
 		moai.AddComponent<tk2dSpriteAnimator>();
 		Audio(moai);
@@ -218,13 +217,11 @@ public static partial class Scene
 			Audio(Pool("PoisonSmoke"));
 
 		GameObject skull = Prefab("Prefabs/SkullWithHand", 0, 0, 0);
-		skull.layer = 12;
 		Sprite(skull);
 		Box(skull, 1f, 1f);
 		skull.AddComponent<SkullWithHandScript>();
 
 		GameObject rotatedEye = Prefab("Prefabs/RotatedEye", 0, 0, 0);
-		rotatedEye.layer = 12;
 		Sprite(rotatedEye);
 		Box(rotatedEye, 1f, 1f);
 		rotatedEye.AddComponent<RotatedEyeScript>();

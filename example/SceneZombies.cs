@@ -12,15 +12,16 @@ public static partial class Scene
 
 	static void BuildZombies()
 	{
-		// Blast and poison: a trigger sphere named "Sphere" (SpearCollisionScript) under a parent
-		// whose name tells the source, and the poison cloud's "PoisonSphere".
-		if (!PoolPrefabs.ContainsKey("ArrowDetonator"))
-			Blast(Pool("ArrowDetonator"), 1.5f);
-		if (!PoolPrefabs.ContainsKey("PoisonSmoke"))
+		// Blast and poison: a trigger sphere named "Sphere" with SpearCollisionScript under a parent
+		// whose name tells the source, and the poison cloud's trigger "PoisonSphere". Another part
+		// may have registered the entry already: its template gains what is missing.
+		Explosion(PoolPrefabs.ContainsKey("ArrowDetonator") ? PoolPrefabs["ArrowDetonator"].gameObject : Pool("ArrowDetonator"), 2.5f);
+		GameObject cloud = PoolPrefabs.ContainsKey("PoisonSmoke") ? PoolPrefabs["PoisonSmoke"].gameObject : Pool("PoisonSmoke");
+		if (cloud.GetComponent<AudioSource>() == null)
+			Audio(cloud);
+		if (cloud.transform.FindChild("PoisonSphere") == null)
 		{
-			GameObject smoke = Pool("PoisonSmoke");
-			Audio(smoke);
-			SphereCollider poison = Child(smoke, "PoisonSphere").AddComponent<SphereCollider>();
+			SphereCollider poison = Child(cloud, "PoisonSphere").AddComponent<SphereCollider>();
 			poison.radius = 1.5f;
 			poison.isTrigger = true;
 		}
@@ -28,28 +29,102 @@ public static partial class Scene
 			if (!PoolPrefabs.ContainsKey(effect))
 				Pool(effect);
 
-		// The named types (the score table in ZombieScript.CalculateScore); the king's shield is
-		// his body collider, wider than his Head and Chest, so an arrow meets it first.
-		foreach (string type in new[] { "PrisonerZombieWithoutRagdoll", "TarzanZombieWithoutRagdoll", "ChefZombieWithoutRagdoll" })
-			BuildZombie(type);
-		GameObject king = BuildZombie("AncientKingZombieWithoutRagdoll");
+		// The named types (the score table in ZombieScript.CalculateScore), each with the sound
+		// source on its animated sprite; the king's shield is his body collider, wider than his
+		// Head and Chest, so an arrow meets it first.
+		foreach (string type in new[] { "PrisonerZombieWithoutRagdoll", "TarzanZombieWithoutRagdoll", "ChefZombieWithoutRagdoll", "AncientKingZombieWithoutRagdoll" })
+			Audio(BuildZombie(type).transform.FindChild("ZombieAnimations").gameObject);
+		GameObject king = Resources.Load("Prefabs/AncientKingZombieWithoutRagdoll") as GameObject;
 		king.GetComponent<BoxCollider>().size = new Vector3(1.6f, 2.4f, 1f);
+		GameObject shield = Pool("AncientKingShieldEffect");
+		Sprite(shield);
+		Audio(shield);
+		Child(shield, "ShieldGlow");
+
+		// Tarzan's jump: the landing smoke and the jump on his root.
+		GameObject tarzan = Resources.Load("Prefabs/TarzanZombieWithoutRagdoll") as GameObject;
+		tarzan.AddComponent<Animation>();
+		GameObject smoke = Child(tarzan, "SmokeAnimation", 0f, -0.9f);
+		Sprite(smoke);
+		smoke.AddComponent<tk2dSpriteAnimator>();
+		smoke.AddComponent<MeshRenderer>();
+
+		BuildBat();
+		BuildHangingZombie();
 	}
 
-	// An explosion: the root (named by the pool) with its trigger "Sphere".
-	static GameObject Blast(GameObject root, float radius)
+	/// <summary>
+	/// "Prefabs/HangingZombieRope": a rope ("RopeParant", RopeParentScript, its links tagged
+	/// "Rope" with a trigger an arrow cuts) and the "HangingZombie" under it (ZombieScript, its
+	/// hanging clip on the root's animator).
+	/// </summary>
+	static void BuildHangingZombie()
 	{
-		GameObject sphere = Child(root, "Sphere");
-		SphereCollider collider = sphere.AddComponent<SphereCollider>();
-		collider.radius = radius;
-		collider.isTrigger = true;
-		SpearCollisionScript spear = sphere.AddComponent<SpearCollisionScript>();
-		spear.a_blast1 = Clip("blast-1");
-		spear.a_blast2 = Clip("blast-2");
-		spear.a_blast3 = Clip("blast-3");
-		spear.a_glassbreak = Clip("glassbreak");
-		spear.a_blastwithglassbreak = Clip("blastwithglassbreak");
-		Audio(sphere);
+		GameObject holder = Prefab("Prefabs/HangingZombieRope", 0, 0, 0);
+		GameObject rope = Child(holder, "RopeParant");
+		rope.AddComponent<RopeParentScript>();
+		Audio(rope);
+		for (int i = 1; i <= 4; i++)
+		{
+			GameObject link = Child(rope, "Rope" + i, 0f, 2.4f - 0.4f * i);
+			link.tag = "Rope";
+			Sprite(link);
+			link.AddComponent<Rigidbody>().isKinematic = true;
+			Box(link, 0.2f, 0.4f, 1f, true);
+		}
+		GameObject zombie = Child(holder, "HangingZombie", 0f, 0f);
+		zombie.AddComponent<ZombieScript>().zombieRagdoll = PoolPrefabs["ZombieRagdoll"];
+		zombie.AddComponent<tk2dSpriteAnimator>();
+		zombie.AddComponent<Rigidbody>().isKinematic = true;
+		Audio(zombie);
+		Box(zombie, 0.5f, 1.4f, 1f);
+		Sprite(Child(zombie, "ZombieAnimations"));
+	}
+
+	/// <summary>
+	/// "Prefabs/Bat": the holder the level places (its X or Y tilt is the patrol) and the bat in it
+	/// (BatScript; a trigger an arrow tip enters, the body sprite, "Eye", "FrontWing", "BackWing"),
+	/// and "Prefabs/BatParticle", the puff left where it dies.
+	/// </summary>
+	static void BuildBat()
+	{
+		GameObject holder = Prefab("Prefabs/Bat", 0, 0, 0);
+		GameObject bat = Child(holder, "BatBody");
+		bat.AddComponent<BatScript>();
+		Sprite(bat);
+		bat.AddComponent<tk2dSpriteAnimator>();
+		bat.AddComponent<MeshRenderer>();
+		bat.AddComponent<Rigidbody>().isKinematic = true;
+		Box(bat, 1f, 0.6f, 2f, true);
+		GameObject eye = Child(bat, "Eye", 0.15f, 0.05f, -0.01f);
+		Sprite(eye);
+		eye.AddComponent<tk2dSpriteAnimator>();
+		Sprite(Child(bat, "FrontWing", 0f, 0.1f, -0.01f));
+		Sprite(Child(bat, "BackWing", 0f, 0.1f, 0.01f));
+		Audio(Prefab("Prefabs/BatParticle", 0, 0, 0));
+	}
+
+	// An explosion: the root (named by the pool) with its trigger "Sphere" and the sphere's script.
+	static GameObject Explosion(GameObject root, float radius)
+	{
+		Transform found = root.transform.FindChild("Sphere");
+		GameObject sphere = found != null ? found.gameObject : Child(root, "Sphere");
+		if (sphere.GetComponent<SphereCollider>() == null)
+		{
+			SphereCollider collider = sphere.AddComponent<SphereCollider>();
+			collider.radius = radius;
+			collider.isTrigger = true;
+		}
+		if (sphere.GetComponent<SpearCollisionScript>() == null)
+		{
+			SpearCollisionScript spear = sphere.AddComponent<SpearCollisionScript>();
+			spear.a_blast1 = Clip("blast-1");
+			spear.a_blast2 = Clip("blast-2");
+			spear.a_blast3 = Clip("blast-3");
+			spear.a_glassbreak = Clip("glassbreak");
+			spear.a_blastwithglassbreak = Clip("blastwithglassbreak");
+			Audio(sphere);
+		}
 		return root;
 	}
 }

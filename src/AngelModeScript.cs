@@ -2,6 +2,7 @@ using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
+using System.Xml.Linq;
 using System;
 
 public class AngelModeScript : MonoBehaviour {
@@ -28,6 +29,69 @@ public class AngelModeScript : MonoBehaviour {
 	Vector3 bowPosition;
 	
 	public Ferr2DT_TerrainMaterial shapeMaterial;
+	
+	/// <summary>
+	/// Reads the level's line in XML/AngelMode/AngelModeLevel-Setup (zombies, bombs, rules, the
+	/// boy's x and limits, the walk path, the parachute drops, arrows), places the layout
+	/// XML/NormalMode/Level-id, then starts the intro, the arrow bag and the zombies.
+	/// </summary>
+	void Start()
+	{
+		BackgroundCamera = GameObject.Find("BackgroundCamera");
+		XElement level = XDocument.Parse(Resources.Load("XML/AngelMode/AngelModeLevel-Setup").ToString()).Descendants("Level").First(l => (int)l.Attribute("No") == Constants.CURRENT_LEVEL);
+		foreach(XElement e in level.Elements())
+		{
+			switch(e.Name.LocalName)
+			{
+				case "Zombie1": ReadFullLevel.ZombieType1 = (int)e.Attribute("Type1"); ZombieType1SpeedMin = (float)e.Attribute("SpeedMin"); ZombieType1SpeedMax = (float)e.Attribute("SpeedMax"); break;
+				case "Zombie2": ReadFullLevel.ZombieType2 = (int)e.Attribute("Type2"); ZombieType2SpeedMin = (float)e.Attribute("SpeedMin"); ZombieType2SpeedMax = (float)e.Attribute("SpeedMax"); break;
+				case "Bomb": ReadFullLevel.bombcount = (int)e.Attribute("Type3"); BombSpeedMin = (float)e.Attribute("SpeedMin"); BombSpeedMax = (float)e.Attribute("SpeedMax"); break;
+				case "Rules": ReadFullLevel.MinimumOnScreenZombie = (int)e.Attribute("OnScreen"); Constants.no_of_zombies = (int)e.Attribute("KillZombie"); ReadFullLevel.zombieDirection = (int)e.Attribute("Direction"); break;
+				case "Angel": angelPosition = (float)e.Attribute("x"); leftLimit = (float)e.Attribute("Left"); rightLimit = (float)e.Attribute("Right"); break;
+				case "Path": ZombiePositions.Add(new Vector3((float)e.Attribute("x"), (float)e.Attribute("y"), (float)e.Attribute("z"))); break;
+				case "Parachute": ParachuteZombiePositions.Add((float)e.Attribute("x")); break;
+				case "Weapon":
+					int count = (int)e.Attribute("Count");
+					Arrows.Add((string)e.Attribute("Arrow"));
+					ArrowsCount.Add(count);
+					Constants.total_no_of_arrows += count;
+					switch((string)e.Attribute("Arrow"))
+					{
+						case "NormalArrow": ReadFullLevel.normalArrowCnt = count; break;
+						case "TrippleShotArrow": ReadFullLevel.trippleshotArrowCnt = count; break;
+						case "TapArrow": ReadFullLevel.tapArrowCnt = count; break;
+						case "DrillArrow": ReadFullLevel.drillArrowCnt = count; break;
+						case "BounceArrow": ReadFullLevel.bounceArrowCnt = count; break;
+						case "BombArrow": ReadFullLevel.bombArrowCnt = count; break;
+						case "LaserArrow": ReadFullLevel.laserArrowCnt = count; break;
+						case "PoisonArrow": ReadFullLevel.poisonArrowCnt = count; break;
+						case "ShapeCutterArrow": ReadFullLevel.shapeCutterArrowCnt = count; break;
+					}
+					break;
+			}
+		}
+		XMLParser.XMLInst.FillData(XDocument.Parse(Resources.Load("XML/NormalMode/Level-" + LevelEditor.EditLevel_ID).ToString()));
+		foreach(XMLParser.ObjectData o in XMLParser.data)
+		{
+			if(o.Name == "cameraXml")
+			{
+				Constants.CameraCurrentSize = float.Parse(o._Default.Size);
+				Constants.CameraMaxZoom = float.Parse(o._MaxCameraSize.Size);
+				Constants.RemainingArrow = o._RemainingArrow != null ? int.Parse(o._RemainingArrow.Value) : 5;
+				continue;
+			}
+			GameObject obj = (GameObject)Instantiate(Resources.Load((o.Name.Contains("p_Shape") ? "Shapes/" : "Prefabs/") + o.Name, typeof(GameObject)));
+			obj.name = o.Name;
+			obj.transform.parent = transform;
+			obj.transform.position = new Vector3(float.Parse(o._Position.x), float.Parse(o._Position.y), float.Parse(o._Position.z));
+			obj.transform.localEulerAngles = new Vector3(float.Parse(o._Rotation.x), float.Parse(o._Rotation.y), float.Parse(o._Rotation.z));
+			obj.transform.localScale = new Vector3(float.Parse(o._Scale.x), float.Parse(o._Scale.y), float.Parse(o._Scale.z));
+		}
+		StartCoroutine(Camera.main.gameObject.AddComponent<CameraZoomInOut>().LevelStartAnimation());
+		BackgroundCamera.AddComponent<BackgroundCameraScript>();
+		SortArrows();
+		StartCoroutine("CreateZombies");
+	}
 	
 	/// <summary>
 	/// Fills the HUD bag slots with arrow types whose count is above 0. Slot j holds the j-th such

@@ -50,7 +50,7 @@ public class DailyChallanges_Manager : MonoBehaviour
 	}
 	
 	void Start()
-	{		
+	{		DC_Start();
 	}
 	
 	// Track Time, based on local ClocK.
@@ -109,7 +109,7 @@ public class DailyChallanges_Manager : MonoBehaviour
 		{
 			if (pause == true)
 			{
-				StopCoroutine("CallTimer");
+				UpdateDataabse(); StopCoroutine("CallTimer");
 			}
 			else
 			{

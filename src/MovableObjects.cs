@@ -34,8 +34,6 @@ public class MovableObjects : MonoBehaviour
 
     void OnCollisionEnter(Collision c)
     {
-        // StoneCircle scores in this block and again in the arrow block below, so one arrow hit on
-        // it adds 83 twice.
         if (name == "StoneCircle")
         {
             if (c.gameObject.layer == 13)
@@ -48,10 +46,6 @@ public class MovableObjects : MonoBehaviour
                 }
             }
             PlaySound();
-            if (c.gameObject.name.Contains("Arrow"))
-            {
-                ReadFullLevel.UpdateScore(83, true, c.transform.position);
-            }
         }
         if (c.gameObject.name.Contains("Arrow"))
         {

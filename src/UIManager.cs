@@ -204,9 +204,10 @@ public class UIManager : MonoBehaviour
 		Debug.Log("UIManager: shop, tab " + tab);
 	}
 
+	// The online services (billing, ads, sign-in, cloud) are reached here through their local stand-ins.
 	public bool isInternetAvailable()
 	{
-		return false;
+		return true;
 	}
 
 	// The screen on top; screens destroyed with their level are dropped first.

@@ -6,50 +6,24 @@ using System.Text;
 
 namespace UnityEngine
 {
-	public enum RuntimePlatform
-	{
-		OSXEditor = 0, OSXPlayer = 1, WindowsPlayer = 2, WindowsEditor = 7, IPhonePlayer = 8, Android = 11, LinuxPlayer = 13, WP8Player = 20
-	}
-	public enum SystemLanguage { English = 10, French = 14, German = 15, Spanish = 34, Unknown = 42 }
-	public enum NetworkReachability { NotReachable = 0, ReachableViaCarrierDataNetwork = 1, ReachableViaLocalAreaNetwork = 2 }
-
 	public static class Application
 	{
 		public static int loadedLevel { get; private set; }
 		public static string loadedLevelName { get; private set; }
 		public static int targetFrameRate = -1;
-		public static bool runInBackground;
-		public static bool isEditor { get { return false; } }
-		public static bool isPlaying { get { return true; } }
-		public static bool isMobilePlatform { get { return true; } }
-		public static RuntimePlatform platform = RuntimePlatform.Android;
-		public static SystemLanguage systemLanguage = SystemLanguage.English;
-		public static NetworkReachability internetReachability = NetworkReachability.NotReachable;
-		public static string dataPath { get { return AppContext.BaseDirectory; } }
-		public static string persistentDataPath { get { return AppContext.BaseDirectory; } }
-		public static string version = "1.0";
-		public static bool QuitCalled { get; private set; }
 
 		static Application() { loadedLevelName = ""; }
 
+		// No scenes here: the level asked for is recorded and logged.
 		public static void LoadLevel(int index) { loadedLevel = index; loadedLevelName = "Level" + index; Debug.Log("Application.LoadLevel(" + index + ")"); }
 		public static void LoadLevel(string name) { loadedLevelName = name; Debug.Log("Application.LoadLevel(\"" + name + "\")"); }
-		public static void Quit()
-		{
-			QuitCalled = true;
-			Debug.Log("Application.Quit");
-			foreach (GameObject go in new List<GameObject>(Engine.SceneObjects())) Engine.SendMessageTo(go, "OnApplicationQuit", null, false);
-		}
-		public static void OpenURL(string url) { Debug.Log("Application.OpenURL(" + url + ")"); }
 	}
 
 	public class TextAsset : Object
 	{
 		string content;
-		public TextAsset() { content = ""; }
 		internal TextAsset(string name, string text) { objName = name; content = text; }
 		public string text { get { return content; } }
-		public byte[] bytes { get { return Encoding.UTF8.GetBytes(content); } }
 		public override string ToString() { return content; }
 	}
 
@@ -59,7 +33,6 @@ namespace UnityEngine
 		internal static void Reset() { cache.Clear(); }
 
 		public static Object Load(string path) { return Load(path, typeof(Object)); }
-		public static T Load<T>(string path) where T : Object { return Load(path, typeof(T)) as T; }
 		public static Object Load(string path, Type type)
 		{
 			if (type == null) type = typeof(Object);
@@ -96,13 +69,6 @@ namespace UnityEngine
 				clip.name = last;
 				return clip;
 			}
-			if (typeof(Texture).IsAssignableFrom(type))
-			{
-				Texture2D tex = new Texture2D(1, 1);
-				tex.name = last;
-				return tex;
-			}
-			if (type == typeof(Material)) { Material m = new Material(Shader.Find("Diffuse")); m.name = last; return m; }
 			if (type == typeof(Object) || type == typeof(GameObject))
 			{
 				GameObject go = Engine.CreatePrefab(last);
@@ -111,16 +77,7 @@ namespace UnityEngine
 			return null;
 		}
 
-		public static Object[] LoadAll(string path) { return new Object[0]; }
-		public static Object[] LoadAll(string path, Type type) { return new Object[0]; }
-		public static void UnloadAsset(Object asset) { }
-		public static AsyncOperation UnloadUnusedAssets() { return new AsyncOperation(); }
-	}
-
-	public class AsyncOperation : YieldInstruction
-	{
-		public bool isDone { get { return true; } }
-		public float progress { get { return 1f; } }
+		public static void UnloadUnusedAssets() { }
 	}
 
 	// Values kept in a text file at Engine.PrefsPath: one "kind<TAB>key<TAB>value" line each, \ \t \n escaped.
@@ -193,11 +150,8 @@ namespace UnityEngine
 		}
 		public static int GetInt(string key) { return GetInt(key, 0); }
 		public static int GetInt(string key, int defaultValue) { object v; return Values.TryGetValue(key, out v) && v is int ? (int)v : defaultValue; }
-		public static float GetFloat(string key) { return GetFloat(key, 0f); }
-		public static float GetFloat(string key, float defaultValue) { object v; return Values.TryGetValue(key, out v) && v is float ? (float)v : defaultValue; }
 		public static string GetString(string key) { return GetString(key, ""); }
 		public static string GetString(string key, string defaultValue) { object v; return Values.TryGetValue(key, out v) && v is string ? (string)v : defaultValue; }
-		public static bool HasKey(string key) { return Values.ContainsKey(key); }
 		public static void DeleteKey(string key) { if (Values.Remove(key)) Save(); }
 		public static void DeleteAll() { Values.Clear(); Save(); }
 	}

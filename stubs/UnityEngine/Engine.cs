@@ -27,7 +27,7 @@ namespace UnityEngine
 		static readonly List<InvokeEntry> invokes = new List<InvokeEntry>();
 		static readonly List<KeyValuePair<Object, float>> pendingDestroy = new List<KeyValuePair<Object, float>>();
 		internal static long tick;
-		static long updateTick, fixedTick;
+		static long updateTick;
 
 		class InvokeEntry { public MonoBehaviour mb; public string name; public float due, repeat; public long regTick; public bool cancelled; }
 
@@ -73,22 +73,20 @@ namespace UnityEngine
 			RunStarts();
 			if (Time.timeScale > 0f)
 			{
-				fixedTick = ++tick;
+				tick++;
 				foreach (MonoBehaviour mb in Behaviours()) if (Updatable(mb)) Call(mb, "FixedUpdate");
 				Physics.Step(Time.deltaTime);
-				ResumeCoroutines(2, fixedTick);
 			}
 			updateTick = ++tick;
 			RunStarts();
 			foreach (MonoBehaviour mb in Behaviours()) if (Updatable(mb)) Call(mb, "Update");
-			ResumeCoroutines(0, updateTick);
+			ResumeCoroutines();
 			RunInvokes();
 			tick++;
 			foreach (MonoBehaviour mb in Behaviours()) if (Updatable(mb)) Call(mb, "LateUpdate");
 			Camera.UpdateVisibility();
 			tick++;
 			GUI.RunOnGUI();
-			ResumeCoroutines(3, ++tick);
 			RunDestroys();
 			coroutines.RemoveAll(c => c.done);
 		}
@@ -142,22 +140,10 @@ namespace UnityEngine
 			}
 		}
 
-		internal static Type FindType(string name)
-		{
-			foreach (Assembly a in AppDomain.CurrentDomain.GetAssemblies())
-			{
-				Type t = a.GetType(name, false);
-				if (t != null && typeof(Component).IsAssignableFrom(t)) return t;
-			}
-			return null;
-		}
-
 		internal static Component AddComponent(GameObject go, Type type)
 		{
 			if (type == typeof(Transform)) return go.transformField;
 			if (type.IsAbstract) { Debug.LogError("AddComponent: cannot add abstract " + type.Name); return null; }
-			foreach (RequireComponent rc in type.GetCustomAttributes(typeof(RequireComponent), true))
-				if (rc.m_Type0 != null && go.GetComponent(rc.m_Type0) == null && !rc.m_Type0.IsAbstract) AddComponent(go, rc.m_Type0);
 			Component c = (Component)Activator.CreateInstance(type, true);
 			c.Attach(go);
 			go.components.Add(c);
@@ -216,6 +202,8 @@ namespace UnityEngine
 				if (!IsRunning(go)) return;
 				MonoBehaviour mb = c as MonoBehaviour;
 				if (mb != null && !mb.destroyed) WakeUp(mb);
+				AudioSource source = c as AudioSource;
+				if (source != null && source.playOnAwake && source.enabledField) source.Play();
 			}
 		}
 		static void Deactivated(GameObject go)
@@ -225,7 +213,7 @@ namespace UnityEngine
 				MonoBehaviour mb = c as MonoBehaviour;
 				if (mb == null || mb.destroyed) continue;
 				PutToSleep(mb);
-				StopCoroutines(mb, null, null);
+				StopCoroutines(mb, null);
 			}
 		}
 
@@ -266,7 +254,7 @@ namespace UnityEngine
 				go.transformField.parentField = null;
 				foreach (GameObject g in sub)
 				{
-					foreach (Component c in g.components) { c.destroyed = true; if (c is MonoBehaviour) StopCoroutines((MonoBehaviour)c, null, null); }
+					foreach (Component c in g.components) { c.destroyed = true; if (c is MonoBehaviour) StopCoroutines((MonoBehaviour)c, null); }
 					g.destroyed = true;
 					objects.Remove(g);
 					registered.Remove(g);
@@ -282,7 +270,7 @@ namespace UnityEngine
 				{
 					PutToSleep(mb);
 					if (mb.awoken) Call(mb, "OnDestroy");
-					StopCoroutines(mb, null, null);
+					StopCoroutines(mb, null);
 				}
 				comp.gameObjectField.components.Remove(comp);
 				comp.destroyed = true;
@@ -355,7 +343,6 @@ namespace UnityEngine
 			if (en != null) StartCoroutine(mb, en, null);
 			return true;
 		}
-		internal static bool HasMethod(MonoBehaviour mb, string name) { return Methods(mb.GetType(), name) != null; }
 
 		internal static IEnumerator InvokeForEnumerator(MonoBehaviour mb, string name, object value)
 		{
@@ -430,8 +417,6 @@ namespace UnityEngine
 				co.registeredTick = tick;
 				if (y is IEnumerator) { co.stack.Push((IEnumerator)y); continue; }
 				if (y is WaitForSeconds) { co.waitKind = 1; co.resumeTime = Time.time + ((WaitForSeconds)y).seconds; }
-				else if (y is WaitForFixedUpdate) co.waitKind = 2;
-				else if (y is WaitForEndOfFrame) co.waitKind = 3;
 				else if (y is Coroutine)
 				{
 					if (((Coroutine)y).done) continue;
@@ -449,26 +434,23 @@ namespace UnityEngine
 				if (!w.done && w.waitKind == 4 && w.waitFor == co && IsRunning(w.owner.gameObjectField)) { w.waitKind = 0; w.waitFor = null; Advance(w); }
 		}
 
-		static void ResumeCoroutines(int phase, long phaseTick)
+		// After Update: coroutines that waited since before this frame's Update (a frame, their seconds, or another coroutine) go on.
+		static void ResumeCoroutines()
 		{
 			foreach (Coroutine co in coroutines.ToArray())
 			{
-				if (co.done || co.registeredTick >= phaseTick) continue;
+				if (co.done || co.registeredTick >= updateTick) continue;
 				if (co.owner.destroyed || !IsRunning(co.owner.gameObjectField)) { co.done = true; continue; }
-				bool go;
-				if (phase == 0) go = co.waitKind == 0 || (co.waitKind == 1 && Time.time + 1e-5f >= co.resumeTime) || (co.waitKind == 4 && co.waitFor.done);
-				else go = co.waitKind == phase;
-				if (go) Advance(co);
+				if (co.waitKind == 0 || (co.waitKind == 1 && Time.time + 1e-5f >= co.resumeTime) || (co.waitKind == 4 && co.waitFor.done)) Advance(co);
 			}
 		}
 
-		internal static void StopCoroutines(MonoBehaviour mb, string name, IEnumerator routine)
+		internal static void StopCoroutines(MonoBehaviour mb, string name)
 		{
 			foreach (Coroutine co in coroutines)
 			{
 				if (co.owner != mb || co.done) continue;
 				if (name != null && co.methodName != name) continue;
-				if (routine != null && !co.stack.Contains(routine)) continue;
 				co.done = true;
 			}
 		}
@@ -484,11 +466,6 @@ namespace UnityEngine
 		{
 			foreach (InvokeEntry e in invokes) if (e.mb == mb && (name == null || e.name == name)) e.cancelled = true;
 			invokes.RemoveAll(e => e.cancelled);
-		}
-		internal static bool IsInvoking(MonoBehaviour mb, string name)
-		{
-			foreach (InvokeEntry e in invokes) if (!e.cancelled && e.mb == mb && (name == null || e.name == name)) return true;
-			return false;
 		}
 		static void RunInvokes()
 		{

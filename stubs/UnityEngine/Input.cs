@@ -8,13 +8,13 @@ namespace UnityEngine
 
 	public struct Touch
 	{
-		public int fingerId { get; set; }
-		public Vector2 position { get; set; }
-		public Vector2 deltaPosition { get; set; }
-		public float deltaTime { get; set; }
-		public int tapCount { get; set; }
-		public TouchPhase phase { get; set; }
+		public int fingerId { get; internal set; }
+		public Vector2 position { get; internal set; }
+		public Vector2 deltaPosition { get; internal set; }
+		public TouchPhase phase { get; internal set; }
 	}
+
+	public enum KeyCode { None = 0, Escape = 27 }
 
 	public static class Input
 	{
@@ -26,7 +26,7 @@ namespace UnityEngine
 		static Vector3 mouse;
 		static bool mouseDown, mouseWasDown;
 
-		// ---- host side ----
+		// ---- host side: the fingers down now (screen pixels, origin bottom-left; none = all lifted), keys held ----
 		public static void SetTouches(params Vector2[] screenPoints) { pending = screenPoints == null ? new Vector2[0] : (Vector2[])screenPoints.Clone(); }
 		public static void SetKey(KeyCode key, bool isDown) { if (isDown) pendingKeys.Add(key); else pendingKeys.Remove(key); }
 
@@ -37,13 +37,14 @@ namespace UnityEngine
 			mouse = Vector3.zero; mouseDown = mouseWasDown = false;
 		}
 
+		// Start of a frame: phases from the last frame's fingers (by index); finger 0 is also the mouse.
 		internal static void Latch()
 		{
 			List<Touch> list = new List<Touch>();
 			for (int i = 0; i < Math.Max(pending.Length, down.Length); i++)
 			{
 				Touch t = new Touch();
-				t.fingerId = i; t.deltaTime = Engine.FrameTime; t.tapCount = 1;
+				t.fingerId = i;
 				if (i < pending.Length)
 				{
 					t.position = pending[i];
@@ -68,45 +69,18 @@ namespace UnityEngine
 
 		public static Touch[] touches { get { return (Touch[])touchList.Clone(); } }
 		public static int touchCount { get { return touchList.Length; } }
-		public static Touch GetTouch(int index) { return touchList[index]; }
-		public static bool multiTouchEnabled = true;
-		public static bool touchSupported { get { return true; } }
 
 		public static Vector3 mousePosition { get { return mouse; } }
 		public static bool GetMouseButton(int button) { return button == 0 && mouseDown; }
 		public static bool GetMouseButtonDown(int button) { return button == 0 && mouseDown && !mouseWasDown; }
 		public static bool GetMouseButtonUp(int button) { return button == 0 && !mouseDown && mouseWasDown; }
 
-		public static bool GetKey(KeyCode key) { return keys.Contains(key); }
 		public static bool GetKeyDown(KeyCode key) { return keys.Contains(key) && !prevKeys.Contains(key); }
-		public static bool GetKeyUp(KeyCode key) { return !keys.Contains(key) && prevKeys.Contains(key); }
-		public static bool anyKey { get { return keys.Count > 0 || mouseDown; } }
-		public static bool anyKeyDown { get { foreach (KeyCode k in keys) if (!prevKeys.Contains(k)) return true; return GetMouseButtonDown(0); } }
-		public static float GetAxis(string axis) { return 0f; }
-		public static Vector3 acceleration { get { return Vector3.zero; } }
 	}
-
-	public enum KeyCode
-	{
-		None = 0, Backspace = 8, Tab = 9, Return = 13, Escape = 27, Space = 32,
-		Alpha0 = 48, Alpha1, Alpha2, Alpha3, Alpha4, Alpha5, Alpha6, Alpha7, Alpha8, Alpha9,
-		A = 97, B, C, D, E, F, G, H, I, J, K, L, M, N, O, P, Q, R, S, T, U, V, W, X, Y, Z,
-		Delete = 127, UpArrow = 273, DownArrow = 274, RightArrow = 275, LeftArrow = 276, Menu = 319,
-		Mouse0 = 323, Mouse1 = 324, Mouse2 = 325
-	}
-
-	public enum ScreenOrientation { Unknown = 0, Portrait = 1, PortraitUpsideDown = 2, LandscapeLeft = 3, LandscapeRight = 4, AutoRotation = 5, Landscape = 3 }
 
 	public static class Screen
 	{
 		public static int width = 960;
 		public static int height = 640;
-		public static float dpi = 160f;
-		public static ScreenOrientation orientation = ScreenOrientation.LandscapeLeft;
-		public static int sleepTimeout;
-		public static bool fullScreen = true;
-		public static bool autorotateToPortrait, autorotateToPortraitUpsideDown, autorotateToLandscapeLeft = true, autorotateToLandscapeRight = true;
 	}
-
-	public static class SleepTimeout { public const int NeverSleep = -1; public const int SystemSetting = -2; }
 }

@@ -1,41 +1,20 @@
-// Stand-in for UnityEngine's physics: colliders as bounds, rigidbodies moved by velocity and gravity, raycasts, trigger/collision messages (engine not on this machine).
+// Stand-in for UnityEngine's physics: colliders as boxes, rigidbodies moved by velocity and gravity, raycasts, trigger/collision messages (engine not on this machine).
 using System;
 using System.Collections.Generic;
 
 namespace UnityEngine
 {
-	public enum ForceMode { Force = 0, Acceleration = 5, Impulse = 1, VelocityChange = 2 }
-	public enum CollisionDetectionMode { Discrete = 0, Continuous = 1, ContinuousDynamic = 2 }
-	public enum RigidbodyInterpolation { None = 0, Interpolate = 1, Extrapolate = 2 }
+	public enum ForceMode { Force = 0, Impulse = 1, VelocityChange = 2 }
 	[Flags]
 	public enum RigidbodyConstraints
 	{
-		None = 0, FreezePositionX = 2, FreezePositionY = 4, FreezePositionZ = 8, FreezePosition = 14,
-		FreezeRotationX = 16, FreezeRotationY = 32, FreezeRotationZ = 64, FreezeRotation = 112, FreezeAll = 126
-	}
-	public enum PhysicMaterialCombine { Average = 0, Minimum = 2, Multiply = 1, Maximum = 3 }
-
-	public struct LayerMask
-	{
-		int mask;
-		public int value { get { return mask; } set { mask = value; } }
-		public static implicit operator int(LayerMask m) { return m.mask; }
-		public static implicit operator LayerMask(int i) { LayerMask m = new LayerMask(); m.mask = i; return m; }
-		static readonly string[] names = { "Default", "TransparentFX", "Ignore Raycast", "", "Water", "UI" };
-		public static int NameToLayer(string layerName)
-		{
-			for (int i = 0; i < names.Length; i++) if (names[i] == layerName) return i;
-			return -1;
-		}
-		public static string LayerToName(int layer) { return layer >= 0 && layer < names.Length ? names[layer] : ""; }
+		None = 0, FreezePositionX = 2, FreezePositionY = 4, FreezePositionZ = 8,
+		FreezeRotationX = 16, FreezeRotationY = 32, FreezeRotationZ = 64, FreezeAll = 126
 	}
 
 	public class PhysicMaterial : Object
 	{
-		public float dynamicFriction = 0.6f, staticFriction = 0.6f, bounciness;
-		public PhysicMaterialCombine frictionCombine, bounceCombine;
-		public PhysicMaterial() { }
-		public PhysicMaterial(string name) { objName = name; }
+		public float bounciness;
 	}
 
 	public class Collider : Component
@@ -44,10 +23,9 @@ namespace UnityEngine
 		public bool enabled { get { return enabledField; } set { enabledField = value; } }
 		public bool isTrigger;
 		public PhysicMaterial material;
-		public PhysicMaterial sharedMaterial { get { return material; } set { material = value; } }
 		internal override void Attach(GameObject go) { base.Attach(go); Engine.colliders.Add(this); }
 
-		public Rigidbody attachedRigidbody
+		internal Rigidbody attachedRigidbody
 		{
 			get
 			{
@@ -59,7 +37,7 @@ namespace UnityEngine
 				return null;
 			}
 		}
-		// World-space axis-aligned box of the local box (center, size) through the transform.
+		// World-space axis-aligned box around the local box (center, size) put through the transform.
 		internal static Bounds BoxBounds(Transform t, Vector3 center, Vector3 size)
 		{
 			Vector3 e = size * 0.5f;
@@ -68,20 +46,8 @@ namespace UnityEngine
 				b.Encapsulate(t.TransformPoint(center + new Vector3((i & 1) == 0 ? -e.x : e.x, (i & 2) == 0 ? -e.y : e.y, (i & 4) == 0 ? -e.z : e.z)));
 			return b;
 		}
-		public virtual Bounds bounds { get { return BoxBounds(transform, Vector3.zero, Vector3.one); } }
-		public Vector3 ClosestPointOnBounds(Vector3 p)
-		{
-			Bounds b = bounds; Vector3 mn = b.min, mx = b.max;
-			return new Vector3(Mathf.Clamp(p.x, mn.x, mx.x), Mathf.Clamp(p.y, mn.y, mx.y), Mathf.Clamp(p.z, mn.z, mx.z));
-		}
-		public bool Raycast(Ray ray, out RaycastHit hit, float distance)
-		{
-			hit = new RaycastHit();
-			float d;
-			if (!bounds.IntersectRay(ray, out d) || d > distance) return false;
-			hit = new RaycastHit(this, ray.GetPoint(d), d, -ray.direction);
-			return true;
-		}
+		// A mesh collider is the unit box of its object's transform.
+		internal virtual Bounds bounds { get { return BoxBounds(transform, Vector3.zero, Vector3.one); } }
 		internal bool Live { get { return !destroyed && enabledField && Engine.IsRunning(gameObjectField); } }
 	}
 
@@ -89,140 +55,89 @@ namespace UnityEngine
 	{
 		public Vector3 center = Vector3.zero;
 		public Vector3 size = Vector3.one;
-		public override Bounds bounds { get { return BoxBounds(transform, center, size); } }
+		internal override Bounds bounds { get { return BoxBounds(transform, center, size); } }
 	}
 
 	public class SphereCollider : Collider
 	{
-		public Vector3 center = Vector3.zero;
 		public float radius = 0.5f;
-		public override Bounds bounds
+		internal override Bounds bounds
 		{
 			get
 			{
 				Vector3 s = transform.lossyScale;
-				float r = radius * Mathf.Max(Mathf.Abs(s.x), Mathf.Abs(s.y), Mathf.Abs(s.z));
-				return new Bounds(transform.TransformPoint(center), new Vector3(r, r, r) * 2f);
+				float r = 2f * radius * Mathf.Max(Mathf.Abs(s.x), Mathf.Max(Mathf.Abs(s.y), Mathf.Abs(s.z)));
+				return new Bounds(transform.position, new Vector3(r, r, r));
 			}
 		}
 	}
 
 	public class CapsuleCollider : Collider
 	{
-		public Vector3 center = Vector3.zero;
 		public float radius = 0.5f, height = 2f;
-		public int direction = 1;
-		public override Bounds bounds
-		{
-			get
-			{
-				Vector3 size = new Vector3(radius * 2f, radius * 2f, radius * 2f);
-				size[direction] = Mathf.Max(height, radius * 2f);
-				return BoxBounds(transform, center, size);
-			}
-		}
+		internal override Bounds bounds { get { return BoxBounds(transform, Vector3.zero, new Vector3(radius * 2f, Mathf.Max(height, radius * 2f), radius * 2f)); } }
 	}
 
 	public class MeshCollider : Collider
 	{
 		public bool convex;
-		public bool smoothSphereCollisions;
-		public Mesh sharedMesh;
 	}
 
 	public class Rigidbody : Component
 	{
 		public Vector3 velocity, angularVelocity;
-		public float mass = 1f, drag, angularDrag = 0.05f;
-		public bool isKinematic, useGravity = true, detectCollisions = true;
-		public float maxAngularVelocity = 7f, sleepVelocity = 0.14f, sleepAngularVelocity = 0.14f;
+		public float mass = 1f;
+		public bool isKinematic, useGravity = true;
 		public RigidbodyConstraints constraints;
-		public CollisionDetectionMode collisionDetectionMode;
-		public RigidbodyInterpolation interpolation;
-		public Vector3 centerOfMass, inertiaTensor = Vector3.one;
-		internal bool sleeping;
-		internal Vector3 pendingForce, pendingTorque;
+		[NonSerialized] Vector3 pendingForce, pendingTorque;
+		// A kinematic body moved through its transform hits others with the speed of that move.
+		[NonSerialized] Vector3 lastPosition, movedVelocity;
+		[NonSerialized] bool moved;
+		internal Vector3 HitVelocity { get { return isKinematic ? movedVelocity : velocity; } }
 
-		public bool freezeRotation
-		{
-			get { return (constraints & RigidbodyConstraints.FreezeRotation) == RigidbodyConstraints.FreezeRotation; }
-			set { if (value) constraints |= RigidbodyConstraints.FreezeRotation; else constraints &= ~RigidbodyConstraints.FreezeRotation; }
-		}
 		public Vector3 position { get { return transform.position; } set { transform.position = value; } }
 		public Quaternion rotation { get { return transform.rotation; } set { transform.rotation = value; } }
-		public Vector3 worldCenterOfMass { get { return transform.TransformPoint(centerOfMass); } }
 
-		public void AddForce(Vector3 force) { AddForce(force, ForceMode.Force); }
-		public void AddForce(float x, float y, float z) { AddForce(new Vector3(x, y, z), ForceMode.Force); }
 		public void AddForce(float x, float y, float z, ForceMode mode) { AddForce(new Vector3(x, y, z), mode); }
 		public void AddForce(Vector3 force, ForceMode mode)
 		{
 			if (isKinematic) return;
-			sleeping = false;
 			float m = mass > 0f ? mass : 1f;
-			switch (mode)
-			{
-				case ForceMode.Force: pendingForce += force / m; break;
-				case ForceMode.Acceleration: pendingForce += force; break;
-				case ForceMode.Impulse: velocity += force / m; break;
-				case ForceMode.VelocityChange: velocity += force; break;
-			}
+			if (mode == ForceMode.Force) pendingForce += force / m;
+			else if (mode == ForceMode.Impulse) velocity += force / m;
+			else velocity += force;
 		}
-		public void AddRelativeForce(Vector3 force) { AddForce(transform.TransformDirection(force), ForceMode.Force); }
-		public void AddRelativeForce(Vector3 force, ForceMode mode) { AddForce(transform.TransformDirection(force), mode); }
-		public void AddTorque(Vector3 torque) { AddTorque(torque, ForceMode.Force); }
-		public void AddTorque(float x, float y, float z) { AddTorque(new Vector3(x, y, z), ForceMode.Force); }
-		public void AddTorque(Vector3 torque, ForceMode mode)
+		public void AddTorque(Vector3 torque)
 		{
-			if (isKinematic) return;
-			sleeping = false;
-			float m = mass > 0f ? mass : 1f;
-			switch (mode)
-			{
-				case ForceMode.Force: pendingTorque += torque / m; break;
-				case ForceMode.Acceleration: pendingTorque += torque; break;
-				case ForceMode.Impulse: angularVelocity += torque / m; break;
-				case ForceMode.VelocityChange: angularVelocity += torque; break;
-			}
+			if (!isKinematic) pendingTorque += torque / (mass > 0f ? mass : 1f);
 		}
-		public void AddExplosionForce(float force, Vector3 explosionPosition, float radius) { AddExplosionForce(force, explosionPosition, radius, 0f, ForceMode.Force); }
-		public void AddExplosionForce(float force, Vector3 explosionPosition, float radius, float upwards) { AddExplosionForce(force, explosionPosition, radius, upwards, ForceMode.Force); }
-		public void AddExplosionForce(float force, Vector3 explosionPosition, float radius, float upwards, ForceMode mode)
+		public void AddExplosionForce(float force, Vector3 explosionPosition, float radius, float upwardsModifier, ForceMode mode)
 		{
-			Vector3 d = position - explosionPosition;
+			Vector3 d = transform.position - explosionPosition;
 			float dist = d.magnitude;
 			if (radius > 0f && dist > radius) return;
 			float f = radius > 0f ? force * (1f - dist / radius) : force;
-			Vector3 dir = (dist > 1e-5f ? d / dist : Vector3.up) + Vector3.up * upwards;
+			Vector3 dir = (dist > 1e-5f ? d / dist : Vector3.up) + Vector3.up * upwardsModifier;
 			AddForce(dir.normalized * f, mode);
 		}
-		public void MovePosition(Vector3 p) { transform.position = p; }
-		public void MoveRotation(Quaternion r) { transform.rotation = r; }
-		public void Sleep() { sleeping = true; velocity = Vector3.zero; angularVelocity = Vector3.zero; }
-		public void WakeUp() { sleeping = false; }
-		public bool IsSleeping() { return sleeping; }
-		public void SetDensity(float d) { }
 
-		// One fixed step: gravity, forces, drag, constraints, move.
+		// One fixed step: gravity, forces, constant force, constraints, then move and turn.
 		internal void Integrate(float dt)
 		{
-			if (isKinematic || sleeping || !Engine.IsRunning(gameObjectField)) { pendingForce = pendingTorque = Vector3.zero; return; }
-			Vector3 acc = pendingForce;
+			Vector3 acc = pendingForce, torque = pendingTorque;
+			pendingForce = pendingTorque = Vector3.zero;
+			if (isKinematic)
+			{
+				movedVelocity = moved ? (transform.position - lastPosition) / dt : Vector3.zero;
+				lastPosition = transform.position;
+				moved = true;
+			}
+			if (isKinematic || !Engine.IsRunning(gameObjectField)) return;
 			if (useGravity) acc += Physics.gravity;
 			ConstantForce cf = GetComponent<ConstantForce>();
-			Vector3 torque = pendingTorque;
-			if (cf != null && cf.enabled)
-			{
-				float m = mass > 0f ? mass : 1f;
-				acc += (cf.force + transform.TransformDirection(cf.relativeForce)) / m;
-				torque += (cf.torque + transform.TransformDirection(cf.relativeTorque)) / m;
-			}
+			if (cf != null) acc += cf.force / (mass > 0f ? mass : 1f);
 			velocity += acc * dt;
 			angularVelocity += torque * dt;
-			if (drag > 0f) velocity *= Mathf.Max(0f, 1f - drag * dt);
-			if (angularDrag > 0f) angularVelocity *= Mathf.Max(0f, 1f - angularDrag * dt);
-			if (angularVelocity.magnitude > maxAngularVelocity) angularVelocity = angularVelocity.normalized * maxAngularVelocity;
-			pendingForce = pendingTorque = Vector3.zero;
 			if ((constraints & RigidbodyConstraints.FreezePositionX) != 0) velocity.x = 0f;
 			if ((constraints & RigidbodyConstraints.FreezePositionY) != 0) velocity.y = 0f;
 			if ((constraints & RigidbodyConstraints.FreezePositionZ) != 0) velocity.z = 0f;
@@ -240,8 +155,6 @@ namespace UnityEngine
 	{
 		public Vector3 point { get; internal set; }
 		public Vector3 normal { get; internal set; }
-		public Collider thisCollider { get; internal set; }
-		public Collider otherCollider { get; internal set; }
 	}
 
 	public class Collision
@@ -256,32 +169,24 @@ namespace UnityEngine
 
 	public struct RaycastHit
 	{
-		internal RaycastHit(Collider c, Vector3 p, float d, Vector3 n) : this() { collider = c; point = p; distance = d; normal = n; }
+		internal RaycastHit(Collider c, Vector3 p, float d) : this() { collider = c; point = p; distance = d; }
 		public Collider collider { get; internal set; }
-		public Vector3 point { get; set; }
-		public Vector3 normal { get; set; }
-		public float distance { get; set; }
+		public Vector3 point { get; internal set; }
+		public float distance { get; internal set; }
 		public Transform transform { get { return collider == null ? null : collider.transform; } }
 		public Rigidbody rigidbody { get { return collider == null ? null : collider.attachedRigidbody; } }
-		public Vector2 textureCoord { get { return Vector2.zero; } }
 	}
 
 	public static class Physics
 	{
-		public const int DefaultRaycastLayers = -5;
-		public const int AllLayers = -1;
-		public const int IgnoreRaycastLayer = 4;
+		const int IgnoreRaycastLayer = 2;
 		public static Vector3 gravity = new Vector3(0f, -9.81f, 0f);
-		static readonly HashSet<long> ignoredPairs = new HashSet<long>();
-		static readonly bool[,] ignoredLayers = new bool[32, 32];
 		static Dictionary<long, bool> touching = new Dictionary<long, bool>();
 		static readonly Dictionary<long, KeyValuePair<Collider, Collider>> pairOf = new Dictionary<long, KeyValuePair<Collider, Collider>>();
 
 		internal static void Reset()
 		{
 			gravity = new Vector3(0f, -9.81f, 0f);
-			ignoredPairs.Clear();
-			Array.Clear(ignoredLayers, 0, ignoredLayers.Length);
 			touching.Clear(); pairOf.Clear();
 		}
 		static long Key(Collider a, Collider b)
@@ -291,69 +196,22 @@ namespace UnityEngine
 			return ((long)x << 32) | (uint)y;
 		}
 
-		public static void IgnoreCollision(Collider a, Collider b) { IgnoreCollision(a, b, true); }
-		public static void IgnoreCollision(Collider a, Collider b, bool ignore)
+		// The nearest collider box the ray meets within the distance (not on the Ignore Raycast layer).
+		public static bool Raycast(Ray ray, out RaycastHit hitInfo, float distance)
 		{
-			if (a == null || b == null) return;
-			if (ignore) ignoredPairs.Add(Key(a, b)); else ignoredPairs.Remove(Key(a, b));
-		}
-		public static void IgnoreLayerCollision(int a, int b) { IgnoreLayerCollision(a, b, true); }
-		public static void IgnoreLayerCollision(int a, int b, bool ignore) { ignoredLayers[a & 31, b & 31] = ignore; ignoredLayers[b & 31, a & 31] = ignore; }
-		public static bool GetIgnoreLayerCollision(int a, int b) { return ignoredLayers[a & 31, b & 31]; }
-
-		// ---- raycasts against collider bounds ----
-		static List<RaycastHit> Cast(Ray ray, float distance, int mask, bool first)
-		{
-			List<RaycastHit> hits = new List<RaycastHit>();
+			hitInfo = new RaycastHit();
+			bool found = false;
 			foreach (Collider c in Engine.colliders.ToArray())
 			{
-				if (!c.Live || (mask & (1 << c.gameObject.layer)) == 0) continue;
+				if (!c.Live || c.gameObject.layer == IgnoreRaycastLayer) continue;
 				float d;
-				if (!c.bounds.IntersectRay(ray, out d) || d > distance) continue;
-				hits.Add(new RaycastHit(c, ray.GetPoint(d), d, -ray.direction));
+				if (!c.bounds.IntersectRay(ray, out d) || d > distance || (found && d >= hitInfo.distance)) continue;
+				hitInfo = new RaycastHit(c, ray.GetPoint(d), d);
+				found = true;
 			}
-			hits.Sort((a, b) => a.distance.CompareTo(b.distance));
-			return hits;
+			return found;
 		}
-		public static bool Raycast(Ray ray, out RaycastHit hitInfo) { return Raycast(ray, out hitInfo, Mathf.Infinity, DefaultRaycastLayers); }
-		public static bool Raycast(Ray ray, out RaycastHit hitInfo, float distance) { return Raycast(ray, out hitInfo, distance, DefaultRaycastLayers); }
-		public static bool Raycast(Ray ray, out RaycastHit hitInfo, float distance, int layerMask)
-		{
-			List<RaycastHit> h = Cast(ray, distance, layerMask, true);
-			hitInfo = h.Count > 0 ? h[0] : new RaycastHit();
-			return h.Count > 0;
-		}
-		public static bool Raycast(Ray ray) { return Raycast(ray, Mathf.Infinity, DefaultRaycastLayers); }
-		public static bool Raycast(Ray ray, float distance) { return Raycast(ray, distance, DefaultRaycastLayers); }
-		public static bool Raycast(Ray ray, float distance, int layerMask) { return Cast(ray, distance, layerMask, true).Count > 0; }
-		public static bool Raycast(Vector3 origin, Vector3 direction) { return Raycast(new Ray(origin, direction)); }
-		public static bool Raycast(Vector3 origin, Vector3 direction, float distance) { return Raycast(new Ray(origin, direction), distance); }
-		public static bool Raycast(Vector3 origin, Vector3 direction, float distance, int layerMask) { return Raycast(new Ray(origin, direction), distance, layerMask); }
-		public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo) { return Raycast(new Ray(origin, direction), out hitInfo); }
 		public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo, float distance) { return Raycast(new Ray(origin, direction), out hitInfo, distance); }
-		public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo, float distance, int layerMask) { return Raycast(new Ray(origin, direction), out hitInfo, distance, layerMask); }
-		public static RaycastHit[] RaycastAll(Ray ray) { return Cast(ray, Mathf.Infinity, DefaultRaycastLayers, false).ToArray(); }
-		public static RaycastHit[] RaycastAll(Ray ray, float distance) { return Cast(ray, distance, DefaultRaycastLayers, false).ToArray(); }
-		public static RaycastHit[] RaycastAll(Ray ray, float distance, int layerMask) { return Cast(ray, distance, layerMask, false).ToArray(); }
-		public static RaycastHit[] RaycastAll(Vector3 origin, Vector3 direction, float distance) { return RaycastAll(new Ray(origin, direction), distance); }
-		public static RaycastHit[] RaycastAll(Vector3 origin, Vector3 direction, float distance, int layerMask) { return RaycastAll(new Ray(origin, direction), distance, layerMask); }
-		public static bool Linecast(Vector3 start, Vector3 end) { return Raycast(start, end - start, (end - start).magnitude); }
-		public static bool Linecast(Vector3 start, Vector3 end, out RaycastHit hitInfo) { return Raycast(start, end - start, out hitInfo, (end - start).magnitude); }
-		public static bool Linecast(Vector3 start, Vector3 end, int layerMask) { return Raycast(start, end - start, (end - start).magnitude, layerMask); }
-
-		public static Collider[] OverlapSphere(Vector3 position, float radius) { return OverlapSphere(position, radius, AllLayers); }
-		public static Collider[] OverlapSphere(Vector3 position, float radius, int layerMask)
-		{
-			List<Collider> r = new List<Collider>();
-			foreach (Collider c in Engine.colliders.ToArray())
-			{
-				if (!c.Live || (layerMask & (1 << c.gameObject.layer)) == 0) continue;
-				if ((c.ClosestPointOnBounds(position) - position).sqrMagnitude <= radius * radius) r.Add(c);
-			}
-			return r.ToArray();
-		}
-		public static bool CheckSphere(Vector3 position, float radius) { return OverlapSphere(position, radius).Length > 0; }
-		public static bool CheckSphere(Vector3 position, float radius, int layerMask) { return OverlapSphere(position, radius, layerMask).Length > 0; }
 
 		// ---- the fixed step ----
 		internal static void Step(float dt)
@@ -372,33 +230,28 @@ namespace UnityEngine
 			Rigidbody[] rbs = new Rigidbody[n];
 			for (int i = 0; i < n; i++) { bounds[i] = live[i].bounds; rbs[i] = live[i].attachedRigidbody; }
 
+			// Pairs with at least one rigidbody, not of the same body, whose boxes overlap.
 			Dictionary<long, bool> now = new Dictionary<long, bool>();
 			List<Action> messages = new List<Action>();
-			List<int> movers = new List<int>();
-			for (int i = 0; i < n; i++) if (!ReferenceEquals(rbs[i], null)) movers.Add(i);
-			foreach (int i in movers)
+			for (int i = 0; i < n; i++)
 			{
+				Rigidbody ra = rbs[i];
+				if (ReferenceEquals(ra, null)) continue;
 				for (int j = 0; j < n; j++)
 				{
-					if (i == j) continue;
-					Rigidbody ra = rbs[i], rb = rbs[j];
-					if (!ReferenceEquals(rb, null) && j < i) continue;
-					if (ReferenceEquals(ra, rb)) continue;
+					Rigidbody rb = rbs[j];
+					if (i == j || ReferenceEquals(ra, rb) || (!ReferenceEquals(rb, null) && j < i)) continue;
 					if (!bounds[i].Intersects(bounds[j])) continue;
-					if (!ra.detectCollisions || (!ReferenceEquals(rb, null) && !rb.detectCollisions)) continue;
 					Collider a = live[i], b = live[j];
-					if (ignoredLayers[a.gameObject.layer & 31, b.gameObject.layer & 31]) continue;
-					long key = Key(a, b);
-					if (ignoredPairs.Contains(key)) continue;
 					bool trigger = a.isTrigger || b.isTrigger;
 					if (!trigger && ra.isKinematic && (ReferenceEquals(rb, null) || rb.isKinematic)) continue;
+					long key = Key(a, b);
 					now[key] = trigger;
 					pairOf[key] = new KeyValuePair<Collider, Collider>(a, b);
-					bool was = touching.ContainsKey(key);
 					Bounds ba = bounds[i], bb = bounds[j];
-					Vector3 rel = ra.velocity - (!ReferenceEquals(rb, null) ? rb.velocity : Vector3.zero);
-					if (!trigger) Resolve(a, ra, ba, b, rb, bb);
-					string stage = was ? "Stay" : "Enter";
+					Vector3 rel = ra.HitVelocity - (ReferenceEquals(rb, null) ? Vector3.zero : rb.HitVelocity);
+					if (!trigger) Resolve(ra, ba, rb, bb);
+					string stage = touching.ContainsKey(key) ? "Stay" : "Enter";
 					messages.Add(() => Notify(a, b, ba, bb, trigger, stage, rel));
 				}
 			}
@@ -416,10 +269,10 @@ namespace UnityEngine
 			foreach (Action m in messages) m();
 		}
 
-		// Cheap response: a moving body is pushed out of a solid collider that is not moving on its own, and stops going into it.
-		static void Resolve(Collider a, Rigidbody ra, Bounds ba, Collider b, Rigidbody rb, Bounds bb)
+		// Cheap response: a moving body is pushed out (in x or y) of a solid box that does not move by itself, and stops going into it.
+		static void Resolve(Rigidbody ra, Bounds ba, Rigidbody rb, Bounds bb)
 		{
-			bool da = ra != null && !ra.isKinematic, db = rb != null && !rb.isKinematic;
+			bool da = !ra.isKinematic, db = !ReferenceEquals(rb, null) && !rb.isKinematic;
 			if (da && !db) PushOut(ra, ba, bb);
 			else if (db && !da) PushOut(rb, bb, ba);
 		}
@@ -440,6 +293,7 @@ namespace UnityEngine
 			if (v[axis] * sign < 0f) { v[axis] = 0f; body.velocity = v; }
 		}
 
+		// OnTrigger* with the other collider, or OnCollision* with a Collision, to the scripts of both objects (and of their rigidbodies' objects).
 		static void Notify(Collider a, Collider b, Bounds ba, Bounds bb, bool trigger, string stage, Vector3 rel)
 		{
 			if (trigger)
@@ -448,18 +302,17 @@ namespace UnityEngine
 				SendTo(b, "OnTrigger" + stage, a);
 				return;
 			}
-			Vector3 mn = Vector3.Max(ba.min, bb.min), mx = Vector3.Min(ba.max, bb.max);
-			Vector3 point = (mn + mx) * 0.5f;
-			SendTo(a, "OnCollision" + stage, MakeCollision(a, b, point, ba.center - bb.center, rel));
-			SendTo(b, "OnCollision" + stage, MakeCollision(b, a, point, bb.center - ba.center, -rel));
+			Vector3 point = (Vector3.Max(ba.min, bb.min) + Vector3.Min(ba.max, bb.max)) * 0.5f;
+			SendTo(a, "OnCollision" + stage, MakeCollision(b, point, ba.center - bb.center, rel));
+			SendTo(b, "OnCollision" + stage, MakeCollision(a, point, bb.center - ba.center, -rel));
 		}
-		static Collision MakeCollision(Collider self, Collider other, Vector3 point, Vector3 normal, Vector3 rel)
+		static Collision MakeCollision(Collider other, Vector3 point, Vector3 normal, Vector3 rel)
 		{
 			Collision c = new Collision();
 			c.collider = other;
 			c.relativeVelocity = rel;
 			ContactPoint cp = new ContactPoint();
-			cp.point = point; cp.normal = normal.normalized; cp.thisCollider = self; cp.otherCollider = other;
+			cp.point = point; cp.normal = normal.normalized;
 			c.contacts = new ContactPoint[] { cp };
 			return c;
 		}
@@ -473,39 +326,22 @@ namespace UnityEngine
 		}
 	}
 
-	// Joints, forces: plain data.
+	// Joints and forces: plain data (a constant force is added to its rigidbody each step).
 	public class ConstantForce : Behaviour
 	{
-		public Vector3 force, relativeForce, torque, relativeTorque;
+		public Vector3 force;
 	}
 	public struct JointSpring { public float spring, damper, targetPosition; }
-	public struct JointLimits { public float min, max, minBounce, maxBounce; }
-	public struct JointMotor { public float targetVelocity, force; public bool freeSpin; }
-	public struct SoftJointLimit { public float limit, spring, damper, bounciness; }
 	public class Joint : Component
 	{
 		public Rigidbody connectedBody;
-		public Vector3 anchor, connectedAnchor, axis = Vector3.right;
-		public bool autoConfigureConnectedAnchor = true;
-		public float breakForce = Mathf.Infinity, breakTorque = Mathf.Infinity;
+		public Vector3 anchor, axis = Vector3.right;
 	}
 	public class HingeJoint : Joint
 	{
 		public JointSpring spring;
-		public JointLimits limits;
-		public JointMotor motor;
-		public bool useSpring, useLimits, useMotor;
-		public float angle { get { return 0f; } }
-		public float velocity { get { return 0f; } }
-	}
-	public class SpringJoint : Joint
-	{
-		public float spring = 10f, damper = 0.2f, minDistance, maxDistance;
+		public bool useSpring;
 	}
 	public class FixedJoint : Joint { }
-	public class CharacterJoint : Joint
-	{
-		public Vector3 swingAxis = Vector3.up;
-		public SoftJointLimit lowTwistLimit, highTwistLimit, swing1Limit, swing2Limit;
-	}
+	public class CharacterJoint : Joint { }
 }

@@ -1,0 +1,194 @@
+using System;
+using UnityEngine;
+
+/// <summary>
+/// The picture help screens (issue 12: job 26) that HelpManager pushes from Resources "Help/HelpDialog-N"
+/// on its help levels, and the pool entries their demos spawn. Each screen is one root (its script,
+/// an AudioSource) at z -9, in front of the HUD, holding what its script looks up: the demo bow
+/// "Bow/Back/Arrow" (a kinematic body, no collider, so the demo shot touches nothing), "Text" with
+/// the message as child 0, "Arrow/txt-instruction" (the arrow's name), the zombies the demo kills
+/// (plain sprites: the kills are timed, not hit) and "btn-helpok" (hidden until the script shows it;
+/// a tap on it through the UI camera closes the screen). HelpDialog-1, -4 and -11 (levels 1, 40 and 9,
+/// other helpers' levels) are left to Resources' blank placeholders; level 17's HelpDialog-8 is the modes'
+/// part's (SceneModes.cs).
+/// </summary>
+public static partial class Scene
+{
+	static readonly bool helpAdded = true || AddBuilder(BuildHelp);
+
+	// Where btn-helpok sits on every screen (local to the screen, which is at the origin).
+	public static readonly Vector3 HelpOkAt = new Vector3(6f, -3.5f, 0f);
+
+	static void BuildHelp()
+	{
+		BuildHelpPoolEntries();
+
+		// Levels 3 and 12: the triple shot splits into Arrow-1..3 and kills two zombies.
+		GameObject triple = PictureHelp(2);
+		s_HelpLevel_2 tripleScript = triple.AddComponent<s_HelpLevel_2>();
+		tripleScript.Zombie1 = HelpZombie(triple, "Zombie1", 2f, -1f);
+		tripleScript.Zombie2 = HelpZombie(triple, "Zombie2", 4f, 1f);
+		Sprite(Child(triple, "Hand", 0.5f, -0.5f)).gameObject.AddComponent<tk2dSpriteAnimator>();
+		GameObject split = Child(triple, "TrippleShotArrows");
+		for (int i = 1; i <= 3; i++)
+			HelpArrow(split, "Arrow-" + i).SetActive(false);
+
+		// Level 20, stage 0: the laser's straight shot through a shape; the demo bow has its own aim dots.
+		GameObject laser = PictureHelp(3);
+		s_HelpLevel_3 laserHelp = laser.AddComponent<s_HelpLevel_3>();
+		laserHelp.Zombie1 = HelpZombie(laser, "Zombie1", 1f, -1f);
+		laserHelp.Zombie2 = HelpZombie(laser, "Zombie2", 4f, -1f);
+		HelpShape(laser, "Shape");
+		HelpTrajectoryLine(laser.transform.FindChild("Bow").gameObject);
+
+		// Level 27: the homing missile flies to the zombie; its OK leads to the missile button's hint.
+		GameObject missile = PictureHelp(5);
+		s_HelpLevel_5 missileHelp = missile.AddComponent<s_HelpLevel_5>();
+		missileHelp.Zombie = HelpZombie(missile, "Zombie", 3f, -1f);
+		// A hit by an arrow (s_HelpZombieScript) also swaps it for a corpse; the screen's
+		// DestroyZombie(GameObject) takes the corpse away.
+		Box(missileHelp.Zombie.gameObject, 0.8f, 1.6f, 0.5f, true);
+		missileHelp.Zombie.gameObject.AddComponent<s_HelpZombieScript>();
+		GameObject hand = Child(missile, "Hand", -4.35f, 2f);
+		Sprite(hand);
+		hand.AddComponent<Animation>();
+		GameObject homing = Child(missile, "HomingMissile", -5f, 1.5f);
+		Sprite(homing);
+		homing.AddComponent<s_HomingMissileHelp>();
+
+		// Level 20, stage 1: the poison arrow stops in the air and its smoke kills three zombies.
+		GameObject poison = PictureHelp(6);
+		s_HelpLevel_6 poisonHelp = poison.AddComponent<s_HelpLevel_6>();
+		poisonHelp.Zombie1 = HelpZombie(poison, "Zombie1", 1f, -1f);
+		poisonHelp.Zombie2 = HelpZombie(poison, "Zombie2", 2.5f, -1f);
+		poisonHelp.Zombie3 = HelpZombie(poison, "Zombie3", 4f, -1f);
+		HelpShape(poison, "Shape");
+
+		// Level 30: the bouncy arrow.
+		GameObject bouncy = PictureHelp(7);
+		s_HelpLevel_7 bouncyHelp = bouncy.AddComponent<s_HelpLevel_7>();
+		bouncyHelp.Zombie = HelpZombie(bouncy, "Zombie", 3f, -1f);
+		// Its demo turns the arrow's collider off at the end of each flight and on again.
+		Box(bouncy.transform.FindChild("Bow/Back/Arrow").gameObject, 0.15f, 0.8f);
+		HelpShape(bouncy, "Shape");
+
+		// Level 15: the ghost zombies.
+		GameObject ghost = PictureHelp(9);
+		s_HelpLevel_9 ghostHelp = ghost.AddComponent<s_HelpLevel_9>();
+		ghostHelp.Zombie1 = HelpZombie(ghost, "Zombie1", 1f, 1f);
+		ghostHelp.Zombie2 = HelpZombie(ghost, "Zombie2", 3f, 2.45f);
+		ghostHelp.Zombie3 = HelpZombie(ghost, "Zombie3", 4f, -1f);
+
+		// Level 55: the angel unicorn flies in, is shot and leaves an extra arrow; closing the screen
+		// sends the level's own unicorn.
+		GameObject unicorn = PictureHelp(10);
+		s_HelpLevel_10 unicornHelp = unicorn.AddComponent<s_HelpLevel_10>();
+		Sprite(Child(unicorn, "AngelUnicorn", 10f, 1.85f, -0.02f));
+		GameObject extra = Child(unicorn, "ExtraArrow");
+		Sprite(extra);
+		extra.SetActive(false);
+		unicornHelp.extraArrow = extra.transform;
+
+		BuildAngelUnicorn();
+	}
+
+	/// <summary>
+	/// "Prefabs/AngelUnicorn" (level 55; made only when no other part registered it): the level
+	/// object holds the flying body, which iTween moves across, with the unicorn (UnicornScript, an
+	/// arrow's trigger, its "UnicornParticle") under it. On level 55 it waits for the help's close.
+	/// </summary>
+	static void BuildAngelUnicorn()
+	{
+		GameObject registered = Resources.Load("Prefabs/AngelUnicorn") as GameObject;
+		if (registered != null && registered.transform.childCount > 0)
+			return;
+		GameObject holder = Prefab("Prefabs/AngelUnicorn", 0, 0, 0);
+		GameObject body = Child(holder, "UnicornBody");
+		GameObject unicorn = Child(body, "AngelUnicorn");
+		UnicornScript script = unicorn.AddComponent<UnicornScript>();
+		script.a_angelunicorn = Clip("angelunicorn");
+		script.a_zombieunicorn = Clip("zombieunicorn");
+		Sprite(unicorn);
+		Audio(unicorn);
+		Box(unicorn, 1.6f, 1.2f, 1f, true);
+		unicorn.AddComponent<Rigidbody>().isKinematic = true;
+		Child(unicorn, "UnicornParticle", -0.75f, -1f, -0.5f);
+	}
+
+	// The effects the demos spawn from the pool "Objects" (added only when no other part did).
+	static void BuildHelpPoolEntries()
+	{
+		// The corpse that replaces a demo zombie; the demo arrows are parented to it.
+		if (!PoolPrefabs.ContainsKey("HelpScreenZombie"))
+			Sprite(Pool("HelpScreenZombie"));
+		foreach (string effect in new[] { "GhostDieParticle", "AngelUnicornDestroy" })
+			if (!PoolPrefabs.ContainsKey(effect))
+				Pool(effect);
+		// The demos' blasts and poison cloud ("ArrowDetonator", "PoisonSmoke") are the gameplay
+		// ones, made by the zombies' part (SceneZombies.cs).
+	}
+
+	/// <summary>
+	/// "Help/HelpDialog-n": the parts every picture help looks up (see the class comment).
+	/// </summary>
+	static GameObject PictureHelp(int n)
+	{
+		GameObject screen = Prefab("Help/HelpDialog-" + n, 0, 0, -9f);
+		Audio(screen);
+		GameObject bow = Child(screen, "Bow", -4f, -1.5f);
+		Sprite(bow);
+		GameObject back = Child(bow, "Back", 0f, -0.25f);
+		Sprite(back);
+		GameObject arrow = HelpArrow(back, "Arrow");
+		arrow.transform.localPosition = new Vector3(0f, 1f, 0f);
+
+		GameObject text = Child(screen, "Text", 0f, 3.5f);
+		GameObject message = Child(text, "txt-message");
+		LocaleLabel(message);
+		message.AddComponent<WrapTextMesh>();
+		LocaleLabel(Child(Child(screen, "Arrow", -5f, 2.5f), "txt-instruction"));
+
+		GameObject ok = Child(screen, "btn-helpok", HelpOkAt.x, HelpOkAt.y);
+		Box(ok, 1.5f, 0.8f);
+		Sprite(ok);
+		ok.SetActive(false);
+		return screen;
+	}
+
+	// A demo arrow: a sprite on a kinematic body, with no collider.
+	static GameObject HelpArrow(GameObject parent, string name)
+	{
+		GameObject arrow = Child(parent, name);
+		Sprite(arrow);
+		arrow.AddComponent<Rigidbody>().isKinematic = true;
+		return arrow;
+	}
+
+	static Transform HelpZombie(GameObject screen, string name, float x, float y)
+	{
+		GameObject zombie = Child(screen, name, x, y, -0.01f);
+		Sprite(zombie);
+		return zombie.transform;
+	}
+
+	// "Obstacles/<name>": the demo's terrain shape, rebuilt by the screen's Start.
+	static void HelpShape(GameObject screen, string name)
+	{
+		GameObject shape = Child(Path(screen, "Obstacles"), name, 1f, -2f);
+		shape.AddComponent<Ferr2DT_PathTerrain>();
+	}
+
+	// The demo bow's own aim dots (like the gameplay bow's).
+	static void HelpTrajectoryLine(GameObject bow)
+	{
+		GameObject line = Child(bow, "TrajectoryLine", 0f, 0.15f);
+		TrajectorySimulation trajectory = line.AddComponent<TrajectorySimulation>();
+		trajectory.point = bow.transform.FindChild("Back");
+		for (int i = 1; i <= 16; i++)
+		{
+			GameObject dot = Child(line, "Dot" + i);
+			Sprite(dot);
+			dot.AddComponent<tk2dSpriteAnimator>();
+		}
+	}
+}

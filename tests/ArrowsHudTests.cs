@@ -1,0 +1,236 @@
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+// Jobs 6 to 10 and 20 (issue 7) through the start: levels 41 to 49, played from the boost screen.
+public class ArrowsHudTests
+{
+	// A fresh save with the given fields ("gd_" keys as GameDataManager keeps them), the scene
+	// built, the level's boost screen spun and Let's Rock tapped.
+	static GameObject Play(string level, params (string key, int value)[] save)
+	{
+		Engine.Reset();
+		PlayerPrefs.DeleteAll();
+		foreach (var s in save)
+		{
+			if (s.key == "gold" || s.key == "note")
+				PlayerPrefs.SetString("gd_" + s.key, s.value.ToString());
+			else
+				PlayerPrefs.SetInt("gd_" + s.key, s.value);
+		}
+		Scene.Build();
+		Scene.Start(level);
+		Engine.Run(0.5f);
+		Scene.Rock();
+		return GameObject.Find("GamePlayRootObject");
+	}
+
+	static Transform Hud(string path)
+	{
+		return GameObject.Find("GamePlayHUD").transform.FindChild(path);
+	}
+
+	static void TapHud(string path)
+	{
+		Scene.Tap(Scene.UIScreenPoint(Hud(path).position));
+	}
+
+	// Job 8: Trajectory paid from its count (48 dots, a cooldown bar), the laser arrow from gold
+	// (put on the bow), the missile with neither (the shop opens on it), then the pause screen.
+	[Fact]
+	public void PowersPaidFromCountThenGoldElseShop_PauseOpens()
+	{
+		Play("41", ("arrow_Trajectory_status", 1), ("arrow_Trajectory_count", 1), ("arrow_LaserArrow_status", 1), ("arrow_HomingMissile_status", 1), ("gold", 10));
+
+		TapHud("PowerContainer/InGamePowerArrows/Trajectory/Power-Bg-Box");
+		Assert.True(Constants.isTrajectoryPowerActive);
+		Assert.Equal(0, Constants.trajectoryCnt);
+		Assert.NotNull(Hud("PowerContainer/InGamePowerArrows/Trajectory/CoolDownBar(Clone)") ?? Hud("PowerContainer/InGamePowerArrows/Trajectory/CoolDownBar"));
+		Assert.Equal(48, GameObject.Find("Bow").transform.FindChild("TrajectoryLine").GetComponent<TrajectorySimulation>().segmentCount);
+		Engine.Run(0.3f);
+
+		TapHud("PowerContainer/InGamePowerArrows/LaserArrow/Power-Bg-Box");
+		Assert.Equal(0, Constants.gold);
+		Assert.Contains(GameObject.Find("Bow").transform.FindChild("Back").Cast<Transform>(), t => t.tag == "LaserArrow");
+		Engine.Run(0.3f);
+
+		TapHud("PowerContainer/InGamePowerArrows/HomingMissile/Power-Bg-Box");
+		GameObject shop = Scene.TopScreen();
+		Assert.Equal(7, shop.GetComponent<InGameShop>().currentSku);
+		Assert.True(GameObject.Find("Bow").activeSelf);
+		Engine.Run(0.3f);
+
+		TapHud("btn-pause");
+		Engine.Run(0.5f);
+		Assert.Equal("Pause-Screen-RState", Scene.TopScreen().name);
+		Assert.Equal(850 + 750, Constants.LevelScore);
+	}
+
+	// Job 9: the missile takes the bow's place, turns toward the finger, flies into the first
+	// zombie and blows it up (+1000 for the power, +750 for the blast), and the bow comes back.
+	[Fact]
+	public void HomingMissileFollowsTheDragExplodesScoresBowBack()
+	{
+		Play("41", ("arrow_HomingMissile_status", 1), ("arrow_HomingMissile_count", 1));
+		GameObject bow = GameObject.Find("Bow");
+		TapHud("PowerContainer/InGamePowerArrows/HomingMissile/Power-Bg-Box");
+		HomingMissileScript missile = Object.FindObjectOfType(typeof(HomingMissileScript)) as HomingMissileScript;
+		Assert.NotNull(missile);
+		Assert.False(bow.activeSelf);
+		Assert.Equal(0, Constants.homingMissileCnt);
+
+		Vector2 zombie = Scene.LevelScreenPoint(new Vector3(3f, -2f, -5f));
+		Scene.Drag(zombie + new Vector2(0f, 40f), zombie, 0.5f);
+		Engine.Run(2f);
+		Assert.True(missile == null);
+		Assert.Equal(1, Constants.no_of_zombies);
+		Assert.True(bow.activeSelf);
+		Assert.True(Constants.LevelScore >= 1750);
+	}
+
+	// Job 10: pinching in from the intro's full zoom steps down to the minimum and no further;
+	// a drag then pans the camera (and the background) but not past the drag limit; pinching out
+	// goes back to the maximum. The intro's 0.2 steps end a float hair under 8 + 0.2 (8.2), so
+	// each end is reached within one 0.25 pinch step.
+	[Fact]
+	public void PinchZoomsWithinMinMaxAndDragPansWithinLimits()
+	{
+		Play("41");
+		Camera main = Camera.main;
+		Assert.InRange(main.orthographicSize, Constants.CameraMaxZoom, Constants.CameraMaxZoom + 0.25f);
+		Scene.Pinch(new Vector2(380f, 320f), new Vector2(580f, 320f), -90f, 1f);
+		float min = main.orthographicSize;
+		Assert.InRange(min, Constants.CameraMinZoom - 0.25f, Constants.CameraMinZoom);
+		Scene.Pinch(new Vector2(280f, 320f), new Vector2(680f, 320f), -150f, 0.5f);
+		Assert.Equal(min, main.orthographicSize);
+
+		Transform bg = GameObject.Find("BackgroundCamera").transform.FindChild("Backgrounds").GetChild(0).FindChild("bg-1");
+		float bgX = bg.position.x;
+		Scene.Drag(new Vector2(900f, 320f), new Vector2(60f, 320f), 1f);
+		Assert.True(main.transform.position.x > 0.5f);
+		Assert.True(main.transform.position.x < Constants.xDragLimit);
+		Assert.NotEqual(bgX, bg.position.x);
+		Scene.Drag(new Vector2(900f, 320f), new Vector2(60f, 320f), 1f);
+		Scene.Drag(new Vector2(900f, 320f), new Vector2(60f, 320f), 1f);
+		Assert.True(main.transform.position.x < Constants.xDragLimit);
+
+		Assert.True(main.transform.position.x > 4f);
+
+		Scene.Pinch(new Vector2(430f, 320f), new Vector2(530f, 320f), 300f, 2f);
+		Assert.InRange(main.orthographicSize, Constants.CameraMaxZoom, Constants.CameraMaxZoom + 0.25f);
+	}
+
+	// Job 6, bomb: the bomb arrow goes off on the first zombie it meets; the blast takes the
+	// zombie beside it too.
+	[Fact]
+	public void BombArrowBlastKillsBothZombies()
+	{
+		Play("42");
+		Assert.Equal(2, Constants.no_of_zombies);
+		Vector2 bow = Scene.LevelScreenPoint(new Vector3(-8f, -2f, -5f));
+		Scene.Drag(bow, bow + new Vector2(-100f, -36f), 0.5f);
+		Engine.Run(3f);
+		Assert.Equal(0, Constants.no_of_zombies);
+	}
+
+	// Drags from the bow (-8,-2) as the player aims: the same flat shot every level 44-48 is laid out for.
+	static void Shoot()
+	{
+		Vector2 bow = Scene.LevelScreenPoint(new Vector3(-8f, -2f, -5f));
+		Scene.Drag(bow, bow + new Vector2(-100f, -36f), 0.5f);
+	}
+
+	static int Count(string name)
+	{
+		return Object.FindObjectsOfType(typeof(Transform)).Count(t => t.name == name || t.name == name + "(Clone)");
+	}
+
+	// Job 6, where a type's rule differs: the drill bores through the wooden box into the zombie
+	// behind it (level 44); the triple shot's second press splits it into three arrows that take
+	// three zombies at three heights (46); the magnet turns a normal arrow back, while the laser
+	// passes it and goes through both zombies behind it (48).
+	[Fact]
+	public void DrillBoresWood_TripleShotSplitsInThree_MagnetTurnsArrowBack()
+	{
+		Play("44");
+		Shoot();
+		Engine.Run(1.5f);
+		Assert.Equal(0, Count("WoodenBox"));
+		Assert.Equal(1, Count("WoodBlastParticle"));
+		Assert.Equal(0, Constants.no_of_zombies);
+
+		Play("46");
+		Shoot();
+		Engine.Run(0.15f);
+		Scene.Tap(new Vector2(480f, 500f));
+		Assert.Equal(3, Count("TrippleArrows"));
+		Engine.Run(1.5f);
+		Assert.Equal(0, Constants.no_of_zombies);
+
+		Play("48");
+		Shoot();
+		Engine.Run(0.6f);
+		ArrowScript normal = (ArrowScript)Object.FindObjectsOfType(typeof(ArrowScript)).First(a => ((ArrowScript)a).tag == "NormalArrow" && ((ArrowScript)a).rigidbody.velocity != Vector3.zero);
+		Engine.Run(0.6f);
+		Assert.True(normal.rigidbody.velocity.x < -5f, "vx " + normal.rigidbody.velocity.x);
+		Assert.Equal(2, Constants.no_of_zombies);
+		Shoot();
+		Engine.Run(1.2f);
+		Assert.Equal(0, Constants.no_of_zombies);
+	}
+
+	// Job 7: on balloon level 6 (normal and triple-shot arrows in the bag), tapping the second
+	// bag slot makes the triple shot the current arrow.
+	[Fact]
+	public void TappingABagSlotMakesItsTypeCurrent()
+	{
+		Play("6");
+		Assert.Equal("NormalArrow", ReadFullLevel.CurrentArrow);
+		TapHud("ArrowContainer/ArrowBag2");
+		Assert.Equal("TrippleShotArrow", ReadFullLevel.CurrentArrow);
+		Assert.Equal(1, ReadFullLevel.selectedArrowIndex);
+	}
+
+	// Job 8, free slot: a free arrow the wheel left pending (as a spin reward sets it) fills the
+	// free slot; tapping it puts that arrow on the bow and clears the pending reward.
+	[Fact]
+	public void FreeSlotLoadsThePendingFreeArrow()
+	{
+		Engine.Reset();
+		PlayerPrefs.DeleteAll();
+		foreach (string arrow in new[] { "TrippleShotArrow", "BounceArrow", "TapArrow", "NormalArrow" })
+			PlayerPrefs.SetInt("gd_arrow_" + arrow + "_status", 1);
+		PlayerPrefs.SetString("FreeArrow", "TrippleShotArrow");
+		Scene.Build();
+		Scene.Start("41");
+		Engine.Run(0.5f);
+		Scene.Rock();
+		string pending = PlayerPrefs.GetString("FreeArrow");
+		Assert.Contains("Arrow", pending);
+		Assert.True(Hud("FreeSlot").gameObject.activeSelf);
+
+		TapHud("FreeSlot");
+		Assert.False(Hud("FreeSlot").gameObject.activeSelf);
+		Assert.Equal(string.Empty, PlayerPrefs.GetString("FreeArrow"));
+		Assert.Contains(GameObject.Find("Bow").transform.FindChild("Back").Cast<Transform>(), t => t.tag == pending);
+	}
+
+	// Job 20: an arrow that hits the angel unicorn flying over level 49 gives the bow an extra
+	// arrow (+300, one more arrow in the bag, its slot shown).
+	[Fact]
+	public void ShootingTheAngelUnicornAddsAnArrow()
+	{
+		Play("49");
+		Transform unicorn = ((UnicornScript)Object.FindObjectOfType(typeof(UnicornScript))).transform;
+		while (unicorn.position.x < -2.7f)
+			Engine.Step();
+		Vector2 bow = Scene.LevelScreenPoint(new Vector3(-8f, -2f, -5f));
+		Scene.Drag(bow, bow + new Vector2(-100f, -90f), 0.5f);
+		Engine.Run(2f);
+		Assert.True(unicorn == null);
+		Assert.Equal(300, Constants.LevelScore);
+		Assert.Equal(2, Constants.total_no_of_arrows);
+		Assert.Equal(3, Constants.ArrowTags.Count);
+		Assert.True(Hud("ArrowContainer/ArrowBag3/Arrow3").gameObject.activeSelf);
+	}
+}

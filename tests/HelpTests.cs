@@ -1,0 +1,219 @@
+using System;
+using System.IO;
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+// Job 26 from the start: the help HelpManager opens on a help level, its demo, its OK button, and
+// the next step it names.
+public class HelpTests : IDisposable
+{
+	static readonly Vector2 LetsRock = new Vector2(800, 64);
+
+	readonly string oldPrefs = Engine.PrefsPath;
+	readonly string prefs = Path.Combine(Path.GetTempPath(), "helptests-" + Guid.NewGuid().ToString("N") + ".txt");
+
+	public HelpTests()
+	{
+		Engine.PrefsPath = prefs;
+		PlayerPrefs.DeleteAll();
+		Constants.energy = Constants.FULL_ENERGY;
+		Constants.CurrentCharacter = "Granny";
+	}
+
+	public void Dispose()
+	{
+		Engine.PrefsPath = oldPrefs;
+		File.Delete(prefs);
+	}
+
+	// Let's Rock on the level's boost screen; the intro runs and HelpManager pushes the help.
+	static GameObject PlayToHelp(string level)
+	{
+		Scene.Build();
+		Scene.Start(level);
+		Engine.Run(0.5f);
+		// From level 14 a shared spin waits on the boost screen: Let's Rock is on once it is spun
+		// (a free spin keeps it off: spin again).
+		Transform spin = Scene.BoostScreen.transform.FindChild("SpinObject");
+		Collider letsRock = Scene.BoostScreen.transform.FindChild("ExtraScreens/btn-letsrock").collider;
+		for (int i = 0; i < 5 && !letsRock.enabled; i++)
+		{
+			Tap(spin.FindChild("WoodenSpin/spin-top-part/btn-spin"));
+			Engine.Run(8f);
+		}
+		Scene.Tap(LetsRock);
+		Engine.Run(2f);
+		return Scene.TopScreen();
+	}
+
+	static void Tap(Transform button)
+	{
+		Vector3 p = UIManager.UIinstance.UICamera.WorldToScreenPoint(button.position);
+		Scene.Tap(new Vector2(p.x, p.y));
+	}
+
+	static void TapOk(GameObject help)
+	{
+		Tap(help.transform.FindChild("btn-helpok"));
+		Engine.Run(0.5f);
+	}
+
+	static int Count(string name)
+	{
+		return UnityEngine.Object.FindObjectsOfType<Transform>().Count(t => t.name.StartsWith(name));
+	}
+
+	// Level 3: the triple-shot picture help is shown and holds the bow; its demo kills both
+	// zombies; OK shows after 3 s and closes it; the level's instruction stage is then 1.
+	[Fact]
+	public void Level3_PictureHelpShownDemoRunsOkClosesIt()
+	{
+		GameObject help = PlayToHelp("3");
+		Assert.Equal("HelpDialog-2", help.name);
+		Assert.True(HelpManager.isPictureHelp && HelpManager.isShowingHelp);
+		Assert.Equal("Inst_3_1", help.transform.FindChild("Text/txt-message").GetComponent<LocaleText>().textId);
+		Assert.False(help.transform.FindChild("btn-helpok").gameObject.activeSelf);
+
+		Engine.Run(3f);
+		Assert.True(help.transform.FindChild("btn-helpok").gameObject.activeSelf);
+		Assert.False(help.transform.FindChild("Zombie1").gameObject.activeSelf);
+		Assert.Equal(2, Count("HelpScreenZombie"));
+
+		TapOk(help);
+		Assert.True(help == null);
+		Assert.Null(Scene.TopScreen());
+		Assert.False(HelpManager.isPictureHelp || HelpManager.isShowingHelp);
+		Assert.Equal(1, PlayerPrefs.GetInt("LevelInstruction"));
+		Assert.Equal(-5.1f, TrajectorySimulation.trajectoryZpos);
+	}
+
+	// Level 12 (balloon): the same screen holds back the balloon zombies; its close starts them.
+	[Fact]
+	public void Level12_ClosingTheHelpStartsTheBalloonZombies()
+	{
+		GameObject help = PlayToHelp("12");
+		Assert.Equal("HelpDialog-2", help.name);
+		Engine.Run(4f);
+		Assert.Empty(GameObject.FindGameObjectsWithTag("FlyingZombie"));
+
+		TapOk(help);
+		Engine.Run(2f);
+		Assert.NotEmpty(GameObject.FindGameObjectsWithTag("FlyingZombie"));
+	}
+
+	// Level 27: the homing missile of the demo reaches the zombie, which becomes a corpse; closing
+	// the screen opens the next help it names, the hint at the HUD's missile button.
+	[Fact]
+	public void Level27_MissileDemoKillsAndOkLeadsToTheMissileButtonHint()
+	{
+		GameObject help = PlayToHelp("27");
+		Assert.Equal("HelpDialog-5", help.name);
+		Engine.Run(3.5f);
+		Assert.False(help.transform.FindChild("Zombie").gameObject.activeSelf);
+		Assert.False(help.transform.FindChild("HomingMissile").gameObject.activeSelf);
+
+		TapOk(help);
+		Assert.True(help == null);
+		GameObject hint = Scene.TopScreen();
+		Assert.Equal("HelpInstruction", hint.name);
+		Assert.Equal("Inst_27_2", hint.transform.FindChild("txt-message").GetComponent<LocaleText>().textId);
+		Assert.True(HelpManager.isShowingHelp);
+	}
+
+	// Level 55: the angel unicorn of the level waits while the help is up; its close sends it
+	// across the screen.
+	[Fact]
+	public void Level55_ClosingTheHelpSendsTheAngelUnicorn()
+	{
+		GameObject help = PlayToHelp("55");
+		Assert.Equal("HelpDialog-10", help.name);
+		Transform body = UnityEngine.Object.FindObjectOfType<UnicornScript>().transform.parent;
+		Engine.Run(3.5f);
+		Assert.Equal(0f, body.position.x);
+
+		TapOk(help);
+		float x = body.position.x;
+		Engine.Run(2f);
+		Assert.True(x < -5f && body.position.x > x, x + " then " + body.position.x);
+	}
+
+	// s_HelpZombieScript on the missile screen's zombie: a drill arrow passes; any other arrow
+	// turns it into a corpse holding the arrow, which the screen removes 2 s later.
+	[Fact]
+	public void HelpZombie_ArrowMakesACorpseDrillArrowPasses()
+	{
+		Scene.Build();
+		GameObject help = (GameObject)UnityEngine.Object.Instantiate(Resources.Load("Help/HelpDialog-5"));
+		Engine.Step();
+		Transform zombie = help.transform.FindChild("Zombie");
+
+		GameObject drill = Arrow("DrillArrow", zombie.position);
+		Engine.Step();
+		Assert.True(zombie.gameObject.activeSelf);
+		UnityEngine.Object.Destroy(drill);
+		Engine.Step();
+
+		GameObject arrow = Arrow("NormalArrow", zombie.position);
+		Engine.Step();
+		Assert.False(zombie.gameObject.activeSelf);
+		Transform corpse = arrow.transform.parent;
+		Assert.StartsWith("HelpScreenZombie", corpse.name);
+		Assert.Same(help.transform, corpse.parent);
+		Engine.Run(2.1f);
+		Assert.True(corpse == null);
+	}
+
+	static GameObject Arrow(string tag, Vector3 at)
+	{
+		GameObject arrow = new GameObject(tag);
+		arrow.tag = tag;
+		arrow.transform.position = at;
+		arrow.AddComponent<Rigidbody>().isKinematic = true;
+		arrow.AddComponent<BoxCollider>().size = new Vector3(0.2f, 0.8f, 0.5f);
+		return arrow;
+	}
+
+	// Level 2: a dialogue help (DialogueManager) instead of a picture: it pauses play and points at
+	// the zombie count; its tap-to-continue (a tap through the Main Camera) hides it and play resumes.
+	[Fact]
+	public void Level2_DialoguePausesPlayTapToContinueResumes()
+	{
+		GameObject dialog = PlayToHelp("2");
+		Assert.Equal("HelpInstruction", dialog.name);
+		Assert.Equal("Inst_2_1", dialog.transform.FindChild("txt-message").GetComponent<LocaleText>().textId);
+		Assert.Equal(0f, Time.timeScale);
+		Assert.True(HelpManager.isShowingHelp);
+
+		// The lower edge of the button: its middle row is behind the HUD's arrow bags.
+		Transform button = dialog.transform.FindChild("btn-taptocontinue");
+		Vector3 p = Camera.main.WorldToScreenPoint(button.position - new Vector3(0f, 0.35f * dialog.transform.localScale.y, 0f));
+		Scene.Tap(new Vector2(p.x, p.y));
+		Engine.Run(0.5f);
+		Assert.False(dialog.activeSelf);
+		Assert.Equal(1f, Time.timeScale);
+		Assert.False(HelpManager.isShowingHelp);
+		Assert.True(Constants.isPinchZoomAvailable && Constants.isDragAvailable);
+	}
+
+	// Level 20: after the laser help, the player's laser shot with four arrows left opens the
+	// poison help 2 s later, with the bow held at 305 degrees.
+	[Fact]
+	public void Level20_LaserShotOpensThePoisonHelp()
+	{
+		GameObject laser = PlayToHelp("20");
+		Assert.Equal("HelpDialog-3", laser.name);
+		Engine.Run(3.5f);
+		TapOk(laser);
+		Assert.Null(Scene.TopScreen());
+
+		Scene.Drag(new Vector2(160, 240), new Vector2(46, 203));
+		Assert.Equal(4, Constants.total_no_of_arrows);
+		Engine.Run(2.5f);
+		GameObject poison = Scene.TopScreen();
+		Assert.Equal("HelpDialog-6", poison.name);
+		Assert.Equal(2, PlayerPrefs.GetInt("LevelInstruction"));
+		Assert.True(HelpManager.isFixBowAngle);
+		Assert.Equal(305f, GameObject.Find("Bow").transform.eulerAngles.z, 1);
+	}
+}

@@ -1,0 +1,228 @@
+using System;
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+/// <summary>
+/// The four other modes (issue 8, jobs 11 to 14), each played from the boost screen of its level.
+/// </summary>
+public class ModesTests
+{
+	static Vector2 OnUI(Transform t)
+	{
+		Vector3 p = UIManager.UIinstance.UICamera.WorldToScreenPoint(t.position);
+		return new Vector2(p.x, p.y);
+	}
+
+	static Vector2 OnMain(Vector3 world)
+	{
+		Vector3 p = Camera.main.WorldToScreenPoint(world);
+		return new Vector2(p.x, p.y);
+	}
+
+	// The level from the boost screen: Let's Rock, then the intro.
+	static void Play(string level)
+	{
+		Engine.Reset();
+		PlayerPrefs.DeleteAll();
+		Scene.Build();
+		GameObject boost = Scene.Start(level);
+		Engine.Run(0.5f);
+		Scene.Tap(OnUI(boost.transform.FindChild("ExtraScreens/btn-letsrock")));
+		Engine.Run(4f);
+	}
+
+	// Draws the bow away from the target and lets go: the launch angle whose flight (a normal
+	// arrow: 12 cos, 14 sin, gravity) passes nearest the target, led by the target's velocity.
+	static void ShootAt(Transform bow, Transform target, Vector3 targetVelocity, Vector3 bowVelocity = default(Vector3))
+	{
+		Vector3 from = bow.FindChild("Back").position + bowVelocity * (0.2f + 2f / 60f);
+		float best = float.MaxValue, bestAngle = 90f;
+		for (float a = 1f; a < 180f; a += 0.25f)
+		{
+			float r = a * Mathf.Deg2Rad;
+			Vector3 v = new Vector3(12f * Mathf.Cos(r), 14f * Mathf.Sin(r), 0f), p = from;
+			for (float t = 0f; t < 3f; t += 1f / 60f)
+			{
+				v += Physics.gravity / 60f;
+				p += v / 60f;
+				Vector3 at = target.position + targetVelocity * t;
+				float d = new Vector2(p.x - at.x, p.y - at.y).magnitude;
+				if (d < best) { best = d; bestAngle = a; }
+			}
+		}
+		float rad = bestAngle * Mathf.Deg2Rad;
+		Vector3 pull = bow.position - new Vector3(Mathf.Cos(rad), Mathf.Sin(rad), 0f) * 2f;
+		Scene.Drag(OnMain(bow.position), OnMain(pull), 0.2f);
+	}
+
+	static GameObject Top()
+	{
+		return UIManager.UIinstance.FlowStack.Peek();
+	}
+
+	// Job 11, level 6 (BalloonModeLevel-Setup: 2 rising, 1 parachute, 1 bomb, kill 1): its two
+	// help dialogs are closed as the player does (tap to continue, then the slow-down power it
+	// points at); the flyers come in from the setup's types; one is shot; the level ends when
+	// killed plus escaped reaches the total, completed since the one kill asked for was made.
+	[Fact]
+	public void Job11_BalloonWavesEndWhenKilledPlusEscapedReachTheTotal()
+	{
+		Play("6");
+		Assert.Equal(5, Constants.GameMode);
+		Assert.Equal(3, Constants.LevelTotalZombies);
+		Assert.Equal(8, Constants.total_no_of_arrows);
+		GameObject help = Top();
+		Assert.Equal("HelpInstruction", help.name);
+		Scene.Tap(OnMain(help.transform.FindChild("btn-taptocontinue").position));
+		Engine.Run(9f);
+		Assert.Equal("HelpPowerInstruction", Top().name);
+		Assert.Equal(0f, Time.timeScale);
+		Scene.Tap(OnUI(GameObject.Find("GamePlayHUD").transform.FindChild("PowerContainer/InGamePowerArrows/SlowDown/Power-Bg-Box")));
+		Engine.Step();
+		Assert.Equal(1f, Time.timeScale);
+		Assert.True(Constants.isSlowDownBalloonPowerActive);
+
+		Transform bow = GameObject.Find("Bow").transform;
+		int kills = 0;
+		for (int tries = 0; tries < 40 && kills == 0; tries++)
+		{
+			GameObject flyer = GameObject.FindGameObjectsWithTag("FlyingZombie").FirstOrDefault(f => f.name == "FlyingZombie" && f.transform.FindChild("HangingZombie") && f.transform.position.y > -5f && f.transform.position.y < 2f);
+			if (flyer == null) { Engine.Run(0.5f); continue; }
+			Transform chest = flyer.transform.FindChild("HangingZombie/Chest");
+			Vector3 before = chest.position;
+			Engine.Step();
+			ShootAt(bow, chest, (chest.position - before) * 60f);
+			Engine.Run(2f);
+			kills = ReadFullLevel.totalKilledZombie;
+		}
+		Assert.Equal(1, kills);
+		Assert.Equal(0, Constants.no_of_zombies);
+
+		for (int i = 0; i < 120 && !Constants.isLevelCompleted && !Constants.isLevelFailed; i++)
+			Engine.Run(0.5f);
+		Assert.Equal(ReadFullLevel.LevelTotalZombies, ReadFullLevel.totalKilledZombie + ReadFullLevel.screenOutZombie);
+		Assert.True(Constants.isLevelCompleted);
+	}
+
+	// Job 12, level 29 (AngelModeLevel-Setup: 2 walkers, 1 parachute, path from x 12 to the boy
+	// at x -5): the start reads the data and the layout; walkers come in on the path and a
+	// parachute lands at y -2 and walks on; when the first walker starts its last leg the help
+	// points at the shield, and tapping it shields the boy, whose cloud kills that walker; the
+	// walker that reaches the boy then beats him (see the note at the end).
+	[Fact]
+	public void Job12_AngelZombiesWalkToTheBoyParachuteLandsShieldKills()
+	{
+		Engine.Reset();
+		PlayerPrefs.DeleteAll();
+		Scene.Build();
+		Scene.Start("29");
+		Engine.Run(0.5f);
+		Scene.Rock();
+		Assert.Equal(4, Constants.GameMode);
+		Assert.Equal(8, Constants.total_no_of_arrows);
+		Assert.Equal(3, Constants.no_of_zombies);
+		Transform boy = GameObject.Find("InnocentBoy").transform;
+
+		Engine.Run(1f);
+		Assert.Equal(3, ReadFullLevel.LevelTotalZombies);
+		GameObject walker = GameObject.Find("ZombieWithoutRagdoll");
+		Assert.True(walker.transform.position.x < 12f);
+		for (int i = 0; i < 60 && Time.timeScale > 0f; i++)
+			Engine.Run(0.25f);
+		Assert.True(walker.transform.position.x < 6f);
+		Assert.Equal("HelpPowerInstruction", Top().name);
+		Transform sb = GameObject.Find("GamePlayHUD").transform.FindChild("PowerContainer/InGamePowerArrows/Shield/Power-Bg-Box");
+		Scene.Tap(OnUI(sb));
+		Engine.Step();
+		Assert.Equal(1f, Time.timeScale);
+		Assert.Contains(boy.Cast<Transform>(), t => t.GetComponent<InnocentBoyShieldAnimation>() != null);
+		Engine.Run(6f);
+		Assert.True(walker == null);
+
+		bool landed = false;
+		for (int i = 0; i < 80 && !landed; i++)
+		{
+			Engine.Run(0.25f);
+			landed = ReadFullLevel.ZombieType2 == 0 && GameObject.FindGameObjectsWithTag("FlyingZombie").Length == 0;
+		}
+		Assert.True(landed);
+
+		// The rest (the next walker beats the boy, the level fails) waits on the engine stand-in:
+		// a kinematic body moved by its transform reports no velocity, so InnocentBoyScript's
+		// relativeVelocity test never passes (REQUESTS.md).
+	}
+
+	// Job 13, level 35 (BottomToTopModeLevel-Setup: 6 normal arrows, kill 2; two screens): its
+	// help is closed as the player does; the bow rides the camera up 16 units, then rises off the
+	// screen on its own; with zombies left the level fails.
+	[Fact]
+	public void Job13_BottomToTopBowRidesTheCameraThenFailsOffScreen()
+	{
+		Engine.Reset();
+		PlayerPrefs.DeleteAll();
+		Scene.Build();
+		Scene.Start("35");
+		Engine.Run(0.5f);
+		Scene.Rock();
+		Assert.Equal(3, Constants.GameMode);
+		Assert.Equal(2, Constants.no_of_zombies);
+		GameObject help = Top();
+		Assert.Equal("HelpInstruction", help.name);
+		Scene.Tap(OnMain(help.transform.FindChild("btn-taptocontinue").position));
+		Engine.Run(5f);
+		Transform bow = GameObject.Find("Bow").transform;
+		Assert.Equal("Main Camera", bow.parent.name);
+		Assert.True(Camera.main.transform.position.y > 4f);
+		Engine.Run(12f);
+		Assert.Equal(16f, Camera.main.transform.position.y, 1);
+		Assert.Equal("GamePlayRootObject", bow.parent.name);
+		for (int i = 0; i < 100 && !Constants.isLevelFailed; i++)
+			Engine.Run(0.5f);
+		Assert.True(Constants.isLevelFailed);
+		Assert.Equal(2, Constants.no_of_zombies);
+	}
+
+	// Job 14, level 17 (ShipModeLevel-Setup: 6 normal arrows, speed 4, kill 2): its dialog's OK
+	// (shown after 3 s) closes it and sets the ship off; the ship's anchor takes the bow, the
+	// camera follows the ship along its path; a zombie shot from the moving bow is counted; at the
+	// path's end, with a zombie left, the level fails.
+	[Fact]
+	public void Job14_ShipSailsItsPathKillsCountedFailsAtTheEnd()
+	{
+		Engine.Reset();
+		PlayerPrefs.DeleteAll();
+		Scene.Build();
+		Scene.Start("17");
+		Engine.Run(0.5f);
+		Scene.Rock();
+		Assert.Equal(2, Constants.GameMode);
+		Assert.Equal("HelpDialog-8", Top().name);
+		Engine.Run(3f);
+		Scene.Tap(OnUI(Top().transform.FindChild("btn-helpok")));
+		Engine.Run(0.5f);
+		Transform ship = GameObject.Find("ZombieShip").transform;
+		Transform bow = GameObject.Find("Bow").transform;
+		Assert.True(ReadFullLevel.isBowAttached);
+		Assert.Equal("Anchor", bow.parent.name);
+
+		Transform target = GameObject.FindObjectsOfType(typeof(ZombieScript)).Cast<ZombieScript>().Select(z => z.transform).OrderBy(z => z.position.x).First();
+		for (int i = 0; i < 40 && target.position.x - bow.position.x > 7f; i++)
+			Engine.Run(0.25f);
+		for (int shot = 0; shot < 4 && ReadFullLevel.totalKilledZombie == 0; shot++)
+		{
+			Vector3 before = bow.position;
+			Engine.Step();
+			ShootAt(bow, target.FindChild("Chest"), Vector3.zero, (bow.position - before) * 60f);
+			Engine.Run(1.5f);
+		}
+		Assert.Equal(1, ReadFullLevel.totalKilledZombie);
+		Assert.Equal(1, Constants.no_of_zombies);
+		Assert.True(ship.position.x > -16f);
+
+		for (int i = 0; i < 120 && !Constants.isLevelFailed; i++)
+			Engine.Run(0.5f);
+		Assert.True(Constants.isLevelFailed);
+		Assert.True(ship.position.x > 36f);
+	}
+}

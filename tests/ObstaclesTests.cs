@@ -1,0 +1,260 @@
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+/// <summary>
+/// Jobs 19 (the obstacles) and 27 (score popup, bonus banner), played from the start on the
+/// obstacle levels 70 to 74 (src/Resources/XML/NormalMode).
+/// </summary>
+public class ObstaclesTests
+{
+	// The boost screen's buttons, in screen pixels: the wooden wheel's spin, and Let's Rock.
+	static readonly Vector2 spinButton = new Vector2(384, 339), letsRock = new Vector2(800, 64);
+
+	// From level 14 a free spin must be used before Let's Rock; a "Free..." segment asks for one
+	// more (the wheel's order is shuffled unseeded, SpinManager.ShuffleGenericList), so spin again
+	// until the level starts. Then the intro (the camera zooms out to size 8.2 at (0,0)).
+	static void StartLevel(string level, float intro = 5f)
+	{
+		Engine.Reset();
+		PlayerPrefs.DeleteAll();
+		Scene.Build();
+		Scene.Start(level);
+		Engine.Run(0.5f);
+		for (int i = 0; i < 6 && Scene.BoostScreen.activeSelf; i++)
+		{
+			Scene.Tap(spinButton);
+			Engine.Run(6f);
+			Scene.Tap(letsRock);
+			Engine.Run(1f);
+		}
+		Assert.True(Constants.isPlayingGame);
+		Engine.Run(intro);
+	}
+
+	// Steps until the condition holds (at most the seconds given); false if it never did.
+	static bool RunUntil(System.Func<bool> done, float seconds = 5f)
+	{
+		for (int i = 0; i < seconds * 60f; i++)
+		{
+			if (done())
+				return true;
+			Engine.Step();
+		}
+		return done();
+	}
+
+	static Vector2 OnScreen(Vector3 world)
+	{
+		Vector3 p = Camera.main.WorldToScreenPoint(world);
+		return new Vector2(p.x, p.y);
+	}
+
+	// Draws the bow back to the left of it and lets go: a flat shot to the right at 12 units/s.
+	static void ShootFlat()
+	{
+		Vector3 bow = GameObject.Find("Bow").transform.position;
+		Scene.Drag(OnScreen(bow), OnScreen(bow + new Vector3(-2.5f, 0f, 0f)));
+	}
+
+	static GameObject[] Zombies()
+	{
+		return Object.FindObjectsOfType<ZombieScript>().Select(z => z.gameObject).ToArray();
+	}
+
+	// Job 19 from the start (level 70): an arrow hits the blast box (777); the spark burns along
+	// the fuse's Bezier path to the dynamite at its end; that blast (radius 3) kills the zombie
+	// beside it but not the one 5 units off, and sets off the Dynamite 2.5 units away, whose blast
+	// kills the far one 0.2 s later; the level is won.
+	[Fact]
+	public void BlastBoxBurnsItsFuseThenBlastsAndSetsOffTheDynamite()
+	{
+		StartLevel("70");
+		Transform box = GameObject.Find("BlastBox").transform;
+		// The fuse's texture is tiled at half its vertex count.
+		Material fuse = box.GetComponent<LineRenderer>().material;
+		float fuseTiles = fuse.mainTextureScale.x;
+		Assert.True(fuseTiles > 5f);
+		GameObject[] zombies = Zombies().OrderBy(z => z.transform.position.x).ToArray();
+		GameObject near = zombies[0], far = zombies[1];
+
+		ShootFlat();
+		Assert.True(RunUntil(() => Constants.LevelScore > 0, 1f));
+		Assert.Equal(777, Constants.LevelScore);
+		Transform spark = box.FindChild("Spark");
+		Assert.True(spark.gameObject.activeSelf);
+
+		// The spark follows the fuse from the box towards the dynamite and the line shrinks behind it.
+		Engine.Run(0.3f);
+		Assert.True(spark.position.x > box.position.x + 1f);
+		Assert.True(fuse.mainTextureScale.x < fuseTiles);
+
+		Vector3 dynamiteEnd = GameObject.Find("BlastBoxDynamite").transform.position;
+		Assert.True(RunUntil(() => GameObject.Find("BlastBoxExplosion(Clone)") != null));
+		Assert.Equal(dynamiteEnd, GameObject.Find("BlastBoxExplosion(Clone)").transform.position);
+		Engine.Step();
+		Assert.True(GameObject.Find("BlastBoxDynamite") == null);
+		Assert.True(spark == null);
+		Assert.True(near == null);
+		Assert.False(far == null);
+
+		Assert.True(RunUntil(() => GameObject.Find("DynamiteExplosion(Clone)") != null, 1f));
+		Assert.True(GameObject.Find("Dynamite") == null);
+		Engine.Step();
+		Assert.True(far == null);
+		Engine.Run(4f);
+		Assert.True(Constants.isLevelCompleted);
+	}
+
+	// Job 27: each score (ReadFullLevel.UpdateScore) pops up its points where it was made, for a
+	// second of real time; the bonus banner (the last zombie gone with arrows left, in the modes
+	// that count "left/total") slides in to the middle, out to the other side, and is removed.
+	[Fact]
+	public void ScorePopupAndBonusBannerAreShownThenRemoved()
+	{
+		StartLevel("70");
+		ShootFlat();
+		Assert.True(RunUntil(() => Constants.LevelScore > 0, 1f));
+		GameObject popup = GameObject.Find("ScoreAnimation(Clone)");
+		Assert.Equal("777", popup.transform.GetChild(0).GetComponent<tk2dTextMesh>().text);
+		Assert.True(Vector3.Distance(popup.transform.position, GameObject.Find("BlastBox").transform.position) < 1f);
+		Engine.Run(0.9f);
+		Assert.False(popup == null);
+		Engine.Run(0.2f);
+		Assert.True(popup == null);
+
+		Constants.GameMode = 5;
+		Constants.no_of_zombies = 0;
+		ReadFullLevel.UpdateTargetText();
+		ReadFullLevel.UpdateTargetText();
+		GameObject[] banners = Object.FindObjectsOfType<s_BonusAnimation>().Select(b => b.gameObject).ToArray();
+		Assert.Single(banners);
+		GameObject banner = banners[0];
+		Engine.Run(1f);
+		Assert.True(Mathf.Abs(banner.transform.position.x) < 0.1f);
+		Engine.Run(1.1f);
+		Assert.True(banner.transform.position.x < -9.9f);
+		Engine.Run(2.5f);
+		Assert.True(banner == null);
+	}
+
+	// The red bomb: touching a zombie it blows up at once (545) and kills it; hit by an arrow
+	// (555) it counts 3, 2, 1 in its label, then blows up, killing the zombie behind the wall.
+	[Fact]
+	public void RedBombBlowsAtOnceOnAZombieElseAfterItsCountdown()
+	{
+		StartLevel("71");
+		Assert.Single(Zombies());
+		Assert.Single(Object.FindObjectsOfType<RedBombScript>());
+		GameObject zombie = Zombies()[0];
+		RedBombScript bomb = Object.FindObjectOfType<RedBombScript>();
+		TextMesh timer = bomb.transform.GetChild(0).GetComponent<TextMesh>();
+		int score = Constants.LevelScore;
+
+		ShootFlat();
+		Assert.True(RunUntil(() => timer.text == "3", 1f));
+		Assert.True(Constants.LevelScore - score == 555);
+		Engine.Run(1.05f);
+		Assert.Equal("2", timer.text);
+		Engine.Run(1f);
+		Assert.Equal("1", timer.text);
+		Assert.False(zombie == null);
+		Assert.True(RunUntil(() => GameObject.Find("RedBombExplosion(Clone)") != null, 1.1f));
+		Engine.Step();
+		Assert.True(bomb == null);
+		Assert.True(zombie == null);
+	}
+
+	// The eye switch: an arrow leaving it opens every door (its arms swing 135 degrees over 2 s,
+	// 333 points); the next one closes them. A glass pane shatters when an arrow goes into it.
+	[Fact]
+	public void EyeSwitchTogglesTheDoorsAndAnArrowShattersGlass()
+	{
+		StartLevel("72");
+		Transform arm = GameObject.FindGameObjectsWithTag("Door")[0].transform.FindChild("DoorUpShoulder");
+
+		ShootFlat();
+		Assert.True(RunUntil(() => Constants.LevelScore > 0, 1f));
+		Assert.Equal(333, Constants.LevelScore);
+		Assert.True(EyeScript.isDoorOpen);
+		Engine.Run(2.5f);
+		Assert.Equal(135f, arm.localEulerAngles.z, 1);
+
+		ShootFlat();
+		Assert.True(RunUntil(() => !EyeScript.isDoorOpen, 1f));
+		Engine.Run(2.5f);
+		Assert.True(Mathf.DeltaAngle(0f, arm.localEulerAngles.z) < 1f);
+
+		GameObject glass = GameObject.Find("Glass");
+		int score = Constants.LevelScore;
+		Vector3 bow = GameObject.Find("Bow").transform.position;
+		Scene.Drag(OnScreen(bow), OnScreen(bow + new Vector3(-2.5f, -2.5f, 0f)));
+		Assert.True(RunUntil(() => glass == null, 1f));
+		Assert.InRange(Constants.LevelScore - score, 50, 74);
+		Assert.NotNull(GameObject.Find("GlassBreak(Clone)"));
+	}
+
+	// What moves bodies, each by its own rule, on bodies falling at the level's start: the
+	// spring pad throws a box back up (5 units/s, 97 points) and squashes; the fan's wind holds a
+	// box up; the conveyor belt carries a ball at 1 unit/s; the trampoline throws a zombie up at
+	// twice its strength (4, its y rotation, which is then cleared). They start moving 0.3 s after
+	// Let's Rock, within StartLevel's last second.
+	[Fact]
+	public void SpringFanConveyorAndTrampolineMoveBodies()
+	{
+		StartLevel("73", 0f);
+		Assert.True(RunUntil(() => GameObject.Find("Trampoline") != null, 1f));
+		Rigidbody box = GameObject.Find("WoodenBox").rigidbody;
+		Transform metal = GameObject.Find("MetalBox").transform, ball = GameObject.Find("RollingBall").transform;
+		Transform trampoline = GameObject.Find("Trampoline").transform;
+		GameObject zombie = Zombies().OrderBy(z => Mathf.Abs(z.transform.position.x - trampoline.position.x)).First();
+		Transform springTop = GameObject.Find("Spring-Top").transform;
+
+		float zombieStart = -1.45f, zombieTop = zombieStart, boxUp = 0f, metalLowest = 10f, springLowest = 0f;
+		float ballStart = ball.position.x;
+		for (int i = 0; i < 90; i++)
+		{
+			Engine.Step();
+			if (zombie != null)
+				zombieTop = Mathf.Max(zombieTop, zombie.transform.position.y);
+			boxUp = Mathf.Max(boxUp, box.velocity.y);
+			metalLowest = Mathf.Min(metalLowest, metal.position.y);
+			springLowest = Mathf.Min(springLowest, springTop.localPosition.y);
+		}
+		// Thrown at 8 units/s from where the level puts it (y -1.45), it rises 8 * 8 / (2 * 9.81) = 3.26.
+		Assert.InRange(zombieTop - zombieStart, 3.1f, 3.4f);
+		Assert.Equal(0f, trampoline.eulerAngles.y);
+		Assert.True(boxUp > 4f && boxUp <= 5f);
+		Assert.True(Constants.LevelScore >= 97);
+		Assert.True(springLowest < -0.3f);
+		Assert.True(metalLowest > 0f);
+		Assert.Equal(1.5f, ball.position.x - ballStart, 1);
+	}
+
+	// An arrow hit on a prop scores the prop's points once: on the StoneCircle 83 (one popup),
+	// with the arrow's own 177 for hitting stone. The arrow goes on into the Moai, which opens its
+	// mouth and spits acid for 2 s (251).
+	[Fact]
+	public void ArrowHitOnAStoneScoresOnceThenTheMoaiSpitsAcid()
+	{
+		StartLevel("74");
+		MoaiScript moai = Object.FindObjectOfType<MoaiScript>();
+		ParticleSystem acid = moai.transform.FindChild("MoaiAcid").GetComponent<ParticleSystem>();
+		tk2dSpriteAnimator mouth = moai.GetComponent<tk2dSpriteAnimator>();
+
+		ShootFlat();
+		Assert.True(RunUntil(() => Constants.LevelScore > 0, 1f));
+		Assert.Equal(177 + 83, Constants.LevelScore);
+		GameObject[] popups = Object.FindObjectsOfType<tk2dTextMesh>().Where(t => t.transform.parent.name == "ScoreAnimation(Clone)").Select(t => t.gameObject).ToArray();
+		Assert.Single(popups);
+		Assert.Equal("83", popups[0].GetComponent<tk2dTextMesh>().text);
+
+		Assert.True(RunUntil(() => Constants.LevelScore > 260, 0.5f));
+		Assert.Equal(260 + 251, Constants.LevelScore);
+		Assert.True(acid.isPlaying);
+		Assert.True(mouth.IsPlaying("MoaiAnimation1"));
+		Engine.Run(2.05f);
+		Assert.False(acid.isPlaying);
+		Assert.True(mouth.IsPlaying("MoaiAnimation2"));
+	}
+}

@@ -1,0 +1,225 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using UnityEngine;
+using Xunit;
+
+// Jobs 15 to 18 from the start: a shipped level (50 to 69) opened from its boost screen (one
+// wooden spin, then Let's Rock), the player's drag on the bow. After the intro the Main Camera
+// is at (0,0) with size 8.2; the bow of these levels is at (-5,-2). A shot at 12.5 degrees
+// lands about x 1.5 to 2 at the bow's height.
+public class ZombiesTests : IDisposable
+{
+	readonly string oldPrefs = Engine.PrefsPath;
+	readonly string prefs = Path.Combine(Path.GetTempPath(), "zombiestests-" + Guid.NewGuid().ToString("N") + ".txt");
+
+	public ZombiesTests()
+	{
+		Engine.PrefsPath = prefs;
+		PlayerPrefs.DeleteAll();
+		Constants.energy = Constants.FULL_ENERGY;
+		Constants.CurrentCharacter = "Granny";
+		Constants.gold = Constants.note = 0;
+		DailyChallanges_Manager.mlist_Daily_Challange = null;
+	}
+
+	public void Dispose()
+	{
+		DailyChallanges_Manager.mlist_Daily_Challange = null;
+		Engine.PrefsPath = oldPrefs;
+		File.Delete(prefs);
+	}
+
+	// Job 16: level 54's zombies idle, tease and patrol. X tilt 3 walks 3 units right and back
+	// (the walking clip), 357 walks 3 left; the plain one breathes then dances; Tarzan jumps and
+	// shakes the camera and the bow; the ancient king raises his shield.
+	[Fact]
+	public void Job16_ZombiesPatrolTeaseAndShake()
+	{
+		Play("54");
+		ZombieScript right = Zombies().Find(z => z.transform.position.y < 0f && z.transform.position.x < 3f);
+		ZombieScript left = Zombies().Find(z => z.transform.position.y < 0f && z.transform.position.x >= 3f);
+		ZombieScript idle = Zombies().Find(z => z.name == "ZombieWithoutRagdoll" && z.transform.position.y > 0f);
+		ZombieScript king = Zombie("AncientKingZombieWithoutRagdoll");
+		float maxX = right.transform.position.x, minX = left.transform.position.x;
+		bool shook = false, shield = false;
+		HashSet<string> idleClips = new HashSet<string>();
+		for (int frame = 0; frame < 12 * 60; frame++)
+		{
+			Engine.Step();
+			maxX = Mathf.Max(maxX, right.transform.position.x);
+			minX = Mathf.Min(minX, left.transform.position.x);
+			shook |= GamePlayCameraScript.isShakeCameraPosition;
+			shield |= king.transform.FindChild("AncientKingShieldEffect(Clone)") != null;
+			tk2dSpriteAnimationClip clip = idle.transform.FindChild("ZombieAnimations").GetComponent<tk2dSpriteAnimator>().CurrentClip;
+			if (clip != null)
+				idleClips.Add(clip.name);
+		}
+
+		Assert.Equal("ZombieWalking", right.transform.FindChild("ZombieAnimations").GetComponent<tk2dSpriteAnimator>().CurrentClip.name);
+		Assert.InRange(maxX, 2.8f, 3.01f);
+		Assert.True(right.transform.position.x < maxX);
+		Assert.InRange(minX, 2.99f, 3.2f);
+		Assert.Contains("ZombieBreathing", idleClips);
+		Assert.Contains("ZombieDancing", idleClips);
+		Assert.True(shook);
+		Assert.True(shield);
+	}
+
+	// Job 17, bats: the tilted bat patrols 3 units right; an arrow into the other one scores 1250
+	// plus the arrow's bonus, leaves its puff and counts it off.
+	[Fact]
+	public void Job17_BatPatrolsAndDiesToAnArrow()
+	{
+		Play("56");
+		BatScript flying = Array.Find(UnityEngine.Object.FindObjectsOfType<BatScript>(), b => b.transform.position.y > 0f);
+		float minX = float.MaxValue, maxX = float.MinValue;
+		for (int frame = 0; frame < 8 * 60; frame++)
+		{
+			Engine.Step();
+			minX = Mathf.Min(minX, flying.transform.parent.position.x);
+			maxX = Mathf.Max(maxX, flying.transform.parent.position.x);
+		}
+		Assert.InRange(minX, 0.99f, 1.2f);
+		Assert.InRange(maxX, 3.8f, 4.01f);
+
+		Shoot(12.5f);
+		Engine.Run(1f);
+
+		Assert.Single(UnityEngine.Object.FindObjectsOfType<BatScript>());
+		Assert.Equal(1, Constants.no_of_zombies);
+		Assert.Equal(1750, Constants.LevelScore);
+		Assert.NotNull(GameObject.Find("BatParticle"));
+	}
+
+	// Job 18: an arrow through the rope cuts it (44 points); the hanging zombie is swapped for a
+	// standing one at its place, still to be killed, and the rope goes.
+	[Fact]
+	public void Job18_CutRopeDropsTheHangingZombie()
+	{
+		Play("57");
+		Vector3 hanging = GameObject.Find("HangingZombie").transform.position;
+		Shoot(12.5f);
+		Engine.Run(1f);
+
+		Assert.Equal(44, Constants.LevelScore);
+		Assert.Null(GameObject.Find("HangingZombie"));
+		Assert.Null(GameObject.Find("RopeParant"));
+		ZombieScript dropped = Zombie("ZombieWithoutRagdoll");
+		Assert.Equal(hanging.x, dropped.transform.position.x, 1);
+		Assert.Equal(1, Constants.no_of_zombies);
+	}
+
+	static Vector2 Screen(Camera camera, Vector3 world)
+	{
+		Vector3 p = camera.WorldToScreenPoint(world);
+		return new Vector2(p.x, p.y);
+	}
+
+	// From the level's boost screen: a spin of the wooden wheel (from level 14 Let's Rock waits
+	// for the spins; a free spin won asks for another), then Let's Rock and the intro.
+	static void Play(string level)
+	{
+		Scene.Build();
+		GameObject boost = Scene.Start(level);
+		Engine.Run(0.5f);
+		Camera ui = UIManager.UIinstance.UICamera;
+		Vector2 spin = Screen(ui, boost.transform.FindChild("SpinObject/WoodenSpin/spin-top-part/btn-spin").position);
+		Vector2 letsRock = Screen(ui, boost.transform.FindChild("ExtraScreens/btn-letsrock").position);
+		for (int i = 0; i < 4 && GameObject.Find("GamePlayRootObject") == null; i++)
+		{
+			if (!boost.transform.FindChild("ExtraScreens/btn-letsrock").collider.enabled)
+			{
+				Scene.Tap(spin);
+				Engine.Run(12f);
+			}
+			Scene.Tap(letsRock);
+			Engine.Run(4f);
+		}
+		Assert.NotNull(GameObject.Find("GamePlayRootObject"));
+	}
+
+	// Draws the bow away from where the arrow should go and lets go: a normal arrow leaves at
+	// (12 cos, 14 sin) of the launch angle (degrees above the +x axis).
+	static void Shoot(float degrees)
+	{
+		Transform bow = GameObject.Find("Bow").transform;
+		float rad = degrees * Mathf.Deg2Rad;
+		Vector3 pull = bow.position - new Vector3(Mathf.Cos(rad), Mathf.Sin(rad), 0f) * 1.2f;
+		Scene.Drag(Screen(Camera.main, bow.position), Screen(Camera.main, pull));
+	}
+
+	static List<ZombieScript> Zombies()
+	{
+		return new List<ZombieScript>(UnityEngine.Object.FindObjectsOfType<ZombieScript>());
+	}
+
+	static ZombieScript Zombie(string name)
+	{
+		return Zombies().Find(z => z.name == name);
+	}
+
+	// The score popups shown now (ReadFullLevel.UpdateScore's).
+	static List<string> ScorePopups()
+	{
+		List<string> texts = new List<string>();
+		foreach (tk2dTextMesh text in UnityEngine.Object.FindObjectsOfType<tk2dTextMesh>())
+			if (text.transform.parent != null && text.transform.parent.name.StartsWith("ScoreAnimation"))
+				texts.Add(text.text);
+		return texts;
+	}
+
+	// A daily challenge running on the given goal (slot 0 is the one the game counts).
+	static DailyChallange Challenge(int goal)
+	{
+		DailyChallange challenge = new DailyChallange(goal, 1, 0, 10, 1, "test", 1, 5);
+		DailyChallanges_Manager.mlist_Daily_Challange = new List<DailyChallange> { challenge };
+		return challenge;
+	}
+
+	// Job 15: a bomb arrow into the nearer zombie; its blast sphere (SpearCollisionScript's
+	// "Sphere") kills the one beside it: a burnt ragdoll, the blast score (600), counters,
+	// the any-kill achievement and the blast daily challenge; the level is won.
+	[Fact]
+	public void Job15_BlastSphereKillsTheZombieBesideTheHitOne()
+	{
+		Play("50");
+		DailyChallange blasts = Challenge((int)DailyChallengeModeType.ChallengeType_ZombieBlast);
+		Shoot(12.5f);
+		Engine.Run(1f);
+
+		Assert.Empty(Zombies());
+		Assert.Equal(0, Constants.no_of_zombies);
+		RagdollScript[] ragdolls = UnityEngine.Object.FindObjectsOfType<RagdollScript>();
+		Assert.Equal(2, ragdolls.Length);
+		RagdollScript burnt = Array.Find(ragdolls, r => r.transform.FindChild("ZombieFireParticle") != null);
+		Assert.True(burnt.transform.position.x > 3.2f && burnt.rigidbody.velocity.x > 0f);
+		Assert.Equal(1, blasts.totalCount);
+		Assert.Equal(2, PlayerPrefs.GetInt("ach_15"));
+		Engine.Run(3f);
+		Assert.Equal("completed", Scene.Result());
+	}
+
+	// Job 15, the named types: an arrow sets off the dynamite; the prisoner caught in its blast
+	// has no ragdoll but explodes, is counted (the prisoner challenge) and scores 1750; the
+	// ancient king beside him scores 2100; the level is won.
+	[Fact]
+	public void Job15_PrisonerExplodesAndTheKingDiesInTheBlast()
+	{
+		Play("53");
+		DailyChallange prisoners = Challenge((int)DailyChallengeModeType.ChallengeType_Prisoner);
+		Shoot(12.5f);
+		Engine.Run(0.5f);
+
+		Assert.Empty(Zombies());
+		Assert.Equal(0, Constants.no_of_zombies);
+		Assert.Single(UnityEngine.Object.FindObjectsOfType<RagdollScript>());
+		Assert.NotNull(GameObject.Find("PrisonZombieExplosion(Clone)"));
+		Assert.Equal(1, prisoners.totalCount);
+		List<string> popups = ScorePopups();
+		Assert.Contains("1750", popups);
+		Assert.Contains("2100", popups);
+		Engine.Run(3f);
+		Assert.Equal("completed", Scene.Result());
+	}
+}
