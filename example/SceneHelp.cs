@@ -1,4 +1,3 @@
-using System;
 using UnityEngine;
 
 /// <summary>
@@ -8,13 +7,14 @@ using UnityEngine;
 /// "Bow/Back/Arrow" (a kinematic body, no collider, so the demo shot touches nothing), "Text" with
 /// the message as child 0, "Arrow/txt-instruction" (the arrow's name), the zombies the demo kills
 /// (plain sprites: the kills are timed, not hit) and "btn-helpok" (hidden until the script shows it;
-/// a tap on it through the UI camera closes the screen). HelpDialog-1, -4 and -11 (levels 1, 40 and 9,
-/// other helpers' levels) are left to Resources' blank placeholders; level 17's HelpDialog-8 is the modes'
-/// part's (SceneModes.cs).
+/// a tap on it through the UI camera closes the screen). HelpDialog-4 (level 40, the arrows' part's
+/// level) is left to Resources' blank placeholder; level 17's HelpDialog-8 is the modes' part's
+/// (SceneModes.cs). Also the level objects of the help levels: level 55's angel unicorn and
+/// level 4's moving hand.
 /// </summary>
 public static partial class Scene
 {
-	static readonly bool helpAdded = true || AddBuilder(BuildHelp);
+	static readonly bool helpAdded = AddBuilder(BuildHelp);
 
 	// Where btn-helpok sits on every screen (local to the screen, which is at the origin).
 	public static readonly Vector3 HelpOkAt = new Vector3(6f, -3.5f, 0f);
@@ -22,6 +22,26 @@ public static partial class Scene
 	static void BuildHelp()
 	{
 		BuildHelpPoolEntries();
+
+		// Level 1: the normal arrow's kill, looped; its close opens the aim hint (HelpManager stage 1),
+		// whose guide dots are "Prefabs/HelpTrajectory".
+		GameObject normal = PictureHelp(1);
+		s_HelpLevel_1 normalHelp = normal.AddComponent<s_HelpLevel_1>();
+		normalHelp.Zombie = HelpZombie(normal, "Zombie", 3f, -1f);
+		Sprite(Child(normal.transform.FindChild("Bow").gameObject, "Hand", 0f, -1.5f, -0.1f)).gameObject.AddComponent<tk2dSpriteAnimator>();
+		// The dots run along the line's local -x (HelpManager turns it to 193 and 215 degrees: the
+		// shots of -165 and -145 degrees' aim, up to the right).
+		GameObject aim = Prefab("Prefabs/HelpTrajectory", 0, 0, 0);
+		Child(aim, "Back", 0.4f, 0.164f);
+		HelpTrajectoryLine(aim);
+
+		// Level 9: the saw arrow through a zombie, a wooden stick and a second zombie.
+		GameObject saw = PictureHelp(11);
+		s_HelpLevel_11 sawHelp = saw.AddComponent<s_HelpLevel_11>();
+		sawHelp.Zombie2 = HelpZombie(saw, "Zombie2", 0f, -1f);
+		sawHelp.WoodStick = HelpZombie(saw, "WoodStick", 1.5f, -1f);
+		sawHelp.WoodBox = HelpZombie(saw, "WoodBox", 1.5f, -2f);
+		sawHelp.Zombie1 = HelpZombie(saw, "Zombie1", 3f, -1f);
 
 		// Levels 3 and 12: the triple shot splits into Arrow-1..3 and kills two zombies.
 		GameObject triple = PictureHelp(2);
@@ -90,6 +110,13 @@ public static partial class Scene
 		unicornHelp.extraArrow = extra.transform;
 
 		BuildAngelUnicorn();
+
+		// "Prefabs/MovingHand" (level 4): a spinning hand an arrow scores on (MovingHandScript); its
+		// tilt in the level file would set a slide.
+		GameObject movingHand = Prefab("Prefabs/MovingHand", 0, 0, 0);
+		movingHand.AddComponent<MovingHandScript>();
+		Sprite(movingHand);
+		Box(movingHand, 0.8f, 0.8f, 1f);
 	}
 
 	/// <summary>
@@ -124,6 +151,11 @@ public static partial class Scene
 		foreach (string effect in new[] { "GhostDieParticle", "AngelUnicornDestroy" })
 			if (!PoolPrefabs.ContainsKey(effect))
 				Pool(effect);
+		// The saw demo (level 9) plays the wood blast's sound.
+		if (!PoolPrefabs.ContainsKey("WoodBlastParticle"))
+			Pool("WoodBlastParticle");
+		if (PoolPrefabs["WoodBlastParticle"].GetComponent<AudioSource>() == null)
+			Audio(PoolPrefabs["WoodBlastParticle"].gameObject);
 		// The demos' blasts and poison cloud ("ArrowDetonator", "PoisonSmoke") are the gameplay
 		// ones, made by the zombies' part (SceneZombies.cs).
 	}

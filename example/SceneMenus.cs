@@ -39,12 +39,35 @@ public static partial class Scene
 	/// <summary>
 	/// "Help/CharactersInfoPopup" (after the first win of level 9): the two locked heroes, DJ on the
 	/// left and Pot on the right, each tapped by its own collider, with its price button below it
-	/// (charPrice, holding the labels the purchase reads back).
+	/// (charPrice, holding the labels the purchase reads back). It is also level 9's last help
+	/// (s_HelpLevel_12, its music, its "btn-helpok" shown after 3 s): its two demos, DJ's bomb arrow and
+	/// Harry's saw arrow, take turns; its OK (or its close) completes the won level.
 	/// </summary>
 	static void BuildCharactersPopup()
 	{
 		GameObject popup = Prefab("Help/CharactersInfoPopup", 0, 0, -9.6f);
 		popup.AddComponent<s_CharacterSlot>();
+		Audio(popup);
+		s_HelpLevel_12 help = popup.AddComponent<s_HelpLevel_12>();
+		GameObject ok = Child(popup, "btn-helpok", HelpOkAt.x, HelpOkAt.y);
+		Box(ok, 1.5f, 0.8f);
+		Sprite(ok);
+		ok.SetActive(false);
+
+		GameObject blast = ArrowDemo(popup, "BlastArrowHelp", -4f);
+		s_BombArrowHelp bomb = blast.AddComponent<s_BombArrowHelp>();
+		bomb.Zombie1 = HelpZombie(blast, "Zombie1", 2f, -0.5f);
+		bomb.Zombie2 = HelpZombie(blast, "Zombie2", 2.6f, -0.5f);
+		help.BlastArrowHelp = blast;
+
+		GameObject cutter = ArrowDemo(popup, "ShapeCutterArrowHelp", 4f);
+		HelpShape(cutter, "Shape1");
+		HelpShape(cutter, "Shape2");
+		s_ShapeCutterArrowHelp saw = cutter.AddComponent<s_ShapeCutterArrowHelp>();
+		saw.Zombie1 = HelpZombie(cutter, "Zombie1", 1.5f, -0.5f);
+		saw.Zombie2 = HelpZombie(cutter, "Zombie2", 2.6f, -0.5f);
+		help.ShapeCutterArrowHelp = cutter;
+
 		GameObject info = Child(popup, "CharactersInfo");
 		foreach (string hero in new[] { "DJ", "Pot" })
 		{
@@ -62,6 +85,19 @@ public static partial class Scene
 			Text(Child(price, "txt-charprice"), "");
 			Text(Child(price, "txt-sku"), "");
 		}
+	}
+
+	// One of the popup's arrow demos, above the heroes: the demo bow "Bow/Back/Arrow" and the
+	// message as "Text"'s child 0 (no colliders: its kills are timed).
+	static GameObject ArrowDemo(GameObject popup, string name, float x)
+	{
+		GameObject demo = Child(popup, name, x, 2.5f, -0.05f);
+		GameObject back = Child(Child(demo, "Bow", -1.5f, -0.5f), "Back", 0f, -0.25f);
+		HelpArrow(back, "Arrow").transform.localPosition = new Vector3(0f, 1f, 0f);
+		GameObject message = Child(Child(demo, "Text", 0f, 1f), "txt-message");
+		LocaleLabel(message);
+		message.AddComponent<WrapTextMesh>();
+		return demo;
 	}
 
 	// The wheel's last stop (kept on the boost screen after it is hidden), the pending free arrow,

@@ -313,7 +313,17 @@ public static partial class Scene
 			GameObject border = Child(dialog, "BorderPattern");
 			border.AddComponent<tk2dSlicedSprite>();
 			dialogue.borderPattern = border.transform;
-			Sprite(Child(dialog, "Hand")).gameObject.SetActive(false);
+			// The hand's looping clip (levels 1 and 3); HelpInstruction's own collider (level 1 turns it
+			// off, a tap on it goes on on level 3) and level 1's guide line "HelpLine" (issue 12).
+			GameObject hand = Child(dialog, "Hand");
+			Sprite(hand);
+			hand.AddComponent<tk2dSpriteAnimator>();
+			hand.SetActive(false);
+			if (name == "HelpInstruction")
+			{
+				Box(dialog, 8f, 1.5f);
+				Sprite(Child(dialog, "HelpLine")).gameObject.SetActive(false);
+			}
 			GameObject message = Child(dialog, "txt-message");
 			LocaleLabel(message);
 			message.AddComponent<WrapTextMesh>();

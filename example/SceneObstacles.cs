@@ -10,7 +10,23 @@ using UnityEngine;
 /// </summary>
 public static partial class Scene
 {
-	static readonly bool obstaclesAdded = AddBuilder(BuildObstacles);
+	static readonly bool obstaclesAdded = AddBuilder(BuildObstacles) && AddStateLine(ObstaclesState);
+
+	// Where the props that may be made static are, whether they are (kinematic), a weight's clang; the arrows
+	// stuck in wood sticks, and what the wood-break particle plays.
+	static string ObstaclesState()
+	{
+		string props = "", sound = "";
+		foreach (ObstaclesScriptForStaticDynamic p in UnityEngine.Object.FindObjectsOfType<ObstaclesScriptForStaticDynamic>())
+			props += string.Format(System.Globalization.CultureInfo.InvariantCulture, " {0} at ({1:0.0},{2:0.0}) tilt {3:0}{4}", p.name, p.transform.position.x, p.transform.position.y,
+				p.transform.eulerAngles.x, p.rigidbody != null && p.rigidbody.isKinematic ? " static" : "") + (p.GetComponent<PlayMetalSoundCollision>() != null && p.audio.isPlaying ? " clang" : "") + ";";
+		int stuck = 0;
+		foreach (WoodStickScript stick in UnityEngine.Object.FindObjectsOfType<WoodStickScript>())
+			stuck += stick.transform.childCount;
+		foreach (PlayWoodBreakSound wood in UnityEngine.Object.FindObjectsOfType<PlayWoodBreakSound>())
+			sound += " " + (wood.audio.clip != null ? wood.audio.clip.name : "none") + (wood.audio.isPlaying ? " playing" : "");
+		return "props:" + (props == "" ? " none" : props) + "\narrows stuck in wood sticks: " + stuck + "\nwood break sound:" + (sound == "" ? " none" : sound);
+	}
 
 	static void BuildObstacles()
 	{
@@ -191,7 +207,8 @@ public static partial class Scene
 		{
 			GameObject weight = Prefab("Prefabs/" + name, 0, 0, 0);
 			Sprite(weight);
-			Audio(weight);
+			// The clang is the source's own clip.
+			Audio(weight).clip = Clip("metal-clang");
 			Box(weight, 1f, 1f);
 			weight.AddComponent<Rigidbody>();
 			weight.AddComponent<PlayMetalSoundCollision>();
@@ -226,11 +243,13 @@ public static partial class Scene
 		Box(rotatedEye, 1f, 1f);
 		rotatedEye.AddComponent<RotatedEyeScript>();
 
-		// A drill arrow through wood leaves this, which plays the break sounds.
-		if (!PoolPrefabs.ContainsKey("WoodBlastParticle"))
+		// A drill arrow through wood leaves this, which plays the break sounds (added to the entry
+		// when another part registered it first without them).
+		GameObject wood = PoolPrefabs.ContainsKey("WoodBlastParticle") ? PoolPrefabs["WoodBlastParticle"].gameObject : Pool("WoodBlastParticle");
+		if (wood.GetComponent<PlayWoodBreakSound>() == null)
 		{
-			GameObject wood = Pool("WoodBlastParticle");
-			Audio(wood);
+			if (wood.GetComponent<AudioSource>() == null)
+				Audio(wood);
 			PlayWoodBreakSound sound = wood.AddComponent<PlayWoodBreakSound>();
 			sound.a_sound1 = Clip("woodbreak-1");
 			sound.a_sound2 = Clip("woodbreak-2");

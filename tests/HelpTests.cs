@@ -88,6 +88,58 @@ public class HelpTests : IDisposable
 		Assert.Equal(-5.1f, TrajectorySimulation.trajectoryZpos);
 	}
 
+	// Level 1: the picture help's OK opens the aim hint (the hand's clip loops, the overlay lets the
+	// bow be drawn); the aimed shot kills the first zombie and opens the power hint with its guide
+	// line; the second kill closes it and the level is won.
+	[Fact]
+	public void Level1_TutorialStagesFollowThePlayersShots()
+	{
+		GameObject help = PlayToHelp("1");
+		Assert.Equal("HelpDialog-1", help.name);
+		Engine.Run(3f);
+		TapOk(help);
+		GameObject aim = Scene.TopScreen();
+		Assert.Equal("Inst_1_1", aim.transform.FindChild("txt-message").GetComponent<LocaleText>().textId);
+		Assert.True(aim.transform.FindChild("Hand").GetComponent<tk2dSpriteAnimator>().Playing);
+		Assert.False(aim.collider.enabled);
+
+		Scene.Drag(new Vector2(160, 240), new Vector2(46, 201));
+		Engine.Run(2f);
+		Assert.True(aim == null);
+		Assert.Equal(1, Constants.no_of_zombies);
+		GameObject power = Scene.TopScreen();
+		Assert.Equal("Inst_1_2", power.transform.FindChild("txt-message").GetComponent<LocaleText>().textId);
+		Assert.True(power.transform.FindChild("HelpLine").gameObject.activeSelf);
+
+		Scene.Drag(new Vector2(160, 240), new Vector2(56, 164));
+		Engine.Run(5f);
+		Assert.True(power == null);
+		Assert.Equal("completed", Scene.Result());
+		Assert.Equal(3, PlayerPrefs.GetInt("LevelInstruction"));
+	}
+
+	// Level 3, after its picture help: the triple shot pauses play under the hint; a tap on the hint
+	// hides it, resumes play and splits the arrow (the level's instruction stage is then 2).
+	[Fact]
+	public void Level3_TripleShotHintTapOnItSplitsTheArrow()
+	{
+		GameObject help = PlayToHelp("3");
+		Engine.Run(3f);
+		TapOk(help);
+		Scene.Drag(new Vector2(160, 240), new Vector2(46, 203));
+		Engine.Run(0.5f);
+		GameObject hint = Scene.TopScreen();
+		Assert.Equal("Inst_3_2", hint.transform.FindChild("txt-message").GetComponent<LocaleText>().textId);
+		Assert.Equal(0f, Time.timeScale);
+
+		Vector3 p = Camera.main.WorldToScreenPoint(hint.transform.position);
+		Scene.Tap(new Vector2(p.x, p.y));
+		Engine.Step();
+		Assert.False(hint.activeSelf);
+		Assert.Equal(1f, Time.timeScale);
+		Assert.Equal(2, PlayerPrefs.GetInt("LevelInstruction"));
+	}
+
 	// Level 12 (balloon): the same screen holds back the balloon zombies; its close starts them.
 	[Fact]
 	public void Level12_ClosingTheHelpStartsTheBalloonZombies()
@@ -215,5 +267,22 @@ public class HelpTests : IDisposable
 		Assert.Equal(2, PlayerPrefs.GetInt("LevelInstruction"));
 		Assert.True(HelpManager.isFixBowAngle);
 		Assert.Equal(305f, GameObject.Find("Bow").transform.eulerAngles.z, 1);
+	}
+
+	// Level 4: the spinning hand in the arrow's path scores 67 when the arrow hits it.
+	[Fact]
+	public void Level4_ArrowOnTheMovingHandScores67()
+	{
+		Scene.Build();
+		Scene.Start("4");
+		Engine.Run(0.5f);
+		Scene.Tap(LetsRock);
+		Engine.Run(2.5f);
+		Assert.Equal(0, Constants.LevelScore);
+
+		Scene.Drag(new Vector2(160, 240), new Vector2(46, 203));
+		Engine.Run(3f);
+		Assert.Equal(67, Constants.LevelScore);
+		Assert.Equal(1, Constants.no_of_zombies);
 	}
 }

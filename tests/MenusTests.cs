@@ -34,10 +34,12 @@ public class MenusTests
 		return GameDataManager.GetGameDataField(name);
 	}
 
-	// The shot that kills the zombie at x 3 from the bow at x -8 (levels 1 and 9), after the intro.
+	// The shot that kills the zombie at x 3 from the bow at x -8 (levels 1 and 9), after the intro
+	// and the level's picture help (closed by its OK, shown after 3 s).
 	static void ShootFirstZombie()
 	{
 		Engine.Run(6f);
+		Tap(Scene.TopScreen().transform.FindChild("btn-helpok"));
 		Scene.Drag(new Vector2(160, 240), new Vector2(46, 203));
 		Engine.Run(6f);
 	}

@@ -33,12 +33,15 @@ public class ModesTests
 	}
 
 	// Draws the bow away from the target and lets go: the launch angle whose flight (a normal
-	// arrow: 12 cos, 14 sin, gravity) passes nearest the target, led by the target's velocity.
+	// arrow: 12 cos, 14 sin, gravity; up or down) passes nearest the target, led by the target's velocity.
+	// On a moving bow (ship mode) the game aims from the arrow at release to the pointer's world
+	// point at the last drag frame (BowScript.OnBowDrag/OnReleaseBow), one frame earlier, so the
+	// pull is offset by that frame's move of the bow.
 	static void ShootAt(Transform bow, Transform target, Vector3 targetVelocity, Vector3 bowVelocity = default(Vector3))
 	{
 		Vector3 from = bow.FindChild("Back").position + bowVelocity * (0.2f + 2f / 60f);
 		float best = float.MaxValue, bestAngle = 90f;
-		for (float a = 1f; a < 180f; a += 0.25f)
+		for (float a = -89f; a < 180f; a += 0.25f)
 		{
 			float r = a * Mathf.Deg2Rad;
 			Vector3 v = new Vector3(12f * Mathf.Cos(r), 14f * Mathf.Sin(r), 0f), p = from;
@@ -52,7 +55,7 @@ public class ModesTests
 			}
 		}
 		float rad = bestAngle * Mathf.Deg2Rad;
-		Vector3 pull = bow.position - new Vector3(Mathf.Cos(rad), Mathf.Sin(rad), 0f) * 2f;
+		Vector3 pull = bow.position - new Vector3(Mathf.Cos(rad), Mathf.Sin(rad), 0f) * 2f + bowVelocity / 60f;
 		Scene.Drag(OnMain(bow.position), OnMain(pull), 0.2f);
 	}
 
@@ -105,13 +108,14 @@ public class ModesTests
 		Assert.True(Constants.isLevelCompleted);
 	}
 
-	// Job 12, level 29 (AngelModeLevel-Setup: 2 walkers, 1 parachute, path from x 12 to the boy
-	// at x -5): the start reads the data and the layout; walkers come in on the path and a
-	// parachute lands at y -2 and walks on; when the first walker starts its last leg the help
-	// points at the shield, and tapping it shields the boy, whose cloud kills that walker; the
-	// walker that reaches the boy then beats him (see the note at the end).
+	// Job 12, level 29 (AngelModeLevel-Setup: 1 walker, 2 parachutes, one on screen at a time,
+	// path from x 18 to the boy at x -5): the start reads the data and the layout; zombies come in
+	// one by one (in the game's shuffled order), a parachute lands at y -2 and walks on to the boy;
+	// when the first zombie starts its last leg the help points at the shield, and tapping it
+	// shields the boy, whose cloud kills that zombie; the next one arrives after the 10 s shield,
+	// beats the boy, and the level fails with zombies left.
 	[Fact]
-	public void Job12_AngelZombiesWalkToTheBoyParachuteLandsShieldKills()
+	public void Job12_AngelZombiesWalkToTheBoyParachuteLandsShieldKillsBoyBeatenFails()
 	{
 		Engine.Reset();
 		PlayerPrefs.DeleteAll();
@@ -124,33 +128,43 @@ public class ModesTests
 		Assert.Equal(3, Constants.no_of_zombies);
 		Transform boy = GameObject.Find("InnocentBoy").transform;
 
+		// A parachute seen, then its zombie walking on from where it landed (x 3).
+		bool parachute = false, landed = false, beaten = false;
+		Action watch = () =>
+		{
+			GameObject[] flying = GameObject.FindGameObjectsWithTag("FlyingZombie");
+			parachute |= flying.Length > 0;
+			GameObject z = GameObject.Find("ZombieWithoutRagdoll");
+			landed |= parachute && flying.Length == 0 && z != null && z.transform.position.x < 2.5f && z.transform.position.y < -3f;
+			beaten |= InnocentBoyScript.isZombieBeating;
+		};
 		Engine.Run(1f);
 		Assert.Equal(3, ReadFullLevel.LevelTotalZombies);
-		GameObject walker = GameObject.Find("ZombieWithoutRagdoll");
-		Assert.True(walker.transform.position.x < 12f);
-		for (int i = 0; i < 60 && Time.timeScale > 0f; i++)
+		for (int i = 0; i < 120 && Time.timeScale > 0f; i++)
+		{
 			Engine.Run(0.25f);
-		Assert.True(walker.transform.position.x < 6f);
+			watch();
+		}
+		Assert.True(GameObject.Find("ZombieWithoutRagdoll").transform.position.x < 0.5f);
 		Assert.Equal("HelpPowerInstruction", Top().name);
 		Transform sb = GameObject.Find("GamePlayHUD").transform.FindChild("PowerContainer/InGamePowerArrows/Shield/Power-Bg-Box");
 		Scene.Tap(OnUI(sb));
 		Engine.Step();
 		Assert.Equal(1f, Time.timeScale);
 		Assert.Contains(boy.Cast<Transform>(), t => t.GetComponent<InnocentBoyShieldAnimation>() != null);
-		Engine.Run(6f);
-		Assert.True(walker == null);
+		Engine.Run(5f);
+		Assert.Equal(2, Constants.no_of_zombies);
+		Assert.False(beaten);
 
-		bool landed = false;
-		for (int i = 0; i < 80 && !landed; i++)
+		for (int i = 0; i < 160 && !Constants.isLevelFailed; i++)
 		{
 			Engine.Run(0.25f);
-			landed = ReadFullLevel.ZombieType2 == 0 && GameObject.FindGameObjectsWithTag("FlyingZombie").Length == 0;
+			watch();
 		}
 		Assert.True(landed);
-
-		// The rest (the next walker beats the boy, the level fails) waits on the engine stand-in:
-		// a kinematic body moved by its transform reports no velocity, so InnocentBoyScript's
-		// relativeVelocity test never passes (REQUESTS.md).
+		Assert.True(beaten);
+		Assert.True(Constants.isLevelFailed);
+		Assert.Equal(2, Constants.no_of_zombies);
 	}
 
 	// Job 13, level 35 (BottomToTopModeLevel-Setup: 6 normal arrows, kill 2; two screens): its
@@ -209,13 +223,10 @@ public class ModesTests
 		Transform target = GameObject.FindObjectsOfType(typeof(ZombieScript)).Cast<ZombieScript>().Select(z => z.transform).OrderBy(z => z.position.x).First();
 		for (int i = 0; i < 40 && target.position.x - bow.position.x > 7f; i++)
 			Engine.Run(0.25f);
-		for (int shot = 0; shot < 4 && ReadFullLevel.totalKilledZombie == 0; shot++)
-		{
-			Vector3 before = bow.position;
-			Engine.Step();
-			ShootAt(bow, target.FindChild("Chest"), Vector3.zero, (bow.position - before) * 60f);
-			Engine.Run(1.5f);
-		}
+		Vector3 before = bow.position;
+		Engine.Step();
+		ShootAt(bow, target.FindChild("Chest"), Vector3.zero, (bow.position - before) * 60f);
+		Engine.Run(1.5f);
 		Assert.Equal(1, ReadFullLevel.totalKilledZombie);
 		Assert.Equal(1, Constants.no_of_zombies);
 		Assert.True(ship.position.x > -16f);

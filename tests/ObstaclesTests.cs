@@ -57,6 +57,37 @@ public class ObstaclesTests
 		Scene.Drag(OnScreen(bow), OnScreen(bow + new Vector3(-2.5f, 0f, 0f)));
 	}
 
+	// Draws the bow back against the angle (degrees from the right) and lets go: a normal arrow
+	// flies at 12 cos, 14 sin.
+	static void Shoot(float angle)
+	{
+		Vector3 bow = GameObject.Find("Bow").transform.position;
+		float r = angle * Mathf.Deg2Rad;
+		Scene.Drag(OnScreen(bow), OnScreen(bow - new Vector3(Mathf.Cos(r), Mathf.Sin(r), 0f) * 2.5f));
+	}
+
+	// Shoots at a moving target: the angle whose flight passes nearest it, led by its velocity.
+	static void ShootAt(Transform bow, Transform target, Vector3 velocity)
+	{
+		Vector3 from = bow.FindChild("Back").position;
+		float best = float.MaxValue, bestAngle = 90f;
+		for (float a = 1f; a < 180f; a += 0.25f)
+		{
+			float r = a * Mathf.Deg2Rad;
+			Vector3 v = new Vector3(12f * Mathf.Cos(r), 14f * Mathf.Sin(r), 0f), p = from;
+			for (float t = 0f; t < 3f; t += 1f / 60f)
+			{
+				v += Physics.gravity / 60f;
+				p += v / 60f;
+				Vector3 at = target.position + velocity * t;
+				float d = new Vector2(p.x - at.x, p.y - at.y).magnitude;
+				if (d < best) { best = d; bestAngle = a; }
+			}
+		}
+		float rad = bestAngle * Mathf.Deg2Rad;
+		Scene.Drag(OnScreen(bow.position), OnScreen(bow.position - new Vector3(Mathf.Cos(rad), Mathf.Sin(rad), 0f) * 2f), 0.2f);
+	}
+
 	static GameObject[] Zombies()
 	{
 		return Object.FindObjectsOfType<ZombieScript>().Select(z => z.gameObject).ToArray();
@@ -107,10 +138,9 @@ public class ObstaclesTests
 	}
 
 	// Job 27: each score (ReadFullLevel.UpdateScore) pops up its points where it was made, for a
-	// second of real time; the bonus banner (the last zombie gone with arrows left, in the modes
-	// that count "left/total") slides in to the middle, out to the other side, and is removed.
+	// second of real time.
 	[Fact]
-	public void ScorePopupAndBonusBannerAreShownThenRemoved()
+	public void ScorePopupIsShownThenRemoved()
 	{
 		StartLevel("70");
 		ShootFlat();
@@ -122,18 +152,56 @@ public class ObstaclesTests
 		Assert.False(popup == null);
 		Engine.Run(0.2f);
 		Assert.True(popup == null);
+	}
 
-		Constants.GameMode = 5;
-		Constants.no_of_zombies = 0;
-		ReadFullLevel.UpdateTargetText();
-		ReadFullLevel.UpdateTargetText();
-		GameObject[] banners = Object.FindObjectsOfType<s_BonusAnimation>().Select(b => b.gameObject).ToArray();
-		Assert.Single(banners);
-		GameObject banner = banners[0];
+	// Job 27, from the start on the balloon level 6 (modes that count "left/total"; 8 arrows, kill
+	// 1): its help closed as a player does, a flyer shot; the kill leaves no zombie to kill with
+	// arrows left, so ReadFullLevel.UpdateTargetText shows the bonus banner once: it slides in to
+	// the middle, out to the other side, and is removed.
+	[Fact]
+	public void BonusBannerShowsWhenTheLastZombieFallsWithArrowsLeft()
+	{
+		Engine.Reset();
+		PlayerPrefs.DeleteAll();
+		Scene.Build();
+		Scene.Start("6");
+		Engine.Run(0.5f);
+		Scene.Tap(Scene.UIScreenPoint(Scene.BoostScreen.transform.FindChild("ExtraScreens/btn-letsrock").position));
+		Engine.Run(4f);
+		Assert.Equal(5, Constants.GameMode);
+		Scene.Tap(OnScreen(UIManager.UIinstance.FlowStack.Peek().transform.FindChild("btn-taptocontinue").position));
+		Engine.Run(9f);
+		Scene.Tap(Scene.UIScreenPoint(GameObject.Find("GamePlayHUD").transform.FindChild("PowerContainer/InGamePowerArrows/SlowDown/Power-Bg-Box").position));
+		Engine.Step();
+
+		Transform bow = GameObject.Find("Bow").transform;
+		GameObject banner = null;
+		for (int tries = 0; tries < 40 && ReadFullLevel.totalKilledZombie == 0; tries++)
+		{
+			GameObject flyer = GameObject.FindGameObjectsWithTag("FlyingZombie").FirstOrDefault(f => f.name == "FlyingZombie" && f.transform.FindChild("HangingZombie") && f.transform.position.y > -5f && f.transform.position.y < 2f);
+			if (flyer == null) { Engine.Run(0.5f); continue; }
+			Transform chest = flyer.transform.FindChild("HangingZombie/Chest");
+			Vector3 before = chest.position;
+			Engine.Step();
+			ShootAt(bow, chest, (chest.position - before) * 60f);
+			for (int i = 0; i < 120 && banner == null; i++)
+			{
+				Engine.Step();
+				s_BonusAnimation found = Object.FindObjectOfType<s_BonusAnimation>();
+				banner = found != null ? found.gameObject : null;
+			}
+		}
+		Assert.Equal(0, Constants.no_of_zombies);
+		Assert.True(Constants.total_no_of_arrows > 0);
+		Assert.NotNull(banner);
+		Assert.Single(Object.FindObjectsOfType<s_BonusAnimation>());
+		Assert.Equal("BonusAnimation", banner.name);
 		Engine.Run(1f);
 		Assert.True(Mathf.Abs(banner.transform.position.x) < 0.1f);
 		Engine.Run(1.1f);
 		Assert.True(banner.transform.position.x < -9.9f);
+		ReadFullLevel.UpdateTargetText();
+		Assert.Single(Object.FindObjectsOfType<s_BonusAnimation>());
 		Engine.Run(2.5f);
 		Assert.True(banner == null);
 	}
@@ -256,5 +324,94 @@ public class ObstaclesTests
 		Engine.Run(2.05f);
 		Assert.False(acid.isPlaying);
 		Assert.True(mouth.IsPlaying("MoaiAnimation2"));
+	}
+
+	// The fixed scoring props (level 75), each hit by a normal arrow from the start: the wood
+	// stick holds the arrow (73; the arrow becomes its child, its script and body gone); the
+	// spinning eye scores 47 and the arrow falls off; the skull scores 71. A skull flagged by a y
+	// rotation bobs 0.9 up from where it stood, its rotation cleared.
+	[Fact]
+	public void WoodStickHoldsTheArrowAndTheEyeAndSkullScoreArrowHits()
+	{
+		StartLevel("75");
+		WoodStickScript stick = Object.FindObjectOfType<WoodStickScript>();
+		Transform bobbing = Object.FindObjectsOfType<SkullWithHandScript>().Select(k => k.transform).First(k => k.position.x > 5f);
+		Assert.Equal(0f, bobbing.eulerAngles.y);
+		int score = Constants.LevelScore;
+
+		ShootFlat();
+		Assert.True(RunUntil(() => Constants.LevelScore > score, 1f));
+		Assert.Equal(73, Constants.LevelScore - score);
+		Assert.Equal(1, stick.transform.childCount);
+		Transform arrow = stick.transform.GetChild(0);
+		Assert.Null(arrow.GetComponent<ArrowScript>());
+		Assert.Null(arrow.rigidbody);
+		Engine.Run(1f);
+
+		score = Constants.LevelScore;
+		Shoot(45f);
+		Assert.True(RunUntil(() => Constants.LevelScore > score, 1.5f));
+		Assert.Equal(47, Constants.LevelScore - score);
+		Engine.Run(1.5f);
+
+		score = Constants.LevelScore;
+		Shoot(30f);
+		Assert.True(RunUntil(() => Constants.LevelScore > score, 1.5f));
+		Assert.Equal(71, Constants.LevelScore - score);
+
+		// Up over 1 s and down over 1 s, each leg after the 2 s delay.
+		float top = bobbing.position.y;
+		for (int i = 0; i < 360; i++)
+		{
+			Engine.Step();
+			top = Mathf.Max(top, bobbing.position.y);
+		}
+		Assert.Equal(4.9f, top, 1);
+	}
+
+	// The static/dynamic switch and the weights (level 76): a Ton10 tilted 10 degrees on x is made
+	// static (kinematic, tilt cleared) and stays in the air; the untilted box above it falls onto
+	// it and the weight scores 33; an arrow hitting the weight only clangs.
+	[Fact]
+	public void TiltedWeightStaysStaticScoresWhatLandsOnItAndClangsForArrows()
+	{
+		StartLevel("76");
+		Transform weight = Object.FindObjectOfType<PlayMetalSoundCollision>().transform;
+		Transform box = GameObject.Find("WoodenBox").transform;
+		Assert.True(weight.rigidbody.isKinematic);
+		Assert.Equal(0f, weight.eulerAngles.x);
+		Assert.Equal(-1f, weight.position.y, 2);
+		Assert.False(box.rigidbody.isKinematic);
+		Assert.Equal(0f, box.position.y, 1);
+		Assert.Equal(33, Constants.LevelScore);
+
+		Assert.False(weight.audio.isPlaying);
+		Shoot(10f);
+		Assert.True(RunUntil(() => weight.audio.isPlaying, 1.5f));
+		Engine.Step();
+		Assert.Equal(33, Constants.LevelScore);
+	}
+
+	// A drill arrow (level 77) goes through the wood stick: the stick is gone, the arrow flies on,
+	// and the wood-break particle left there plays its first or second clip, then the third.
+	[Fact]
+	public void DrillArrowGoesThroughWoodAndTheBreakSoundsPlay()
+	{
+		StartLevel("77");
+		GameObject stick = Object.FindObjectOfType<WoodStickScript>().gameObject;
+		ShootFlat();
+		Assert.True(RunUntil(() => stick == null, 1f));
+		ArrowScript arrow = Object.FindObjectOfType<ArrowScript>();
+		Assert.Equal("DrillArrow", arrow.tag);
+		Assert.Equal(12f, arrow.rigidbody.velocity.x, 1);
+		Assert.Equal(0, Constants.LevelScore);
+
+		PlayWoodBreakSound wood = Object.FindObjectOfType<PlayWoodBreakSound>();
+		Engine.Step();
+		Assert.True(wood.audio.isPlaying);
+		Assert.Contains(wood.audio.clip.name, new[] { "woodbreak-1", "woodbreak-2" });
+		Engine.Run(1.05f);
+		Assert.True(wood.audio.isPlaying);
+		Assert.Equal("woodbreak-3", wood.audio.clip.name);
 	}
 }

@@ -81,6 +81,7 @@ public class StartTests : IDisposable
 		Assert.False(bag.FindChild("ArrowBag4").gameObject.activeSelf);
 		Assert.InRange(Camera.main.orthographicSize, 8f, 8.21f);	// the intro zoomed out, 0.2 a step
 		Assert.NotNull(UnityEngine.Object.FindObjectOfType<HelpManager>());
+		Assert.Equal("HelpDialog-1", Scene.TopScreen().name);	// the tutorial comes first
 	}
 
 	[Fact]

@@ -92,13 +92,20 @@ public class ZombiesTests : IDisposable
 		Assert.NotNull(GameObject.Find("BatParticle"));
 	}
 
-	// Job 18: an arrow through the rope cuts it (44 points); the hanging zombie is swapped for a
-	// standing one at its place, still to be killed, and the rope goes.
+	// Job 18: at load the rope's bottom link hinges the hanging zombie (a falling body), and the
+	// rope holds it in place; an arrow through the rope cuts it (44 points): the zombie is let go
+	// and swapped for a standing one at its place, still to be killed, and the rope goes.
 	[Fact]
-	public void Job18_CutRopeDropsTheHangingZombie()
+	public void Job18_RopeHoldsAndACutDropsTheHangingZombie()
 	{
 		Play("57");
-		Vector3 hanging = GameObject.Find("HangingZombie").transform.position;
+		GameObject hanging = GameObject.Find("HangingZombie");
+		Vector3 start = hanging.transform.position;
+		Engine.Run(1f);
+		Assert.False(hanging.rigidbody.isKinematic);
+		Assert.Equal("Rope4", hanging.GetComponent<HingeJoint>().connectedBody.name);
+		Assert.InRange(Vector3.Distance(start, hanging.transform.position), 0f, 0.05f);
+
 		Shoot(12.5f);
 		Engine.Run(1f);
 
@@ -106,8 +113,84 @@ public class ZombiesTests : IDisposable
 		Assert.Null(GameObject.Find("HangingZombie"));
 		Assert.Null(GameObject.Find("RopeParant"));
 		ZombieScript dropped = Zombie("ZombieWithoutRagdoll");
-		Assert.Equal(hanging.x, dropped.transform.position.x, 1);
+		Assert.Equal(start.x, dropped.transform.position.x, 1);
 		Assert.Equal(1, Constants.no_of_zombies);
+	}
+
+	// Job 17, level 58's other creatures, each its own movement and kill: the zombie unicorn flies
+	// right at its tilt's speed (2 units/s; an arrow kills it, 2000); the zeppelin crosses from
+	// x 20 leftwards (a normal arrow sets it on fire, 750, and it sinks); the lion breathes fire
+	// every 3 s (an arrow through the flame scores 63 and is burnt); the ghost blinks between its
+	// five points (an arrow tip kills it, 1000 + the normal arrow's 500). Both zombies dead: level won.
+	[Fact]
+	public void Job17_UnicornLionZeppelinAndGhostMoveAndDie()
+	{
+		Play("58");
+		Transform unicorn = UnityEngine.Object.FindObjectOfType<UnicornScript>().transform;
+		Transform zeppelin = UnityEngine.Object.FindObjectOfType<ZeppelineBalloonScript>().transform;
+		GhostZombieScript ghost = UnityEngine.Object.FindObjectOfType<GhostZombieScript>();
+		Collider flame = GameObject.Find("BlankCollider").collider;
+		List<Vector3> points = new List<Vector3> { new Vector3(0f, 0.5f), new Vector3(1f, 0.6f), new Vector3(2f, 0.7f), new Vector3(3f, 0.7f), new Vector3(1.5f, 0.6f) };
+		float zeppelinX = zeppelin.position.x;
+		int flameChanges = 0, ghostShows = 0;
+		bool flameOn = flame.enabled, ghostShown = ghost.renderer.enabled;
+		Action step = () =>
+		{
+			Engine.Step();
+			if (flame.enabled != flameOn) { flameChanges++; flameOn = flame.enabled; }
+			if (ghost && ghost.renderer.enabled != ghostShown) { ghostShows += ghostShown ? 0 : 1; ghostShown = ghost.renderer.enabled; }
+			if (ghost && ghostShown)
+				Assert.True(points.Exists(p => Mathf.Abs(p.x - ghost.transform.position.x) < 0.01f && Mathf.Abs(ghost.transform.position.y - p.y + 0.15f) < 0.16f));
+		};
+
+		float unicornX = unicorn.position.x;
+		for (int frame = 0; frame < 60; frame++)
+			step();
+		Assert.InRange(unicorn.position.x - unicornX, 1.9f, 2.1f);
+		while (unicorn.position.x < -3.1f)
+			step();
+		int score = Constants.LevelScore;
+		Shoot(60f);
+		for (int frame = 0; frame < 90; frame++)
+			step();
+		Assert.Equal(2000, Constants.LevelScore - score);
+		Assert.Equal(1, Constants.no_of_zombies);
+		Assert.NotNull(GameObject.Find("ZombieUnicornDestroy(Clone)"));
+
+		while (zeppelin.position.x > 4.5f)
+			step();
+		Assert.True(zeppelinX > 4.5f);
+		score = Constants.LevelScore;
+		float zeppelinY = zeppelin.position.y;
+		Shoot(60f);
+		for (int frame = 0; frame < 120; frame++)
+			step();
+		Assert.Equal(750, Constants.LevelScore - score);
+		tk2dSprite body = zeppelin.GetComponent<tk2dSprite>();
+		Assert.Equal(body.GetSpriteIdByName("fired-zeppelin"), body.spriteId);
+		Assert.True(zeppelin.position.y < zeppelinY);
+
+		while (!flame.enabled || flameChanges < 3)
+			step();
+		score = Constants.LevelScore;
+		Shoot(12.5f);
+		for (int frame = 0; frame < 60; frame++)
+			step();
+		Assert.Equal(63, Constants.LevelScore - score);
+
+		int shows = ghostShows;
+		while (ghostShows == shows)
+			step();
+		Assert.True(ghostShows >= 2);
+		score = Constants.LevelScore;
+		Shoot(30f);
+		for (int frame = 0; frame < 120; frame++)
+			step();
+		Assert.Equal(1000 + 500, Constants.LevelScore - score);
+		Assert.Null(GameObject.Find("GhostZombie"));
+		Assert.Equal(0, Constants.no_of_zombies);
+		Engine.Run(3f);
+		Assert.Equal("completed", Scene.Result());
 	}
 
 	static Vector2 Screen(Camera camera, Vector3 world)
@@ -137,10 +220,21 @@ public class ZombiesTests : IDisposable
 			Engine.Run(4f);
 		}
 		Assert.NotNull(GameObject.Find("GamePlayRootObject"));
+		Engine.Run(2f);
+		// The intro's camera move must be over before a drag is aimed from screen points.
+		for (int still = 0, frame = 0; still < 30 && frame < 600; frame++)
+		{
+			Vector3 at = Camera.main.transform.position;
+			float size = Camera.main.orthographicSize;
+			Engine.Step();
+			still = at == Camera.main.transform.position && size == Camera.main.orthographicSize ? still + 1 : 0;
+		}
 	}
 
 	// Draws the bow away from where the arrow should go and lets go: a normal arrow leaves at
-	// (12 cos, 14 sin) of the launch angle (degrees above the +x axis).
+	// (12 cos, 14 sin) of the launch angle (degrees above the +x axis). The levels keep a spare
+	// arrow: when the last one leaves, a free arrow won on the wheel is loaded into the bow at
+	// once and its solid box (kinematic) pushes the leaving arrow, which then flies flat.
 	static void Shoot(float degrees)
 	{
 		Transform bow = GameObject.Find("Bow").transform;

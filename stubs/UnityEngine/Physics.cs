@@ -149,6 +149,14 @@ namespace UnityEngine
 			float w = angularVelocity.magnitude;
 			if (w > 1e-6f) t.rotation = Quaternion.AngleAxis(w * dt * Mathf.Rad2Deg, angularVelocity / w) * t.rotation;
 		}
+
+		// A moving body on a joint stays within the joint's rest distance of what it hangs from.
+		internal void HoldByJoints()
+		{
+			if (isKinematic || destroyed || !Engine.IsRunning(gameObjectField)) return;
+			foreach (Component c in gameObjectField.components.ToArray())
+				if (c is Joint && !c.destroyed) ((Joint)c).Hold(this);
+		}
 	}
 
 	public struct ContactPoint
@@ -222,6 +230,7 @@ namespace UnityEngine
 				foreach (Component c in go.components)
 					if (c is Rigidbody) bodies.Add((Rigidbody)c);
 			foreach (Rigidbody rb in bodies) rb.Integrate(dt);
+			foreach (Rigidbody rb in bodies) rb.HoldByJoints();
 
 			List<Collider> live = new List<Collider>();
 			foreach (Collider c in Engine.colliders) if (c.Live) live.Add(c);
@@ -326,7 +335,9 @@ namespace UnityEngine
 		}
 	}
 
-	// Joints and forces: plain data (a constant force is added to its rigidbody each step).
+	// Forces and joints: a constant force is added to its rigidbody each step; a joint keeps its
+	// moving body's anchor within the distance it first had from the connected body (or from its
+	// place in the world when none), until the joint or that body is destroyed.
 	public class ConstantForce : Behaviour
 	{
 		public Vector3 force;
@@ -336,6 +347,33 @@ namespace UnityEngine
 	{
 		public Rigidbody connectedBody;
 		public Vector3 anchor, axis = Vector3.right;
+		[NonSerialized] Rigidbody heldBy;
+		[NonSerialized] bool held, released;
+		[NonSerialized] Vector3 worldPoint;
+		[NonSerialized] float rest;
+
+		internal void Hold(Rigidbody body)
+		{
+			if (released) return;
+			if (held && !ReferenceEquals(heldBy, null) && heldBy.destroyed) { released = true; return; }
+			Vector3 point = transform.TransformPoint(anchor);
+			if (!held || !ReferenceEquals(heldBy, connectedBody))
+			{
+				held = true;
+				heldBy = connectedBody;
+				worldPoint = point;
+				rest = ReferenceEquals(connectedBody, null) ? 0f : Vector3.Distance(point, connectedBody.transform.position);
+				return;
+			}
+			Vector3 pivot = ReferenceEquals(heldBy, null) ? worldPoint : heldBy.transform.position;
+			Vector3 d = point - pivot;
+			float dist = d.magnitude;
+			if (dist <= rest + 1e-4f) return;
+			Vector3 dir = d / dist;
+			body.transform.position -= dir * (dist - rest);
+			float outward = Vector3.Dot(body.velocity, dir);
+			if (outward > 0f) body.velocity -= dir * outward;
+		}
 	}
 	public class HingeJoint : Joint
 	{
