@@ -228,6 +228,39 @@ public class HelpTests : IDisposable
 
 	// Level 2: a dialogue help (DialogueManager) instead of a picture: it pauses play and points at
 	// the zombie count; its tap-to-continue (a tap through the Main Camera) hides it and play resumes.
+	// Level 9's first win: the characters popup (s_HelpLevel_12) runs DJ's bomb arrow demo (its two
+	// zombies blown up), which hands over to Harry's saw arrow demo (its traced line), which hands back.
+	[Fact]
+	public void Level9_CharactersPopupDemosTakeTurns()
+	{
+		GameObject help = PlayToHelp("9");
+		Engine.Run(4f);
+		TapOk(help);
+		Scene.Drag(new Vector2(160, 240), new Vector2(46, 203));
+		for (int i = 0; i < 100 && Scene.TopScreen().name != "CharactersInfoPopup"; i++)
+			Engine.Run(0.1f);
+		Transform popup = Scene.TopScreen().transform;
+		Assert.Equal("CharactersInfoPopup", popup.name);
+		Transform bomb = popup.FindChild("BlastArrowHelp");
+		Transform saw = popup.FindChild("ShapeCutterArrowHelp");
+		Assert.Equal("Inst_9_4", bomb.FindChild("Text/txt-message").GetComponent<LocaleText>().textId);
+		Assert.Equal("Inst_9_3", saw.FindChild("Text/txt-message").GetComponent<LocaleText>().textId);
+
+		Engine.Run(2.5f);
+		Assert.False(bomb.FindChild("Zombie1").gameObject.activeSelf);
+		Assert.Equal(2, bomb.Cast<Transform>().Count(t => t.name.StartsWith("HelpScreenZombie")));
+		Assert.Equal(1, Count("ArrowDetonator"));
+
+		Engine.Run(5f);
+		Assert.NotNull(saw.FindChild("ArrowLineRenderer"));
+		Assert.False(saw.FindChild("Zombie1").gameObject.activeSelf);
+
+		Engine.Run(3.5f);
+		Assert.Null(saw.FindChild("ArrowLineRenderer"));
+		Assert.True(bomb.FindChild("Zombie1").gameObject.activeSelf);
+		Assert.Equal("playing", Scene.Result());
+	}
+
 	[Fact]
 	public void Level2_DialoguePausesPlayTapToContinueResumes()
 	{

@@ -227,7 +227,8 @@ public class MenusTests
 	}
 
 	// Job 24. The first win of level 9 opens the characters popup with the locked heroes and their
-	// prices; a price tap asks billing: unpaid keeps the hero locked, a paid answer unlocks it.
+	// prices; a price tap asks billing: unpaid keeps the hero locked, a paid answer unlocks it; the
+	// popup's OK then completes the level.
 	[Fact]
 	public void HeroOffer_AfterFirstWinOfLevel9_AsksBilling()
 	{
@@ -251,6 +252,12 @@ public class MenusTests
 		Assert.False(dj.gameObject.activeSelf);
 		Assert.Equal("You unlocked DJ!", UIManager.UIinstance.lastMessage);
 		Assert.Equal(0, GameDataManager.GetHeroStatus(4));
+
+		// The popup is also the level's last help: its OK (shown after 3 s) completes the won level.
+		Engine.Run(3f);
+		Tap(popup.transform.FindChild("btn-helpok"));
+		Assert.Equal("LevelComplete", Scene.TopScreen().name);
+		Assert.Equal("completed", Scene.Result());
 	}
 
 	// Job 25. Level 13, newest level, no free arrow pending, never cleared, 4 retries: the free

@@ -22,7 +22,10 @@ namespace UnityEngine
 		internal bool enabledField = true;
 		public bool enabled { get { return enabledField; } set { enabledField = value; } }
 		public bool isTrigger;
-		public PhysicMaterial material;
+		public PhysicMaterial materialField;
+		// Like the engine, reading the material gives the collider its own instance.
+		public PhysicMaterial material { get { return materialField ?? (materialField = new PhysicMaterial()); } set { materialField = value; } }
+		internal float Bounciness { get { return materialField == null ? 0f : materialField.bounciness; } }
 		internal override void Attach(GameObject go) { base.Attach(go); Engine.colliders.Add(this); }
 
 		internal Rigidbody attachedRigidbody
@@ -259,7 +262,7 @@ namespace UnityEngine
 					pairOf[key] = new KeyValuePair<Collider, Collider>(a, b);
 					Bounds ba = bounds[i], bb = bounds[j];
 					Vector3 rel = ra.HitVelocity - (ReferenceEquals(rb, null) ? Vector3.zero : rb.HitVelocity);
-					if (!trigger) Resolve(ra, ba, rb, bb);
+					if (!trigger) Resolve(ra, ba, rb, bb, (a.Bounciness + b.Bounciness) * 0.5f);
 					string stage = touching.ContainsKey(key) ? "Stay" : "Enter";
 					messages.Add(() => Notify(a, b, ba, bb, trigger, stage, rel));
 				}
@@ -279,13 +282,14 @@ namespace UnityEngine
 		}
 
 		// Cheap response: a moving body is pushed out (in x or y) of a solid box that does not move by itself, and stops going into it.
-		static void Resolve(Rigidbody ra, Bounds ba, Rigidbody rb, Bounds bb)
+		static void Resolve(Rigidbody ra, Bounds ba, Rigidbody rb, Bounds bb, float bounce)
 		{
 			bool da = !ra.isKinematic, db = !ReferenceEquals(rb, null) && !rb.isKinematic;
-			if (da && !db) PushOut(ra, ba, bb);
-			else if (db && !da) PushOut(rb, bb, ba);
+			if (da && !db) PushOut(ra, ba, bb, bounce);
+			else if (db && !da) PushOut(rb, bb, ba, bounce);
 		}
-		static void PushOut(Rigidbody body, Bounds mine, Bounds other)
+		// Pushed out along the axis of least overlap; the speed into the other is dropped, or turned back by the bounciness.
+		static void PushOut(Rigidbody body, Bounds mine, Bounds other, float bounce)
 		{
 			int axis = -1; float best = float.MaxValue, sign = 0f;
 			for (int k = 0; k < 2; k++)
@@ -299,7 +303,7 @@ namespace UnityEngine
 			push[axis] = sign * best;
 			body.transform.position += push;
 			Vector3 v = body.velocity;
-			if (v[axis] * sign < 0f) { v[axis] = 0f; body.velocity = v; }
+			if (v[axis] * sign < 0f) { v[axis] = -v[axis] * bounce; body.velocity = v; }
 		}
 
 		// OnTrigger* with the other collider, or OnCollision* with a Collision, to the scripts of both objects (and of their rigidbodies' objects).
