@@ -358,8 +358,8 @@ public static partial class Scene
 		tip.SetActive(false);
 		if (tag == "BounceArrow")
 		{
-			SphereCollider extra = Child(arrow, "ArrowExtraCollider", 0f, 0.3f).AddComponent<SphereCollider>();
-			extra.radius = 0.15f;
+			SphereCollider extra = Child(arrow, "ArrowExtraCollider", 0f, 0.5f).AddComponent<SphereCollider>();
+			extra.radius = 0.2f;
 			extra.material = new PhysicMaterial();
 		}
 		string particle = tag == "PoisonArrow" ? "PoisonArrowParticle" : tag == "TapArrow" ? "TapArrowParticle" : tag == "BombArrow" ? "BombArrowParticle" : null;
@@ -472,9 +472,15 @@ public static partial class Scene
 	/// </summary>
 	static GameObject BuildZombie(string name)
 	{
-		GameObject zombie = Prefab("Prefabs/" + name, 0, 0, 0);
-		zombie.AddComponent<ZombieScript>().zombieRagdoll = PoolPrefabs["ZombieRagdoll"];
+		GameObject zombie = ZombieParts(Prefab("Prefabs/" + name, 0, 0, 0));
 		zombie.AddComponent<ZombieAnimationScript>();
+		return zombie;
+	}
+
+	// A zombie's parts: ZombieScript with its ragdoll, the kinematic body, the sprite, Head and Chest.
+	static GameObject ZombieParts(GameObject zombie)
+	{
+		zombie.AddComponent<ZombieScript>().zombieRagdoll = PoolPrefabs["ZombieRagdoll"];
 		zombie.AddComponent<Rigidbody>().isKinematic = true;
 		Audio(zombie);
 		Box(zombie, 0.5f, 1.4f, 1f).center = new Vector3(0f, -0.3f, 0f);

@@ -266,28 +266,10 @@ public static partial class Scene
 		return rope;
 	}
 
-	// A zombie made as a child (BuildZombie's parts): body, Head and Chest triggers, sprite, ragdoll.
+	// A zombie made as a child, with BuildZombie's parts.
 	static GameObject ZombieBody(GameObject parent, string name, float x, float y)
 	{
-		GameObject zombie = Child(parent, name, x, y);
-		zombie.AddComponent<ZombieScript>().zombieRagdoll = PoolPrefabs["ZombieRagdoll"];
-		zombie.AddComponent<Rigidbody>().isKinematic = true;
-		Audio(zombie);
-		Box(zombie, 0.5f, 1.4f, 1f).center = new Vector3(0f, -0.3f, 0f);
-		GameObject sprite = Child(zombie, "ZombieAnimations");
-		Sprite(sprite);
-		sprite.AddComponent<tk2dSpriteAnimator>();
-		sprite.AddComponent<MeshRenderer>();
-		GameObject head = Child(zombie, "Head", 0f, 0.8f);
-		Box(head, 0.8f, 0.7f, 2f, true);
-		head.AddComponent<ZombieTriggerScript>();
-		head.AddComponent<MeshRenderer>();
-		head.AddComponent<Animation>();
-		GameObject chest = Child(zombie, "Chest", 0f, -0.35f);
-		Box(chest, 1f, 1.6f, 2f, true);
-		chest.AddComponent<ZombieTriggerScript>();
-		chest.AddComponent<MeshRenderer>();
-		return zombie;
+		return ZombieParts(Child(parent, name, x, y));
 	}
 
 	// ------------------------------------------------------------------ help dialogs

@@ -237,7 +237,7 @@ public class HelpTests : IDisposable
 		Engine.Run(4f);
 		TapOk(help);
 		Scene.Drag(new Vector2(160, 240), new Vector2(46, 203));
-		for (int i = 0; i < 100 && Scene.TopScreen().name != "CharactersInfoPopup"; i++)
+		for (int i = 0; i < 100 && (Scene.TopScreen() == null || Scene.TopScreen().name != "CharactersInfoPopup"); i++)
 			Engine.Run(0.1f);
 		Transform popup = Scene.TopScreen().transform;
 		Assert.Equal("CharactersInfoPopup", popup.name);
