@@ -349,7 +349,10 @@ public static partial class Scene
 		Audio(arrow);
 		Rigidbody body = arrow.AddComponent<Rigidbody>();
 		body.isKinematic = true;
-		Box(arrow, 0.15f, 0.8f, 0.5f).material = new PhysicMaterial();
+		BoxCollider shaft = Box(arrow, 0.15f, 0.8f, 0.5f);
+		shaft.material = new PhysicMaterial();
+		// Off while the arrow waits in the bow: the Fire methods turn it on.
+		shaft.enabled = false;
 
 		Box(Child(arrow, "BlankCollider", 0f, -0.3f), 0.15f, 0.2f, 0.5f);
 		GameObject tip = Child(arrow, "ArrowTip", 0f, 0.5f);

@@ -180,6 +180,26 @@ public class ArrowsHudTests
 		Assert.Equal(2, Constants.no_of_zombies);
 	}
 
+	// Job 6, bounce: on level 47 the bounce arrow, shot flat at the wall (p_Shape1, layer 13),
+	// turns back off it instead of sticking in it.
+	[Fact]
+	public void BounceArrowTurnsBackOffTheWall()
+	{
+		Play("47");
+		ArrowScript bounce = null;
+		for (int i = 0; i < 4 && bounce == null; i++)
+		{
+			Scene.Play("drag:160,240:60,204");
+			bounce = (ArrowScript)Object.FindObjectsOfType(typeof(ArrowScript)).FirstOrDefault(a => ((ArrowScript)a).tag == "BounceArrow" && ((ArrowScript)a).transform.parent.name == "GamePlayRootObject");
+			if (bounce == null)
+				Engine.Run(0.6f);
+		}
+		Engine.Run(1f);
+		Assert.True(bounce.isArrowBounce);
+		Assert.NotNull(bounce.rigidbody);
+		Assert.True(bounce.rigidbody.velocity.x < 0f && bounce.transform.position.x < -1f, "at " + bounce.transform.position);
+	}
+
 	// Job 7: on balloon level 6 (normal and triple-shot arrows in the bag), tapping the second
 	// bag slot makes the triple shot the current arrow.
 	[Fact]
