@@ -251,4 +251,23 @@ public class ArrowsHudTests
 		Assert.Equal(2, Constants.ArrowTags.Count);
 		Assert.True(Hud("ArrowContainer/ArrowBag3/Arrow3").gameObject.activeSelf);
 	}
+
+	// Job 8, unlock at its level: level 27 from a fresh save unlocks the homing missile
+	// (GamePlayHUD.CheckForUnlock): its saved status becomes 1 and its HUD button is live (no lock,
+	// "∞" on this level, tappable), while the laser arrow (level 20's) stays locked.
+	[Fact]
+	public void HomingMissileUnlocksOnLevel27()
+	{
+		Play("27");
+		Assert.Equal(1, GameDataManager.GetArrowStatus("HomingMissile"));
+		Transform missile = Hud("PowerContainer/InGamePowerArrows/HomingMissile/Power-Bg-Box");
+		Assert.True(missile.collider.enabled);
+		Assert.False(missile.FindChild("img-locked").gameObject.activeSelf);
+		Assert.Equal("∞", missile.FindChild("ArrowCount/txt-value").GetComponent<TextMesh>().text);
+
+		Assert.Equal(0, GameDataManager.GetArrowStatus("LaserArrow"));
+		Transform laser = Hud("PowerContainer/InGamePowerArrows/LaserArrow/Power-Bg-Box");
+		Assert.False(laser.collider.enabled);
+		Assert.True(laser.FindChild("img-locked").gameObject.activeSelf);
+	}
 }

@@ -316,4 +316,33 @@ public class ZombiesTests : IDisposable
 		Engine.Run(3f);
 		Assert.Equal("completed", Scene.Result());
 	}
+
+	// Job 15, poison: level 59's poison arrow sticks in the wall before the zombie and leaves its
+	// cloud; the cloud's "PoisonSphere" reaches the zombie behind (not hit by the arrow), which dies
+	// a second later: a poisoned ragdoll, 347 points, no zombies left; the level is won.
+	[Fact]
+	public void Job15_PoisonCloudKillsTheZombieBehindTheWall()
+	{
+		Play("59");
+		ZombieScript zombie = Zombie("ZombieWithoutRagdoll");
+		Shoot(12.5f);
+		Engine.Run(0.6f);
+
+		Assert.NotNull(GameObject.Find("PoisonSmoke(Clone)") ?? GameObject.Find("PoisonSmoke"));
+		Assert.True(zombie.isDiedWithPoison);
+		Assert.Equal(1, Constants.no_of_zombies);
+		Engine.Run(1.2f);
+
+		Assert.Empty(Zombies());
+		Assert.Equal(0, Constants.no_of_zombies);
+		RagdollScript ragdoll = Assert.Single(UnityEngine.Object.FindObjectsOfType<RagdollScript>());
+		int poisoned = 0;
+		foreach (Transform limb in ragdoll.transform)
+			foreach (Transform effect in limb)
+				poisoned += effect.name.StartsWith("RagdollPoison") ? 1 : 0;
+		Assert.True(poisoned > 0);
+		Assert.Contains("347", ScorePopups());
+		Engine.Run(3f);
+		Assert.Equal("completed", Scene.Result());
+	}
 }
