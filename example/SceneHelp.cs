@@ -7,14 +7,78 @@ using UnityEngine;
 /// "Bow/Back/Arrow" (a kinematic body, no collider, so the demo shot touches nothing), "Text" with
 /// the message as child 0, "Arrow/txt-instruction" (the arrow's name), the zombies the demo kills
 /// (plain sprites: the kills are timed, not hit) and "btn-helpok" (hidden until the script shows it;
-/// a tap on it through the UI camera closes the screen). HelpDialog-4 (level 40, the arrows' part's
-/// level) is left to Resources' blank placeholder; level 17's HelpDialog-8 is the modes' part's
-/// (SceneModes.cs). Also the level objects of the help levels: level 55's angel unicorn and
-/// level 4's moving hand.
+/// a tap on it through the UI camera closes the screen). Level 17's HelpDialog-8 is the modes' part's
+/// (SceneModes.cs); the instruction dialogs (HelpInstruction, HelpPowerInstruction) are the modes'
+/// part's too. Also the level objects of the help levels: level 55's angel unicorn, level 4's
+/// moving hand and level 25's switch; and a "help:" state line (the dialog on top, its message,
+/// where its button is on the screen).
 /// </summary>
 public static partial class Scene
 {
-	static readonly bool helpAdded = AddBuilder(BuildHelp);
+	static readonly bool helpAdded = AddBuilder(BuildHelp) && AddStateLine(HelpState);
+
+	// The instruction dialog on top (HelpInstruction / HelpPowerInstruction): its message, the play
+	// speed under it and where its tap-to-continue is on the screen (its lower edge, as the Main
+	// Camera sees it).
+	static string HelpState()
+	{
+		GameObject top = TopScreen();
+		DialogueManager dialog = top != null && top.activeSelf ? top.GetComponent<DialogueManager>() : null;
+		string line = "help: showing " + HelpManager.isShowingHelp + ", time scale " + Time.timeScale;
+		GameObject bow = GameObject.Find("Bow");
+		if (bow != null)
+			line += ", bow at " + bow.transform.eulerAngles.z.ToString("0") + " deg (fixed " + HelpManager.isFixBowAngle + ")";
+		if (top != null && top.activeSelf && top.transform.FindChild("Text/txt-message") != null)
+		{
+			// A picture help: its message, its arrow's label, the demo's corpses and its OK (on the UI camera).
+			Transform text = top.transform.FindChild("Text/txt-message");
+			line += ", " + top.name + " " + text.GetComponent<LocaleText>().textId + " \"" + text.GetComponent<TextMesh>().text.Replace("\n", " ") + "\"";
+			Transform label = top.transform.FindChild("Arrow/txt-instruction");
+			if (label != null)
+				line += ", arrow \"" + label.GetComponent<TextMesh>().text + "\"";
+			int corpses = 0;
+			foreach (Transform t in top.transform)
+				if (t.name.StartsWith("HelpScreenZombie"))
+					corpses++;
+			line += ", demo corpses " + corpses;
+			Transform ok = top.transform.FindChild("btn-helpok");
+			if (ok != null && ok.gameObject.activeSelf)
+			{
+				Vector3 p = UIManager.UIinstance.UICamera.WorldToScreenPoint(ok.position);
+				line += ", OK at " + Mathf.RoundToInt(p.x) + "," + Mathf.RoundToInt(p.y);
+			}
+		}
+		GameObject hud = GameObject.Find("GamePlayHUD");
+		if (hud != null)
+		{
+			// Level 5's pulsing HUD parts and level 8's trajectory power (the tap that closes its hint).
+			line += ", bag 1 scale " + hud.transform.FindChild("ArrowContainer/ArrowBag1").localScale.x.ToString("0.00")
+				+ ", score board scale " + hud.transform.FindChild("ScoreBoard/ScoreBoard").localScale.x.ToString("0.00");
+			Transform trajectory = hud.transform.FindChild("PowerContainer/InGamePowerArrows/Trajectory/Power-Bg-Box");
+			if (Constants.CURRENT_LEVEL == 8 && trajectory != null)
+			{
+				Vector3 p = UIManager.UIinstance.UICamera.WorldToScreenPoint(trajectory.position);
+				line += ", trajectory power at " + Mathf.RoundToInt(p.x) + "," + Mathf.RoundToInt(p.y) + " (active " + Constants.isTrajectoryPowerActive + ")";
+			}
+		}
+		if (dialog == null)
+			return line;
+		Transform message = top.transform.FindChild("txt-message");
+		line += ", " + top.name + " " + message.GetComponent<LocaleText>().textId + " \"" + message.GetComponent<TextMesh>().text.Replace("\n", " ") + "\"";
+		Transform power = top.transform.FindChild("Power/txt-name");
+		if (power != null && !string.IsNullOrEmpty(power.GetComponent<LocaleText>().textId))
+			line += ", power " + power.GetComponent<LocaleText>().textId;
+		Transform hand = top.transform.FindChild("Hand");
+		if (hand != null && hand.gameObject.activeSelf)
+			line += ", hand at (" + hand.position.x.ToString("0.0") + "," + hand.position.y.ToString("0.0") + ")";
+		Transform button = top.transform.FindChild("btn-taptocontinue");
+		if (button.gameObject.activeSelf)
+		{
+			Vector3 p = Camera.main.WorldToScreenPoint(button.position - new Vector3(0f, 0.35f * top.transform.localScale.y, 0f));
+			line += ", tap-to-continue at " + Mathf.RoundToInt(p.x) + "," + Mathf.RoundToInt(p.y);
+		}
+		return line;
+	}
 
 	// Where btn-helpok sits on every screen (local to the screen, which is at the origin).
 	public static readonly Vector3 HelpOkAt = new Vector3(6f, -3.5f, 0f);
@@ -60,6 +124,12 @@ public static partial class Scene
 		laserHelp.Zombie2 = HelpZombie(laser, "Zombie2", 4f, -1f);
 		HelpShape(laser, "Shape");
 		HelpTrajectoryLine(laser.transform.FindChild("Bow").gameObject);
+
+		// Level 40: the rocket (tap) arrow's shot along its own aim dots kills a zombie and sticks in it.
+		GameObject rocket = PictureHelp(4);
+		s_HelpLevel_4 rocketHelp = rocket.AddComponent<s_HelpLevel_4>();
+		rocketHelp.Zombie = HelpZombie(rocket, "Zombie", 3f, -1f);
+		HelpTrajectoryLine(rocket.transform.FindChild("Bow").gameObject);
 
 		// Level 27: the homing missile flies to the zombie; its OK leads to the missile button's hint.
 		GameObject missile = PictureHelp(5);
@@ -110,6 +180,15 @@ public static partial class Scene
 		unicornHelp.extraArrow = extra.transform;
 
 		BuildAngelUnicorn();
+
+		// "Prefabs/Switch" (level 25): the switch its hint points at (src has no script for it: a plain
+		// target an arrow can hit).
+		if (!(Resources.Load("Prefabs/Switch") as GameObject).GetComponent<tk2dSprite>())
+		{
+			GameObject lever = Prefab("Prefabs/Switch", 0, 0, 0);
+			Sprite(lever);
+			Box(lever, 0.6f, 0.6f, 1f);
+		}
 
 		// "Prefabs/MovingHand" (level 4): a spinning hand an arrow scores on (MovingHandScript); its
 		// tilt in the level file would set a slide.

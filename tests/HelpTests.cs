@@ -318,4 +318,118 @@ public class HelpTests : IDisposable
 		Assert.Equal(67, Constants.LevelScore);
 		Assert.Equal(1, Constants.no_of_zombies);
 	}
+
+	// Opens the level and passes its boost screen (spinning until Let's Rock lights: the wheel is
+	// unseeded); the instruction dialog the level's help pushes is then on top.
+	static GameObject PlayToDialog(string level)
+	{
+		Scene.Build();
+		Scene.Start(level);
+		Engine.Run(0.5f);
+		Scene.Rock();
+		return Scene.TopScreen();
+	}
+
+	// A tap on the lower edge of the dialog's tap-to-continue, through the Main Camera.
+	static void TapToContinue(GameObject dialog)
+	{
+		Transform button = dialog.transform.FindChild("btn-taptocontinue");
+		Vector3 p = Camera.main.WorldToScreenPoint(button.position - new Vector3(0f, 0.35f * dialog.transform.localScale.y, 0f));
+		Scene.Tap(new Vector2(p.x, p.y));
+		Engine.Run(0.5f);
+	}
+
+	static string Message(GameObject dialog)
+	{
+		return dialog.transform.FindChild("txt-message").GetComponent<LocaleText>().textId;
+	}
+
+	// Level 8: the power hint has no tap-to-continue and does not pause; the tap on the trajectory
+	// power it points at closes it and turns the power on free (850 points).
+	[Fact]
+	public void Level8_TapOnTheTrajectoryPowerClosesItsHint()
+	{
+		GameObject hint = PlayToDialog("8");
+		Assert.Equal("HelpPowerInstruction", hint.name);
+		Assert.Equal("Inst_8_1", Message(hint));
+		Assert.False(hint.transform.FindChild("btn-taptocontinue").gameObject.activeSelf);
+		Assert.Equal(1f, Time.timeScale);
+
+		Tap(GameObject.Find("GamePlayHUD").transform.FindChild("PowerContainer/InGamePowerArrows/Trajectory/Power-Bg-Box"));
+		Engine.Run(0.5f);
+		Assert.False(hint.activeSelf);
+		Assert.False(HelpManager.isShowingHelp);
+		Assert.True(Constants.isTrajectoryPowerActive);
+		Assert.Equal(850, Constants.LevelScore);
+	}
+
+	// Level 5: the hint pauses play while the arrow bag and the score board pulse (on real time);
+	// its close stops them at their own size.
+	[Fact]
+	public void Level5_ClosingTheHintStopsThePulsingHud()
+	{
+		GameObject hint = PlayToDialog("5");
+		Assert.Equal("Inst_5_2", Message(hint));
+		Assert.Equal(0f, Time.timeScale);
+		Transform hud = GameObject.Find("GamePlayHUD").transform;
+		Transform bag = hud.FindChild("ArrowContainer/ArrowBag1");
+		Transform board = hud.FindChild("ScoreBoard/ScoreBoard");
+		Engine.Run(0.25f);
+		Assert.True(bag.localScale.x > 1.01f && board.localScale.x > 1.01f, bag.localScale.x + " " + board.localScale.x);
+
+		TapToContinue(hint);
+		Assert.False(hint.activeSelf);
+		Assert.Equal(1f, Time.timeScale);
+		Engine.Run(0.3f);
+		Assert.Equal(Vector3.one, bag.localScale);
+		Assert.Equal(Vector3.one, board.localScale);
+	}
+
+	// Level 11: no help at the start (only the camera is locked); the first arrow a strong (two-hit)
+	// zombie absorbs opens the hint, and after its close a second hit kills it.
+	[Fact]
+	public void Level11_StrongZombieAbsorbingAnArrowOpensTheHint()
+	{
+		GameObject top = PlayToDialog("11");
+		Assert.Null(top);
+		Assert.False(Constants.isPinchZoomAvailable || Constants.isDragAvailable);
+
+		Scene.Drag(new Vector2(160, 240), new Vector2(46, 203));
+		Engine.Run(3f);
+		GameObject hint = Scene.TopScreen();
+		Assert.Equal("Inst_11_1", Message(hint));
+		Assert.Equal(0f, Time.timeScale);
+		Assert.Equal(2, Constants.no_of_zombies);
+		Assert.Equal(1, PlayerPrefs.GetInt("LevelInstruction"));
+
+		TapToContinue(hint);
+		Assert.False(hint.activeSelf);
+		Scene.Drag(new Vector2(160, 240), new Vector2(46, 203));
+		Engine.Run(4f);
+		Assert.Equal(1, Constants.no_of_zombies);
+		Assert.False(hint.activeSelf);
+	}
+
+	// Level 45: the hint turns the bow to 20 degrees and holds it there past its close; the shot
+	// then flies at that angle and lets the bow go.
+	[Fact]
+	public void Level45_BowStaysHeldAfterTheHintUntilTheShot()
+	{
+		GameObject hint = PlayToDialog("45");
+		Assert.Equal("Inst_45_1", Message(hint));
+		Transform bow = GameObject.Find("Bow").transform;
+		Assert.Equal(20f, bow.eulerAngles.z, 1);
+		Assert.True(HelpManager.isFixBowAngle);
+
+		TapToContinue(hint);
+		Assert.False(hint.activeSelf);
+		Assert.True(HelpManager.isFixBowAngle);
+		int arrows = Constants.total_no_of_arrows;
+
+		Scene.Drag(new Vector2(160, 240), new Vector2(46, 203));
+		Engine.Run(0.5f);
+		Assert.Equal(arrows - 1, Constants.total_no_of_arrows);
+		Assert.Equal(20f, bow.eulerAngles.z, 1);
+		Assert.False(HelpManager.isFixBowAngle);
+	}
 }
