@@ -95,6 +95,13 @@ public static partial class Scene
 		SphereCollider collider = sphere.AddComponent<SphereCollider>();
 		collider.isTrigger = true;
 		sphere.AddComponent<Rigidbody>().isKinematic = true;
+		BlastScript(sphere);
+		return collider;
+	}
+
+	// The blast sphere's script with its sounds.
+	static void BlastScript(GameObject sphere)
+	{
 		SpearCollisionScript spear = sphere.AddComponent<SpearCollisionScript>();
 		spear.a_blast1 = Clip("blast-1");
 		spear.a_blast2 = Clip("blast-2");
@@ -102,7 +109,6 @@ public static partial class Scene
 		spear.a_glassbreak = Clip("glassbreak");
 		spear.a_blastwithglassbreak = Clip("blastwithglassbreak");
 		Audio(sphere);
-		return collider;
 	}
 
 	// The eye switch and the doors it opens, and the glass pane.

@@ -202,15 +202,7 @@ public static partial class Scene
 			collider.isTrigger = true;
 		}
 		if (sphere.GetComponent<SpearCollisionScript>() == null)
-		{
-			SpearCollisionScript spear = sphere.AddComponent<SpearCollisionScript>();
-			spear.a_blast1 = Clip("blast-1");
-			spear.a_blast2 = Clip("blast-2");
-			spear.a_blast3 = Clip("blast-3");
-			spear.a_glassbreak = Clip("glassbreak");
-			spear.a_blastwithglassbreak = Clip("blastwithglassbreak");
-			Audio(sphere);
-		}
+			BlastScript(sphere);
 		return root;
 	}
 }

@@ -40,21 +40,7 @@ public class ModesTests
 	static void ShootAt(Transform bow, Transform target, Vector3 targetVelocity, Vector3 bowVelocity = default(Vector3))
 	{
 		Vector3 from = bow.FindChild("Back").position + bowVelocity * (0.2f + 2f / 60f);
-		float best = float.MaxValue, bestAngle = 90f;
-		for (float a = -89f; a < 180f; a += 0.25f)
-		{
-			float r = a * Mathf.Deg2Rad;
-			Vector3 v = new Vector3(12f * Mathf.Cos(r), 14f * Mathf.Sin(r), 0f), p = from;
-			for (float t = 0f; t < 3f; t += 1f / 60f)
-			{
-				v += Physics.gravity / 60f;
-				p += v / 60f;
-				Vector3 at = target.position + targetVelocity * t;
-				float d = new Vector2(p.x - at.x, p.y - at.y).magnitude;
-				if (d < best) { best = d; bestAngle = a; }
-			}
-		}
-		float rad = bestAngle * Mathf.Deg2Rad;
+		float rad = Aim.Angle(from, target, targetVelocity, -89f) * Mathf.Deg2Rad;
 		Vector3 pull = bow.position - new Vector3(Mathf.Cos(rad), Mathf.Sin(rad), 0f) * 2f + bowVelocity / 60f;
 		Scene.Drag(OnMain(bow.position), OnMain(pull), 0.2f);
 	}
@@ -90,9 +76,8 @@ public class ModesTests
 		int kills = 0;
 		for (int tries = 0; tries < 40 && kills == 0; tries++)
 		{
-			GameObject flyer = GameObject.FindGameObjectsWithTag("FlyingZombie").FirstOrDefault(f => f.name == "FlyingZombie" && f.transform.FindChild("HangingZombie") && f.transform.position.y > -5f && f.transform.position.y < 2f);
-			if (flyer == null) { Engine.Run(0.5f); continue; }
-			Transform chest = flyer.transform.FindChild("HangingZombie/Chest");
+			Transform chest = Aim.FlyerChest();
+			if (chest == null) { Engine.Run(0.5f); continue; }
 			Vector3 before = chest.position;
 			Engine.Step();
 			ShootAt(bow, chest, (chest.position - before) * 60f);

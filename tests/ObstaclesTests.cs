@@ -69,22 +69,7 @@ public class ObstaclesTests
 	// Shoots at a moving target: the angle whose flight passes nearest it, led by its velocity.
 	static void ShootAt(Transform bow, Transform target, Vector3 velocity)
 	{
-		Vector3 from = bow.FindChild("Back").position;
-		float best = float.MaxValue, bestAngle = 90f;
-		for (float a = 1f; a < 180f; a += 0.25f)
-		{
-			float r = a * Mathf.Deg2Rad;
-			Vector3 v = new Vector3(12f * Mathf.Cos(r), 14f * Mathf.Sin(r), 0f), p = from;
-			for (float t = 0f; t < 3f; t += 1f / 60f)
-			{
-				v += Physics.gravity / 60f;
-				p += v / 60f;
-				Vector3 at = target.position + velocity * t;
-				float d = new Vector2(p.x - at.x, p.y - at.y).magnitude;
-				if (d < best) { best = d; bestAngle = a; }
-			}
-		}
-		float rad = bestAngle * Mathf.Deg2Rad;
+		float rad = Aim.Angle(bow.FindChild("Back").position, target, velocity, 1f) * Mathf.Deg2Rad;
 		Scene.Drag(OnScreen(bow.position), OnScreen(bow.position - new Vector3(Mathf.Cos(rad), Mathf.Sin(rad), 0f) * 2f), 0.2f);
 	}
 
@@ -178,9 +163,8 @@ public class ObstaclesTests
 		GameObject banner = null;
 		for (int tries = 0; tries < 40 && ReadFullLevel.totalKilledZombie == 0; tries++)
 		{
-			GameObject flyer = GameObject.FindGameObjectsWithTag("FlyingZombie").FirstOrDefault(f => f.name == "FlyingZombie" && f.transform.FindChild("HangingZombie") && f.transform.position.y > -5f && f.transform.position.y < 2f);
-			if (flyer == null) { Engine.Run(0.5f); continue; }
-			Transform chest = flyer.transform.FindChild("HangingZombie/Chest");
+			Transform chest = Aim.FlyerChest();
+			if (chest == null) { Engine.Run(0.5f); continue; }
 			Vector3 before = chest.position;
 			Engine.Step();
 			ShootAt(bow, chest, (chest.position - before) * 60f);
