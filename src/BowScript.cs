@@ -1094,9 +1094,7 @@ public class BowScript : MonoBehaviour {
 				break;	
 			case "TapArrow" : newArrow = GamePlayRootObject.GetComponent<InstantiatePoolObject>().SpawnObjectFromPool(GamePlayRootObject.GetComponent<ReadFullLevel>().arrowTransforms[4]);
 				break;	
-			// This case label differs from the "TrippleShotArrow" tag used elsewhere, so a
-			// triple-shot arrow does not match it and gets the default arrow.
-			case "TriplpeShotArrow" : newArrow = GamePlayRootObject.GetComponent<InstantiatePoolObject>().SpawnObjectFromPool(GamePlayRootObject.GetComponent<ReadFullLevel>().arrowTransforms[5]);
+			case "TrippleShotArrow" : newArrow = GamePlayRootObject.GetComponent<InstantiatePoolObject>().SpawnObjectFromPool(GamePlayRootObject.GetComponent<ReadFullLevel>().arrowTransforms[5]);
 				break;	
 			default : newArrow = GamePlayRootObject.GetComponent<InstantiatePoolObject>().SpawnObjectFromPool(GamePlayRootObject.GetComponent<ReadFullLevel>().arrowTransforms[3]);
 				break;

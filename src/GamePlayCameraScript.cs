@@ -152,12 +152,12 @@ public class GamePlayCameraScript : MonoBehaviour {
 			{
 				if(t.rigidbody.velocity == Vector3.zero)
 				{
+					numberOfObjcts++;
 				}
 			}
 			yield return new WaitForSeconds(0.2f);
 		}
 
-		// numberOfObjcts is never raised, so this matches only when the list is empty.
 		if(numberOfObjcts == listOfGameObjectsWithVelocity.Count)
 		{
 			PlayerPrefs.SetInt("FunctionCheckVelocity", 0);

@@ -355,7 +355,9 @@ public class ObstaclesTests
 
 	// The static/dynamic switch and the weights (level 76): a Ton10 tilted 10 degrees on x is made
 	// static (kinematic, tilt cleared) and stays in the air; the untilted box above it falls onto
-	// it and the weight scores 33; an arrow hitting the weight only clangs.
+	// it and the weight scores 33; an arrow hitting the weight only clangs. After the last arrow
+	// the box at rest counts as stopped: the rescue offer comes within seconds, not at the 10 s
+	// fallback.
 	[Fact]
 	public void TiltedWeightStaysStaticScoresWhatLandsOnItAndClangsForArrows()
 	{
@@ -374,6 +376,12 @@ public class ObstaclesTests
 		Assert.True(RunUntil(() => weight.audio.isPlaying, 1.5f));
 		Engine.Step();
 		Assert.Equal(33, Constants.LevelScore);
+
+		// No free arrow from the wheel's draw: the next shot is the last.
+		PlayerPrefs.DeleteKey("FreeArrow");
+		Engine.Run(3f);
+		Shoot(10f);
+		Assert.True(RunUntil(() => Scene.TopScreen() != null && Scene.TopScreen().name == "RescueScreen-Arrow", 7f));
 	}
 
 	// A drill arrow (level 77) goes through the wood stick: the stick is gone, the arrow flies on,
