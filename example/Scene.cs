@@ -567,11 +567,12 @@ public static partial class Scene
 
 	/// <summary>
 	/// The saved game before the level is opened: "fresh" wipes it, "save:field=value" writes one
-	/// value of the progress a player earns by playing, as GameDataManager keeps it:
-	/// highestunlocklevel, Energy (up to full), arrow_&lt;name&gt;_status (unlocked at levels),
-	/// level_* (ratings, retries), dc_* (daily challenges). What the game sells (heroes, paid
-	/// spins, currency, power counts) is refused. Then the inventory is read back into Constants.
-	/// Returns false for any other input.
+	/// value of the progress a player earns by playing, through GameDataManager as the game does:
+	/// highestunlocklevel, Energy (up to full), gold and note (daily challenge rewards),
+	/// arrow_&lt;name&gt;_status (unlocked at levels), level_* (ratings, retries), dc_* (daily
+	/// challenges; these two are plain ints in GameDataManager's keys). What the game sells
+	/// (heroes, paid spins, power counts) is refused. Then the inventory is read back into
+	/// Constants. Returns false for any other input.
 	/// </summary>
 	public static bool Save(string input)
 	{
@@ -582,11 +583,12 @@ public static partial class Scene
 		else if (input.StartsWith("save:"))
 		{
 			string[] pair = input.Substring(5).Split(new[] { '=' }, 2);
-			string key = "gd_" + pair[0];
-			if ((pair[0].StartsWith("arrow_") && pair[0].EndsWith("_status")) || pair[0].StartsWith("level_") || pair[0].StartsWith("dc_"))
-				PlayerPrefs.SetInt(key, int.Parse(pair[1]));
-			else if (pair[0] == "highestunlocklevel" || (pair[0] == "Energy" && int.Parse(pair[1]) <= Constants.FULL_ENERGY))
-				PlayerPrefs.SetString(key, pair[1]);
+			if (pair[0].StartsWith("arrow_") && pair[0].EndsWith("_status"))
+				GameDataManager.SetArrowStatus(pair[0].Substring(6, pair[0].Length - 13), int.Parse(pair[1]));
+			else if (pair[0].StartsWith("level_") || pair[0].StartsWith("dc_"))
+				PlayerPrefs.SetInt("gd_" + pair[0], int.Parse(pair[1]));
+			else if (pair[0] == "highestunlocklevel" || pair[0] == "gold" || pair[0] == "note" || (pair[0] == "Energy" && int.Parse(pair[1]) <= Constants.FULL_ENERGY))
+				GameDataManager.SetGameDataField(pair[0], int.Parse(pair[1]).ToString());
 			else
 				throw new ArgumentException("not progress earned by playing: " + input);
 		}

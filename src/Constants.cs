@@ -4,7 +4,7 @@ using System.Collections.Generic;
 
 /// <summary>
 /// Global game state: the level being played, the player's inventory and settings (loaded from the
-/// saved game data by LoadFromGameData, written back by SaveToGameData), and the tuning values.
+/// saved game data by LoadFromGameData), and the tuning values.
 /// </summary>
 public static class Constants
 {
@@ -119,19 +119,5 @@ public static class Constants
 		laserArrowCnt = GameDataManager.GetArrowCount("LaserArrow");
 		poisonArrowCnt = GameDataManager.GetArrowCount("PoisonArrow");
 		shapeCutterArrowCnt = GameDataManager.GetArrowCount("ShapeCutterArrow");
-	}
-
-	/// <summary>
-	/// Writes the currencies, energy, hero and settings back to the saved game data (power counts are
-	/// saved by the scripts themselves through GameDataManager.SetArrowCount).
-	/// </summary>
-	public static void SaveToGameData()
-	{
-		GameDataManager.SetGameDataField("CurrentCharacter", CurrentCharacter);
-		GameDataManager.SetGameDataField("Energy", energy.ToString());
-		GameDataManager.SetGameDataField("gold", gold.ToString());
-		GameDataManager.SetGameDataField("note", note.ToString());
-		GameDataManager.SetGameDataField("SOUND_STATUS", SOUND_STATUS.ToString());
-		GameDataManager.SetGameDataField("MUSIC_STATUS", MUSIC_STATUS.ToString());
 	}
 }

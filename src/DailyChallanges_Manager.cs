@@ -50,7 +50,8 @@ public class DailyChallanges_Manager : MonoBehaviour
 	}
 	
 	void Start()
-	{		DC_Start();
+	{		
+		DC_Start();
 	}
 	
 	// Track Time, based on local ClocK.
@@ -109,7 +110,8 @@ public class DailyChallanges_Manager : MonoBehaviour
 		{
 			if (pause == true)
 			{
-				UpdateDataabse(); StopCoroutine("CallTimer");
+				UpdateDataabse();
+				StopCoroutine("CallTimer");
 			}
 			else
 			{

@@ -5,7 +5,7 @@ using System.Collections.Generic;
 /// <summary>
 /// The saved game: game-data fields, arrow and power status and counts, heroes, level records and
 /// the daily challenges, all kept in PlayerPrefs under keys starting with "gd_":
-///   gd_<field>                       game-data field (string)
+///   gd_<field>                       game-data field (string, encrypted by DataEncryptor)
 ///   gd_arrow_<name>_status / _count  power unlocked (1) / owned count
 ///   gd_hero_<id>                     hero owned (1); hero 1, Granny, is owned from the start
 ///   gd_level_<n>_ratings / _retry    stars of a cleared level / attempts
@@ -32,12 +32,13 @@ public static class GameDataManager
 			def = Constants.FULL_ENERGY.ToString();
 		else if(!fieldDefaults.TryGetValue(field, out def))
 			def = "0";
-		return PlayerPrefs.GetString(prefix + field, def);
+		string stored = PlayerPrefs.GetString(prefix + field, null);
+		return stored == null ? def : DataEncryptor.Decrypt(stored);
 	}
 
 	public static void SetGameDataField(string field, string value)
 	{
-		PlayerPrefs.SetString(prefix + field, value);
+		PlayerPrefs.SetString(prefix + field, DataEncryptor.Encrypt(value));
 	}
 	#endregion
 

@@ -245,13 +245,15 @@ public class HelpManager : MonoBehaviour {
 							{
 								PlayerPrefs.SetInt("watchedvideo", 1);
 								GameObject FreeBoostScreen = UIManager.UIinstance.SpawnObjectFromResource("UIPrefabs", "FreeBoost");
-								UIManager.UIinstance.Push(FreeBoostScreen); FreeBoostScreen.GetComponent<s_FreeArrow>().FreeArrow_Slot();
+								UIManager.UIinstance.Push(FreeBoostScreen);
+								FreeBoostScreen.GetComponent<s_FreeArrow>().FreeArrow_Slot();
 							}
 							else if(TotalRetryCount >= 7 && Constants.CURRENT_LEVEL > 40)
 							{
 								PlayerPrefs.SetInt("watchedvideo", 1);
 								GameObject FreeBoostScreen = UIManager.UIinstance.SpawnObjectFromResource("UIPrefabs", "FreeBoost");
-								UIManager.UIinstance.Push(FreeBoostScreen); FreeBoostScreen.GetComponent<s_FreeArrow>().FreeArrow_Slot();
+								UIManager.UIinstance.Push(FreeBoostScreen);
+								FreeBoostScreen.GetComponent<s_FreeArrow>().FreeArrow_Slot();
 							}
 						}
 					}
@@ -297,7 +299,8 @@ public class HelpManager : MonoBehaviour {
 		public void ShowCharacterHelp(string prefabName)
 		{
 			Transform PowerHelpPopUp = UIManager.UIinstance.SpawnObjectFromResource("Help", prefabName).transform;
-			PowerHelpPopUp.parent = transform; PowerHelpPopUp.GetComponent<s_CharacterSlot>().Set_Character_Position();
+			PowerHelpPopUp.parent = transform;
+			PowerHelpPopUp.GetComponent<s_CharacterSlot>().Set_Character_Position();
 			UIManager.UIinstance.Push(PowerHelpPopUp.gameObject);
 		}
 		

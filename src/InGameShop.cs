@@ -7,12 +7,10 @@ using System.Collections;
 /// </summary>
 public class InGameShop : MonoBehaviour
 {
-	public int currentSku;
 	public string currentItem = string.Empty;
 
 	public void initinGameSkus(int sku)
 	{
-		currentSku = sku;
 		switch(sku)
 		{
 		case 1: currentItem = "ShapeCutterArrow"; break;

@@ -699,6 +699,23 @@ public class SpinManager : MonoBehaviour
 
 				}
 				
+				OnBtnWantMoreEnergy();
+	  		}
+			#endregion
+		}
+	}
+
+	// The free energy offered for signing in to the game services (called while the player is not
+	// signed in): no sign-in is made, so no energy is given and the want-more-energy offer follows.
+	private void OnBtnGoogleFreeEnergy()
+	{
+		Debug.Log("SpinManager: free energy for signing in: not signed in, no energy given");
+		OnBtnWantMoreEnergy();
+	}
+
+	// The want-more-energy offer (with a video when one is available), over the current screen.
+	private void OnBtnWantMoreEnergy()
+	{
 				GameObject wantMoreEnergy = null;
 
                 if (Constants.EnableFacebook)
@@ -727,9 +744,6 @@ public class SpinManager : MonoBehaviour
 				// before this popup is pushed.
 				wantMoreEnergy.GetComponent<s_WantMoreEnergy>().LastScreenName = UIManager.UIinstance.FlowStack.Peek().name;
 				UIManager.UIinstance.Push(wantMoreEnergy);
-	  		}
-			#endregion
-		}
 	}
 
 	public void SmallSlot_ChangesWheel(string select_Spin)

@@ -36,11 +36,6 @@ public class UIManager : MonoBehaviour
 		get { return FlowStack; }
 	}
 
-	// No message popup prefab is named in the game's code, so the last message is kept here.
-	public string lastMessage = string.Empty;
-	public string lastMessageTitle = string.Empty;
-	public int lastShopTab = 0;
-
 	private float touchEnableTime = 0;
 
 	void Awake()
@@ -175,8 +170,6 @@ public class UIManager : MonoBehaviour
 
 	public void ShowMessage(string message, string titleTextId, bool flag = true)
 	{
-		lastMessage = message;
-		lastMessageTitle = titleTextId;
 		Debug.Log("UIManager: message [" + titleTextId + "] " + message);
 	}
 
@@ -186,11 +179,13 @@ public class UIManager : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Refreshes the gold and bucks labels from Constants. The arguments are shown on top of it and
-	/// are not added: the spin reward they carry is credited at Let's Rock.
+	/// Saves the gold and bucks in Constants and refreshes their labels. The arguments are shown on
+	/// top of it and are not added: the spin reward they carry is credited at Let's Rock.
 	/// </summary>
 	public void UpdateGameCurrencyFromConstans(int gold, int note)
 	{
+		GameDataManager.SetGameDataField("gold", Constants.gold.ToString());
+		GameDataManager.SetGameDataField("note", Constants.note.ToString());
 		if(txtGold != null)
 			txtGold.text = (Constants.gold + gold).ToString();
 		if(txtNote != null)
@@ -200,7 +195,6 @@ public class UIManager : MonoBehaviour
 
 	public void OpenShopScreen(int tab)
 	{
-		lastShopTab = tab;
 		Debug.Log("UIManager: shop, tab " + tab);
 	}
 

@@ -8,9 +8,6 @@ using System.Collections;
 /// </summary>
 public class s_slotSelection : MonoBehaviour
 {
-	public string highlightedSpin = string.Empty;
-	public int highlightedIndex = 0;
-
 	private Transform spinManager;
 
 	void OnEnable()
@@ -32,8 +29,6 @@ public class s_slotSelection : MonoBehaviour
 	public void Set_HighlightPart(Transform spinManager, string spinName, int index)
 	{
 		this.spinManager = spinManager;
-		highlightedSpin = spinName;
-		highlightedIndex = index;
 		foreach(Transform button in transform)
 		{
 			Transform selected = button.FindChild("selected");

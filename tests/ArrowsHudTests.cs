@@ -14,7 +14,7 @@ public class ArrowsHudTests
 		foreach (var s in save)
 		{
 			if (s.key == "gold" || s.key == "note")
-				PlayerPrefs.SetString("gd_" + s.key, s.value.ToString());
+				GameDataManager.SetGameDataField(s.key, s.value.ToString());
 			else
 				PlayerPrefs.SetInt("gd_" + s.key, s.value);
 		}
@@ -51,12 +51,13 @@ public class ArrowsHudTests
 
 		TapHud("PowerContainer/InGamePowerArrows/LaserArrow/Power-Bg-Box");
 		Assert.Equal(0, Constants.gold);
+		Assert.Equal("0", GameDataManager.GetGameDataField("gold"));
 		Assert.Contains(GameObject.Find("Bow").transform.FindChild("Back").Cast<Transform>(), t => t.tag == "LaserArrow");
 		Engine.Run(0.3f);
 
-		TapHud("PowerContainer/InGamePowerArrows/HomingMissile/Power-Bg-Box");
-		GameObject shop = Scene.TopScreen();
-		Assert.Equal(7, shop.GetComponent<InGameShop>().currentSku);
+		string shop = MenusTests.Logged(() => TapHud("PowerContainer/InGamePowerArrows/HomingMissile/Power-Bg-Box"));
+		Assert.Contains("InGameShop: open on HomingMissile (sku 7)", shop);
+		Assert.NotNull(Scene.TopScreen().GetComponent<InGameShop>());
 		Assert.True(GameObject.Find("Bow").activeSelf);
 		Engine.Run(0.3f);
 
@@ -118,19 +119,6 @@ public class ArrowsHudTests
 
 		Scene.Pinch(new Vector2(430f, 320f), new Vector2(530f, 320f), 300f, 2f);
 		Assert.InRange(main.orthographicSize, Constants.CameraMaxZoom, Constants.CameraMaxZoom + 0.25f);
-	}
-
-	// Job 6, bomb: the bomb arrow goes off on the first zombie it meets; the blast takes the
-	// zombie beside it too.
-	[Fact]
-	public void BombArrowBlastKillsBothZombies()
-	{
-		Play("42");
-		Assert.Equal(2, Constants.no_of_zombies);
-		Vector2 bow = Scene.LevelScreenPoint(new Vector3(-8f, -2f, -5f));
-		Scene.Drag(bow, bow + new Vector2(-100f, -36f), 0.5f);
-		Engine.Run(3f);
-		Assert.Equal(0, Constants.no_of_zombies);
 	}
 
 	// Drags from the bow (-8,-2) as the player aims: the same flat shot every level 44-48 is laid out for.

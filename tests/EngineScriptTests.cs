@@ -3,12 +3,19 @@ using Xunit;
 
 public class EngineScriptTests
 {
+	// Job 30: a game-data field the game saves is kept encrypted under the game's key and read back.
 	[Fact]
-	public void SaveDataTextIsEncryptedAndDecryptedBack()
+	public void SavedGameFieldIsEncryptedAndReadBack()
 	{
-		string secret = DataEncryptor.Encrypt("energy=5;gold=120");
-		Assert.NotEqual("energy=5;gold=120", secret);
-		Assert.Equal("energy=5;gold=120", DataEncryptor.Decrypt(secret));
+		Engine.Reset();
+		PlayerPrefs.DeleteAll();
+		GameDataManager.Update_InAppRewardData("gold", 120);
+		string stored = PlayerPrefs.GetString("gd_gold");
+		Assert.NotEqual("120", stored);
+		Assert.Equal("120", DataEncryptor.Decrypt(stored));
+		Constants.gold = 0;
+		Constants.LoadFromGameData();
+		Assert.Equal(120, Constants.gold);
 	}
 
 	[Fact]

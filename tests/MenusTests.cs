@@ -44,7 +44,7 @@ public class MenusTests
 		Engine.Run(6f);
 	}
 
-	static string Logged(Action run)
+	internal static string Logged(Action run)
 	{
 		TextWriter old = Console.Out;
 		StringWriter log = new StringWriter();
@@ -71,13 +71,13 @@ public class MenusTests
 		Assert.True(spin.FindChild("SilverSpin").gameObject.activeSelf);
 		Assert.False(spin.FindChild("WoodenSpin").gameObject.activeSelf);
 		Transform silverSpin = spin.FindChild("SilverSpin/spin-top-part/btn-spin");
-		Tap(silverSpin);
-		Assert.Equal(1, UIManager.UIinstance.lastShopTab);
+		Assert.Contains("UIManager: shop, tab 1", Logged(() => Tap(silverSpin)));
 		Assert.Equal("0", Field("SilverSpin_Status"));
-		Constants.gold = 20;
+		GameDataManager.Update_InAppRewardData("gold", 20);
 		Tap(silverSpin);
 		Assert.Equal("1", Field("SilverSpin_Status"));
 		Assert.Equal(0, Constants.gold);
+		Assert.Equal("0", Field("gold"));
 
 		Tap(tiers.FindChild("btn-GoldenSpin"));
 		Engine.Run(4f);
@@ -166,8 +166,9 @@ public class MenusTests
 		}
 	}
 
-	// Job 22. No energy: the first Let's Rock offers the free energy reload; then, online, the
-	// step-3 offer (whose methods are missing: nothing shows); then the want-more-energy popup.
+	// Job 22. No energy: the first Let's Rock offers the free energy reload; the second, online,
+	// the free energy for signing in, which a player not signed in doesn't get: the
+	// want-more-energy popup follows.
 	[Fact]
 	public void Energy_EmptyLetsRockStepsThroughTheFreeEnergyOffers()
 	{
@@ -181,13 +182,8 @@ public class MenusTests
 		Assert.Equal("1", Field("FreeEnergyReloaded"));
 		UIManager.UIinstance.OnCloseButtonPressed();
 
-		Tap(letsRock);
+		Assert.Contains("not signed in, no energy given", Logged(() => Tap(letsRock)));
 		Assert.Equal("3", Field("FreeEnergyReloaded"));
-		if (UIManager.UIinstance.isInternetAvailable())
-		{
-			Assert.Same(boost, Scene.TopScreen());
-			Tap(letsRock);
-		}
 		Assert.Equal("WantMoreEnergy", Scene.TopScreen().name);
 		Assert.Equal("BoostScreen", Scene.TopScreen().GetComponent<s_WantMoreEnergy>().LastScreenName);
 		Assert.Equal(0, Constants.energy);
@@ -224,6 +220,11 @@ public class MenusTests
 		Assert.Equal(new[] { 45, 0, 1 }, new[] { next.goalId, next.totalCount, next.status });
 		Assert.True(DateTime.Parse(Field("DC_SavedTimeStamp")) > DateTime.Now.AddHours(23));
 		Assert.Equal(1, PlayerPrefs.GetInt("gd_dc_1_done"));
+
+		// The reward is in the saved game: a new start shows it.
+		Engine.Reset();
+		Open("1");
+		Assert.Equal(5, Constants.gold);
 	}
 
 	// Job 24. The first win of level 9 opens the characters popup with the locked heroes and their
@@ -247,10 +248,10 @@ public class MenusTests
 		Assert.Equal(0, GameDataManager.GetHeroStatus(3));
 
 		InGamePurchaseManager.AnswerPaidForTests(true);
-		Tap(dj);
+		string unlocked = Logged(() => Tap(dj));
 		Assert.Equal(1, GameDataManager.GetHeroStatus(3));
 		Assert.False(dj.gameObject.activeSelf);
-		Assert.Equal("You unlocked DJ!", UIManager.UIinstance.lastMessage);
+		Assert.Contains("You unlocked DJ!", unlocked);
 		Assert.Equal(0, GameDataManager.GetHeroStatus(4));
 
 		// The popup is also the level's last help: its OK (shown after 3 s) completes the won level.
