@@ -235,12 +235,12 @@ public class ZombiesTests : IDisposable
 	// (12 cos, 14 sin) of the launch angle (degrees above the +x axis). The levels keep a spare
 	// arrow: when the last one leaves, a free arrow won on the wheel is loaded into the bow at
 	// once and its solid box (kinematic) pushes the leaving arrow, which then flies flat.
-	static void Shoot(float degrees)
+	static void Shoot(float degrees, float seconds = 0.5f)
 	{
 		Transform bow = GameObject.Find("Bow").transform;
 		float rad = degrees * Mathf.Deg2Rad;
 		Vector3 pull = bow.position - new Vector3(Mathf.Cos(rad), Mathf.Sin(rad), 0f) * 1.2f;
-		Scene.Drag(Screen(Camera.main, bow.position), Screen(Camera.main, pull));
+		Scene.Drag(Screen(Camera.main, bow.position), Screen(Camera.main, pull), seconds);
 	}
 
 	static List<ZombieScript> Zombies()
@@ -344,5 +344,53 @@ public class ZombiesTests : IDisposable
 		Assert.Contains("347", ScorePopups());
 		Engine.Run(3f);
 		Assert.Equal("completed", Scene.Result());
+	}
+
+	// Issue 20, level 37's jet platform (X tilt 4: 4 units right in 4 s and back, a second's rest
+	// at each end): the zombie placed just above it lands on it and rides it there and back, the
+	// jet SideJetFire2 firing on the way out and SideJetFire1 on the way back; an arrow kills the
+	// rider, and a flat one into the platform's side scores 138.
+	[Fact]
+	public void Issue20_ZombieRidesTheJetPlatformAndArrowsHitBoth()
+	{
+		Play("37");
+		Scene.Play("tap:480,312");	// the level's help
+		Transform platform = GameObject.Find("MovingJet").transform;
+		ParticleSystem right = platform.FindChild("SideJetFire2").GetComponent<ParticleSystem>();
+		ParticleSystem left = platform.FindChild("SideJetFire1").GetComponent<ParticleSystem>();
+		ZombieScript rider = Zombie("FallingZombieWithoutRagdoll");
+		float minX = platform.position.x, maxX = minX;
+		bool outFiring = false, backFiring = false;
+		for (int frame = 0; frame < 11 * 60; frame++)
+		{
+			float x = platform.position.x;
+			Engine.Step();
+			outFiring |= right.isPlaying && !left.isPlaying && platform.position.x > x;
+			backFiring |= left.isPlaying && !right.isPlaying && platform.position.x < x;
+			minX = Mathf.Min(minX, platform.position.x);
+			maxX = Mathf.Max(maxX, platform.position.x);
+		}
+		Assert.InRange(minX, -3.01f, -2.99f);
+		Assert.InRange(maxX, 0.99f, 1.01f);
+		Assert.True(outFiring && backFiring);
+		Assert.Equal(platform, rider.transform.parent);
+		Assert.InRange(rider.transform.position.x - platform.position.x, -0.01f, 0.01f);
+		Assert.InRange(rider.transform.position.y - platform.position.y, 1.19f, 1.21f);
+
+		while (!right.isPlaying)
+			Engine.Step();
+		Shoot(Aim.Angle(GameObject.Find("Bow").transform.FindChild("Back").position, rider.transform, Vector3.right, 1f), 0.2f);
+		Engine.Run(2f);
+		Assert.Null(GameObject.Find("FallingZombieWithoutRagdoll"));
+		Assert.Equal(2, Constants.no_of_zombies);
+
+		while (!left.isPlaying)
+			Engine.Step();
+		while (left.isPlaying)
+			Engine.Step();
+		int score = Constants.LevelScore;
+		Shoot(1f, 0.2f);
+		Engine.Run(1f);
+		Assert.Equal(138, Constants.LevelScore - score);
 	}
 }
