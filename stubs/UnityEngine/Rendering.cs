@@ -58,7 +58,8 @@ namespace UnityEngine
 
 	public class LineRenderer : Renderer
 	{
-		internal List<Vector3> points = new List<Vector3>();
+		// Like the engine, a new line has two points.
+		internal List<Vector3> points = new List<Vector3> { Vector3.zero, new Vector3(0f, 0f, 1f) };
 		internal float startWidth = 1f, endWidth = 1f;
 		public int positionCount { get { return points.Count; } set { SetVertexCount(value); } }
 		public Vector3 GetPosition(int index) { return points[index]; }
