@@ -141,6 +141,12 @@ public static partial class Scene
 		Box(missile, 0.3f, 0.8f, 2f, true);
 		Sprite(Child(missile, "Flame", 0f, -0.5f)).gameObject.SetActive(false);
 		Sprite(Child(missile, "Rest"));
+
+		// Level 27's glove hint while the first missile flies: the script drops its child 0 and plays
+		// its animation.
+		GameObject glove = Prefab("UIPrefabs/Glov", 0, 0, 0);
+		glove.AddComponent<Animation>();
+		Child(glove, "Hint");
 	}
 
 	// ------------------------------------------------------------------ player helpers
