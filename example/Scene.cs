@@ -151,7 +151,7 @@ public static partial class Scene
 	/// </summary>
 	static void BuildBoostScreen()
 	{
-		GameObject screen = Prefab("UIPrefabs/" + BoostScreenName, 0, 0, -10);
+		GameObject screen = Backdrop(Prefab("UIPrefabs/" + BoostScreenName, 0, 0, -10));
 		LocaleLabel(Child(screen, "txtLevelNo", 0f, 4.4f));
 		Box(Child(screen, "btn-boostback", -6.8f, 4.4f), 1f, 0.8f);
 
@@ -223,6 +223,10 @@ public static partial class Scene
 		curtains.AddComponent<s_Curtain>();
 		Sprite(Child(curtains, "Curtain-Left", -2f, 0f));
 		Sprite(Child(curtains, "Curtain-Right", 2f, 0f));
+
+		// Level 15's help over the slot after the first spin (SpinManager parents it there): in front
+		// of the boost screen, behind the silver slot button, whose collider SpinManager brings forward.
+		Backdrop(Prefab("UIPrefabs/ExtraSpinHelpPopup", 0, 0, -10.5f));
 	}
 
 	// ------------------------------------------------------------------ gameplay root
@@ -508,7 +512,7 @@ public static partial class Scene
 
 	static void BuildResultScreens()
 	{
-		GameObject complete = Pool("LevelComplete");
+		GameObject complete = Backdrop(Pool("LevelComplete"));
 		complete.transform.position = new Vector3(0f, 0f, -9.5f);
 		Audio(complete);
 		Child(complete, "ZombieAnimation", 0f, 1f);
@@ -517,14 +521,14 @@ public static partial class Scene
 			Prefab("UIPrefabs/LevelCompleteCharacters/" + hero + "Animation", 0, 0, 0);
 		Prefab("UIPrefabs/LevelCompleteCharacters/InnocentBoyAnimation", 0, 0, 0);
 
-		GameObject fail = Pool("LevelFail");
+		GameObject fail = Backdrop(Pool("LevelFail"));
 		fail.transform.position = new Vector3(0f, 0f, -9.5f);
 		Audio(fail);
 		LocaleLabel(Child(fail, "txt-failmsg", 0f, 3f));
 		Prefab("UIPrefabs/LevelFailZombieAnimation", 0, 0, 0);
 
 		// Offered when the arrows run out: declining ("btn-close") fails the level.
-		GameObject rescue = Prefab("UIPrefabs/RescueScreen-Arrow", 0, 0, -9.5f);
+		GameObject rescue = Backdrop(Prefab("UIPrefabs/RescueScreen-Arrow", 0, 0, -9.5f));
 		rescue.AddComponent<s_ArrowRescueScreen>();
 		Box(Child(rescue, "btn-close", 4f, 3f), 1f, 1f);
 	}
@@ -748,6 +752,15 @@ public static partial class Scene
 			at = next != null ? next.gameObject : Child(at, part);
 		}
 		return at;
+	}
+
+	// A screen's or popup's backdrop, as the game's screens have: a box over the whole view (the level
+	// camera's widest, size 8.2), just behind the screen's own buttons, so a tap on the screen hits
+	// it before anything behind the screen.
+	static GameObject Backdrop(GameObject screen)
+	{
+		Box(Child(screen, "bg", 0f, 0f, 0.2f), 26f, 17f, 0.1f);
+		return screen;
 	}
 
 	static BoxCollider Box(GameObject go, float width, float height, float depth = 0.5f, bool trigger = false)

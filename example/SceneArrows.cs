@@ -69,13 +69,13 @@ public static partial class Scene
 		if (!Has<s_CoolDownBar>("UIPrefabs/CoolDownBar"))
 			Prefab("UIPrefabs/CoolDownBar", 0, 0, 0).AddComponent<s_CoolDownBar>().gameObject.AddComponent<tk2dClippedSprite>();
 		if (!Has<Transform>("UIPrefabs/PauseScreen/btn-resume"))
-			Box(Child(Prefab("UIPrefabs/PauseScreen", 0, 0, -9.5f), "btn-resume", 0f, 0f), 2f, 1f);
+			Box(Child(Backdrop(Prefab("UIPrefabs/PauseScreen", 0, 0, -9.5f)), "btn-resume", 0f, 0f), 2f, 1f);
 		if (!Has<InGameShop>("UIPrefabs/InGameShop-Screen/InGameShop-Screen"))
-			Prefab("UIPrefabs/InGameShop-Screen/InGameShop-Screen", 0, 0, -9.5f).AddComponent<InGameShop>();
+			Backdrop(Prefab("UIPrefabs/InGameShop-Screen/InGameShop-Screen", 0, 0, -9.5f)).AddComponent<InGameShop>();
 		foreach (string popup in new[] { "BombArrowPopup", "ShapeCutterArrowPopup" })
 			if (!Has<CommonPopup>("UIPrefabs/" + popup))
 			{
-				GameObject go = Prefab("UIPrefabs/" + popup, 0, 0, -9.5f);
+				GameObject go = Backdrop(Prefab("UIPrefabs/" + popup, 0, 0, -9.5f));
 				go.AddComponent<CommonPopup>();
 				Text(Child(go, "txt-heroname"), "");
 			}

@@ -244,7 +244,7 @@ public static partial class Scene
 	/// </summary>
 	static GameObject PictureHelp(int n)
 	{
-		GameObject screen = Prefab("Help/HelpDialog-" + n, 0, 0, -9f);
+		GameObject screen = Backdrop(Prefab("Help/HelpDialog-" + n, 0, 0, -9f));
 		Audio(screen);
 		GameObject bow = Child(screen, "Bow", -4f, -1.5f);
 		Sprite(bow);

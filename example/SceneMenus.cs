@@ -22,12 +22,12 @@ public static partial class Scene
 		DailyChallengeScreen = Child(UIRoot, "DailyChallange-Screen", 20f, 0f);
 		DailyChallengeScreen.AddComponent<s_dailyChallangeScreen>();
 
-		// Pushed by Let's Rock with no energy; SpinManager sets its LastScreenName.
+		// Pushed by Let's Rock with no energy, in front of the boost screen; SpinManager sets its LastScreenName.
 		foreach (string name in new[] { "WantMoreEnergy", "WantMoreEnergy_video" })
-			Prefab("UIPrefabs/" + name, 0, 0, -9.6f).AddComponent<s_WantMoreEnergy>();
+			Backdrop(Prefab("UIPrefabs/" + name, 0, 0, -10.6f)).AddComponent<s_WantMoreEnergy>();
 
 		// HelpManager.Start's free boost: the arrow picked and its name.
-		GameObject freeBoost = Prefab("UIPrefabs/FreeBoost", 0, 0, -9.6f);
+		GameObject freeBoost = Backdrop(Prefab("UIPrefabs/FreeBoost", 0, 0, -9.6f));
 		freeBoost.AddComponent<s_FreeArrow>();
 		Sprite(Child(freeBoost, "img-Arrow", 0f, 0.5f));
 		LocaleLabel(Child(freeBoost, "txt-arrowName", 0f, -0.5f));
@@ -45,7 +45,7 @@ public static partial class Scene
 	/// </summary>
 	static void BuildCharactersPopup()
 	{
-		GameObject popup = Prefab("Help/CharactersInfoPopup", 0, 0, -9.6f);
+		GameObject popup = Backdrop(Prefab("Help/CharactersInfoPopup", 0, 0, -9.6f));
 		popup.AddComponent<s_CharacterSlot>();
 		Audio(popup);
 		s_HelpLevel_12 help = popup.AddComponent<s_HelpLevel_12>();

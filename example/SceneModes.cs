@@ -221,7 +221,7 @@ public static partial class Scene
 		if (bow.transform.FindChild("BowAnchor") == null)
 			Box(Child(bow, "BowAnchor", 0f, -1.4f), 0.3f, 0.3f, 2f, true);
 
-		GameObject help = Prefab("Help/HelpDialog-8", 0, 0, -12f);
+		GameObject help = Backdrop(Prefab("Help/HelpDialog-8", 0, 0, -12f));
 		s_HelpLevel_8 helpScript = help.AddComponent<s_HelpLevel_8>();
 		Audio(help);
 		GameObject demoBow = Child(help, "Bow", -3.75f, -0.3f);

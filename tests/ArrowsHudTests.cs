@@ -36,7 +36,8 @@ public class ArrowsHudTests
 	}
 
 	// Job 8: Trajectory paid from its count (48 dots, a cooldown bar), the laser arrow from gold
-	// (put on the bow), the missile with neither (the shop opens on it), then the pause screen.
+	// (put on the bow), the missile with neither (the shop opens on it), then, the shop closed, the
+	// pause screen.
 	[Fact]
 	public void PowersPaidFromCountThenGoldElseShop_PauseOpens()
 	{
@@ -58,6 +59,11 @@ public class ArrowsHudTests
 		GameObject shop = Scene.TopScreen();
 		Assert.Equal(7, shop.GetComponent<InGameShop>().currentSku);
 		Assert.True(GameObject.Find("Bow").activeSelf);
+		Engine.Run(0.3f);
+		// The shop takes the taps on the HUD behind it until it is closed.
+		TapHud("btn-pause");
+		Assert.Same(shop, Scene.TopScreen());
+		UIManager.UIinstance.OnCloseButtonPressed();
 		Engine.Run(0.3f);
 
 		TapHud("btn-pause");
