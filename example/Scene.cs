@@ -29,6 +29,8 @@ public static partial class Scene
 	public static readonly Dictionary<string, Transform> PoolPrefabs = new Dictionary<string, Transform>();
 	public static readonly string[] ArrowOrder = { "BombArrow", "BounceArrow", "DrillArrow", "NormalArrow", "TapArrow", "TrippleShotArrow", "LaserArrow", "PoisonArrow", "ShapeCutterArrow" };
 	public static readonly string[] Heroes = { "Granny", "Rugby", "DJ", "Pot" };
+	// The layer of every arrow part (its body, tail, tip and the bounce arrow's extra collider).
+	const int ArrowLayer = 8;
 
 	// Made on first use: the other parts' initializers may run before this part's.
 	static List<Action> builders;
@@ -332,6 +334,9 @@ public static partial class Scene
 	/// </summary>
 	static void BuildArrows()
 	{
+		// As the game's layer collision settings have it, arrows do not meet one another: the arrow
+		// waiting in the bow leaves the one just shot alone.
+		Physics.IgnoreLayerCollision(ArrowLayer, ArrowLayer);
 		foreach (string arrow in ArrowOrder)
 			PoolPrefabs[arrow] = Arrow(arrow, arrow).transform;
 		// The triple shot's three split arrows.
@@ -372,6 +377,9 @@ public static partial class Scene
 		string particle = tag == "PoisonArrow" ? "PoisonArrowParticle" : tag == "TapArrow" ? "TapArrowParticle" : tag == "BombArrow" ? "BombArrowParticle" : null;
 		if (particle != null)
 			Child(arrow, particle).SetActive(false);
+		arrow.layer = ArrowLayer;
+		foreach (Transform part in arrow.transform)
+			part.gameObject.layer = ArrowLayer;
 		return arrow;
 	}
 

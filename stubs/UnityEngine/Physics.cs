@@ -194,12 +194,19 @@ namespace UnityEngine
 		public static Vector3 gravity = new Vector3(0f, -9.81f, 0f);
 		static Dictionary<long, bool> touching = new Dictionary<long, bool>();
 		static readonly Dictionary<long, KeyValuePair<Collider, Collider>> pairOf = new Dictionary<long, KeyValuePair<Collider, Collider>>();
+		// The layer collision matrix: the pairs of layers that neither collide nor trigger.
+		static readonly HashSet<int> ignoredLayers = new HashSet<int>();
 
 		internal static void Reset()
 		{
 			gravity = new Vector3(0f, -9.81f, 0f);
-			touching.Clear(); pairOf.Clear();
+			touching.Clear(); pairOf.Clear(); ignoredLayers.Clear();
 		}
+		public static void IgnoreLayerCollision(int layer1, int layer2, bool ignore = true)
+		{
+			if (ignore) ignoredLayers.Add(LayerPair(layer1, layer2)); else ignoredLayers.Remove(LayerPair(layer1, layer2));
+		}
+		static int LayerPair(int a, int b) { return Math.Min(a, b) * 32 + Math.Max(a, b); }
 		static long Key(Collider a, Collider b)
 		{
 			int x = a.GetInstanceID(), y = b.GetInstanceID();
@@ -242,7 +249,7 @@ namespace UnityEngine
 			Rigidbody[] rbs = new Rigidbody[n];
 			for (int i = 0; i < n; i++) { bounds[i] = live[i].bounds; rbs[i] = live[i].attachedRigidbody; }
 
-			// Pairs with at least one rigidbody, not of the same body, whose boxes overlap.
+			// Pairs with at least one rigidbody, not of the same body, whose boxes overlap, on layers that meet.
 			Dictionary<long, bool> now = new Dictionary<long, bool>();
 			List<Action> messages = new List<Action>();
 			for (int i = 0; i < n; i++)
@@ -255,6 +262,7 @@ namespace UnityEngine
 					if (i == j || ReferenceEquals(ra, rb) || (!ReferenceEquals(rb, null) && j < i)) continue;
 					if (!bounds[i].Intersects(bounds[j])) continue;
 					Collider a = live[i], b = live[j];
+					if (ignoredLayers.Contains(LayerPair(a.gameObject.layer, b.gameObject.layer))) continue;
 					bool trigger = a.isTrigger || b.isTrigger;
 					if (!trigger && ra.isKinematic && (ReferenceEquals(rb, null) || rb.isKinematic)) continue;
 					long key = Key(a, b);
