@@ -12,7 +12,7 @@ public static partial class Scene
 	static readonly bool arrowsHudAdded = AddBuilder(BuildArrowsHud);
 	static readonly bool arrowsStateAdded = AddStateLine(ArrowsState);
 	// What the arrows left in the level: the arrows still in it (tag, position, velocity) and
-	// how many of each effect object (and wooden box) are there now.
+	// how many of each effect object (and wooden box, score popup, bonus banner) are there now.
 	static string ArrowsState()
 	{
 		string arrows = "";
@@ -23,7 +23,7 @@ public static partial class Scene
 			arrows += string.Format(System.Globalization.CultureInfo.InvariantCulture, " {0} at ({1:0.0},{2:0.0}) v ({3:0.0},{4:0.0});", t.name, t.position.x, t.position.y, v.x, v.y);
 		}
 		string effects = "";
-		foreach (string name in new[] { "WoodenBox", "WoodBlastParticle", "PoisonSmoke", "TrippleArrows", "ArrowLineRenderer", "ArrowDetonator" })
+		foreach (string name in new[] { "WoodenBox", "WoodBlastParticle", "PoisonSmoke", "TrippleArrows", "ArrowLineRenderer", "ArrowDetonator", "ScoreAnimation", "BonusAnimation" })
 		{
 			int n = 0;
 			foreach (UnityEngine.Object found in UnityEngine.Object.FindObjectsOfType(typeof(Transform)))

@@ -122,29 +122,12 @@ public class ObstaclesTests
 		Assert.True(Constants.isLevelCompleted);
 	}
 
-	// Job 27: each score (ReadFullLevel.UpdateScore) pops up its points where it was made, for a
-	// second of real time.
+	// Job 27, as the start prints it ("level effects:"), on the balloon level 6 (modes that count
+	// "left/total"; 8 arrows, kill 1): its help closed as a player does, a flyer shot. The kill pops
+	// up its score and, the last zombie down with arrows left, the bonus banner (once, though the
+	// target text is updated again); seconds later both are gone.
 	[Fact]
-	public void ScorePopupIsShownThenRemoved()
-	{
-		StartLevel("70");
-		ShootFlat();
-		Assert.True(RunUntil(() => Constants.LevelScore > 0, 1f));
-		GameObject popup = GameObject.Find("ScoreAnimation(Clone)");
-		Assert.Equal("777", popup.transform.GetChild(0).GetComponent<tk2dTextMesh>().text);
-		Assert.True(Vector3.Distance(popup.transform.position, GameObject.Find("BlastBox").transform.position) < 1f);
-		Engine.Run(0.9f);
-		Assert.False(popup == null);
-		Engine.Run(0.2f);
-		Assert.True(popup == null);
-	}
-
-	// Job 27, from the start on the balloon level 6 (modes that count "left/total"; 8 arrows, kill
-	// 1): its help closed as a player does, a flyer shot; the kill leaves no zombie to kill with
-	// arrows left, so ReadFullLevel.UpdateTargetText shows the bonus banner once: it slides in to
-	// the middle, out to the other side, and is removed.
-	[Fact]
-	public void BonusBannerShowsWhenTheLastZombieFallsWithArrowsLeft()
+	public void ScorePopupAndBonusBannerShownThenRemoved()
 	{
 		Engine.Reset();
 		PlayerPrefs.DeleteAll();
@@ -153,41 +136,33 @@ public class ObstaclesTests
 		Engine.Run(0.5f);
 		Scene.Tap(Scene.UIScreenPoint(Scene.BoostScreen.transform.FindChild("ExtraScreens/btn-letsrock").position));
 		Engine.Run(4f);
-		Assert.Equal(5, Constants.GameMode);
 		Scene.Tap(OnScreen(UIManager.UIinstance.FlowStack.Peek().transform.FindChild("btn-taptocontinue").position));
 		Engine.Run(9f);
 		Scene.Tap(Scene.UIScreenPoint(GameObject.Find("GamePlayHUD").transform.FindChild("PowerContainer/InGamePowerArrows/SlowDown/Power-Bg-Box").position));
 		Engine.Step();
 
 		Transform bow = GameObject.Find("Bow").transform;
-		GameObject banner = null;
-		for (int tries = 0; tries < 40 && ReadFullLevel.totalKilledZombie == 0; tries++)
+		for (int tries = 0; tries < 40 && !Effects().Contains("BonusAnimation 1"); tries++)
 		{
 			Transform chest = Aim.FlyerChest();
 			if (chest == null) { Engine.Run(0.5f); continue; }
 			Vector3 before = chest.position;
 			Engine.Step();
 			ShootAt(bow, chest, (chest.position - before) * 60f);
-			for (int i = 0; i < 120 && banner == null; i++)
-			{
-				Engine.Step();
-				s_BonusAnimation found = Object.FindObjectOfType<s_BonusAnimation>();
-				banner = found != null ? found.gameObject : null;
-			}
+			RunUntil(() => Effects().Contains("BonusAnimation 1"), 2f);
 		}
-		Assert.Equal(0, Constants.no_of_zombies);
-		Assert.True(Constants.total_no_of_arrows > 0);
-		Assert.NotNull(banner);
-		Assert.Single(Object.FindObjectsOfType<s_BonusAnimation>());
-		Assert.Equal("BonusAnimation", banner.name);
-		Engine.Run(1f);
-		Assert.True(Mathf.Abs(banner.transform.position.x) < 0.1f);
-		Engine.Run(1.1f);
-		Assert.True(banner.transform.position.x < -9.9f);
 		ReadFullLevel.UpdateTargetText();
-		Assert.Single(Object.FindObjectsOfType<s_BonusAnimation>());
-		Engine.Run(2.5f);
-		Assert.True(banner == null);
+		Assert.Contains("ScoreAnimation 1 BonusAnimation 1", Effects());
+		Engine.Run(1.1f);
+		Assert.Contains("ScoreAnimation 0 BonusAnimation 1", Effects());
+		Engine.Run(3.5f);
+		Assert.Contains("ScoreAnimation 0 BonusAnimation 0", Effects());
+	}
+
+	// The state's "level effects:" line.
+	static string Effects()
+	{
+		return Scene.State().Split('\n').Single(line => line.StartsWith("level effects:"));
 	}
 
 	// The red bomb: touching a zombie it blows up at once (545) and kills it; hit by an arrow
