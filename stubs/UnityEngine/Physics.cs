@@ -202,9 +202,9 @@ namespace UnityEngine
 			gravity = new Vector3(0f, -9.81f, 0f);
 			touching.Clear(); pairOf.Clear(); ignoredLayers.Clear();
 		}
-		public static void IgnoreLayerCollision(int layer1, int layer2, bool ignore = true)
+		public static void IgnoreLayerCollision(int layer1, int layer2)
 		{
-			if (ignore) ignoredLayers.Add(LayerPair(layer1, layer2)); else ignoredLayers.Remove(LayerPair(layer1, layer2));
+			ignoredLayers.Add(LayerPair(layer1, layer2));
 		}
 		static int LayerPair(int a, int b) { return Math.Min(a, b) * 32 + Math.Max(a, b); }
 		static long Key(Collider a, Collider b)
