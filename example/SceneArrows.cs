@@ -12,7 +12,7 @@ public static partial class Scene
 	static readonly bool arrowsHudAdded = AddBuilder(BuildArrowsHud);
 	static readonly bool arrowsStateAdded = AddStateLine(ArrowsState);
 	// What the arrows left in the level: the arrows still in it (tag, position, velocity) and
-	// how many of each effect object (and wooden box) are there now.
+	// how many of each effect object (and wooden box, score popup, bonus banner) are there now.
 	static string ArrowsState()
 	{
 		string arrows = "";
@@ -23,7 +23,7 @@ public static partial class Scene
 			arrows += string.Format(System.Globalization.CultureInfo.InvariantCulture, " {0} at ({1:0.0},{2:0.0}) v ({3:0.0},{4:0.0});", t.name, t.position.x, t.position.y, v.x, v.y);
 		}
 		string effects = "";
-		foreach (string name in new[] { "WoodenBox", "WoodBlastParticle", "PoisonSmoke", "TrippleArrows", "ArrowLineRenderer", "ArrowDetonator" })
+		foreach (string name in new[] { "WoodenBox", "WoodBlastParticle", "PoisonSmoke", "TrippleArrows", "ArrowLineRenderer", "ArrowDetonator", "ScoreAnimation", "BonusAnimation" })
 		{
 			int n = 0;
 			foreach (UnityEngine.Object found in UnityEngine.Object.FindObjectsOfType(typeof(Transform)))
@@ -69,13 +69,13 @@ public static partial class Scene
 		if (!Has<s_CoolDownBar>("UIPrefabs/CoolDownBar"))
 			Prefab("UIPrefabs/CoolDownBar", 0, 0, 0).AddComponent<s_CoolDownBar>().gameObject.AddComponent<tk2dClippedSprite>();
 		if (!Has<Transform>("UIPrefabs/PauseScreen/btn-resume"))
-			Box(Child(Prefab("UIPrefabs/PauseScreen", 0, 0, -9.5f), "btn-resume", 0f, 0f), 2f, 1f);
+			Box(Child(Backdrop(Prefab("UIPrefabs/PauseScreen", 0, 0, -9.5f)), "btn-resume", 0f, 0f), 2f, 1f);
 		if (!Has<InGameShop>("UIPrefabs/InGameShop-Screen/InGameShop-Screen"))
-			Prefab("UIPrefabs/InGameShop-Screen/InGameShop-Screen", 0, 0, -9.5f).AddComponent<InGameShop>();
+			Backdrop(Prefab("UIPrefabs/InGameShop-Screen/InGameShop-Screen", 0, 0, -9.5f)).AddComponent<InGameShop>();
 		foreach (string popup in new[] { "BombArrowPopup", "ShapeCutterArrowPopup" })
 			if (!Has<CommonPopup>("UIPrefabs/" + popup))
 			{
-				GameObject go = Prefab("UIPrefabs/" + popup, 0, 0, -9.5f);
+				GameObject go = Backdrop(Prefab("UIPrefabs/" + popup, 0, 0, -9.5f));
 				go.AddComponent<CommonPopup>();
 				Text(Child(go, "txt-heroname"), "");
 			}
@@ -141,6 +141,12 @@ public static partial class Scene
 		Box(missile, 0.3f, 0.8f, 2f, true);
 		Sprite(Child(missile, "Flame", 0f, -0.5f)).gameObject.SetActive(false);
 		Sprite(Child(missile, "Rest"));
+
+		// Level 27's glove hint while the first missile flies: the script drops its child 0 and plays
+		// its animation.
+		GameObject glove = Prefab("UIPrefabs/Glov", 0, 0, 0);
+		glove.AddComponent<Animation>();
+		Child(glove, "Hint");
 	}
 
 	// ------------------------------------------------------------------ player helpers

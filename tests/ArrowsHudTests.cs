@@ -36,7 +36,8 @@ public class ArrowsHudTests
 	}
 
 	// Job 8: Trajectory paid from its count (48 dots, a cooldown bar), the laser arrow from gold
-	// (put on the bow), the missile with neither (the shop opens on it), then the pause screen.
+	// (put on the bow), the missile with neither (the shop opens on it), then, the shop closed, the
+	// pause screen.
 	[Fact]
 	public void PowersPaidFromCountThenGoldElseShop_PauseOpens()
 	{
@@ -55,10 +56,16 @@ public class ArrowsHudTests
 		Assert.Contains(GameObject.Find("Bow").transform.FindChild("Back").Cast<Transform>(), t => t.tag == "LaserArrow");
 		Engine.Run(0.3f);
 
-		string shop = MenusTests.Logged(() => TapHud("PowerContainer/InGamePowerArrows/HomingMissile/Power-Bg-Box"));
-		Assert.Contains("InGameShop: open on HomingMissile (sku 7)", shop);
-		Assert.NotNull(Scene.TopScreen().GetComponent<InGameShop>());
+		string opened = MenusTests.Logged(() => TapHud("PowerContainer/InGamePowerArrows/HomingMissile/Power-Bg-Box"));
+		Assert.Contains("InGameShop: open on HomingMissile (sku 7)", opened);
+		GameObject shop = Scene.TopScreen();
+		Assert.NotNull(shop.GetComponent<InGameShop>());
 		Assert.True(GameObject.Find("Bow").activeSelf);
+		Engine.Run(0.3f);
+		// The shop takes the taps on the HUD behind it until it is closed.
+		TapHud("btn-pause");
+		Assert.Same(shop, Scene.TopScreen());
+		UIManager.UIinstance.OnCloseButtonPressed();
 		Engine.Run(0.3f);
 
 		TapHud("btn-pause");
