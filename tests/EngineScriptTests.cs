@@ -9,6 +9,7 @@ public class EngineScriptTests
 	{
 		Engine.Reset();
 		PlayerPrefs.DeleteAll();
+		Constants.LoadFromGameData();
 		GameDataManager.Update_InAppRewardData("gold", 120);
 		string stored = PlayerPrefs.GetString("gd_gold");
 		Assert.NotEqual("120", stored);
