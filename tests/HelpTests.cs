@@ -49,8 +49,7 @@ public class HelpTests : IDisposable
 
 	static void Tap(Transform button)
 	{
-		Vector3 p = UIManager.UIinstance.UICamera.WorldToScreenPoint(button.position);
-		Scene.Tap(new Vector2(p.x, p.y));
+		Scene.Tap(Scene.UIScreenPoint(button.position));
 	}
 
 	static void TapOk(GameObject help)
@@ -132,8 +131,7 @@ public class HelpTests : IDisposable
 		Assert.Equal("Inst_3_2", hint.transform.FindChild("txt-message").GetComponent<LocaleText>().textId);
 		Assert.Equal(0f, Time.timeScale);
 
-		Vector3 p = Camera.main.WorldToScreenPoint(hint.transform.position);
-		Scene.Tap(new Vector2(p.x, p.y));
+		Scene.Tap(Scene.LevelScreenPoint(hint.transform.position));
 		Engine.Step();
 		Assert.False(hint.activeSelf);
 		Assert.Equal(1f, Time.timeScale);
@@ -270,11 +268,7 @@ public class HelpTests : IDisposable
 		Assert.Equal(0f, Time.timeScale);
 		Assert.True(HelpManager.isShowingHelp);
 
-		// The lower edge of the button: its middle row is behind the HUD's arrow bags.
-		Transform button = dialog.transform.FindChild("btn-taptocontinue");
-		Vector3 p = Camera.main.WorldToScreenPoint(button.position - new Vector3(0f, 0.35f * dialog.transform.localScale.y, 0f));
-		Scene.Tap(new Vector2(p.x, p.y));
-		Engine.Run(0.5f);
+		TapToContinue(dialog);
 		Assert.False(dialog.activeSelf);
 		Assert.Equal(1f, Time.timeScale);
 		Assert.False(HelpManager.isShowingHelp);
@@ -330,12 +324,12 @@ public class HelpTests : IDisposable
 		return Scene.TopScreen();
 	}
 
-	// A tap on the lower edge of the dialog's tap-to-continue, through the Main Camera.
+	// A tap on the lower edge of the dialog's tap-to-continue, through the Main Camera (the
+	// button's middle row is behind the HUD's arrow bags).
 	static void TapToContinue(GameObject dialog)
 	{
 		Transform button = dialog.transform.FindChild("btn-taptocontinue");
-		Vector3 p = Camera.main.WorldToScreenPoint(button.position - new Vector3(0f, 0.35f * dialog.transform.localScale.y, 0f));
-		Scene.Tap(new Vector2(p.x, p.y));
+		Scene.Tap(Scene.LevelScreenPoint(button.position - new Vector3(0f, 0.35f * dialog.transform.localScale.y, 0f)));
 		Engine.Run(0.5f);
 	}
 

@@ -24,8 +24,7 @@ public class MenusTests
 
 	static void Tap(Transform button)
 	{
-		Vector3 p = UIManager.UIinstance.UICamera.WorldToScreenPoint(button.position);
-		Scene.Tap(new Vector2(p.x, p.y));
+		Scene.Tap(Scene.UIScreenPoint(button.position));
 		Engine.Run(0.6f);
 	}
 

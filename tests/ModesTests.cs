@@ -8,28 +8,15 @@ using Xunit;
 /// </summary>
 public class ModesTests
 {
-	static Vector2 OnUI(Transform t)
-	{
-		Vector3 p = UIManager.UIinstance.UICamera.WorldToScreenPoint(t.position);
-		return new Vector2(p.x, p.y);
-	}
-
-	static Vector2 OnMain(Vector3 world)
-	{
-		Vector3 p = Camera.main.WorldToScreenPoint(world);
-		return new Vector2(p.x, p.y);
-	}
-
 	// The level from the boost screen: Let's Rock, then the intro.
 	static void Play(string level)
 	{
 		Engine.Reset();
 		PlayerPrefs.DeleteAll();
 		Scene.Build();
-		GameObject boost = Scene.Start(level);
+		Scene.Start(level);
 		Engine.Run(0.5f);
-		Scene.Tap(OnUI(boost.transform.FindChild("ExtraScreens/btn-letsrock")));
-		Engine.Run(4f);
+		Scene.Rock();
 	}
 
 	// Draws the bow away from the target and lets go: the launch angle whose flight (a normal
@@ -42,7 +29,7 @@ public class ModesTests
 		Vector3 from = bow.FindChild("Back").position + bowVelocity * (0.2f + 2f / 60f);
 		float rad = Aim.Angle(from, target, targetVelocity, -89f) * Mathf.Deg2Rad;
 		Vector3 pull = bow.position - new Vector3(Mathf.Cos(rad), Mathf.Sin(rad), 0f) * 2f + bowVelocity / 60f;
-		Scene.Drag(OnMain(bow.position), OnMain(pull), 0.2f);
+		Scene.Drag(Scene.LevelScreenPoint(bow.position), Scene.LevelScreenPoint(pull), 0.2f);
 	}
 
 	static GameObject Top()
@@ -63,11 +50,11 @@ public class ModesTests
 		Assert.Equal(8, Constants.total_no_of_arrows);
 		GameObject help = Top();
 		Assert.Equal("HelpInstruction", help.name);
-		Scene.Tap(OnMain(help.transform.FindChild("btn-taptocontinue").position));
+		Scene.Tap(Scene.LevelScreenPoint(help.transform.FindChild("btn-taptocontinue").position));
 		Engine.Run(9f);
 		Assert.Equal("HelpPowerInstruction", Top().name);
 		Assert.Equal(0f, Time.timeScale);
-		Scene.Tap(OnUI(GameObject.Find("GamePlayHUD").transform.FindChild("PowerContainer/InGamePowerArrows/SlowDown/Power-Bg-Box")));
+		Scene.Tap(Scene.UIScreenPoint(GameObject.Find("GamePlayHUD").transform.FindChild("PowerContainer/InGamePowerArrows/SlowDown/Power-Bg-Box").position));
 		Engine.Step();
 		Assert.Equal(1f, Time.timeScale);
 		Assert.True(Constants.isSlowDownBalloonPowerActive);
@@ -102,12 +89,7 @@ public class ModesTests
 	[Fact]
 	public void Job12_AngelZombiesWalkToTheBoyParachuteLandsShieldKillsBoyBeatenFails()
 	{
-		Engine.Reset();
-		PlayerPrefs.DeleteAll();
-		Scene.Build();
-		Scene.Start("29");
-		Engine.Run(0.5f);
-		Scene.Rock();
+		Play("29");
 		Assert.Equal(4, Constants.GameMode);
 		Assert.Equal(8, Constants.total_no_of_arrows);
 		Assert.Equal(3, Constants.no_of_zombies);
@@ -133,7 +115,7 @@ public class ModesTests
 		Assert.True(GameObject.Find("ZombieWithoutRagdoll").transform.position.x < 0.5f);
 		Assert.Equal("HelpPowerInstruction", Top().name);
 		Transform sb = GameObject.Find("GamePlayHUD").transform.FindChild("PowerContainer/InGamePowerArrows/Shield/Power-Bg-Box");
-		Scene.Tap(OnUI(sb));
+		Scene.Tap(Scene.UIScreenPoint(sb.position));
 		Engine.Step();
 		Assert.Equal(1f, Time.timeScale);
 		Assert.Contains(boy.Cast<Transform>(), t => t.GetComponent<InnocentBoyShieldAnimation>() != null);
@@ -158,17 +140,12 @@ public class ModesTests
 	[Fact]
 	public void Job13_BottomToTopBowRidesTheCameraThenFailsOffScreen()
 	{
-		Engine.Reset();
-		PlayerPrefs.DeleteAll();
-		Scene.Build();
-		Scene.Start("35");
-		Engine.Run(0.5f);
-		Scene.Rock();
+		Play("35");
 		Assert.Equal(3, Constants.GameMode);
 		Assert.Equal(2, Constants.no_of_zombies);
 		GameObject help = Top();
 		Assert.Equal("HelpInstruction", help.name);
-		Scene.Tap(OnMain(help.transform.FindChild("btn-taptocontinue").position));
+		Scene.Tap(Scene.LevelScreenPoint(help.transform.FindChild("btn-taptocontinue").position));
 		Engine.Run(5f);
 		Transform bow = GameObject.Find("Bow").transform;
 		Assert.Equal("Main Camera", bow.parent.name);
@@ -189,16 +166,11 @@ public class ModesTests
 	[Fact]
 	public void Job14_ShipSailsItsPathKillsCountedFailsAtTheEnd()
 	{
-		Engine.Reset();
-		PlayerPrefs.DeleteAll();
-		Scene.Build();
-		Scene.Start("17");
-		Engine.Run(0.5f);
-		Scene.Rock();
+		Play("17");
 		Assert.Equal(2, Constants.GameMode);
 		Assert.Equal("HelpDialog-8", Top().name);
 		Engine.Run(3f);
-		Scene.Tap(OnUI(Top().transform.FindChild("btn-helpok")));
+		Scene.Tap(Scene.UIScreenPoint(Top().transform.FindChild("btn-helpok").position));
 		Engine.Run(0.5f);
 		Transform ship = GameObject.Find("ZombieShip").transform;
 		Transform bow = GameObject.Find("Bow").transform;

@@ -44,17 +44,11 @@ public class ObstaclesTests
 		return done();
 	}
 
-	static Vector2 OnScreen(Vector3 world)
-	{
-		Vector3 p = Camera.main.WorldToScreenPoint(world);
-		return new Vector2(p.x, p.y);
-	}
-
 	// Draws the bow back to the left of it and lets go: a flat shot to the right at 12 units/s.
 	static void ShootFlat()
 	{
 		Vector3 bow = GameObject.Find("Bow").transform.position;
-		Scene.Drag(OnScreen(bow), OnScreen(bow + new Vector3(-2.5f, 0f, 0f)));
+		Scene.Drag(Scene.LevelScreenPoint(bow), Scene.LevelScreenPoint(bow + new Vector3(-2.5f, 0f, 0f)));
 	}
 
 	// Draws the bow back against the angle (degrees from the right) and lets go: a normal arrow
@@ -63,14 +57,14 @@ public class ObstaclesTests
 	{
 		Vector3 bow = GameObject.Find("Bow").transform.position;
 		float r = angle * Mathf.Deg2Rad;
-		Scene.Drag(OnScreen(bow), OnScreen(bow - new Vector3(Mathf.Cos(r), Mathf.Sin(r), 0f) * 2.5f));
+		Scene.Drag(Scene.LevelScreenPoint(bow), Scene.LevelScreenPoint(bow - new Vector3(Mathf.Cos(r), Mathf.Sin(r), 0f) * 2.5f));
 	}
 
 	// Shoots at a moving target: the angle whose flight passes nearest it, led by its velocity.
 	static void ShootAt(Transform bow, Transform target, Vector3 velocity)
 	{
 		float rad = Aim.Angle(bow.FindChild("Back").position, target, velocity, 1f) * Mathf.Deg2Rad;
-		Scene.Drag(OnScreen(bow.position), OnScreen(bow.position - new Vector3(Mathf.Cos(rad), Mathf.Sin(rad), 0f) * 2f), 0.2f);
+		Scene.Drag(Scene.LevelScreenPoint(bow.position), Scene.LevelScreenPoint(bow.position - new Vector3(Mathf.Cos(rad), Mathf.Sin(rad), 0f) * 2f), 0.2f);
 	}
 
 	static GameObject[] Zombies()
@@ -136,7 +130,7 @@ public class ObstaclesTests
 		Engine.Run(0.5f);
 		Scene.Tap(Scene.UIScreenPoint(Scene.BoostScreen.transform.FindChild("ExtraScreens/btn-letsrock").position));
 		Engine.Run(4f);
-		Scene.Tap(OnScreen(UIManager.UIinstance.FlowStack.Peek().transform.FindChild("btn-taptocontinue").position));
+		Scene.Tap(Scene.LevelScreenPoint(UIManager.UIinstance.FlowStack.Peek().transform.FindChild("btn-taptocontinue").position));
 		Engine.Run(9f);
 		Scene.Tap(Scene.UIScreenPoint(GameObject.Find("GamePlayHUD").transform.FindChild("PowerContainer/InGamePowerArrows/SlowDown/Power-Bg-Box").position));
 		Engine.Step();
@@ -215,7 +209,7 @@ public class ObstaclesTests
 		GameObject glass = GameObject.Find("Glass");
 		int score = Constants.LevelScore;
 		Vector3 bow = GameObject.Find("Bow").transform.position;
-		Scene.Drag(OnScreen(bow), OnScreen(bow + new Vector3(-2.5f, -2.5f, 0f)));
+		Scene.Drag(Scene.LevelScreenPoint(bow), Scene.LevelScreenPoint(bow + new Vector3(-2.5f, -2.5f, 0f)));
 		Assert.True(RunUntil(() => glass == null, 1f));
 		Assert.InRange(Constants.LevelScore - score, 50, 74);
 		Assert.NotNull(GameObject.Find("GlassBreak(Clone)"));

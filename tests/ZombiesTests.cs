@@ -193,12 +193,6 @@ public class ZombiesTests : IDisposable
 		Assert.Equal("completed", Scene.Result());
 	}
 
-	static Vector2 Screen(Camera camera, Vector3 world)
-	{
-		Vector3 p = camera.WorldToScreenPoint(world);
-		return new Vector2(p.x, p.y);
-	}
-
 	// From the level's boost screen: a spin of the wooden wheel (from level 14 Let's Rock waits
 	// for the spins; a free spin won asks for another), then Let's Rock and the intro.
 	static void Play(string level)
@@ -206,9 +200,8 @@ public class ZombiesTests : IDisposable
 		Scene.Build();
 		GameObject boost = Scene.Start(level);
 		Engine.Run(0.5f);
-		Camera ui = UIManager.UIinstance.UICamera;
-		Vector2 spin = Screen(ui, boost.transform.FindChild("SpinObject/WoodenSpin/spin-top-part/btn-spin").position);
-		Vector2 letsRock = Screen(ui, boost.transform.FindChild("ExtraScreens/btn-letsrock").position);
+		Vector2 spin = Scene.UIScreenPoint(boost.transform.FindChild("SpinObject/WoodenSpin/spin-top-part/btn-spin").position);
+		Vector2 letsRock = Scene.UIScreenPoint(boost.transform.FindChild("ExtraScreens/btn-letsrock").position);
 		for (int i = 0; i < 4 && GameObject.Find("GamePlayRootObject") == null; i++)
 		{
 			if (!boost.transform.FindChild("ExtraScreens/btn-letsrock").collider.enabled)
@@ -232,15 +225,13 @@ public class ZombiesTests : IDisposable
 	}
 
 	// Draws the bow away from where the arrow should go and lets go: a normal arrow leaves at
-	// (12 cos, 14 sin) of the launch angle (degrees above the +x axis). The levels keep a spare
-	// arrow: when the last one leaves, a free arrow won on the wheel is loaded into the bow at
-	// once and its solid box (kinematic) pushes the leaving arrow, which then flies flat.
+	// (12 cos, 14 sin) of the launch angle (degrees above the +x axis).
 	static void Shoot(float degrees, float seconds = 0.5f)
 	{
 		Transform bow = GameObject.Find("Bow").transform;
 		float rad = degrees * Mathf.Deg2Rad;
 		Vector3 pull = bow.position - new Vector3(Mathf.Cos(rad), Mathf.Sin(rad), 0f) * 1.2f;
-		Scene.Drag(Screen(Camera.main, bow.position), Screen(Camera.main, pull), seconds);
+		Scene.Drag(Scene.LevelScreenPoint(bow.position), Scene.LevelScreenPoint(pull), seconds);
 	}
 
 	static List<ZombieScript> Zombies()
