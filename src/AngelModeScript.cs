@@ -1,6 +1,7 @@
 using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Linq;
 using System.Xml.Linq;
 using System;
@@ -75,17 +76,17 @@ public class AngelModeScript : MonoBehaviour {
 		{
 			if(o.Name == "cameraXml")
 			{
-				Constants.CameraCurrentSize = float.Parse(o._Default.Size);
-				Constants.CameraMaxZoom = float.Parse(o._MaxCameraSize.Size);
+				Constants.CameraCurrentSize = float.Parse(o._Default.Size, CultureInfo.InvariantCulture);
+				Constants.CameraMaxZoom = float.Parse(o._MaxCameraSize.Size, CultureInfo.InvariantCulture);
 				Constants.RemainingArrow = o._RemainingArrow != null ? int.Parse(o._RemainingArrow.Value) : 5;
 				continue;
 			}
 			GameObject obj = (GameObject)Instantiate(Resources.Load((o.Name.Contains("p_Shape") ? "Shapes/" : "Prefabs/") + o.Name, typeof(GameObject)));
 			obj.name = o.Name;
 			obj.transform.parent = transform;
-			obj.transform.position = new Vector3(float.Parse(o._Position.x), float.Parse(o._Position.y), float.Parse(o._Position.z));
-			obj.transform.localEulerAngles = new Vector3(float.Parse(o._Rotation.x), float.Parse(o._Rotation.y), float.Parse(o._Rotation.z));
-			obj.transform.localScale = new Vector3(float.Parse(o._Scale.x), float.Parse(o._Scale.y), float.Parse(o._Scale.z));
+			obj.transform.position = new Vector3(float.Parse(o._Position.x, CultureInfo.InvariantCulture), float.Parse(o._Position.y, CultureInfo.InvariantCulture), float.Parse(o._Position.z, CultureInfo.InvariantCulture));
+			obj.transform.localEulerAngles = new Vector3(float.Parse(o._Rotation.x, CultureInfo.InvariantCulture), float.Parse(o._Rotation.y, CultureInfo.InvariantCulture), float.Parse(o._Rotation.z, CultureInfo.InvariantCulture));
+			obj.transform.localScale = new Vector3(float.Parse(o._Scale.x, CultureInfo.InvariantCulture), float.Parse(o._Scale.y, CultureInfo.InvariantCulture), float.Parse(o._Scale.z, CultureInfo.InvariantCulture));
 		}
 		StartCoroutine(Camera.main.gameObject.AddComponent<CameraZoomInOut>().LevelStartAnimation());
 		BackgroundCamera.AddComponent<BackgroundCameraScript>();

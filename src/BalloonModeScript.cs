@@ -1,6 +1,7 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Linq;
 using System.Xml.Linq;
 using UnityEngine;
@@ -56,14 +57,14 @@ public class BalloonModeScript : MonoBehaviour
 				if (num == 0)
 				{
 					ReadFullLevel.ZombieType1 = int.Parse(e.Attribute("Type1").Value);
-					this.ZombieType1SpeedMin = float.Parse(e.Attribute("SpeedMin").Value);
-					this.ZombieType1SpeedMax = float.Parse(e.Attribute("SpeedMax").Value);
+					this.ZombieType1SpeedMin = float.Parse(e.Attribute("SpeedMin").Value, CultureInfo.InvariantCulture);
+					this.ZombieType1SpeedMax = float.Parse(e.Attribute("SpeedMax").Value, CultureInfo.InvariantCulture);
 				}
 				else if (num == 1)
 				{
 					ReadFullLevel.ZombieType2 = int.Parse(e.Attribute("Type2").Value);
-					this.ZombieType2SpeedMin = float.Parse(e.Attribute("SpeedMin").Value);
-					this.ZombieType2SpeedMax = float.Parse(e.Attribute("SpeedMax").Value);
+					this.ZombieType2SpeedMin = float.Parse(e.Attribute("SpeedMin").Value, CultureInfo.InvariantCulture);
+					this.ZombieType2SpeedMax = float.Parse(e.Attribute("SpeedMax").Value, CultureInfo.InvariantCulture);
 				}
 				else if (num == 2)
 				{
@@ -226,8 +227,8 @@ public class BalloonModeScript : MonoBehaviour
 				else
 				{
 					ReadFullLevel.bombcount = int.Parse(e.Attribute("Type3").Value);
-					this.BombSpeedMin = float.Parse(e.Attribute("SpeedMin").Value);
-					this.BombSpeedMax = float.Parse(e.Attribute("SpeedMax").Value);
+					this.BombSpeedMin = float.Parse(e.Attribute("SpeedMin").Value, CultureInfo.InvariantCulture);
+					this.BombSpeedMax = float.Parse(e.Attribute("SpeedMax").Value, CultureInfo.InvariantCulture);
 				}
 				num++;
 			}
@@ -244,10 +245,10 @@ public class BalloonModeScript : MonoBehaviour
 			string text = XMLParser.data[j].Name.ToString();
 			if (text == "cameraXml")
 			{
-				Constants.CameraCurrentSize = float.Parse(XMLParser.data[j]._Default.Size);
+				Constants.CameraCurrentSize = float.Parse(XMLParser.data[j]._Default.Size, CultureInfo.InvariantCulture);
 				if (XMLParser.data[j]._MaxCameraSize.Size != null)
 				{
-					Constants.CameraMaxZoom = float.Parse(XMLParser.data[j]._MaxCameraSize.Size);
+					Constants.CameraMaxZoom = float.Parse(XMLParser.data[j]._MaxCameraSize.Size, CultureInfo.InvariantCulture);
 				}
 				else
 				{
@@ -277,9 +278,9 @@ public class BalloonModeScript : MonoBehaviour
 					{
 						transform.gameObject.SetActive(false);
 					}
-					gameObject.transform.position = new Vector3(float.Parse(XMLParser.data[j]._Position.x), float.Parse(XMLParser.data[j]._Position.y), float.Parse(XMLParser.data[j]._Position.z));
-					gameObject.transform.localEulerAngles = new Vector3(float.Parse(XMLParser.data[j]._Rotation.x), float.Parse(XMLParser.data[j]._Rotation.y), float.Parse(XMLParser.data[j]._Rotation.z));
-					gameObject.transform.localScale = new Vector3(float.Parse(XMLParser.data[j]._Scale.x), float.Parse(XMLParser.data[j]._Scale.y), float.Parse(XMLParser.data[j]._Scale.z));
+					gameObject.transform.position = new Vector3(float.Parse(XMLParser.data[j]._Position.x, CultureInfo.InvariantCulture), float.Parse(XMLParser.data[j]._Position.y, CultureInfo.InvariantCulture), float.Parse(XMLParser.data[j]._Position.z, CultureInfo.InvariantCulture));
+					gameObject.transform.localEulerAngles = new Vector3(float.Parse(XMLParser.data[j]._Rotation.x, CultureInfo.InvariantCulture), float.Parse(XMLParser.data[j]._Rotation.y, CultureInfo.InvariantCulture), float.Parse(XMLParser.data[j]._Rotation.z, CultureInfo.InvariantCulture));
+					gameObject.transform.localScale = new Vector3(float.Parse(XMLParser.data[j]._Scale.x, CultureInfo.InvariantCulture), float.Parse(XMLParser.data[j]._Scale.y, CultureInfo.InvariantCulture), float.Parse(XMLParser.data[j]._Scale.z, CultureInfo.InvariantCulture));
 					gameObject.name = text;
 					foreach (Transform transform2 in gameObject.transform)
 					{
@@ -289,9 +290,9 @@ public class BalloonModeScript : MonoBehaviour
 				}
 				else
 				{
-					gameObject.transform.position = new Vector3(float.Parse(XMLParser.data[j]._Position.x), float.Parse(XMLParser.data[j]._Position.y), float.Parse(XMLParser.data[j]._Position.z));
-					gameObject.transform.localEulerAngles = new Vector3(float.Parse(XMLParser.data[j]._Rotation.x), float.Parse(XMLParser.data[j]._Rotation.y), float.Parse(XMLParser.data[j]._Rotation.z));
-					gameObject.transform.localScale = new Vector3(float.Parse(XMLParser.data[j]._Scale.x), float.Parse(XMLParser.data[j]._Scale.y), float.Parse(XMLParser.data[j]._Scale.z));
+					gameObject.transform.position = new Vector3(float.Parse(XMLParser.data[j]._Position.x, CultureInfo.InvariantCulture), float.Parse(XMLParser.data[j]._Position.y, CultureInfo.InvariantCulture), float.Parse(XMLParser.data[j]._Position.z, CultureInfo.InvariantCulture));
+					gameObject.transform.localEulerAngles = new Vector3(float.Parse(XMLParser.data[j]._Rotation.x, CultureInfo.InvariantCulture), float.Parse(XMLParser.data[j]._Rotation.y, CultureInfo.InvariantCulture), float.Parse(XMLParser.data[j]._Rotation.z, CultureInfo.InvariantCulture));
+					gameObject.transform.localScale = new Vector3(float.Parse(XMLParser.data[j]._Scale.x, CultureInfo.InvariantCulture), float.Parse(XMLParser.data[j]._Scale.y, CultureInfo.InvariantCulture), float.Parse(XMLParser.data[j]._Scale.z, CultureInfo.InvariantCulture));
 					gameObject.name = text;
 					gameObject.SetActive(true);
 				}
@@ -320,16 +321,16 @@ public class BalloonModeScript : MonoBehaviour
 			{
 				GameObject gameObject = (GameObject)UnityEngine.Object.Instantiate(Resources.Load("Shapes/" + text, typeof(GameObject)));
 				gameObject.transform.parent = base.transform;
-				float num8 = float.Parse(XMLParser.data[j]._Position.z);
+				float num8 = float.Parse(XMLParser.data[j]._Position.z, CultureInfo.InvariantCulture);
 				// Shape depth is clamped to -4.999 for z at or below -5. For example, z = -6
 				// becomes -4.999.
 				if (num8 <= -5f)
 				{
 					num8 = -4.999f;
 				}
-				gameObject.transform.position = new Vector3(float.Parse(XMLParser.data[j]._Position.x), float.Parse(XMLParser.data[j]._Position.y), num8);
-				gameObject.transform.localEulerAngles = new Vector3(float.Parse(XMLParser.data[j]._Rotation.x), float.Parse(XMLParser.data[j]._Rotation.y), float.Parse(XMLParser.data[j]._Rotation.z));
-				gameObject.transform.localScale = new Vector3(float.Parse(XMLParser.data[j]._Scale.x), float.Parse(XMLParser.data[j]._Scale.y), float.Parse(XMLParser.data[j]._Scale.z));
+				gameObject.transform.position = new Vector3(float.Parse(XMLParser.data[j]._Position.x, CultureInfo.InvariantCulture), float.Parse(XMLParser.data[j]._Position.y, CultureInfo.InvariantCulture), num8);
+				gameObject.transform.localEulerAngles = new Vector3(float.Parse(XMLParser.data[j]._Rotation.x, CultureInfo.InvariantCulture), float.Parse(XMLParser.data[j]._Rotation.y, CultureInfo.InvariantCulture), float.Parse(XMLParser.data[j]._Rotation.z, CultureInfo.InvariantCulture));
+				gameObject.transform.localScale = new Vector3(float.Parse(XMLParser.data[j]._Scale.x, CultureInfo.InvariantCulture), float.Parse(XMLParser.data[j]._Scale.y, CultureInfo.InvariantCulture), float.Parse(XMLParser.data[j]._Scale.z, CultureInfo.InvariantCulture));
 				// The collider and path are rebuilt and the material is applied before the terrain
 				// components are destroyed. After that the mesh stays as built.
 				gameObject.GetComponent<Ferr2DT_PathTerrain>().RecreateCollider();

@@ -1,5 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Linq;
 using System.Xml.Linq;
 using System;
@@ -275,7 +276,7 @@ public class BottomToTopMode : MonoBehaviour {
                     if (node is XElement)
 					{
 						XElement element = (XElement)node;
-                        v= new Vector3(float.Parse(element.Attribute("x").Value), float.Parse(element.Attribute("y").Value), float.Parse(element.Attribute("z").Value));
+                        v= new Vector3(float.Parse(element.Attribute("x").Value, CultureInfo.InvariantCulture), float.Parse(element.Attribute("y").Value, CultureInfo.InvariantCulture), float.Parse(element.Attribute("z").Value, CultureInfo.InvariantCulture));
                         points.Add(v);
                     }
 					q+=1;
@@ -289,7 +290,7 @@ public class BottomToTopMode : MonoBehaviour {
 				Constants.no_of_zombies = Constants.no_of_zombies + 1;
                 Constants.LevelTotalZombies++;
 				obj=(GameObject)Instantiate(Resources.Load("Prefabs/"+ ObjType,typeof(GameObject)));
-                obj.transform.position = new Vector3(float.Parse(XMLParser.data[i]._Position.x), float.Parse(XMLParser.data[i]._Position.y), float.Parse(XMLParser.data[i]._Position.z));
+                obj.transform.position = new Vector3(float.Parse(XMLParser.data[i]._Position.x, CultureInfo.InvariantCulture), float.Parse(XMLParser.data[i]._Position.y, CultureInfo.InvariantCulture), float.Parse(XMLParser.data[i]._Position.z, CultureInfo.InvariantCulture));
 				
                 Vector3 v;
     			// ghostzombiecount picks the matching GhostZombiePoints element in document order,
@@ -308,7 +309,7 @@ public class BottomToTopMode : MonoBehaviour {
                             // childCount goes down by one for each point, so tmpCnt1 runs 0, 1, 2
                             // and so on: the nth point is placed on the nth child of the prefab.
                             tmpCnt1 = obj.transform.childCount - childCount;
-                            v = new Vector3(float.Parse(element.Attribute("x").Value), float.Parse(element.Attribute("y").Value), float.Parse(element.Attribute("z").Value));
+                            v = new Vector3(float.Parse(element.Attribute("x").Value, CultureInfo.InvariantCulture), float.Parse(element.Attribute("y").Value, CultureInfo.InvariantCulture), float.Parse(element.Attribute("z").Value, CultureInfo.InvariantCulture));
                             // Extra points beyond the number of children are ignored.
                             if (tmpCnt1 >= 0 && tmpCnt1 < obj.transform.childCount && obj.transform.GetChild(tmpCnt1) != null)
                             {
@@ -342,9 +343,9 @@ public class BottomToTopMode : MonoBehaviour {
 					{
 						child.gameObject.SetActive(false);
 					}
-					obj.transform.position = new Vector3(float.Parse(XMLParser.data[i]._Position.x), float.Parse(XMLParser.data[i]._Position.y), float.Parse(XMLParser.data[i]._Position.z));
-	                obj.transform.localEulerAngles = new Vector3(float.Parse(XMLParser.data[i]._Rotation.x), float.Parse(XMLParser.data[i]._Rotation.y), float.Parse(XMLParser.data[i]._Rotation.z));
-	                obj.transform.localScale = new Vector3(float.Parse(XMLParser.data[i]._Scale.x), float.Parse(XMLParser.data[i]._Scale.y), float.Parse(XMLParser.data[i]._Scale.z));
+					obj.transform.position = new Vector3(float.Parse(XMLParser.data[i]._Position.x, CultureInfo.InvariantCulture), float.Parse(XMLParser.data[i]._Position.y, CultureInfo.InvariantCulture), float.Parse(XMLParser.data[i]._Position.z, CultureInfo.InvariantCulture));
+	                obj.transform.localEulerAngles = new Vector3(float.Parse(XMLParser.data[i]._Rotation.x, CultureInfo.InvariantCulture), float.Parse(XMLParser.data[i]._Rotation.y, CultureInfo.InvariantCulture), float.Parse(XMLParser.data[i]._Rotation.z, CultureInfo.InvariantCulture));
+	                obj.transform.localScale = new Vector3(float.Parse(XMLParser.data[i]._Scale.x, CultureInfo.InvariantCulture), float.Parse(XMLParser.data[i]._Scale.y, CultureInfo.InvariantCulture), float.Parse(XMLParser.data[i]._Scale.z, CultureInfo.InvariantCulture));
 					obj.name=ObjType;
 					foreach(Transform child in obj.transform)
 					{
@@ -354,9 +355,9 @@ public class BottomToTopMode : MonoBehaviour {
 				}
 				else
 				{
-					obj.transform.position = new Vector3(float.Parse(XMLParser.data[i]._Position.x), float.Parse(XMLParser.data[i]._Position.y), float.Parse(XMLParser.data[i]._Position.z));
-	                obj.transform.localEulerAngles = new Vector3(float.Parse(XMLParser.data[i]._Rotation.x), float.Parse(XMLParser.data[i]._Rotation.y), float.Parse(XMLParser.data[i]._Rotation.z));
-	                obj.transform.localScale = new Vector3(float.Parse(XMLParser.data[i]._Scale.x), float.Parse(XMLParser.data[i]._Scale.y), float.Parse(XMLParser.data[i]._Scale.z));
+					obj.transform.position = new Vector3(float.Parse(XMLParser.data[i]._Position.x, CultureInfo.InvariantCulture), float.Parse(XMLParser.data[i]._Position.y, CultureInfo.InvariantCulture), float.Parse(XMLParser.data[i]._Position.z, CultureInfo.InvariantCulture));
+	                obj.transform.localEulerAngles = new Vector3(float.Parse(XMLParser.data[i]._Rotation.x, CultureInfo.InvariantCulture), float.Parse(XMLParser.data[i]._Rotation.y, CultureInfo.InvariantCulture), float.Parse(XMLParser.data[i]._Rotation.z, CultureInfo.InvariantCulture));
+	                obj.transform.localScale = new Vector3(float.Parse(XMLParser.data[i]._Scale.x, CultureInfo.InvariantCulture), float.Parse(XMLParser.data[i]._Scale.y, CultureInfo.InvariantCulture), float.Parse(XMLParser.data[i]._Scale.z, CultureInfo.InvariantCulture));
 					obj.name=ObjType;
 					obj.SetActive(true);
 					
@@ -371,14 +372,14 @@ public class BottomToTopMode : MonoBehaviour {
             {
                 obj = (GameObject)Instantiate(Resources.Load("Shapes/" + ObjType, typeof(GameObject)));
                 obj.transform.parent = transform;
-				float z=float.Parse(XMLParser.data[i]._Position.z);
+				float z=float.Parse(XMLParser.data[i]._Position.z, CultureInfo.InvariantCulture);
 				// z is clamped to just in front of -5, so terrain is kept in front of whatever
 				// sits at -5.
 				if(z<=-5)
 					z=-4.999f;
-                obj.transform.position = new Vector3(float.Parse(XMLParser.data[i]._Position.x), float.Parse(XMLParser.data[i]._Position.y), z);
-                obj.transform.localEulerAngles = new Vector3(float.Parse(XMLParser.data[i]._Rotation.x), float.Parse(XMLParser.data[i]._Rotation.y), float.Parse(XMLParser.data[i]._Rotation.z));
-                obj.transform.localScale = new Vector3(float.Parse(XMLParser.data[i]._Scale.x), float.Parse(XMLParser.data[i]._Scale.y), float.Parse(XMLParser.data[i]._Scale.z));
+                obj.transform.position = new Vector3(float.Parse(XMLParser.data[i]._Position.x, CultureInfo.InvariantCulture), float.Parse(XMLParser.data[i]._Position.y, CultureInfo.InvariantCulture), z);
+                obj.transform.localEulerAngles = new Vector3(float.Parse(XMLParser.data[i]._Rotation.x, CultureInfo.InvariantCulture), float.Parse(XMLParser.data[i]._Rotation.y, CultureInfo.InvariantCulture), float.Parse(XMLParser.data[i]._Rotation.z, CultureInfo.InvariantCulture));
+                obj.transform.localScale = new Vector3(float.Parse(XMLParser.data[i]._Scale.x, CultureInfo.InvariantCulture), float.Parse(XMLParser.data[i]._Scale.y, CultureInfo.InvariantCulture), float.Parse(XMLParser.data[i]._Scale.z, CultureInfo.InvariantCulture));
                 
 				// The collider and the path mesh are rebuilt from the placed transform, then the
 				// Ferr2D components are removed, which leaves static geometry and a non-convex
@@ -396,11 +397,11 @@ public class BottomToTopMode : MonoBehaviour {
             }
             else if (ObjType.Contains("cameraXml"))
             {
-                Constants.CameraCurrentSize = float.Parse(XMLParser.data[i]._Default.Size);
+                Constants.CameraCurrentSize = float.Parse(XMLParser.data[i]._Default.Size, CultureInfo.InvariantCulture);
                 // A missing entry falls back to defaults: a max zoom of 8 and 5 remaining arrows.
                 if (XMLParser.data[i]._MaxCameraSize != null)
                 {
-                    Constants.CameraMaxZoom = float.Parse(XMLParser.data[i]._MaxCameraSize.Size);
+                    Constants.CameraMaxZoom = float.Parse(XMLParser.data[i]._MaxCameraSize.Size, CultureInfo.InvariantCulture);
                 }
                 else
                 {

@@ -1,6 +1,7 @@
 using System.Linq;
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Xml.Linq;
 using UnityEngine;
 
@@ -69,7 +70,7 @@ public class NormalModeScript : MonoBehaviour
 					{
 						XElement element = (XElement)node;
 						
-						pos = new Vector3(float.Parse(element.Attribute("x").Value),float.Parse(element.Attribute("y").Value),float.Parse(element.Attribute("z").Value));
+						pos = new Vector3(float.Parse(element.Attribute("x").Value, CultureInfo.InvariantCulture),float.Parse(element.Attribute("y").Value, CultureInfo.InvariantCulture),float.Parse(element.Attribute("z").Value, CultureInfo.InvariantCulture));
 						points.Add(pos);
 					}
 					size++;
@@ -80,7 +81,7 @@ public class NormalModeScript : MonoBehaviour
 			else if(type=="GhostZombiePoints"){	
 				Constants.no_of_zombies++;
 				PooledObject = (GameObject)Instantiate(Resources.Load("Prefabs/" + type, typeof(GameObject)));
-				PooledObject.transform.position = new Vector3(float.Parse(XMLParser.data[i]._Position.x),float.Parse(XMLParser.data[i]._Position.y),float.Parse(XMLParser.data[i]._Position.z));
+				PooledObject.transform.position = new Vector3(float.Parse(XMLParser.data[i]._Position.x, CultureInfo.InvariantCulture),float.Parse(XMLParser.data[i]._Position.y, CultureInfo.InvariantCulture),float.Parse(XMLParser.data[i]._Position.z, CultureInfo.InvariantCulture));
 				Vector3 pos;
 				// ghostzombiecount selects which GhostZombiePoints element belongs to this entry,
 				// so entries pair with elements in document order.
@@ -99,7 +100,7 @@ public class NormalModeScript : MonoBehaviour
 						{
 							XElement element = (XElement)node;
 							f = PooledObject.transform.childCount - start;
-					pos = new Vector3(float.Parse(element.Attribute("x").Value),float.Parse(element.Attribute("y").Value),float.Parse(element.Attribute("z").Value));
+					pos = new Vector3(float.Parse(element.Attribute("x").Value, CultureInfo.InvariantCulture),float.Parse(element.Attribute("y").Value, CultureInfo.InvariantCulture),float.Parse(element.Attribute("z").Value, CultureInfo.InvariantCulture));
 					if(f>=0 && f<PooledObject.transform.childCount)
 					if(PooledObject.transform.GetChild(f)!=null)
 						PooledObject.transform.GetChild(f).localPosition = pos;
@@ -123,7 +124,7 @@ public class NormalModeScript : MonoBehaviour
 			}	
 			else if(type=="ZombieShipPoints"){	
 				PooledObject = (GameObject)Instantiate(Resources.Load("Prefabs/" + type, typeof(GameObject)));
-				PooledObject.transform.position = new Vector3(float.Parse(XMLParser.data[i]._Position.x),float.Parse(XMLParser.data[i]._Position.y),float.Parse(XMLParser.data[i]._Position.z));
+				PooledObject.transform.position = new Vector3(float.Parse(XMLParser.data[i]._Position.x, CultureInfo.InvariantCulture),float.Parse(XMLParser.data[i]._Position.y, CultureInfo.InvariantCulture),float.Parse(XMLParser.data[i]._Position.z, CultureInfo.InvariantCulture));
 				Vector3 pos;
 				// This always reads the first ZombieShipPoints element, so every ship in a level
 				// gets the first element's points.
@@ -139,7 +140,7 @@ public class NormalModeScript : MonoBehaviour
 						{
 							XElement element = (XElement)node;
 							f = PooledObject.transform.childCount - start;
-							pos = new Vector3(float.Parse(element.Attribute("x").Value),float.Parse(element.Attribute("y").Value),float.Parse(element.Attribute("z").Value));
+							pos = new Vector3(float.Parse(element.Attribute("x").Value, CultureInfo.InvariantCulture),float.Parse(element.Attribute("y").Value, CultureInfo.InvariantCulture),float.Parse(element.Attribute("z").Value, CultureInfo.InvariantCulture));
 							if(f>=0 && f<PooledObject.transform.childCount)
 								if(PooledObject.transform.GetChild(f)!=null)
 								PooledObject.transform.GetChild(f).localPosition = pos;
@@ -176,9 +177,9 @@ public class NormalModeScript : MonoBehaviour
                     {
                         child.gameObject.SetActive(false);
                     }
-                    PooledObject.transform.position = new Vector3(float.Parse(XMLParser.data[i]._Position.x), float.Parse(XMLParser.data[i]._Position.y), float.Parse(XMLParser.data[i]._Position.z));
-                    PooledObject.transform.localEulerAngles = new Vector3(float.Parse(XMLParser.data[i]._Rotation.x), float.Parse(XMLParser.data[i]._Rotation.y), float.Parse(XMLParser.data[i]._Rotation.z));
-                    PooledObject.transform.localScale = new Vector3(float.Parse(XMLParser.data[i]._Scale.x), float.Parse(XMLParser.data[i]._Scale.y), float.Parse(XMLParser.data[i]._Scale.z));
+                    PooledObject.transform.position = new Vector3(float.Parse(XMLParser.data[i]._Position.x, CultureInfo.InvariantCulture), float.Parse(XMLParser.data[i]._Position.y, CultureInfo.InvariantCulture), float.Parse(XMLParser.data[i]._Position.z, CultureInfo.InvariantCulture));
+                    PooledObject.transform.localEulerAngles = new Vector3(float.Parse(XMLParser.data[i]._Rotation.x, CultureInfo.InvariantCulture), float.Parse(XMLParser.data[i]._Rotation.y, CultureInfo.InvariantCulture), float.Parse(XMLParser.data[i]._Rotation.z, CultureInfo.InvariantCulture));
+                    PooledObject.transform.localScale = new Vector3(float.Parse(XMLParser.data[i]._Scale.x, CultureInfo.InvariantCulture), float.Parse(XMLParser.data[i]._Scale.y, CultureInfo.InvariantCulture), float.Parse(XMLParser.data[i]._Scale.z, CultureInfo.InvariantCulture));
                     PooledObject.name = type;
 
                     foreach (Transform child in PooledObject.transform)
@@ -200,9 +201,9 @@ public class NormalModeScript : MonoBehaviour
                 }
                 else
                 {
-                    PooledObject.transform.position = new Vector3(float.Parse(XMLParser.data[i]._Position.x), float.Parse(XMLParser.data[i]._Position.y), float.Parse(XMLParser.data[i]._Position.z));
-                    PooledObject.transform.localEulerAngles = new Vector3(float.Parse(XMLParser.data[i]._Rotation.x), float.Parse(XMLParser.data[i]._Rotation.y), float.Parse(XMLParser.data[i]._Rotation.z));
-                    PooledObject.transform.localScale = new Vector3(float.Parse(XMLParser.data[i]._Scale.x), float.Parse(XMLParser.data[i]._Scale.y), float.Parse(XMLParser.data[i]._Scale.z));
+                    PooledObject.transform.position = new Vector3(float.Parse(XMLParser.data[i]._Position.x, CultureInfo.InvariantCulture), float.Parse(XMLParser.data[i]._Position.y, CultureInfo.InvariantCulture), float.Parse(XMLParser.data[i]._Position.z, CultureInfo.InvariantCulture));
+                    PooledObject.transform.localEulerAngles = new Vector3(float.Parse(XMLParser.data[i]._Rotation.x, CultureInfo.InvariantCulture), float.Parse(XMLParser.data[i]._Rotation.y, CultureInfo.InvariantCulture), float.Parse(XMLParser.data[i]._Rotation.z, CultureInfo.InvariantCulture));
+                    PooledObject.transform.localScale = new Vector3(float.Parse(XMLParser.data[i]._Scale.x, CultureInfo.InvariantCulture), float.Parse(XMLParser.data[i]._Scale.y, CultureInfo.InvariantCulture), float.Parse(XMLParser.data[i]._Scale.z, CultureInfo.InvariantCulture));
                     PooledObject.name = type;
                     PooledObject.SetActive(true);
                 }
@@ -210,7 +211,7 @@ public class NormalModeScript : MonoBehaviour
 			else if(type.Contains("Arrow"))
 			{
 				Constants.total_no_of_arrows++;
-				ArrowsPostions.Add(new Vector3(float.Parse(XMLParser.data[i]._Position.x), float.Parse(XMLParser.data[i]._Position.y), float.Parse(XMLParser.data[i]._Position.z)));
+				ArrowsPostions.Add(new Vector3(float.Parse(XMLParser.data[i]._Position.x, CultureInfo.InvariantCulture), float.Parse(XMLParser.data[i]._Position.y, CultureInfo.InvariantCulture), float.Parse(XMLParser.data[i]._Position.z, CultureInfo.InvariantCulture)));
 				if(type=="BombArrow")
 				{	
 					// arrowTransforms must be ordered Bomb, Bounce, Drill, Normal, Tap,
@@ -256,11 +257,11 @@ public class NormalModeScript : MonoBehaviour
 				
 				PooledObject.transform.parent = this.transform;
 				
-				float depth = float.Parse(XMLParser.data[i]._Position.z);
-					PooledObject.transform.position = new Vector3(float.Parse(XMLParser.data[i]._Position.x),float.Parse(XMLParser.data[i]._Position.y),depth);
-				PooledObject.transform.localEulerAngles = new Vector3(float.Parse(XMLParser.data[i]._Rotation.x), float.Parse(XMLParser.data[i]._Rotation.y),float.Parse(XMLParser.data[i]._Rotation.z));
+				float depth = float.Parse(XMLParser.data[i]._Position.z, CultureInfo.InvariantCulture);
+					PooledObject.transform.position = new Vector3(float.Parse(XMLParser.data[i]._Position.x, CultureInfo.InvariantCulture),float.Parse(XMLParser.data[i]._Position.y, CultureInfo.InvariantCulture),depth);
+				PooledObject.transform.localEulerAngles = new Vector3(float.Parse(XMLParser.data[i]._Rotation.x, CultureInfo.InvariantCulture), float.Parse(XMLParser.data[i]._Rotation.y, CultureInfo.InvariantCulture),float.Parse(XMLParser.data[i]._Rotation.z, CultureInfo.InvariantCulture));
 
-				PooledObject.transform.localScale = new Vector3(float.Parse(XMLParser.data[i]._Scale.x),float.Parse(XMLParser.data[i]._Scale.y),float.Parse(XMLParser.data[i]._Scale.z));
+				PooledObject.transform.localScale = new Vector3(float.Parse(XMLParser.data[i]._Scale.x, CultureInfo.InvariantCulture),float.Parse(XMLParser.data[i]._Scale.y, CultureInfo.InvariantCulture),float.Parse(XMLParser.data[i]._Scale.z, CultureInfo.InvariantCulture));
 								
 				// The collider is rebuilt before the terrain components are destroyed. The mesh
 				// collider is set non-convex so concave shapes keep their outline.
@@ -281,11 +282,11 @@ public class NormalModeScript : MonoBehaviour
 			} 
 			else if(type.Contains("cameraXml"))
 			{
-				Constants.CameraCurrentSize = float.Parse(XMLParser.data[i]._Default.Size);
+				Constants.CameraCurrentSize = float.Parse(XMLParser.data[i]._Default.Size, CultureInfo.InvariantCulture);
                 // MaxCameraSize is optional and defaults to 8. A two-screen level overrides it to
                 // 14 below.
                 if(XMLParser.data[i]._MaxCameraSize != null ){
-                    Constants.CameraMaxZoom =  float.Parse(XMLParser.data[i]._MaxCameraSize.Size);
+                    Constants.CameraMaxZoom =  float.Parse(XMLParser.data[i]._MaxCameraSize.Size, CultureInfo.InvariantCulture);
                 }
                 else
                 {

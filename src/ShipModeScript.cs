@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Linq;
 using System.Xml.Linq;
 using UnityEngine;
@@ -209,9 +210,9 @@ public class ShipModeScript : MonoBehaviour
                     }
                     else if (i == 10)
                     {
-                        // Parsed with the current culture, so a decimal comma locale reads "2.5"
-                        // differently.
-                        speed = float.Parse(xmlNode.Attribute("Speed").Value);
+                        // Parsed with the invariant culture, so a decimal comma locale reads "2.5"
+                        // the same.
+                        speed = float.Parse(xmlNode.Attribute("Speed").Value, CultureInfo.InvariantCulture);
                     }
                     else if (i == 11)
                     {
@@ -269,9 +270,9 @@ public class ShipModeScript : MonoBehaviour
                     {
                         var xmlNode = node as XElement;
 
-                        _arrThingToUpload = new Vector3(float.Parse(xmlNode.Attribute("x").Value),
-                                                        float.Parse(xmlNode.Attribute("y").Value),
-                                                        float.Parse(xmlNode.Attribute("z").Value));
+                        _arrThingToUpload = new Vector3(float.Parse(xmlNode.Attribute("x").Value, CultureInfo.InvariantCulture),
+                                                        float.Parse(xmlNode.Attribute("y").Value, CultureInfo.InvariantCulture),
+                                                        float.Parse(xmlNode.Attribute("z").Value, CultureInfo.InvariantCulture));
 
                         //Create A Multipath
                         points.Add(_arrThingToUpload);
@@ -285,9 +286,9 @@ public class ShipModeScript : MonoBehaviour
                 // Each ghost zombie counts toward LevelTotalZombies.
                 Constants.LevelTotalZombies++;
                 GameObject platform = (GameObject)Instantiate(Resources.Load("Prefabs/" + _ObjectName, typeof(GameObject)));
-                platform.transform.position = new Vector3(float.Parse(XMLParser.data[i]._Position.x),
-                                                          float.Parse(XMLParser.data[i]._Position.y),
-                                                          float.Parse(XMLParser.data[i]._Position.z));
+                platform.transform.position = new Vector3(float.Parse(XMLParser.data[i]._Position.x, CultureInfo.InvariantCulture),
+                                                          float.Parse(XMLParser.data[i]._Position.y, CultureInfo.InvariantCulture),
+                                                          float.Parse(XMLParser.data[i]._Position.z, CultureInfo.InvariantCulture));
 
                 // ghostzombiecount selects the matching GhostZombiePoints element, so the n-th
                 // data entry pairs with the n-th XML element of that name.
@@ -308,9 +309,9 @@ public class ShipModeScript : MonoBehaviour
                             // with each point, so the points fill the children in order. Surplus
                             // points are ignored by the range check.
                             p = platform.transform.childCount - index;
-                            _arrThingToUpload = new Vector3(float.Parse(xmlNode.Attribute("x").Value),
-                                                            float.Parse(xmlNode.Attribute("y").Value),
-                                                            float.Parse(xmlNode.Attribute("z").Value));
+                            _arrThingToUpload = new Vector3(float.Parse(xmlNode.Attribute("x").Value, CultureInfo.InvariantCulture),
+                                                            float.Parse(xmlNode.Attribute("y").Value, CultureInfo.InvariantCulture),
+                                                            float.Parse(xmlNode.Attribute("z").Value, CultureInfo.InvariantCulture));
 
                             if (p >= 0 && p < platform.transform.childCount && platform.transform.GetChild(p) != null)
                             {
@@ -332,9 +333,9 @@ public class ShipModeScript : MonoBehaviour
             else if (_ObjectName == "ZombieShipPoints")
             {
                 GameObject platform = (GameObject)Instantiate(Resources.Load("Prefabs/" + _ObjectName, typeof(GameObject)));
-                platform.transform.position = new Vector3(float.Parse(XMLParser.data[i]._Position.x),
-                                                          float.Parse(XMLParser.data[i]._Position.y),
-                                                          float.Parse(XMLParser.data[i]._Position.z));
+                platform.transform.position = new Vector3(float.Parse(XMLParser.data[i]._Position.x, CultureInfo.InvariantCulture),
+                                                          float.Parse(XMLParser.data[i]._Position.y, CultureInfo.InvariantCulture),
+                                                          float.Parse(XMLParser.data[i]._Position.z, CultureInfo.InvariantCulture));
 
                 var zigets = XMLParser.XMLInst.GetDataFromField(xml, "Object", "name", _ObjectName, 0);
                 int index = platform.transform.childCount;
@@ -349,9 +350,9 @@ public class ShipModeScript : MonoBehaviour
                         {
                             var xmlNode = node as XElement;
                             p = platform.transform.childCount - index;
-                            _arrThingToUpload = new Vector3(float.Parse(xmlNode.Attribute("x").Value),
-                                                            float.Parse(xmlNode.Attribute("y").Value),
-                                                            float.Parse(xmlNode.Attribute("z").Value));
+                            _arrThingToUpload = new Vector3(float.Parse(xmlNode.Attribute("x").Value, CultureInfo.InvariantCulture),
+                                                            float.Parse(xmlNode.Attribute("y").Value, CultureInfo.InvariantCulture),
+                                                            float.Parse(xmlNode.Attribute("z").Value, CultureInfo.InvariantCulture));
                             // The first point decides which side the camera starts on: a negative
                             // x gives camera x -24, otherwise +24.
                             if (k == 1)
@@ -400,17 +401,17 @@ public class ShipModeScript : MonoBehaviour
                     {
                         child.gameObject.SetActive(false);
                     }
-                    platform.transform.position = new Vector3(float.Parse(XMLParser.data[i]._Position.x),
-                                                              float.Parse(XMLParser.data[i]._Position.y),
-                                                              float.Parse(XMLParser.data[i]._Position.z));
+                    platform.transform.position = new Vector3(float.Parse(XMLParser.data[i]._Position.x, CultureInfo.InvariantCulture),
+                                                              float.Parse(XMLParser.data[i]._Position.y, CultureInfo.InvariantCulture),
+                                                              float.Parse(XMLParser.data[i]._Position.z, CultureInfo.InvariantCulture));
 
-                    platform.transform.localEulerAngles = new Vector3(float.Parse(XMLParser.data[i]._Rotation.x),
-                                                                      float.Parse(XMLParser.data[i]._Rotation.y),
-                                                                      float.Parse(XMLParser.data[i]._Rotation.z));
+                    platform.transform.localEulerAngles = new Vector3(float.Parse(XMLParser.data[i]._Rotation.x, CultureInfo.InvariantCulture),
+                                                                      float.Parse(XMLParser.data[i]._Rotation.y, CultureInfo.InvariantCulture),
+                                                                      float.Parse(XMLParser.data[i]._Rotation.z, CultureInfo.InvariantCulture));
 
-                    platform.transform.localScale = new Vector3(float.Parse(XMLParser.data[i]._Scale.x),
-                                                                float.Parse(XMLParser.data[i]._Scale.y),
-                                                                float.Parse(XMLParser.data[i]._Scale.z));
+                    platform.transform.localScale = new Vector3(float.Parse(XMLParser.data[i]._Scale.x, CultureInfo.InvariantCulture),
+                                                                float.Parse(XMLParser.data[i]._Scale.y, CultureInfo.InvariantCulture),
+                                                                float.Parse(XMLParser.data[i]._Scale.z, CultureInfo.InvariantCulture));
                     platform.name = _ObjectName;
                     foreach (Transform child in platform.transform)
                     {
@@ -420,17 +421,17 @@ public class ShipModeScript : MonoBehaviour
                 }
                 else
                 {
-                    platform.transform.position = new Vector3(float.Parse(XMLParser.data[i]._Position.x),
-                                                              float.Parse(XMLParser.data[i]._Position.y),
-                                                              float.Parse(XMLParser.data[i]._Position.z));
+                    platform.transform.position = new Vector3(float.Parse(XMLParser.data[i]._Position.x, CultureInfo.InvariantCulture),
+                                                              float.Parse(XMLParser.data[i]._Position.y, CultureInfo.InvariantCulture),
+                                                              float.Parse(XMLParser.data[i]._Position.z, CultureInfo.InvariantCulture));
 
-                    platform.transform.localEulerAngles = new Vector3(float.Parse(XMLParser.data[i]._Rotation.x),
-                                                                      float.Parse(XMLParser.data[i]._Rotation.y),
-                                                                      float.Parse(XMLParser.data[i]._Rotation.z));
+                    platform.transform.localEulerAngles = new Vector3(float.Parse(XMLParser.data[i]._Rotation.x, CultureInfo.InvariantCulture),
+                                                                      float.Parse(XMLParser.data[i]._Rotation.y, CultureInfo.InvariantCulture),
+                                                                      float.Parse(XMLParser.data[i]._Rotation.z, CultureInfo.InvariantCulture));
 
-                    platform.transform.localScale = new Vector3(float.Parse(XMLParser.data[i]._Scale.x),
-                                                                float.Parse(XMLParser.data[i]._Scale.y),
-                                                                float.Parse(XMLParser.data[i]._Scale.z));
+                    platform.transform.localScale = new Vector3(float.Parse(XMLParser.data[i]._Scale.x, CultureInfo.InvariantCulture),
+                                                                float.Parse(XMLParser.data[i]._Scale.y, CultureInfo.InvariantCulture),
+                                                                float.Parse(XMLParser.data[i]._Scale.z, CultureInfo.InvariantCulture));
                     platform.name = _ObjectName;
                     platform.SetActive(true);
                 }
@@ -448,22 +449,22 @@ public class ShipModeScript : MonoBehaviour
                 platform.transform.parent = transform;
 
                 // z is clamped to just above -5, so shapes never sit at or in front of -5.
-                float pos = float.Parse(XMLParser.data[i]._Position.z);
+                float pos = float.Parse(XMLParser.data[i]._Position.z, CultureInfo.InvariantCulture);
                 if (pos <= -5) {
                     pos = -4.999f;
                 }
 
-                platform.transform.position = new Vector3(float.Parse(XMLParser.data[i]._Position.x),
-                                                          float.Parse(XMLParser.data[i]._Position.y),
+                platform.transform.position = new Vector3(float.Parse(XMLParser.data[i]._Position.x, CultureInfo.InvariantCulture),
+                                                          float.Parse(XMLParser.data[i]._Position.y, CultureInfo.InvariantCulture),
                                                           pos);
 
-                platform.transform.localEulerAngles = new Vector3(float.Parse(XMLParser.data[i]._Rotation.x),
-                                                                  float.Parse(XMLParser.data[i]._Rotation.y),
-                                                                  float.Parse(XMLParser.data[i]._Rotation.z));
+                platform.transform.localEulerAngles = new Vector3(float.Parse(XMLParser.data[i]._Rotation.x, CultureInfo.InvariantCulture),
+                                                                  float.Parse(XMLParser.data[i]._Rotation.y, CultureInfo.InvariantCulture),
+                                                                  float.Parse(XMLParser.data[i]._Rotation.z, CultureInfo.InvariantCulture));
 
-                platform.transform.localScale = new Vector3(float.Parse(XMLParser.data[i]._Scale.x),
-                                                            float.Parse(XMLParser.data[i]._Scale.y),
-                                                            float.Parse(XMLParser.data[i]._Scale.z));
+                platform.transform.localScale = new Vector3(float.Parse(XMLParser.data[i]._Scale.x, CultureInfo.InvariantCulture),
+                                                            float.Parse(XMLParser.data[i]._Scale.y, CultureInfo.InvariantCulture),
+                                                            float.Parse(XMLParser.data[i]._Scale.z, CultureInfo.InvariantCulture));
 
                 // Collider and path are built once. Then the Ferr2D components are removed, which
                 // freezes the shape as a static mesh that cannot be edited at runtime.
@@ -479,10 +480,10 @@ public class ShipModeScript : MonoBehaviour
             }
             else if (_ObjectName.Contains("cameraXml"))
             {
-                Constants.CameraCurrentSize = float.Parse(XMLParser.data[i]._Default.Size);
+                Constants.CameraCurrentSize = float.Parse(XMLParser.data[i]._Default.Size, CultureInfo.InvariantCulture);
                 if (XMLParser.data[i]._MaxCameraSize != null)
                 {
-                    Constants.CameraMaxZoom = float.Parse(XMLParser.data[i]._MaxCameraSize.Size);
+                    Constants.CameraMaxZoom = float.Parse(XMLParser.data[i]._MaxCameraSize.Size, CultureInfo.InvariantCulture);
                 }
                 else
                 {

@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.Linq;
 using UnityEngine;
 using Xunit;
@@ -30,6 +31,14 @@ public class ModesTests
 		float rad = Aim.Angle(from, target, targetVelocity, -89f) * Mathf.Deg2Rad;
 		Vector3 pull = bow.position - new Vector3(Mathf.Cos(rad), Mathf.Sin(rad), 0f) * 2f + bowVelocity / 60f;
 		Scene.Drag(Scene.LevelScreenPoint(bow.position), Scene.LevelScreenPoint(pull), 0.2f);
+	}
+
+	// The thread's culture, set until disposed.
+	sealed class CultureScope : IDisposable
+	{
+		readonly CultureInfo old = CultureInfo.CurrentCulture;
+		public CultureScope(string name) { CultureInfo.CurrentCulture = new CultureInfo(name); }
+		public void Dispose() { CultureInfo.CurrentCulture = old; }
 	}
 
 	static GameObject Top()
@@ -89,6 +98,7 @@ public class ModesTests
 	[Fact]
 	public void Job12_AngelZombiesWalkToTheBoyParachuteLandsShieldKillsBoyBeatenFails()
 	{
+		using CultureScope german = new CultureScope("de-DE"); // a device whose locale writes decimals with a comma
 		Play("29");
 		Assert.Equal(4, Constants.GameMode);
 		Assert.Equal(8, Constants.total_no_of_arrows);
@@ -166,6 +176,7 @@ public class ModesTests
 	[Fact]
 	public void Job14_ShipSailsItsPathKillsCountedFailsAtTheEnd()
 	{
+		using CultureScope german = new CultureScope("de-DE"); // a device whose locale writes decimals with a comma
 		Play("17");
 		Assert.Equal(2, Constants.GameMode);
 		Assert.Equal("HelpDialog-8", Top().name);
