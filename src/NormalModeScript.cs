@@ -19,6 +19,7 @@ public class NormalModeScript : MonoBehaviour
 	public List<Transform> arrowTransforms = new List<Transform>();
 	Vector3 bowPosition;
 	int ghostzombiecount=0;
+	int zombieshipcount=0;
 	#region start
 	void Start()
 	{
@@ -126,9 +127,9 @@ public class NormalModeScript : MonoBehaviour
 				PooledObject = (GameObject)Instantiate(Resources.Load("Prefabs/" + type, typeof(GameObject)));
 				PooledObject.transform.position = new Vector3(float.Parse(XMLParser.data[i]._Position.x, CultureInfo.InvariantCulture),float.Parse(XMLParser.data[i]._Position.y, CultureInfo.InvariantCulture),float.Parse(XMLParser.data[i]._Position.z, CultureInfo.InvariantCulture));
 				Vector3 pos;
-				// This always reads the first ZombieShipPoints element, so every ship in a level
-				// gets the first element's points.
-				XElement outerCoord = XMLParser.XMLInst.GetDataFromField(xml, "Object", "name", "ZombieShipPoints", 0);
+				// zombieshipcount selects which ZombieShipPoints element belongs to this entry, so
+				// each ship in a level gets its own element's points.
+				XElement outerCoord = XMLParser.XMLInst.GetDataFromField(xml, "Object", "name", "ZombieShipPoints", zombieshipcount);
 				int start=PooledObject.transform.childCount;
 				int f=0;
 				int size = 0;
@@ -152,6 +153,7 @@ public class NormalModeScript : MonoBehaviour
 					}
 					
 				}	
+				zombieshipcount++;
 				PooledObject.name = 	type;
 				PooledObject.transform.parent = this.transform;
 				GameObject ZombieObj = (GameObject)Instantiate(Resources.Load("Prefabs/ZombieShip", typeof(GameObject)));

@@ -20,6 +20,7 @@ public class ShipModeScript : MonoBehaviour
     public static List<Vector3> points;
     public Ferr2DT_TerrainMaterial shapeMaterial;
     int ghostzombiecount = 0;
+    int zombieshipcount = 0;
     private XDocument xml;
 
     /// <summary>
@@ -337,7 +338,7 @@ public class ShipModeScript : MonoBehaviour
                                                           float.Parse(XMLParser.data[i]._Position.y, CultureInfo.InvariantCulture),
                                                           float.Parse(XMLParser.data[i]._Position.z, CultureInfo.InvariantCulture));
 
-                var zigets = XMLParser.XMLInst.GetDataFromField(xml, "Object", "name", _ObjectName, 0);
+                var zigets = XMLParser.XMLInst.GetDataFromField(xml, "Object", "name", _ObjectName, zombieshipcount);
                 int index = platform.transform.childCount;
                 int p = 0;
                 int k = 0;
@@ -376,6 +377,7 @@ public class ShipModeScript : MonoBehaviour
                         k++;
                     }
                 }
+                zombieshipcount++;
                 platform.name = _ObjectName;
                 platform.transform.parent = transform;
                 GameObject go = (GameObject)Instantiate(Resources.Load("Prefabs/ZombieShip", typeof(GameObject)));
