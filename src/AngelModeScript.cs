@@ -210,7 +210,7 @@ public class AngelModeScript : MonoBehaviour {
 		{
 			// Integer division: 10 zombies and 3 bombs give 3, so bombs drop after zombies 3, 6
 			// and 9.
-			bombAvgTime = ReadFullLevel.RemainZombies/ReadFullLevel.bombcount;
+			bombAvgTime = Math.Max(1, ReadFullLevel.RemainZombies/ReadFullLevel.bombcount);
 		}
 		
 		List<int> ZombieList = new List<int>();
