@@ -357,7 +357,7 @@ public class AngelModeScript : MonoBehaviour {
 				
 				// The path restarts at the point just before the first point past the landing x.
 				// For points x 0, 3, 6, 9 and landing 4, the walk starts at 3.
-				for(int m=0; m<tempList.Count-1; m++)
+				for(int m=0; m<tempList.Count; m++)
 				{
 					if(fz.position.x < tempList[m].x)
 					{
@@ -381,7 +381,7 @@ public class AngelModeScript : MonoBehaviour {
 				{
 					tempList.Add(ZombiePositions[j]);
 				}
-				for(int m=0; m<tempList.Count-1; m++)
+				for(int m=0; m<tempList.Count; m++)
 				{
 					if(fz.position.x > tempList[m].x)
 					{
