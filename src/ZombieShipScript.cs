@@ -108,11 +108,11 @@ public class ZombieShipScript : MonoBehaviour
             count++;
             if (count == 6)
             {
-                // The distance to the last point is halved to estimate the time left at the
+                // The distance to the last point over the speed gives the time left at the
                 // current speed. If more than 10 seconds remain, the timeout sound starts 10
                 // seconds before arrival.
                 float waittime = Mathf.Abs(transform.position.x - ZombiePositions[count].x * AspectGetter.CurrentAspectRatio);
-                waittime = waittime / 2;
+                waittime = waittime / speed;
                 if (waittime > 10)
                 {
                     StartCoroutine(StartLevelEndSound(waittime - 10));
