@@ -2,6 +2,7 @@ using UnityEngine;
 using System;
 using System.Collections;
 using System.Collections.Generic;
+using System.Linq;
 
 
 /// <summary>
@@ -255,9 +256,9 @@ public class InnocentBoyScript : MonoBehaviour
 		gameObject.layer = 11;
 		
 		// The camera is unparented and emptied, and everything else except the boy, the pool
-		// manager and shapes is destroyed. Unparenting while iterating changes the child list,
-		// which can skip an entry.
-		foreach (Transform tr in GameObject.Find("GamePlayRootObject").transform)
+		// manager and shapes is destroyed. The children are copied first, as unparenting while
+		// iterating changes the child list.
+		foreach (Transform tr in GameObject.Find("GamePlayRootObject").transform.Cast<Transform>().ToList())
 		{
 			if (tr.name == "Main Camera")
 			{
