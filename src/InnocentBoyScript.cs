@@ -312,8 +312,8 @@ public class InnocentBoyScript : MonoBehaviour
 				
 				audio.Play();
 				
-				// The speech bubble is hidden when the help clip ends; with sound off it never
-				// hides.
+				// The speech bubble is hidden when the help clip ends; with sound off, after the
+				// clip's length.
 				yield return new WaitForSeconds(audio.clip.length);
 				
 				helpme.gameObject.SetActive(false);
@@ -342,6 +342,12 @@ public class InnocentBoyScript : MonoBehaviour
 				
 				audio.Play();
 			}
+		}
+		else if (clipId == 1)
+		{
+			yield return new WaitForSeconds(a_boyhelpme.length);
+			
+			helpme.gameObject.SetActive(false);
 		}
 	}
 	
