@@ -62,7 +62,7 @@ public class AirBalloonScript : MonoBehaviour
                 transform.root.GetComponent<AngelModeScript>().MoveParachuteZombie(transform);
             }
         }
-        if (c.tag.Contains("Arrow") || (c.name == "Sphere" && !isArrowCollide))
+        if ((c.tag.Contains("Arrow") || c.name == "Sphere") && !isArrowCollide)
         {
             isArrowCollide = true;
             if (transform.childCount > 2 && Constants.GameMode != 5 && Constants.GameMode != 4)
