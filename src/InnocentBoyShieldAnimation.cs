@@ -76,6 +76,7 @@ public class InnocentBoyShieldAnimation : MonoBehaviour
 		
 		// The cooldown runs after 0.5 seconds, when the scale-up tween ends; repeated triggers
 		// restart the flare.
+		CancelInvoke("CloudCoolDownAnimation");
 		Invoke("CloudCoolDownAnimation",0.5f);
 	}
 	
