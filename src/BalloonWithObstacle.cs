@@ -3,7 +3,7 @@ using UnityEngine;
 public class BalloonWithObstacle : MonoBehaviour {
 	
 	bool isBalloonDestroyed = false;
-    Color balloonColor;
+    Color balloonColor = new Color(0.8f, 0.38f, 0.93f);
 
 	// Use this for initialization
 	void Start ()

@@ -48,8 +48,9 @@ public class ModesTests
 
 	// Job 11, level 6 (BalloonModeLevel-Setup: 2 rising, 1 parachute, 1 bomb, kill 1): its two
 	// help dialogs are closed as the player does (tap to continue, then the slow-down power it
-	// points at); the flyers come in from the setup's types; one is shot; the level ends when
-	// killed plus escaped reaches the total, completed since the one kill asked for was made.
+	// points at); the flyers come in from the setup's types; one is shot, then the flying bomb's
+	// balloon, whose pop is tinted its colour; the level ends when killed plus escaped reaches the
+	// total, completed since the one kill asked for was made.
 	[Fact]
 	public void Job11_BalloonWavesEndWhenKilledPlusEscapedReachTheTotal()
 	{
@@ -82,6 +83,22 @@ public class ModesTests
 		}
 		Assert.Equal(1, kills);
 		Assert.Equal(0, Constants.no_of_zombies);
+
+		// The flying bomb's balloon, shot as it rises: its pop's particles take the balloon's purple.
+		ParticleSystem blast = null;
+		for (int tries = 0; tries < 40 && blast == null; tries++)
+		{
+			GameObject bomb = GameObject.Find("FlyingBomb");
+			Transform balloon = bomb == null ? null : bomb.transform.FindChild("Balloon");
+			if (balloon == null || balloon.position.y < -5f || balloon.position.y > 2f) { Engine.Run(0.5f); continue; }
+			Vector3 before = balloon.position;
+			Engine.Step();
+			ShootAt(bow, balloon, (balloon.position - before) * 60f);
+			Engine.Run(1f);
+			blast = GameObject.FindObjectsOfType(typeof(ParticleSystem)).Cast<ParticleSystem>().FirstOrDefault(p => p.name.StartsWith("BalloonBlastParticle") && Mathf.Abs(p.transform.position.x - before.x) < 1f);
+		}
+		Assert.NotNull(blast);
+		Assert.Equal(new Color(0.8f, 0.38f, 0.93f), blast.startColor);
 
 		for (int i = 0; i < 120 && !Constants.isLevelCompleted && !Constants.isLevelFailed; i++)
 			Engine.Run(0.5f);
