@@ -1229,7 +1229,7 @@ public class BowScript : MonoBehaviour {
 	
 	/// <summary>
 	/// Switches between the two thriller clips every 4.5 s and stops only when OnReleaseBow stops
-	/// it by name. Each call starts a new copy of this loop.
+	/// it by name. Each switch starts a new copy of this loop, and this copy ends.
 	/// </summary>
 	IEnumerator RepeatThrillerSound(bool isPlayingSound1)
 	{
@@ -1246,6 +1246,7 @@ public class BowScript : MonoBehaviour {
 				isPlayingSound1  = true;
 				StartCoroutine(PlayClickSound(3));
 			}
+			yield break;
 		}
 	}
 }

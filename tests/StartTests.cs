@@ -114,6 +114,29 @@ public class StartTests : IDisposable
 		Assert.InRange(velocity.y, 14 * Mathf.Sin(angle) - 0.5f, 14 * Mathf.Sin(angle) + 0.3f);
 		Assert.Equal(2, Constants.total_no_of_arrows);
 		Assert.False(GameObject.Find("ArrowContainer").transform.FindChild("ArrowBag1/Arrow1").gameObject.activeSelf);
+
+		// Drawn again and held for a minute: after the 1 s stretch sound the two thriller clips
+		// take turns every 4.5 s, and the last seconds of the hold cost the game no more work
+		// (memory it allocates) than the first ones.
+		Engine.Run(2f);
+		Input.SetTouches(Bow);
+		Engine.Step();
+		Input.SetTouches(AimAway);
+		Engine.Run(3.25f);
+		Assert.Same(bow.a_bowthriller1, bow.audio.clip);
+		Engine.Run(4.5f);
+		Assert.Same(bow.a_bowthriller2, bow.audio.clip);
+		long before = GC.GetAllocatedBytesForCurrentThread();
+		Engine.Run(9f);
+		long first = GC.GetAllocatedBytesForCurrentThread() - before;
+		Engine.Run(36f);
+		before = GC.GetAllocatedBytesForCurrentThread();
+		Engine.Run(9f);
+		long last = GC.GetAllocatedBytesForCurrentThread() - before;
+		Assert.True(last < 2 * first, first + " bytes, then " + last);
+		Input.SetTouches();
+		Engine.Step();
+		Assert.Equal(1, Constants.total_no_of_arrows);
 	}
 
 	[Fact]
