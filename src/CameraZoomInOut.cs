@@ -77,6 +77,7 @@ public class CameraZoomInOut : MonoBehaviour {
 					transform.camera.orthographicSize = Mathf.Lerp(transform.camera.orthographicSize , transform.camera.orthographicSize + 0.2f, Time.deltaTime * speed);
 					yield return new WaitForSeconds(0.05f);
 				}
+				Constants.CameraCurrentSize = Camera.main.orthographicSize;
 			}
 			else
 			{

@@ -106,6 +106,11 @@ public class ArrowsHudTests
 		Play("41");
 		Camera main = Camera.main;
 		Assert.InRange(main.orthographicSize, Constants.CameraMaxZoom, Constants.CameraMaxZoom + 0.25f);
+		// One pinch step in leaves the view a hair short of full zoom, so a drag pans it no more
+		// than that hair.
+		Scene.Pinch(new Vector2(380f, 320f), new Vector2(580f, 320f), -10f, 1f / 60f);
+		Scene.Drag(new Vector2(900f, 320f), new Vector2(60f, 320f), 1f);
+		Assert.InRange(main.transform.position.x, -0.2f, 0.2f);
 		Scene.Pinch(new Vector2(380f, 320f), new Vector2(580f, 320f), -90f, 1f);
 		float min = main.orthographicSize;
 		Assert.InRange(min, Constants.CameraMinZoom - 0.25f, Constants.CameraMinZoom);
