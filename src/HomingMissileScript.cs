@@ -244,10 +244,15 @@ public class HomingMissileScript : MonoBehaviour
 	}
 	
 	/// <summary>
-	/// Leaving the view also detonates the missile and scores the 750 points.
+	/// Leaving the view also detonates the missile and scores the 750 points, unless it has
+	/// already exploded (destroying it after a hit also calls this).
 	/// </summary>
 	void OnBecameInvisible()
 	{
-		CreateBlast();
+		if (!isCollide)
+		{
+			isCollide = true;
+			CreateBlast();
+		}
 	}
 }
