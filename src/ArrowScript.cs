@@ -619,6 +619,8 @@ public class ArrowScript : MonoBehaviour {
 			{
 				StartCoroutine("Angle3");
 			}
+			else
+				isMagnetEffectRunning = false;
 			
 		}
 	}
