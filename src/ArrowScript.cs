@@ -136,13 +136,14 @@ public class ArrowScript : MonoBehaviour {
 	}
 	
 	/// <summary>
-	/// Unity calls OnBecameInvisible as a coroutine. After 0.1 s it starts a 4 s destroy timer, so
-	/// an arrow is removed about 4.1 s after leaving view.
+	/// Unity calls OnBecameInvisible as a coroutine. After 0.1 s, if still out of view, it starts a
+	/// 4 s destroy timer, so an arrow is removed about 4.1 s after leaving view.
 	/// </summary>
 	private IEnumerator OnBecameInvisible() {
 		yield return new WaitForSeconds(0.1f); 
 		// The coroutine is started by name so OnBecameVisible can stop it by the same string.
-		StartCoroutine("DestroyObject");
+		if(!renderer.isVisible)
+			StartCoroutine("DestroyObject");
 	}
 	
 	private void OnBecameVisible() {
