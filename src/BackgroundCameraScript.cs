@@ -265,7 +265,7 @@ public class BackgroundCameraScript : MonoBehaviour {
 				yield return new WaitForSeconds(audio.clip.length + UnityEngine.Random.Range(6,8));
 			}
 			else
-				break;
+				yield return null;
 		}
 	}
 }
