@@ -377,11 +377,13 @@ public class GamePlayCameraScript : MonoBehaviour {
 	
 	public IEnumerator LevelFailed(float time, string failmsg = null)
 	{
-		// The state check runs before the wait, so a win inside the delay does not stop the fail
+		// The state is checked again after the wait, so a win inside the delay stops the fail
 		// screen.
 		if(!Constants.isLevelFailed && !Constants.isLevelCompleted)
 		{
 			yield return new WaitForSeconds(time);
+			if(Constants.isLevelFailed || Constants.isLevelCompleted)
+				yield break;
 			
 			StopAllCoroutinesForVelocity();
 
