@@ -216,7 +216,7 @@ public class GamePlayCameraScript : MonoBehaviour {
 				
 				listOfChildObjects.Clear();
 
-				foreach(Transform child in GameObject.Find("GamePlayRootObject").transform)
+				foreach(Transform child in GameObject.Find("GamePlayRootObject").transform.Cast<Transform>().ToList())
 				{
 					if(child.name == "Main Camera")
 					{
@@ -295,7 +295,7 @@ public class GamePlayCameraScript : MonoBehaviour {
 			{
 				isLevel19HelpCalled = true;
 				isDelayFunctionCalled = false;
-				foreach(Transform child in transform)
+				foreach(Transform child in transform.Cast<Transform>().ToList())
 				{
 					if(child.name == "Main Camera")
 					{
@@ -393,7 +393,7 @@ public class GamePlayCameraScript : MonoBehaviour {
 
 			listOfChildObjects.Clear();
 
-			foreach(Transform child in transform)
+			foreach(Transform child in transform.Cast<Transform>().ToList())
 			{
 				if(child.name == "Main Camera")
 				{
