@@ -99,6 +99,8 @@ public class GamePlayCameraScript : MonoBehaviour {
 				int tempCnt = 0;
 				foreach(GameObject t in listOfGameObjectsWithVelocity)
 				{
+					if(t == null)
+						continue;
 					tempCnt = PlayerPrefs.GetInt("Cnt"+listOfGameObjectsWithVelocity.IndexOf(t), 0);
 					if(t.rigidbody.velocity.ToString() == PlayerPrefs.GetString("PreVelocity"+listOfGameObjectsWithVelocity.IndexOf(t)) && tempCnt <= 3)
 					{
@@ -106,9 +108,9 @@ public class GamePlayCameraScript : MonoBehaviour {
 						PlayerPrefs.SetInt("Cnt"+listOfGameObjectsWithVelocity.IndexOf(t), tempCnt);
 						if(tempCnt == 3)
 							t.rigidbody.velocity = Vector3.zero;
-						// The break leaves the loop after the first unchanged body, so later
-						// bodies are skipped that second.
-						break;
+						// An unchanged body keeps its previous velocity; the later bodies are still
+						// checked that second.
+						continue;
 					}
 					else
 					{
@@ -117,7 +119,10 @@ public class GamePlayCameraScript : MonoBehaviour {
 							t.rigidbody.velocity = Vector3.zero;
 						}
 						else
+						{
 							tempCnt = 0;
+							PlayerPrefs.SetInt("Cnt"+listOfGameObjectsWithVelocity.IndexOf(t), tempCnt);
+						}
 					}
 					PlayerPrefs.SetString("PreVelocity"+listOfGameObjectsWithVelocity.IndexOf(t), t.rigidbody.velocity.ToString());
 				}
