@@ -99,6 +99,8 @@ public class GamePlayCameraScript : MonoBehaviour {
 				int tempCnt = 0;
 				foreach(GameObject t in listOfGameObjectsWithVelocity)
 				{
+					if(t == null)
+						continue;
 					tempCnt = PlayerPrefs.GetInt("Cnt"+listOfGameObjectsWithVelocity.IndexOf(t), 0);
 					if(t.rigidbody.velocity.ToString() == PlayerPrefs.GetString("PreVelocity"+listOfGameObjectsWithVelocity.IndexOf(t)) && tempCnt <= 3)
 					{
@@ -106,9 +108,9 @@ public class GamePlayCameraScript : MonoBehaviour {
 						PlayerPrefs.SetInt("Cnt"+listOfGameObjectsWithVelocity.IndexOf(t), tempCnt);
 						if(tempCnt == 3)
 							t.rigidbody.velocity = Vector3.zero;
-						// The break leaves the loop after the first unchanged body, so later
-						// bodies are skipped that second.
-						break;
+						// An unchanged body keeps its previous velocity; the later bodies are still
+						// checked that second.
+						continue;
 					}
 					else
 					{
@@ -117,7 +119,10 @@ public class GamePlayCameraScript : MonoBehaviour {
 							t.rigidbody.velocity = Vector3.zero;
 						}
 						else
+						{
 							tempCnt = 0;
+							PlayerPrefs.SetInt("Cnt"+listOfGameObjectsWithVelocity.IndexOf(t), tempCnt);
+						}
 					}
 					PlayerPrefs.SetString("PreVelocity"+listOfGameObjectsWithVelocity.IndexOf(t), t.rigidbody.velocity.ToString());
 				}
@@ -216,7 +221,7 @@ public class GamePlayCameraScript : MonoBehaviour {
 				
 				listOfChildObjects.Clear();
 
-				foreach(Transform child in GameObject.Find("GamePlayRootObject").transform)
+				foreach(Transform child in GameObject.Find("GamePlayRootObject").transform.Cast<Transform>().ToList())
 				{
 					if(child.name == "Main Camera")
 					{
@@ -295,7 +300,7 @@ public class GamePlayCameraScript : MonoBehaviour {
 			{
 				isLevel19HelpCalled = true;
 				isDelayFunctionCalled = false;
-				foreach(Transform child in transform)
+				foreach(Transform child in transform.Cast<Transform>().ToList())
 				{
 					if(child.name == "Main Camera")
 					{
@@ -377,11 +382,13 @@ public class GamePlayCameraScript : MonoBehaviour {
 	
 	public IEnumerator LevelFailed(float time, string failmsg = null)
 	{
-		// The state check runs before the wait, so a win inside the delay does not stop the fail
+		// The state is checked again after the wait, so a win inside the delay stops the fail
 		// screen.
 		if(!Constants.isLevelFailed && !Constants.isLevelCompleted)
 		{
 			yield return new WaitForSeconds(time);
+			if(Constants.isLevelFailed || Constants.isLevelCompleted)
+				yield break;
 			
 			StopAllCoroutinesForVelocity();
 
@@ -391,7 +398,7 @@ public class GamePlayCameraScript : MonoBehaviour {
 
 			listOfChildObjects.Clear();
 
-			foreach(Transform child in transform)
+			foreach(Transform child in transform.Cast<Transform>().ToList())
 			{
 				if(child.name == "Main Camera")
 				{
