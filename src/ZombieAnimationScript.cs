@@ -194,6 +194,8 @@ public class ZombieAnimationScript : MonoBehaviour
 				animationNames=new string[]{"ZombieDancing"};
 			zombieType="Zombie";
 		}
+		else
+			yield break;
 		if(!name.Contains("AncientKing")){
 			Invoke("PlayBreathingAnimation", UnityEngine.Random.Range (1.5f, 2.5f));
 		}
