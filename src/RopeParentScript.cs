@@ -240,9 +240,11 @@ bool isFunctionCalled, isHangingZombieFound;
         // it would otherwise leave the parent and those children in place.
         if (transform.parent.name != "Zeppelin" && Constants.GameMode == 1)
         {
-            foreach (Transform t in transform.parent)
+            for (int i = transform.parent.childCount - 1; i >= 0; i--)
             {
-                t.parent = transform.root;
+                Transform t = transform.parent.GetChild(i);
+                if (t != transform)
+                    t.parent = transform.root;
             }
         }
         if (transform.parent.FindChild("Dynamite") && Constants.GameMode == 5)
