@@ -70,7 +70,7 @@ public class UnicornScript : MonoBehaviour {
         yield return new WaitForSeconds(0.2f);
         // Flight time is 40 / speed seconds, so speed 2 gives 20 s. When the move completes,
         // iTween calls UnicornAnimationComplete on this object.
-        iTween.MoveTo(transform.parent.gameObject, iTween.Hash("x", endPos * AspectGetter.CurrentAspectRatio, "time", 40 / speed, "easetype", "linear", "oncomplete", "UnicornAnimationComplete", "oncompletetarget", this.gameObject));
+        iTween.MoveTo(transform.parent.gameObject, iTween.Hash("x", endPos, "time", 40 / speed, "easetype", "linear", "oncomplete", "UnicornAnimationComplete", "oncompletetarget", this.gameObject));
         // The bob runs on this object in local space, so it stacks on the parent's horizontal
         // move: 0.2 units up and back every 0.33 s.
         iTween.MoveTo(this.gameObject, iTween.Hash("islocal", true, "y", transform.localPosition.y + 0.2f, "time", 0.33f, "easetype", "linear", "looptype", "pingpong"));

@@ -11,6 +11,7 @@ using Xunit;
 public class ZombiesTests : IDisposable
 {
 	readonly string oldPrefs = Engine.PrefsPath;
+	readonly int oldWidth = Screen.width;
 	readonly string prefs = Path.Combine(Path.GetTempPath(), "zombiestests-" + Guid.NewGuid().ToString("N") + ".txt");
 
 	public ZombiesTests()
@@ -27,6 +28,7 @@ public class ZombiesTests : IDisposable
 	{
 		DailyChallanges_Manager.mlist_Daily_Challange = null;
 		Engine.PrefsPath = oldPrefs;
+		Screen.width = oldWidth;
 		File.Delete(prefs);
 	}
 
@@ -191,6 +193,15 @@ public class ZombiesTests : IDisposable
 		Assert.Equal(0, Constants.no_of_zombies);
 		Engine.Run(3f);
 		Assert.Equal("completed", Scene.Result());
+
+		// On a wider screen (1136 x 640, aspect 1.18 times the design's) the unicorn flies from
+		// -20 x 1.18 to 20 x 1.18 in the same 20 s: 2 x 1.18 units/s.
+		Screen.width = 1136;
+		Play("58");
+		unicorn = UnityEngine.Object.FindObjectOfType<UnicornScript>().transform;
+		unicornX = unicorn.position.x;
+		Engine.Run(1f);
+		Assert.InRange(unicorn.position.x - unicornX, 2f * AspectGetter.CurrentAspectRatio - 0.1f, 2f * AspectGetter.CurrentAspectRatio + 0.1f);
 	}
 
 	// From the level's boost screen: a spin of the wooden wheel (from level 14 Let's Rock waits
