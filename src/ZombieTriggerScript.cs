@@ -212,9 +212,9 @@ public class ZombieTriggerScript : MonoBehaviour
 						Transform Ragdoll = transform.root.GetComponent<InstantiatePoolObject>().SpawnObjectFromPool (parentTransform.GetComponent<ZombieScript> ().zombieRagdoll);
 						Ragdoll.position = new Vector3 (zombieBody.transform.position.x, zombieBody.transform.position.y, -5.1f);
 						if (parentTransform.name == "HangingZombie-1") {
-								// For this one hanging type, the ragdoll's Euler angles are built
-								// from the body's position values, with 180 added to the z value.
-								Ragdoll.eulerAngles = new Vector3 (zombieBody.transform.position.x, zombieBody.transform.position.y, zombieBody.transform.position.z + 180);
+								// For this one hanging type, the ragdoll's Euler angles are the
+								// body's, with 180 added to the z value.
+								Ragdoll.eulerAngles = new Vector3 (zombieBody.transform.eulerAngles.x, zombieBody.transform.eulerAngles.y, zombieBody.transform.eulerAngles.z + 180);
 						} else {
 								Ragdoll.rotation = zombieBody.transform.rotation;
 						}
