@@ -156,7 +156,7 @@ public class ZombieWithPlatformScript : MonoBehaviour
 			transform.eulerAngles = new Vector3(0,0,transform.eulerAngles.z);
 		}
 
-		else if(354<rotationY && rotationY<360)
+		else if(350<rotationY && rotationY<360)
 		{// when user edited platform in such way that it had to move only in Y-axis (270-degree angle)
 			jet2 = downFire1;
 			jet1 = null;
