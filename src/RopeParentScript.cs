@@ -96,8 +96,9 @@ bool isFunctionCalled, isHangingZombieFound;
                 // The basket and the zombies inside it are moved to the scene root so they no
                 // longer follow the zeppelin.
                 temp.parent = transform.root;
-                foreach (Transform child in temp)
+                for (int i = temp.childCount - 1; i >= 0; i--)
                 {
+                    Transform child = temp.GetChild(i);
                     if (child.name.Contains("Zombie"))
                     {
                         child.parent = transform.root;
