@@ -146,13 +146,15 @@ public class ZeppelineBalloonScript : MonoBehaviour
 	{
 		// The basket and its zombies are detached to the root so they survive DestroyZeppelin.
 		// Particles and fans stay; the rest is destroyed.
-		foreach(Transform t3 in this.transform)
+		for(int i=this.transform.childCount-1;i>=0;i--)
 		{
+			Transform t3=this.transform.GetChild(i);
 			if( t3.name.Contains("Basket"))
 			{
 				t3.parent= this.transform.root;
-				foreach(Transform child in t3.transform)
+				for(int j=t3.childCount-1;j>=0;j--)
 				{
+					Transform child=t3.GetChild(j);
 					if(child.name.Contains("Zombie"))
 					{
 						child.parent = this.transform.root;
