@@ -85,7 +85,7 @@ public class RagdollScript : MonoBehaviour {
 		{
 				// Burning zombies keep full opacity; the others fade to 0.7 alpha before removal
 				// three seconds later.
-				if(GameObject.Find(name+"/ZombieFireParticle")==null)
+				if(transform.FindChild("ZombieFireParticle")==null)
 				{				
 				foreach(Transform go in transform)
 					{
