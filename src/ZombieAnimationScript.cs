@@ -72,6 +72,10 @@ public class ZombieAnimationScript : MonoBehaviour
 	/// </summary>
 	Renderer zombieRenderer;
 	/// <summary>
+	/// Whether this zombie set the shared strong sound flag that its reset has not yet cleared.
+	/// </summary>
+	bool isStrongSoundOwner;
+	/// <summary>
 	/// Starts this instance.
 	/// </summary>
 	IEnumerator Start ()
@@ -514,6 +518,7 @@ public class ZombieAnimationScript : MonoBehaviour
 				if (!ReadFullLevel.isStrongZombieSoundPlaying) 
 				{
 					ReadFullLevel.isStrongZombieSoundPlaying=true;
+					isStrongSoundOwner=true;
 					ZombieAnimatedSprite.audio.clip=a_strongzombie;
 					ZombieAnimatedSprite.audio.Play();
 					Invoke("ResetSoundValue", ZombieAnimatedSprite.audio.clip.length);
@@ -537,5 +542,13 @@ public class ZombieAnimationScript : MonoBehaviour
 	void ResetSoundValue()
 	{
 		ReadFullLevel.isStrongZombieSoundPlaying = false;
+		isStrongSoundOwner = false;
+	}
+	
+	// A zombie gone before its reset runs clears the shared flag itself.
+	void OnDestroy()
+	{
+		if(isStrongSoundOwner)
+			ResetSoundValue();
 	}
 }
