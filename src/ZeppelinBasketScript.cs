@@ -7,14 +7,16 @@ using System.Collections;
 /// </summary>
 public class ZeppelinBasketScript : MonoBehaviour
 {
+	bool isClosed;
 	IEnumerator Start()
 	{
 		yield return new WaitForSeconds(0.5f);
-		Destroy(this);
+		isClosed=true;
+		Destroy(this,0.2f);
 	}
 	void OnCollisionEnter(Collision c)
 	{
-		if(c.gameObject.name.Contains("Zombie"))
+		if(!isClosed && c.gameObject.name.Contains("Zombie"))
 		{
 			c.transform.parent = this.transform;
 			// The world reset and then the local reset both zero rotation relative to the basket.
