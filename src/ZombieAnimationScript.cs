@@ -486,7 +486,7 @@ public class ZombieAnimationScript : MonoBehaviour
 		alpha=1f;
 		foreach(Transform t in shieldEffect)
 			t.gameObject.SetActive(false);
-		audio.Stop();
+		shieldEffect.audio.Stop();
 		while (shield.color.a > 0)
 		{
 			alpha-=0.2f;
