@@ -430,15 +430,15 @@ public class ZombieScript : MonoBehaviour
 
             if (isBomb)
             {
-                // The ragdoll is thrown away from the explosion's X. The two sides use different
-                // force modes, so they do not get the same kick.
+                // The ragdoll is thrown away from the explosion's X, with the same kick on either
+                // side.
                 if (ragdoll.position.x - bombObjectPosition > 0)
                 {
                     ragdoll.rigidbody.AddForce(20, 20, 0, ForceMode.VelocityChange);
                 }
                 else
                 {
-                    ragdoll.rigidbody.AddForce(-20, 20, 0, ForceMode.Impulse);
+                    ragdoll.rigidbody.AddForce(-20, 20, 0, ForceMode.VelocityChange);
                 }
             }
 
