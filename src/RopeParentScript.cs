@@ -96,8 +96,9 @@ bool isFunctionCalled, isHangingZombieFound;
                 // The basket and the zombies inside it are moved to the scene root so they no
                 // longer follow the zeppelin.
                 temp.parent = transform.root;
-                foreach (Transform child in temp)
+                for (int i = temp.childCount - 1; i >= 0; i--)
                 {
+                    Transform child = temp.GetChild(i);
                     if (child.name.Contains("Zombie"))
                     {
                         child.parent = transform.root;
@@ -240,9 +241,11 @@ bool isFunctionCalled, isHangingZombieFound;
         // it would otherwise leave the parent and those children in place.
         if (transform.parent.name != "Zeppelin" && Constants.GameMode == 1)
         {
-            foreach (Transform t in transform.parent)
+            for (int i = transform.parent.childCount - 1; i >= 0; i--)
             {
-                t.parent = transform.root;
+                Transform t = transform.parent.GetChild(i);
+                if (t != transform)
+                    t.parent = transform.root;
             }
         }
         if (transform.parent.FindChild("Dynamite") && Constants.GameMode == 5)

@@ -72,6 +72,10 @@ public class ZombieAnimationScript : MonoBehaviour
 	/// </summary>
 	Renderer zombieRenderer;
 	/// <summary>
+	/// Whether this zombie set the shared strong sound flag that its reset has not yet cleared.
+	/// </summary>
+	bool isStrongSoundOwner;
+	/// <summary>
 	/// Starts this instance.
 	/// </summary>
 	IEnumerator Start ()
@@ -194,6 +198,8 @@ public class ZombieAnimationScript : MonoBehaviour
 				animationNames=new string[]{"ZombieDancing"};
 			zombieType="Zombie";
 		}
+		else
+			yield break;
 		if(!name.Contains("AncientKing")){
 			Invoke("PlayBreathingAnimation", UnityEngine.Random.Range (1.5f, 2.5f));
 		}
@@ -480,7 +486,7 @@ public class ZombieAnimationScript : MonoBehaviour
 		alpha=1f;
 		foreach(Transform t in shieldEffect)
 			t.gameObject.SetActive(false);
-		audio.Stop();
+		shieldEffect.audio.Stop();
 		while (shield.color.a > 0)
 		{
 			alpha-=0.2f;
@@ -512,6 +518,7 @@ public class ZombieAnimationScript : MonoBehaviour
 				if (!ReadFullLevel.isStrongZombieSoundPlaying) 
 				{
 					ReadFullLevel.isStrongZombieSoundPlaying=true;
+					isStrongSoundOwner=true;
 					ZombieAnimatedSprite.audio.clip=a_strongzombie;
 					ZombieAnimatedSprite.audio.Play();
 					Invoke("ResetSoundValue", ZombieAnimatedSprite.audio.clip.length);
@@ -535,5 +542,13 @@ public class ZombieAnimationScript : MonoBehaviour
 	void ResetSoundValue()
 	{
 		ReadFullLevel.isStrongZombieSoundPlaying = false;
+		isStrongSoundOwner = false;
+	}
+	
+	// A zombie gone before its reset runs clears the shared flag itself.
+	void OnDestroy()
+	{
+		if(isStrongSoundOwner)
+			ResetSoundValue();
 	}
 }
