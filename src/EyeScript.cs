@@ -95,11 +95,11 @@ public class EyeScript : MonoBehaviour {
 				CloseDoor();
 			}
 
-			// Reads contacts[0], so the collision must carry at least one contact point.
-			ReadFullLevel.UpdateScore(333, true, c.contacts[0].point);
+			// An exit carries no contact points, so the popup goes at the eye.
+			ReadFullLevel.UpdateScore(333, true, transform.position);
 		}
 		else
-			ReadFullLevel.UpdateScore(293, true, c.contacts[0].point);
+			ReadFullLevel.UpdateScore(293, true, transform.position);
 	}
 
 	void OnTriggerEnter(Collider c)
