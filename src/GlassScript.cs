@@ -43,9 +43,8 @@ public class GlassScript : MonoBehaviour
 	{
 		if (c.gameObject.name == "MetalBox" || c.gameObject.name == "StoneCircle" || c.gameObject.name == "Ton10" || c.gameObject.name == "Ton20")
 		{
-			// The test uses |vx + vy|, not the speed, so opposite components cancel: a velocity of
-			// (3, -3) gives 0 and counts as no hit.
-			if (Mathf.Abs(c.relativeVelocity.x + c.relativeVelocity.y) > 0.5f && !isGlassDestroyed)
+			// The test uses |vx| + |vy|, not the speed, so a velocity of (3, -3) counts as 6.
+			if (Mathf.Abs(c.relativeVelocity.x) + Mathf.Abs(c.relativeVelocity.y) > 0.5f && !isGlassDestroyed)
 			{
 				collider.enabled = false;
 				
@@ -56,7 +55,7 @@ public class GlassScript : MonoBehaviour
 				DestroyGlass();
 			}
 		}
-		else if (Mathf.Abs(c.relativeVelocity.x + c.relativeVelocity.y) > 7 && !isGlassDestroyed)
+		else if (Mathf.Abs(c.relativeVelocity.x) + Mathf.Abs(c.relativeVelocity.y) > 7 && !isGlassDestroyed)
 		{
 			collider.enabled = false;
 			
@@ -66,9 +65,9 @@ public class GlassScript : MonoBehaviour
 			
 			DestroyGlass();
 		}
-		else if (Mathf.Abs(c.relativeVelocity.x + c.relativeVelocity.y) < 7)
+		else if (Mathf.Abs(c.relativeVelocity.x) + Mathf.Abs(c.relativeVelocity.y) < 7)
 		{
-			if (Mathf.Abs(c.relativeVelocity.x + c.relativeVelocity.y) > 0.5f)
+			if (Mathf.Abs(c.relativeVelocity.x) + Mathf.Abs(c.relativeVelocity.y) > 0.5f)
 			{
 				no_of_breaklayer++;
 				
