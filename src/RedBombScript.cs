@@ -18,7 +18,7 @@ public class RedBombScript : MonoBehaviour {
 	{
 		// Touching a matching zombie blows up at once with 545 points; other hits need over 0.5
 		// relative speed and give a three-second countdown.
-		if((c.gameObject.name.Contains("ZombieWithoutRagdoll") || c.gameObject.name.Contains("Bridal") || c.gameObject.name.Contains("Hanging"))&&(isZombieDetected==false))
+		if((c.gameObject.name.Contains("ZombieWithoutRagdoll") || c.gameObject.name.Contains("Bridal") || c.gameObject.name.Contains("Hanging"))&&(isZombieDetected==false)&&(isBombActive==false))
 		   {
 			isZombieDetected=true;
 			ReadFullLevel.UpdateScore(545,true,c.contacts[0].point);		
