@@ -19,7 +19,7 @@ public class MovingHandScript : MonoBehaviour
 		{
 			iTween.MoveTo(gameObject, iTween.Hash("x", transform.position.x + transform.eulerAngles.x, "loopType", "PingPong", "time", transform.eulerAngles.x, "delay", 1f, "easeType", "linear"));
 		}
-		else if (transform.eulerAngles.x > 354f && transform.eulerAngles.x < 360f)
+		else if (transform.eulerAngles.x > 350f && transform.eulerAngles.x < 359.5f)
 		{
 			iTween.MoveTo(gameObject, iTween.Hash("x", transform.position.x - (360f - transform.eulerAngles.x), "loopType", "PingPong", "time", 360f - transform.eulerAngles.x, "delay", 1f, "easeType", "linear"));
 		}
@@ -27,7 +27,7 @@ public class MovingHandScript : MonoBehaviour
 		{
 			iTween.MoveTo(gameObject, iTween.Hash("y", transform.position.y + transform.eulerAngles.y, "loopType", "PingPong", "time", transform.eulerAngles.y, "delay", 1f, "easeType", "linear"));
 		}
-		else if (transform.eulerAngles.y > 354f && transform.eulerAngles.y < 360f)
+		else if (transform.eulerAngles.y > 350f && transform.eulerAngles.y < 359.5f)
 		{
 			iTween.MoveTo(gameObject, iTween.Hash("y", transform.position.y - (360f - transform.eulerAngles.y), "loopType", "PingPong", "time", 360f - transform.eulerAngles.y, "delay", 1f, "easeType", "linear"));
 		}
