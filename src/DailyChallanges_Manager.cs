@@ -97,7 +97,7 @@ public class DailyChallanges_Manager : MonoBehaviour
 		
 		isGameStart =false;
 		
-		if (StartTime > 0 && !isNewLaunch)
+		if (diff.TotalSeconds > 0 && StartTime > 0 && !isNewLaunch)
 		{
 			isDailyChallangesActive = false;
 			StartCoroutine("CallTimer");

@@ -191,7 +191,7 @@ public class MenusTests
 
 	// Job 23. The challenge starts with the game for the slot of the highest level, a kill in level
 	// 1 counts, reaching the count pays the reward, the pause saves it, and a day later (the saved
-	// stamp passed while paused) the next challenge starts.
+	// stamp passed while paused) the next challenge starts, its time running down once.
 	[Fact]
 	public void DailyChallenge_StartsCountsCompletesAndRenews()
 	{
@@ -219,6 +219,10 @@ public class MenusTests
 		Assert.Equal(new[] { 45, 0, 1 }, new[] { next.goalId, next.totalCount, next.status });
 		Assert.True(DateTime.Parse(Field("DC_SavedTimeStamp")) > DateTime.Now.AddHours(23));
 		Assert.Equal(1, PlayerPrefs.GetInt("gd_dc_1_done"));
+		// The next challenge's time runs down once: 10 s of play take 10 s off it.
+		float left = DailyChallanges_Manager.StartTime;
+		Engine.Run(10f);
+		Assert.InRange(DailyChallanges_Manager.StartTime, left - 11f, left - 9f);
 
 		// The reward is in the saved game: a new start shows it.
 		Engine.Reset();
