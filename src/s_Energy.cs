@@ -68,8 +68,8 @@ public class s_Energy : MonoBehaviour
 					txtEnergyButton.text = Constants.energy.ToString();
 				}
 				
-				// SET LAST LOGIN TO NEW TIME
-				PlayerPrefs.SetString("LocalTime",System.DateTime.Now.ToBinary().ToString());
+				// SET LAST LOGIN TO THE START OF THE PARTIAL INTERVAL
+				PlayerPrefs.SetString("LocalTime",System.DateTime.Now.AddSeconds(-(diff.TotalSeconds % initialtimer)).ToBinary().ToString());
 				
 				
 				if(Constants.energy < 0)
@@ -188,6 +188,7 @@ public class s_Energy : MonoBehaviour
 		StopTimer();
 		
 		StartTime = initialtimer;
+		ReadSavedTime();
 		StartCoroutine("CallTimer");
 	}
 	

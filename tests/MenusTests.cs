@@ -129,7 +129,8 @@ public class MenusTests
 	}
 
 	// Job 22. Level 13 charges energy; with a 1-minute period it refills one per minute, across a
-	// pause (the saved clock 2 periods and 10 s back) and a restart (1 more period back), up to full.
+	// pause (the saved clock 2 periods and 10 s back; another pause keeps the 10 s) and a restart
+	// (1 more period back), up to full; Let's Rock at full starts a whole period.
 	[Fact]
 	public void Energy_RefillsPerPeriodAcrossPauseAndRestart()
 	{
@@ -151,13 +152,28 @@ public class MenusTests
 			Scene.ApplicationPause(false);
 			Assert.Equal(4, Constants.energy);
 			Assert.InRange(s_Energy.StartTime, 49f, 51f);
+			// Paused and back before the next point: the 10 s already run toward it still count.
+			Scene.ApplicationPause(true);
+			Scene.ApplicationPause(false);
+			Assert.Equal(4, Constants.energy);
+			Assert.InRange(s_Energy.StartTime, 49f, 51f);
 
 			Scene.ApplicationPause(true);
 			PlayerPrefs.SetString("LocalTime", DateTime.Now.AddSeconds(-70).ToBinary().ToString());
-			Open("13");
+			boost = Open("13");
 			Assert.Equal(5, Constants.energy);
 			Engine.Run(61f);
 			Assert.Equal(5, Constants.energy);
+
+			// Full for 50 s more (the saved clock 50 s back), then Let's Rock: a whole period to
+			// the next point, which a pause keeps.
+			PlayerPrefs.SetString("LocalTime", DateTime.Now.AddSeconds(-50).ToBinary().ToString());
+			Tap(boost.transform.FindChild("ExtraScreens/btn-letsrock"));
+			Assert.Equal(4, Constants.energy);
+			Scene.ApplicationPause(true);
+			Scene.ApplicationPause(false);
+			Assert.Equal(4, Constants.energy);
+			Assert.InRange(s_Energy.StartTime, 59f, 60f);
 		}
 		finally
 		{
