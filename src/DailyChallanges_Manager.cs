@@ -63,12 +63,12 @@ public class DailyChallanges_Manager : MonoBehaviour
 		{
 			isNewLaunch = true;
 			DateTime ocurTemp = DateTime.Now.AddSeconds(initialtimer);
-			PlayerPrefs.SetString("DC_SavedTimeStamp",ocurTemp.ToString());
-			GameDataManager.SetGameDataField("DC_SavedTimeStamp",ocurTemp.ToString());
+			PlayerPrefs.SetString("DC_SavedTimeStamp",ocurTemp.ToString(System.Globalization.CultureInfo.InvariantCulture));
+			GameDataManager.SetGameDataField("DC_SavedTimeStamp",ocurTemp.ToString(System.Globalization.CultureInfo.InvariantCulture));
 		}
 		
 		// PARSE THE INITIAL TIME STAMP FOR FIRST LUNCH.
-		oldDate = DateTime.Parse(PlayerPrefs.GetString("DC_SavedTimeStamp"));
+		oldDate = DateTime.Parse(PlayerPrefs.GetString("DC_SavedTimeStamp"), System.Globalization.CultureInfo.InvariantCulture);
 		
 		
 		DateTime newDate = System.DateTime.Now;
