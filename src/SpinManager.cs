@@ -1053,6 +1053,7 @@ public class SpinManager : MonoBehaviour
 		btnspinsprite.spriteId = btnspinsprite.GetSpriteIdByName(spinParentName + "-button");
 		
 		rewardType = string.Empty;
+		isGotAnythingSlot = true;
 
         SpinnigWheel.FindChild(CurrentObject).FindChild("selected").gameObject.SetActive(true);
 		
