@@ -234,13 +234,13 @@ public class s_CharacterSlot : MonoBehaviour
 		} else if (Mode_Type == 2) {
 			if (SlotType == 1) {
 				if (isSpiecalOffecrCalled) {
-					UIManager.FLURRYHELPER ("Spin_Promotion", "8_Special_Offer_Non_Purchasing", "Special_Click_" + CharcterName + "_3.99");
+					UIManager.FLURRYHELPER ("Spin_Promotion", "8_Special_Offer_Non_Purchasing", "Special_Click_" + CharcterName + (CharcterName == "DJ" ? "_1.99" : "_3.99"));
 				} else {
 					UIManager.FLURRYHELPER ("Spin_Promotion", "6_Suggested_Power", "Click_On_" + CharcterName + "_With_Special_Offer");
 				}
 			} else if (SlotType == 2) {
 				if (isSpiecalOffecrCalled) {
-					UIManager.FLURRYHELPER ("Spin_Promotion", "8_Special_Offer_Non_Purchasing", "Special_Purchase_" + CharcterName + "_3.99");
+					UIManager.FLURRYHELPER ("Spin_Promotion", "8_Special_Offer_Non_Purchasing", "Special_Purchase_" + CharcterName + (CharcterName == "DJ" ? "_1.99" : "_3.99"));
 				} else {
 					UIManager.FLURRYHELPER ("Spin_Promotion", "6_Suggested_Power", "Successfully_Purchase_" + CharcterName + "_With_Special_Offer");
 				}
