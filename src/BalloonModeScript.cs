@@ -36,13 +36,13 @@ public class BalloonModeScript : MonoBehaviour
 	{
 		this.BackgroundCamera = GameObject.Find("BackgroundCamera");
 		XDocument xdocument = XDocument.Parse(Resources.Load("XML/BalloonMode/BalloonModeLevel-Setup").ToString());
-		bool flag = true;
-		if (flag)
+		bool parseXml = true;
+		if (parseXml)
 		{
 			XElement xelement = (from weapon in xdocument.Descendants("Level")
 			where (int)weapon.Attribute("No") == Constants.CURRENT_LEVEL
 			select weapon).First<XElement>();
-			int num = 0;
+			int nodeIndex = 0;
 			// The counter advances for every descendant node, element or not, so which branch an
 			// element lands in depends on its position among all nodes under the Level, text and
 			// comment nodes included. Each slot then reads the attribute names it expects.
@@ -50,45 +50,45 @@ public class BalloonModeScript : MonoBehaviour
 			{
 				if (!(xnode is XElement))
 				{
-					num++;
+					nodeIndex++;
 					continue;
 				}
 				XElement e = (XElement)xnode;
-				if (num == 0)
+				if (nodeIndex == 0)
 				{
 					ReadFullLevel.ZombieType1 = int.Parse(e.Attribute("Type1").Value);
 					this.ZombieType1SpeedMin = float.Parse(e.Attribute("SpeedMin").Value, CultureInfo.InvariantCulture);
 					this.ZombieType1SpeedMax = float.Parse(e.Attribute("SpeedMax").Value, CultureInfo.InvariantCulture);
 				}
-				else if (num == 1)
+				else if (nodeIndex == 1)
 				{
 					ReadFullLevel.ZombieType2 = int.Parse(e.Attribute("Type2").Value);
 					this.ZombieType2SpeedMin = float.Parse(e.Attribute("SpeedMin").Value, CultureInfo.InvariantCulture);
 					this.ZombieType2SpeedMax = float.Parse(e.Attribute("SpeedMax").Value, CultureInfo.InvariantCulture);
 				}
-				else if (num == 2)
+				else if (nodeIndex == 2)
 				{
 					ReadFullLevel.MinimumOnScreenZombie = int.Parse(e.Attribute("OnScreen").Value);
 				}
-				else if (num == 3)
+				else if (nodeIndex == 3)
 				{
 					ReadFullLevel.screenOutZombie = 0;
 				}
-				else if (num == 4)
+				else if (nodeIndex == 4)
 				{
 					Constants.no_of_zombies = int.Parse(e.Attribute("KillZombie").Value);
 				}
-				else if (num == 5)
+				else if (nodeIndex == 5)
 				{
 					ReadFullLevel.zombieDirection = int.Parse(e.Attribute("Direction").Value);
 				}
-				else if (num > 5 && num < 16)
+				else if (nodeIndex > 5 && nodeIndex < 16)
 				{
 					int count = int.Parse(e.Attribute("Count").Value);
 					if (count != 0)
 					{
-						string value = e.Attribute("Arrow").Value;
-						if (value == "NormalArrow")
+						string arrowType = e.Attribute("Arrow").Value;
+						if (arrowType == "NormalArrow")
 						{
 							this.Arrows.Add(e.Attribute("Arrow").Value);
 							this.ArrowsCount.Add(int.Parse(e.Attribute("Count").Value));
@@ -97,73 +97,73 @@ public class BalloonModeScript : MonoBehaviour
 							// whatever value it had before Start.
 							Constants.total_no_of_arrows += ReadFullLevel.normalArrowCnt;
 						}
-						else if (value == "TrippleShotArrow")
+						else if (arrowType == "TrippleShotArrow")
 						{
 							this.Arrows.Add(e.Attribute("Arrow").Value);
 							this.ArrowsCount.Add(int.Parse(e.Attribute("Count").Value));
 							ReadFullLevel.trippleshotArrowCnt = int.Parse(e.Attribute("Count").Value);
 							Constants.total_no_of_arrows += ReadFullLevel.trippleshotArrowCnt;
 						}
-						else if (value == "TapArrow")
+						else if (arrowType == "TapArrow")
 						{
 							this.Arrows.Add(e.Attribute("Arrow").Value);
 							this.ArrowsCount.Add(int.Parse(e.Attribute("Count").Value));
 							ReadFullLevel.tapArrowCnt = int.Parse(e.Attribute("Count").Value);
 							Constants.total_no_of_arrows += ReadFullLevel.tapArrowCnt;
 						}
-						else if (value == "DrillArrow")
+						else if (arrowType == "DrillArrow")
 						{
 							this.Arrows.Add(e.Attribute("Arrow").Value);
 							this.ArrowsCount.Add(int.Parse(e.Attribute("Count").Value));
 							ReadFullLevel.drillArrowCnt = int.Parse(e.Attribute("Count").Value);
 							Constants.total_no_of_arrows += ReadFullLevel.drillArrowCnt;
 						}
-						else if (value == "BounceArrow")
+						else if (arrowType == "BounceArrow")
 						{
 							this.Arrows.Add(e.Attribute("Arrow").Value);
 							this.ArrowsCount.Add(int.Parse(e.Attribute("Count").Value));
 							ReadFullLevel.bounceArrowCnt = int.Parse(e.Attribute("Count").Value);
 							Constants.total_no_of_arrows += ReadFullLevel.bounceArrowCnt;
 						}
-						else if (value == "BombArrow")
+						else if (arrowType == "BombArrow")
 						{
 							this.Arrows.Add(e.Attribute("Arrow").Value);
 							this.ArrowsCount.Add(int.Parse(e.Attribute("Count").Value));
 							ReadFullLevel.bombArrowCnt = int.Parse(e.Attribute("Count").Value);
 							Constants.total_no_of_arrows += ReadFullLevel.bombArrowCnt;
 						}
-						else if (value == "LaserArrow")
+						else if (arrowType == "LaserArrow")
 						{
 							this.Arrows.Add(e.Attribute("Arrow").Value);
 							this.ArrowsCount.Add(int.Parse(e.Attribute("Count").Value));
 							ReadFullLevel.laserArrowCnt = int.Parse(e.Attribute("Count").Value);
 							Constants.total_no_of_arrows += ReadFullLevel.laserArrowCnt;
 						}
-						else if (value == "PoisonArrow")
+						else if (arrowType == "PoisonArrow")
 						{
 							this.Arrows.Add(e.Attribute("Arrow").Value);
 							this.ArrowsCount.Add(int.Parse(e.Attribute("Count").Value));
 							ReadFullLevel.poisonArrowCnt = int.Parse(e.Attribute("Count").Value);
 							Constants.total_no_of_arrows += ReadFullLevel.poisonArrowCnt;
 						}
-						else if (value == "ShapeCutterArrow")
+						else if (arrowType == "ShapeCutterArrow")
 						{
 							this.Arrows.Add(e.Attribute("Arrow").Value);
 							this.ArrowsCount.Add(int.Parse(e.Attribute("Count").Value));
 							ReadFullLevel.shapeCutterArrowCnt = int.Parse(e.Attribute("Count").Value);
 							Constants.total_no_of_arrows += ReadFullLevel.shapeCutterArrowCnt;
 						}
-						else if (value == "SpecialArrow")
+						else if (arrowType == "SpecialArrow")
 						{
 							// A SpecialArrow entry is turned into the current character's own
 							// arrow type. Its count goes onto that type's existing bar slot, or
 							// into a new slot if the level gave none of that type.
 							if (Constants.CurrentCharacter == "Granny")
 							{
-								int num2 = this.Arrows.FindIndex((string f) => f == "NormalArrow");
-								if (num2 > -1)
+								int normalArrowIndex = this.Arrows.FindIndex((string f) => f == "NormalArrow");
+								if (normalArrowIndex > -1)
 								{
-									this.ArrowsCount[num2] += int.Parse(e.Attribute("Count").Value);
+									this.ArrowsCount[normalArrowIndex] += int.Parse(e.Attribute("Count").Value);
 								}
 								// This checks the per-type count, not the list index. If the type
 								// was listed earlier it was already topped up above, so no second
@@ -178,10 +178,10 @@ public class BalloonModeScript : MonoBehaviour
 							}
 							else if (Constants.CurrentCharacter == "Rugby")
 							{
-								int num3 = this.Arrows.FindIndex((string f) => f == "DrillArrow");
-								if (num3 > -1)
+								int drillArrowIndex = this.Arrows.FindIndex((string f) => f == "DrillArrow");
+								if (drillArrowIndex > -1)
 								{
-									this.ArrowsCount[num3] += int.Parse(e.Attribute("Count").Value);
+									this.ArrowsCount[drillArrowIndex] += int.Parse(e.Attribute("Count").Value);
 								}
 								if (ReadFullLevel.drillArrowCnt == 0)
 								{
@@ -193,10 +193,10 @@ public class BalloonModeScript : MonoBehaviour
 							}
 							else if (Constants.CurrentCharacter == "DJ")
 							{
-								int num4 = this.Arrows.FindIndex((string f) => f == "BombArrow");
-								if (num4 > -1)
+								int bombArrowIndex = this.Arrows.FindIndex((string f) => f == "BombArrow");
+								if (bombArrowIndex > -1)
 								{
-									this.ArrowsCount[num4] += int.Parse(e.Attribute("Count").Value);
+									this.ArrowsCount[bombArrowIndex] += int.Parse(e.Attribute("Count").Value);
 								}
 								if (ReadFullLevel.bombArrowCnt == 0)
 								{
@@ -208,10 +208,10 @@ public class BalloonModeScript : MonoBehaviour
 							}
 							else if (Constants.CurrentCharacter == "Pot")
 							{
-								int num5 = this.Arrows.FindIndex((string f) => f == "ShapeCutterArrow");
-								if (num5 > -1)
+								int shapeCutterArrowIndex = this.Arrows.FindIndex((string f) => f == "ShapeCutterArrow");
+								if (shapeCutterArrowIndex > -1)
 								{
-									this.ArrowsCount[num5] += int.Parse(e.Attribute("Count").Value);
+									this.ArrowsCount[shapeCutterArrowIndex] += int.Parse(e.Attribute("Count").Value);
 								}
 								if (ReadFullLevel.shapeCutterArrowCnt == 0)
 								{
@@ -230,7 +230,7 @@ public class BalloonModeScript : MonoBehaviour
 					this.BombSpeedMin = float.Parse(e.Attribute("SpeedMin").Value, CultureInfo.InvariantCulture);
 					this.BombSpeedMax = float.Parse(e.Attribute("SpeedMax").Value, CultureInfo.InvariantCulture);
 				}
-				num++;
+				nodeIndex++;
 			}
 		}
 		xdocument = null;
