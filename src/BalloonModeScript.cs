@@ -242,8 +242,8 @@ public class BalloonModeScript : MonoBehaviour
 		XMLParser.XMLInst.FillData(xdocument);
 		for (int j = 0; j < XMLParser.data.Count; j++)
 		{
-			string text = XMLParser.data[j].Name.ToString();
-			if (text == "cameraXml")
+			string objectName = XMLParser.data[j].Name.ToString();
+			if (objectName == "cameraXml")
 			{
 				Constants.CameraCurrentSize = float.Parse(XMLParser.data[j]._Default.Size, CultureInfo.InvariantCulture);
 				if (XMLParser.data[j]._MaxCameraSize.Size != null)
@@ -263,88 +263,88 @@ public class BalloonModeScript : MonoBehaviour
 					Constants.RemainingArrow = 5;
 				}
 			}
-			else if (!text.Contains("p_Shape") && !(text == "Platform2"))
+			else if (!objectName.Contains("p_Shape") && !(objectName == "Platform2"))
 			{
 				// The shared layout file is reused. Camera settings are read, shapes are built
 				// separately, and every other entry is spawned from Prefabs by its element name.
-				GameObject gameObject = (GameObject)UnityEngine.Object.Instantiate(Resources.Load("Prefabs/" + text, typeof(GameObject)));
-				gameObject.SetActive(false);
-				gameObject.transform.parent = base.transform;
+				GameObject levelObject = (GameObject)UnityEngine.Object.Instantiate(Resources.Load("Prefabs/" + objectName, typeof(GameObject)));
+				levelObject.SetActive(false);
+				levelObject.transform.parent = base.transform;
 				// Objects with children are kept inactive, with their children off, until
 				// position, rotation and scale are set. Only then is the whole tree switched on.
-				if (gameObject.transform.childCount > 0)
+				if (levelObject.transform.childCount > 0)
 				{
-					foreach (Transform transform in gameObject.transform)
+					foreach (Transform child in levelObject.transform)
 					{
-						transform.gameObject.SetActive(false);
+						child.gameObject.SetActive(false);
 					}
-					gameObject.transform.position = new Vector3(float.Parse(XMLParser.data[j]._Position.x, CultureInfo.InvariantCulture), float.Parse(XMLParser.data[j]._Position.y, CultureInfo.InvariantCulture), float.Parse(XMLParser.data[j]._Position.z, CultureInfo.InvariantCulture));
-					gameObject.transform.localEulerAngles = new Vector3(float.Parse(XMLParser.data[j]._Rotation.x, CultureInfo.InvariantCulture), float.Parse(XMLParser.data[j]._Rotation.y, CultureInfo.InvariantCulture), float.Parse(XMLParser.data[j]._Rotation.z, CultureInfo.InvariantCulture));
-					gameObject.transform.localScale = new Vector3(float.Parse(XMLParser.data[j]._Scale.x, CultureInfo.InvariantCulture), float.Parse(XMLParser.data[j]._Scale.y, CultureInfo.InvariantCulture), float.Parse(XMLParser.data[j]._Scale.z, CultureInfo.InvariantCulture));
-					gameObject.name = text;
-					foreach (Transform transform2 in gameObject.transform)
+					levelObject.transform.position = new Vector3(float.Parse(XMLParser.data[j]._Position.x, CultureInfo.InvariantCulture), float.Parse(XMLParser.data[j]._Position.y, CultureInfo.InvariantCulture), float.Parse(XMLParser.data[j]._Position.z, CultureInfo.InvariantCulture));
+					levelObject.transform.localEulerAngles = new Vector3(float.Parse(XMLParser.data[j]._Rotation.x, CultureInfo.InvariantCulture), float.Parse(XMLParser.data[j]._Rotation.y, CultureInfo.InvariantCulture), float.Parse(XMLParser.data[j]._Rotation.z, CultureInfo.InvariantCulture));
+					levelObject.transform.localScale = new Vector3(float.Parse(XMLParser.data[j]._Scale.x, CultureInfo.InvariantCulture), float.Parse(XMLParser.data[j]._Scale.y, CultureInfo.InvariantCulture), float.Parse(XMLParser.data[j]._Scale.z, CultureInfo.InvariantCulture));
+					levelObject.name = objectName;
+					foreach (Transform child in levelObject.transform)
 					{
-						transform2.gameObject.SetActive(true);
+						child.gameObject.SetActive(true);
 					}
-					gameObject.SetActive(true);
+					levelObject.SetActive(true);
 				}
 				else
 				{
-					gameObject.transform.position = new Vector3(float.Parse(XMLParser.data[j]._Position.x, CultureInfo.InvariantCulture), float.Parse(XMLParser.data[j]._Position.y, CultureInfo.InvariantCulture), float.Parse(XMLParser.data[j]._Position.z, CultureInfo.InvariantCulture));
-					gameObject.transform.localEulerAngles = new Vector3(float.Parse(XMLParser.data[j]._Rotation.x, CultureInfo.InvariantCulture), float.Parse(XMLParser.data[j]._Rotation.y, CultureInfo.InvariantCulture), float.Parse(XMLParser.data[j]._Rotation.z, CultureInfo.InvariantCulture));
-					gameObject.transform.localScale = new Vector3(float.Parse(XMLParser.data[j]._Scale.x, CultureInfo.InvariantCulture), float.Parse(XMLParser.data[j]._Scale.y, CultureInfo.InvariantCulture), float.Parse(XMLParser.data[j]._Scale.z, CultureInfo.InvariantCulture));
-					gameObject.name = text;
-					gameObject.SetActive(true);
+					levelObject.transform.position = new Vector3(float.Parse(XMLParser.data[j]._Position.x, CultureInfo.InvariantCulture), float.Parse(XMLParser.data[j]._Position.y, CultureInfo.InvariantCulture), float.Parse(XMLParser.data[j]._Position.z, CultureInfo.InvariantCulture));
+					levelObject.transform.localEulerAngles = new Vector3(float.Parse(XMLParser.data[j]._Rotation.x, CultureInfo.InvariantCulture), float.Parse(XMLParser.data[j]._Rotation.y, CultureInfo.InvariantCulture), float.Parse(XMLParser.data[j]._Rotation.z, CultureInfo.InvariantCulture));
+					levelObject.transform.localScale = new Vector3(float.Parse(XMLParser.data[j]._Scale.x, CultureInfo.InvariantCulture), float.Parse(XMLParser.data[j]._Scale.y, CultureInfo.InvariantCulture), float.Parse(XMLParser.data[j]._Scale.z, CultureInfo.InvariantCulture));
+					levelObject.name = objectName;
+					levelObject.SetActive(true);
 				}
 				// A lane whose x exactly equals the bow's or an obstacle's x is removed, so no
 				// enemies rise through it. The match is an exact float compare, so 2.49 leaves
 				// lane 2.5 open.
-				if (gameObject.name == "Bow")
+				if (levelObject.name == "Bow")
 				{
-					this.bowPosition = gameObject.transform.position;
-					int num6 = this.posArray.FindIndex((float pos) => pos == gameObject.transform.position.x);
-					if (num6 > -1)
+					this.bowPosition = levelObject.transform.position;
+					int laneIndex = this.posArray.FindIndex((float pos) => pos == levelObject.transform.position.x);
+					if (laneIndex > -1)
 					{
-						this.posArray.RemoveAt(num6);
+						this.posArray.RemoveAt(laneIndex);
 					}
 				}
-				else if (gameObject.name == "StoneShape1" || gameObject.name == "StoneRectangle" || gameObject.name == "RotatingEye" || gameObject.name == "ZombieHand" || gameObject.name == "MetalBox")
+				else if (levelObject.name == "StoneShape1" || levelObject.name == "StoneRectangle" || levelObject.name == "RotatingEye" || levelObject.name == "ZombieHand" || levelObject.name == "MetalBox")
 				{
-					int num7 = this.posArray.FindIndex((float pos) => pos == gameObject.transform.position.x);
-					if (num7 > -1)
+					int laneIndex = this.posArray.FindIndex((float pos) => pos == levelObject.transform.position.x);
+					if (laneIndex > -1)
 					{
-						this.posArray.RemoveAt(num7);
+						this.posArray.RemoveAt(laneIndex);
 					}
 				}
 			}
 			else
 			{
-				GameObject gameObject = (GameObject)UnityEngine.Object.Instantiate(Resources.Load("Shapes/" + text, typeof(GameObject)));
-				gameObject.transform.parent = base.transform;
-				float num8 = float.Parse(XMLParser.data[j]._Position.z, CultureInfo.InvariantCulture);
+				GameObject shape = (GameObject)UnityEngine.Object.Instantiate(Resources.Load("Shapes/" + objectName, typeof(GameObject)));
+				shape.transform.parent = base.transform;
+				float z = float.Parse(XMLParser.data[j]._Position.z, CultureInfo.InvariantCulture);
 				// Shape depth is clamped to -4.999 for z at or below -5. For example, z = -6
 				// becomes -4.999.
-				if (num8 <= -5f)
+				if (z <= -5f)
 				{
-					num8 = -4.999f;
+					z = -4.999f;
 				}
-				gameObject.transform.position = new Vector3(float.Parse(XMLParser.data[j]._Position.x, CultureInfo.InvariantCulture), float.Parse(XMLParser.data[j]._Position.y, CultureInfo.InvariantCulture), num8);
-				gameObject.transform.localEulerAngles = new Vector3(float.Parse(XMLParser.data[j]._Rotation.x, CultureInfo.InvariantCulture), float.Parse(XMLParser.data[j]._Rotation.y, CultureInfo.InvariantCulture), float.Parse(XMLParser.data[j]._Rotation.z, CultureInfo.InvariantCulture));
-				gameObject.transform.localScale = new Vector3(float.Parse(XMLParser.data[j]._Scale.x, CultureInfo.InvariantCulture), float.Parse(XMLParser.data[j]._Scale.y, CultureInfo.InvariantCulture), float.Parse(XMLParser.data[j]._Scale.z, CultureInfo.InvariantCulture));
+				shape.transform.position = new Vector3(float.Parse(XMLParser.data[j]._Position.x, CultureInfo.InvariantCulture), float.Parse(XMLParser.data[j]._Position.y, CultureInfo.InvariantCulture), z);
+				shape.transform.localEulerAngles = new Vector3(float.Parse(XMLParser.data[j]._Rotation.x, CultureInfo.InvariantCulture), float.Parse(XMLParser.data[j]._Rotation.y, CultureInfo.InvariantCulture), float.Parse(XMLParser.data[j]._Rotation.z, CultureInfo.InvariantCulture));
+				shape.transform.localScale = new Vector3(float.Parse(XMLParser.data[j]._Scale.x, CultureInfo.InvariantCulture), float.Parse(XMLParser.data[j]._Scale.y, CultureInfo.InvariantCulture), float.Parse(XMLParser.data[j]._Scale.z, CultureInfo.InvariantCulture));
 				// The collider and path are rebuilt and the material is applied before the terrain
 				// components are destroyed. After that the mesh stays as built.
-				gameObject.GetComponent<Ferr2DT_PathTerrain>().RecreateCollider();
-				gameObject.GetComponent<MeshCollider>().convex = false;
-				gameObject.GetComponent<Ferr2DT_PathTerrain>().RecreatePath();
-				gameObject.GetComponent<Ferr2DT_PathTerrain>().ForceMaterial(this.shapeMaterial, false, true);
-				UnityEngine.Object.Destroy(gameObject.GetComponent<Ferr2DT_PathTerrain>());
-				UnityEngine.Object.Destroy(gameObject.GetComponent<Ferr2D_Path>());
-				gameObject.name = text;
-				gameObject.isStatic = true;
-				int num9 = this.posArray.FindIndex((float pos) => pos == gameObject.transform.position.x);
-				if (num9 > -1)
+				shape.GetComponent<Ferr2DT_PathTerrain>().RecreateCollider();
+				shape.GetComponent<MeshCollider>().convex = false;
+				shape.GetComponent<Ferr2DT_PathTerrain>().RecreatePath();
+				shape.GetComponent<Ferr2DT_PathTerrain>().ForceMaterial(this.shapeMaterial, false, true);
+				UnityEngine.Object.Destroy(shape.GetComponent<Ferr2DT_PathTerrain>());
+				UnityEngine.Object.Destroy(shape.GetComponent<Ferr2D_Path>());
+				shape.name = objectName;
+				shape.isStatic = true;
+				int laneIndex = this.posArray.FindIndex((float pos) => pos == shape.transform.position.x);
+				if (laneIndex > -1)
 				{
-					this.posArray.RemoveAt(num9);
+					this.posArray.RemoveAt(laneIndex);
 				}
 			}
 		}
