@@ -378,12 +378,12 @@ public class BalloonModeScript : MonoBehaviour
 	/// </summary>
 	private void SortArrows()
 	{
-		Transform transform = base.transform.FindChild("GamePlayHUD").FindChild("ArrowContainer").transform;
-		int num = 0;
+		Transform arrowContainer = base.transform.FindChild("GamePlayHUD").FindChild("ArrowContainer").transform;
+		int filledSlots = 0;
 		for (int i = 0; i < this.Arrows.Count; i++)
 		{
 			// Only types with a positive count take a bar slot. Slots are filled left to right
-			// with no gaps, using num rather than i.
+			// with no gaps, using filledSlots rather than i.
 			if (this.ArrowsCount[i] > 0)
 			{
 				// The first type with a positive count becomes the selected arrow, but only when
@@ -391,42 +391,42 @@ public class BalloonModeScript : MonoBehaviour
 				if (ReadFullLevel.CurrentArrow == string.Empty)
 				{
 					ReadFullLevel.CurrentArrow = this.Arrows[i];
-					Transform transform2 = transform.FindChild("SelectedArrow").transform;
-					transform2.GetChild(0).gameObject.SetActive(true);
-					Vector3 localPosition = transform2.localPosition;
-					transform2.parent = transform.GetChild(num).transform;
-					transform2.localPosition = localPosition;
+					Transform selectedArrow = arrowContainer.FindChild("SelectedArrow").transform;
+					selectedArrow.GetChild(0).gameObject.SetActive(true);
+					Vector3 localPosition = selectedArrow.localPosition;
+					selectedArrow.parent = arrowContainer.GetChild(filledSlots).transform;
+					selectedArrow.localPosition = localPosition;
 				}
-				tk2dSprite component = transform.GetChild(num).FindChild("Arrow" + (num + 1)).GetComponent<tk2dSprite>();
-				component.gameObject.SetActive(true);
-				component.spriteId = component.GetSpriteIdByName(this.Arrows[i] + "-Small-1");
-				component.tag = this.Arrows[i];
-				TextMesh component2 = transform.GetChild(num).FindChild("Count").GetComponent<TextMesh>();
-				component2.gameObject.SetActive(true);
-				component2.text = this.ArrowsCount[i].ToString();
-				num++;
+				tk2dSprite arrowSprite = arrowContainer.GetChild(filledSlots).FindChild("Arrow" + (filledSlots + 1)).GetComponent<tk2dSprite>();
+				arrowSprite.gameObject.SetActive(true);
+				arrowSprite.spriteId = arrowSprite.GetSpriteIdByName(this.Arrows[i] + "-Small-1");
+				arrowSprite.tag = this.Arrows[i];
+				TextMesh countText = arrowContainer.GetChild(filledSlots).FindChild("Count").GetComponent<TextMesh>();
+				countText.gameObject.SetActive(true);
+				countText.text = this.ArrowsCount[i].ToString();
+				filledSlots++;
 			}
 		}
-		// The bar has five bags. Unused bags from num+1 to 5 are hidden, and EndPart is moved to
+		// The bar has five bags. Unused bags from filledSlots+1 to 5 are hidden, and EndPart is moved to
 		// the last used bag. It is placed with a local offset and then reparented back to the
 		// container, which keeps its world position.
-		if (num < 5)
+		if (filledSlots < 5)
 		{
-			Transform transform3 = transform.FindChild("EndPart");
-			for (int k = num + 1; k <= 5; k++)
+			Transform endPart = arrowContainer.FindChild("EndPart");
+			for (int k = filledSlots + 1; k <= 5; k++)
 			{
-				transform.FindChild("ArrowBag" + k).gameObject.SetActive(false);
+				arrowContainer.FindChild("ArrowBag" + k).gameObject.SetActive(false);
 			}
-			transform3.parent = transform.FindChild("ArrowBag" + num);
-			if (num == 1)
+			endPart.parent = arrowContainer.FindChild("ArrowBag" + filledSlots);
+			if (filledSlots == 1)
 			{
-				transform3.localPosition = new Vector3(0.55f, -0.075f, 0f);
+				endPart.localPosition = new Vector3(0.55f, -0.075f, 0f);
 			}
 			else
 			{
-				transform3.localPosition = new Vector3(0.625f, -0.075f, 0f);
+				endPart.localPosition = new Vector3(0.625f, -0.075f, 0f);
 			}
-			transform3.parent = transform;
+			endPart.parent = arrowContainer;
 		}
 		this.Arrows = null;
 		this.ArrowsCount = null;
