@@ -439,18 +439,18 @@ public class BalloonModeScript : MonoBehaviour
 	private List<int> ShuffleGenericList(List<int> list)
 	{
 		System.Random random = new System.Random();
-		int num = list.Count;
-		int num2 = 0;
+		int n = list.Count;
+		int value = 0;
 		int index = 0;
-		while (num > 1)
+		while (n > 1)
 		{
-			num--;
-			// Next(0, num) gives 0 to num-1, so each element swaps with an earlier one and never
+			n--;
+			// Next(0, n) gives 0 to n-1, so each element swaps with an earlier one and never
 			// stays where it is. With 3 items, index 2 swaps with 0 or 1.
-			index = random.Next(0, num) % num;
-			num2 = list[index];
-			list[index] = list[num];
-			list[num] = num2;
+			index = random.Next(0, n) % n;
+			value = list[index];
+			list[index] = list[n];
+			list[n] = value;
 		}
 		return list;
 	}
@@ -525,8 +525,8 @@ public class BalloonModeScript : MonoBehaviour
 		ReadFullLevel.screenOutZombie = 0;
 		ReadFullLevel.totalKilledZombie = 0;
 		Constants.isBowClicked = false;
-		tk2dSprite component = ReadFullLevel.scoreBoard.FindChild("icon-zombie").GetComponent<tk2dSprite>();
-		component.spriteId = component.GetSpriteIdByName("hade-1");
+		tk2dSprite zombieIcon = ReadFullLevel.scoreBoard.FindChild("icon-zombie").GetComponent<tk2dSprite>();
+		zombieIcon.spriteId = zombieIcon.GetSpriteIdByName("hade-1");
 		base.StartCoroutine("CreateZombies", 0f);
 		UIManager.FLURRYHELPER("Rescue_Normal_Levels", "10_Rescue_By_Gold_Balloon", "Level_" + Constants.CURRENT_LEVEL.ToString());
 	}
