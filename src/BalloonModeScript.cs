@@ -578,16 +578,16 @@ public class BalloonModeScript : MonoBehaviour
 				if (ZombieList[k] == 1)
 				{
 					ReadFullLevel.ZombieType1--;
-					GameObject gameObject = UIManager.UIinstance.SpawnObjectFromResource("Prefabs", "FlyingZombie");
-					gameObject.transform.parent = base.transform;
+					GameObject zombie = UIManager.UIinstance.SpawnObjectFromResource("Prefabs", "FlyingZombie");
+					zombie.transform.parent = base.transform;
 					// Type 1 rises from y -12 to 10, a 22-unit path. Type 2 falls from 10 to -7.5,
 					// a 17.5-unit path. ResetBalloonSpeed relies on these same distances.
-					gameObject.transform.position = new Vector3(this.posArray[index], -12f, -4.99f);
+					zombie.transform.position = new Vector3(this.posArray[index], -12f, -4.99f);
 					// While the slow-down power is active, the travel time is fixed at 1.5 times
 					// the slowest time. For example, a max of 4 gives 6 seconds.
 					if (!Constants.isSlowDownBalloonPowerActive)
 					{
-						iTween.MoveTo(gameObject, iTween.Hash(new object[]
+						iTween.MoveTo(zombie, iTween.Hash(new object[]
 						{
 							"y",
 							10,
@@ -600,12 +600,12 @@ public class BalloonModeScript : MonoBehaviour
 							"oncomplete",
 							"DestroyObject",
 							"oncompleteparams",
-							gameObject
+							zombie
 						}));
 					}
 					else
 					{
-						iTween.MoveTo(gameObject, iTween.Hash(new object[]
+						iTween.MoveTo(zombie, iTween.Hash(new object[]
 						{
 							"y",
 							10,
@@ -618,19 +618,19 @@ public class BalloonModeScript : MonoBehaviour
 							"oncomplete",
 							"DestroyObject",
 							"oncompleteparams",
-							gameObject
+							zombie
 						}));
 					}
 				}
 				else if (ZombieList[k] == 2)
 				{
 					ReadFullLevel.ZombieType2--;
-					GameObject gameObject = UIManager.UIinstance.SpawnObjectFromResource("Prefabs", "FlyingZombie2");
-					gameObject.transform.parent = base.transform;
-					gameObject.transform.position = new Vector3(this.posArray[index], 10f, -5.1f);
+					GameObject zombie = UIManager.UIinstance.SpawnObjectFromResource("Prefabs", "FlyingZombie2");
+					zombie.transform.parent = base.transform;
+					zombie.transform.position = new Vector3(this.posArray[index], 10f, -5.1f);
 					if (!Constants.isSlowDownBalloonPowerActive)
 					{
-						iTween.MoveTo(gameObject, iTween.Hash(new object[]
+						iTween.MoveTo(zombie, iTween.Hash(new object[]
 						{
 							"y",
 							-7.5,
@@ -643,12 +643,12 @@ public class BalloonModeScript : MonoBehaviour
 							"oncomplete",
 							"DestroyObject",
 							"oncompleteparams",
-							gameObject
+							zombie
 						}));
 					}
 					else
 					{
-						iTween.MoveTo(gameObject, iTween.Hash(new object[]
+						iTween.MoveTo(zombie, iTween.Hash(new object[]
 						{
 							"y",
 							-7.5,
@@ -661,7 +661,7 @@ public class BalloonModeScript : MonoBehaviour
 							"oncomplete",
 							"DestroyObject",
 							"oncompleteparams",
-							gameObject
+							zombie
 						}));
 					}
 				}
@@ -673,12 +673,12 @@ public class BalloonModeScript : MonoBehaviour
 				{
 					index = UnityEngine.Random.Range(0, this.posArray.Count);
 					ReadFullLevel.bombcount--;
-					GameObject gameObject = UIManager.UIinstance.SpawnObjectFromResource("Prefabs", "FlyingBomb");
-					gameObject.transform.parent = base.transform;
-					gameObject.transform.position = new Vector3(this.posArray[index], -12f, -4.99f);
+					GameObject bomb = UIManager.UIinstance.SpawnObjectFromResource("Prefabs", "FlyingBomb");
+					bomb.transform.parent = base.transform;
+					bomb.transform.position = new Vector3(this.posArray[index], -12f, -4.99f);
 					if (!Constants.isSlowDownBalloonPowerActive)
 					{
-						iTween.MoveTo(gameObject, iTween.Hash(new object[]
+						iTween.MoveTo(bomb, iTween.Hash(new object[]
 						{
 							"y",
 							10,
@@ -691,12 +691,12 @@ public class BalloonModeScript : MonoBehaviour
 							"oncomplete",
 							"DestroyObject",
 							"oncompleteparams",
-							gameObject
+							bomb
 						}));
 					}
 					else
 					{
-						iTween.MoveTo(gameObject, iTween.Hash(new object[]
+						iTween.MoveTo(bomb, iTween.Hash(new object[]
 						{
 							"y",
 							10,
@@ -709,7 +709,7 @@ public class BalloonModeScript : MonoBehaviour
 							"oncomplete",
 							"DestroyObject",
 							"oncompleteparams",
-							gameObject
+							bomb
 						}));
 					}
 					base.StartCoroutine(this.AddPositionInList(this.posArray[index]));
@@ -739,13 +739,13 @@ public class BalloonModeScript : MonoBehaviour
 		{
 			if (fz.name == "FlyingZombie")
 			{
-				float num = (22f - Mathf.Abs(-12f - fz.transform.position.y)) * this.ZombieType1SpeedMax * 1.5f / 22f;
+				float travelTime = (22f - Mathf.Abs(-12f - fz.transform.position.y)) * this.ZombieType1SpeedMax * 1.5f / 22f;
 				iTween.MoveTo(fz, iTween.Hash(new object[]
 				{
 					"y",
 					10,
 					"time",
-					num,
+					travelTime,
 					"easetype",
 					"linear",
 					"oncompletetarget",
@@ -760,13 +760,13 @@ public class BalloonModeScript : MonoBehaviour
 			{
 				// The distance already travelled is measured down from 10 over the 17.5-unit path.
 				// For example, at y 1.25 there are 8.75 units left, which is half the full time.
-				float num2 = (17.5f - Mathf.Abs(10f - fz.transform.position.y)) * this.ZombieType2SpeedMax * 1.5f / 17.5f;
+				float travelTime = (17.5f - Mathf.Abs(10f - fz.transform.position.y)) * this.ZombieType2SpeedMax * 1.5f / 17.5f;
 				iTween.MoveTo(fz, iTween.Hash(new object[]
 				{
 					"y",
 					-7.5,
 					"time",
-					num2,
+					travelTime,
 					"easetype",
 					"linear",
 					"oncompletetarget",
@@ -792,13 +792,13 @@ public class BalloonModeScript : MonoBehaviour
 			}
 			else
 			{
-				float num3 = (22f - Mathf.Abs(-12f - fz.transform.position.y)) * this.BombSpeedMax * 1.5f / 22f;
+				float travelTime = (22f - Mathf.Abs(-12f - fz.transform.position.y)) * this.BombSpeedMax * 1.5f / 22f;
 				iTween.MoveTo(fz, iTween.Hash(new object[]
 				{
 					"y",
 					10,
 					"time",
-					num3,
+					travelTime,
 					"easetype",
 					"linear",
 					"oncompletetarget",
@@ -812,13 +812,13 @@ public class BalloonModeScript : MonoBehaviour
 		}
 		else if (fz.name == "FlyingZombie")
 		{
-			float num4 = (22f - Mathf.Abs(-12f - fz.transform.position.y)) * UnityEngine.Random.Range(this.ZombieType1SpeedMin, this.ZombieType1SpeedMax) / 22f;
+			float travelTime = (22f - Mathf.Abs(-12f - fz.transform.position.y)) * UnityEngine.Random.Range(this.ZombieType1SpeedMin, this.ZombieType1SpeedMax) / 22f;
 			iTween.MoveTo(fz, iTween.Hash(new object[]
 			{
 				"y",
 				10,
 				"time",
-				num4,
+				travelTime,
 				"easetype",
 				"linear",
 				"oncompletetarget",
@@ -831,13 +831,13 @@ public class BalloonModeScript : MonoBehaviour
 		}
 		else if (fz.name == "FlyingZombie2")
 		{
-			float num5 = (17.5f - Mathf.Abs(10f - fz.transform.position.y)) * UnityEngine.Random.Range(this.ZombieType2SpeedMin, this.ZombieType2SpeedMax) / 17.5f;
+			float travelTime = (17.5f - Mathf.Abs(10f - fz.transform.position.y)) * UnityEngine.Random.Range(this.ZombieType2SpeedMin, this.ZombieType2SpeedMax) / 17.5f;
 			iTween.MoveTo(fz, iTween.Hash(new object[]
 			{
 				"y",
 				-7.5,
 				"time",
-				num5,
+				travelTime,
 				"easetype",
 				"linear",
 				"oncompletetarget",
@@ -861,13 +861,13 @@ public class BalloonModeScript : MonoBehaviour
 		}
 		else
 		{
-			float num6 = (22f - Mathf.Abs(-12f - fz.transform.position.y)) * UnityEngine.Random.Range(this.BombSpeedMin, this.BombSpeedMax) / 22f;
+			float travelTime = (22f - Mathf.Abs(-12f - fz.transform.position.y)) * UnityEngine.Random.Range(this.BombSpeedMin, this.BombSpeedMax) / 22f;
 			iTween.MoveTo(fz, iTween.Hash(new object[]
 			{
 				"y",
 				10,
 				"time",
-				num6,
+				travelTime,
 				"easetype",
 				"linear",
 				"oncompletetarget",
