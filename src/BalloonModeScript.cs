@@ -483,10 +483,10 @@ public class BalloonModeScript : MonoBehaviour
 		yield return new WaitForSeconds(1f);
 		balloonInstruction.FindChild("Instruction").gameObject.SetActive(true);
 		Transform txt = balloonInstruction.FindChild("Instruction").GetChild(0);
-		List<TextFormation> txt_ = new List<TextFormation>();
-		txt_.Add(new TextFormation("###", Constants.no_of_zombies.ToString()));
-		txt_.Add(new TextFormation("@@@", ReadFullLevel.LevelTotalZombies.ToString()));
-		txt.gameObject.GetComponent<LocaleText>().SetLocaleFormattedTextID("Inst_5_1", txt_);
+		List<TextFormation> replacements = new List<TextFormation>();
+		replacements.Add(new TextFormation("###", Constants.no_of_zombies.ToString()));
+		replacements.Add(new TextFormation("@@@", ReadFullLevel.LevelTotalZombies.ToString()));
+		txt.gameObject.GetComponent<LocaleText>().SetLocaleFormattedTextID("Inst_5_1", replacements);
 		txt.gameObject.GetComponent<WrapTextMesh>().Wrap();
 		yield return new WaitForSeconds(1.5f);
 		balloonInstruction.FindChild("Instruction").gameObject.SetActive(false);
