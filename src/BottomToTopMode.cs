@@ -34,7 +34,7 @@ public class BottomToTopMode : MonoBehaviour {
 	{
 		BackgroundCamera = GameObject.Find("BackgroundCamera");
 		
-        XDocument XmlCameraSetupLevel = XDocument.Parse(Resources.Load("XML/BottomToTopMode/BottomToTopModeLevel-Setup").ToString());
+        XDocument XmlLevelSetup = XDocument.Parse(Resources.Load("XML/BottomToTopMode/BottomToTopModeLevel-Setup").ToString());
 		
         Arrows.Clear();
 		
@@ -48,18 +48,18 @@ public class BottomToTopMode : MonoBehaviour {
         {
             // First() throws if the setup XML has no Level whose No attribute equals
             // Constants.CURRENT_LEVEL.
-            XElement LevelNoWeapon = XmlCameraSetupLevel.Descendants("Level").Where(weapon => (int)weapon.Attribute("No") == Constants.CURRENT_LEVEL).First();
+            XElement LevelElement = XmlLevelSetup.Descendants("Level").Where(level => (int)level.Attribute("No") == Constants.CURRENT_LEVEL).First();
             // Counts every descendant node, text and comment nodes included, so the first ten
             // nodes are read as arrow entries and anything after them as the zombie goal.
-            int tmpCnt = 0;
+            int nodeIndex = 0;
 
-            foreach (XNode node in LevelNoWeapon.DescendantNodes())
+            foreach (XNode node in LevelElement.DescendantNodes())
             {
                 if (node is XElement)
                 {
                     XElement element = (XElement)node;
 
-                    if (tmpCnt < 10)
+                    if (nodeIndex < 10)
                     {
                         // Entries with a count of zero are skipped entirely, so they never take a
                         // HUD slot.
@@ -218,10 +218,10 @@ public class BottomToTopMode : MonoBehaviour {
                 }
                 // Incremented for every node, not only elements, which keeps the ten-node split
                 // above.
-                tmpCnt++;
+                nodeIndex++;
             }
         }
-        XmlCameraSetupLevel = null;
+        XmlLevelSetup = null;
         SetupLevel();
     }
 
@@ -295,29 +295,29 @@ public class BottomToTopMode : MonoBehaviour {
                 Vector3 v;
     			// ghostzombiecount picks the matching GhostZombiePoints element in document order,
     			// so it has to be raised once per entry, as it is below.
-    			XElement BalloonElements = XMLParser.XMLInst.GetDataFromField(XmlLevel, "Object", "name", "GhostZombiePoints", ghostzombiecount);
+    			XElement GhostPointElements = XMLParser.XMLInst.GetDataFromField(XmlLevel, "Object", "name", "GhostZombiePoints", ghostzombiecount);
 				int childCount = obj.transform.childCount;
-				int tmpCnt1 =0,tmpCnt2=0;
-				foreach (XNode node in BalloonElements.DescendantNodes())
+				int childIndex =0,elementIndex=0;
+				foreach (XNode node in GhostPointElements.DescendantNodes())
 				{
 		            if (node is XElement)
 		            {
                         // The first element of each block is skipped and is not used as a point.
-                        if (tmpCnt2 > 0)
+                        if (elementIndex > 0)
                         {
                             XElement element = (XElement)node;
-                            // childCount goes down by one for each point, so tmpCnt1 runs 0, 1, 2
+                            // childCount goes down by one for each point, so childIndex runs 0, 1, 2
                             // and so on: the nth point is placed on the nth child of the prefab.
-                            tmpCnt1 = obj.transform.childCount - childCount;
+                            childIndex = obj.transform.childCount - childCount;
                             v = new Vector3(float.Parse(element.Attribute("x").Value, CultureInfo.InvariantCulture), float.Parse(element.Attribute("y").Value, CultureInfo.InvariantCulture), float.Parse(element.Attribute("z").Value, CultureInfo.InvariantCulture));
                             // Extra points beyond the number of children are ignored.
-                            if (tmpCnt1 >= 0 && tmpCnt1 < obj.transform.childCount && obj.transform.GetChild(tmpCnt1) != null)
+                            if (childIndex >= 0 && childIndex < obj.transform.childCount && obj.transform.GetChild(childIndex) != null)
                             {
-                                obj.transform.GetChild(tmpCnt1).localPosition = v;
+                                obj.transform.GetChild(childIndex).localPosition = v;
                             }
                             childCount--;
                         }
-                        tmpCnt2++;
+                        elementIndex++;
                     }
                 }
 				ghostzombiecount+=1;
