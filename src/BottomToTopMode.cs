@@ -266,7 +266,6 @@ public class BottomToTopMode : MonoBehaviour {
                 points = null;
                 points = new List<Vector3>();
 				Vector3 v;
-				int q = 0;
 				
                 // Always reads the first LinePoints object, index 0, even if the level holds more
                 // than one.
@@ -279,7 +278,6 @@ public class BottomToTopMode : MonoBehaviour {
                         v= new Vector3(float.Parse(element.Attribute("x").Value, CultureInfo.InvariantCulture), float.Parse(element.Attribute("y").Value, CultureInfo.InvariantCulture), float.Parse(element.Attribute("z").Value, CultureInfo.InvariantCulture));
                         points.Add(v);
                     }
-					q+=1;
                 }
             }
             else if (ObjType == "GhostZombiePoints")
