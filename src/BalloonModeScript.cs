@@ -39,14 +39,14 @@ public class BalloonModeScript : MonoBehaviour
 		bool parseXml = true;
 		if (parseXml)
 		{
-			XElement xelement = (from weapon in xdocument.Descendants("Level")
-			where (int)weapon.Attribute("No") == Constants.CURRENT_LEVEL
-			select weapon).First<XElement>();
+			XElement levelElement = (from level in xdocument.Descendants("Level")
+			where (int)level.Attribute("No") == Constants.CURRENT_LEVEL
+			select level).First<XElement>();
 			int nodeIndex = 0;
 			// The counter advances for every descendant node, element or not, so which branch an
 			// element lands in depends on its position among all nodes under the Level, text and
 			// comment nodes included. Each slot then reads the attribute names it expects.
-			foreach (XNode xnode in xelement.DescendantNodes())
+			foreach (XNode xnode in levelElement.DescendantNodes())
 			{
 				if (!(xnode is XElement))
 				{
