@@ -35,11 +35,11 @@ public class CameraZoomInOut : MonoBehaviour {
 			cameraInitialPos = new Vector3(0,2, Camera.main.transform.position.z);
 		}
 
-		// Despite its name this is the aspect ratio (width over height), not a height.
-		float gameHeight = (((float)Screen.width / (float)Screen.height));
+		// The aspect ratio, width over height.
+		float aspectRatio = (((float)Screen.width / Screen.height));
 		// Horizontal half-extent at full zoom-out, e.g. 16:9 with CameraMaxZoom 10 gives about
 		// 17.8.
-		startingLimit = (gameHeight*Constants.CameraMaxZoom);
+		startingLimit = (aspectRatio*Constants.CameraMaxZoom);
 	}
 	
 	/// <summary>
@@ -140,16 +140,16 @@ public class CameraZoomInOut : MonoBehaviour {
 	/// </summary>
 	public void SetDragLimit()
 	{
-		float gameHeight = (((float)Screen.width / (float)Screen.height));
-		Constants.xDragLimit = gameHeight*(Constants.CameraCurrentSize - 0.25f);
+		float aspectRatio = (((float)Screen.width / Screen.height));
+		Constants.xDragLimit = aspectRatio*(Constants.CameraCurrentSize - 0.25f);
 		
 		// yUpper and yLower use opposite 0.25 offsets, so the vertical band stays slightly
 		// narrower than the horizontal one.
 		Constants.xDragLimit = startingLimit - Constants.xDragLimit;
-		Constants.yUpperDragLimit = gameHeight*(Constants.CameraCurrentSize - 0.25f);
+		Constants.yUpperDragLimit = aspectRatio*(Constants.CameraCurrentSize - 0.25f);
 		Constants.yUpperDragLimit = cameraInitialPos.y + (startingLimit - Constants.yUpperDragLimit);
 		
-		Constants.yLowerDragLimit = gameHeight*(Constants.CameraCurrentSize + 0.25f);
+		Constants.yLowerDragLimit = aspectRatio*(Constants.CameraCurrentSize + 0.25f);
 		Constants.yLowerDragLimit = cameraInitialPos.y - (startingLimit - Constants.yLowerDragLimit);
 	}
 	
