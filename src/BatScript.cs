@@ -129,17 +129,17 @@ public class BatScript : MonoBehaviour
                 // Hits from layer 13 objects don't advance this challenge.
                 if (c.gameObject.layer != 13)
                 {
-                    DailyChallanges_Manager.UpdateDailyChallengeObjectCounter(13, 1);
+                    DailyChallanges_Manager.UpdateDailyChallengeObjectCounter((int)DailyChallengeModeType.ChallengeType_Zombie_Died, 1);
                 }
 
                 if (c.collider.name.Contains("Box"))
                 {
-                    Achievements_Manager.UpdateAchievementObjectCounter(11, 1);
+                    Achievements_Manager.UpdateAchievementObjectCounter((int)ObjectivesType.ObjectType_HitZombies, 1);
 
                 }
                 else if (c.collider.name.Contains("RollingBall"))
                 {
-                    Achievements_Manager.UpdateAchievementObjectCounter(12, 1);
+                    Achievements_Manager.UpdateAchievementObjectCounter((int)ObjectivesType.ObjectType_RollingZombies, 1);
                 }
 
                 iTween.Stop(gameObject);
@@ -206,23 +206,23 @@ public class BatScript : MonoBehaviour
                 // The parent's name identifies which explosion owns this Sphere collider.
                 if (c.transform.parent.name.Contains("ArrowDetonator"))
                 {
-                    DailyChallanges_Manager.UpdateDailyChallengeObjectCounter(7, 1);
+                    DailyChallanges_Manager.UpdateDailyChallengeObjectCounter((int)DailyChallengeModeType.ChallengeType_Arrow_Detonator, 1);
                 }
                 else if (c.transform.parent.name.Contains("HomingMissileExplosion") && Constants.CURRENT_LEVEL != 27)
                 {
-                    DailyChallanges_Manager.UpdateDailyChallengeObjectCounter(33, 1);
+                    DailyChallanges_Manager.UpdateDailyChallengeObjectCounter((int)DailyChallengeModeType.ChallengeType_HomingMissile, 1);
                 }
                 else if (c.transform.parent.name.Contains("BlastBoxExplosion"))
                 {
-                    Achievements_Manager.UpdateAchievementObjectCounter(8, 1);
+                    Achievements_Manager.UpdateAchievementObjectCounter((int)ObjectivesType.ObjectType_BlastZombies, 1);
                 }
                 else if (c.transform.parent.name.Contains("RedBombExplosion"))
                 {
-                    Achievements_Manager.UpdateAchievementObjectCounter(13, 1);
+                    Achievements_Manager.UpdateAchievementObjectCounter((int)ObjectivesType.ObjectType_BombZombies, 1);
                 }
 
                 // Counted for every explosion kill, whatever its source.
-                DailyChallanges_Manager.UpdateDailyChallengeObjectCounter(10, 1);
+                DailyChallanges_Manager.UpdateDailyChallengeObjectCounter((int)DailyChallengeModeType.ChallengeType_ZombieBlast, 1);
                 ReadFullLevel.UpdateScore(1350, true, transform.position);
 
                 Invoke("DestroyBat", 0);
@@ -251,7 +251,7 @@ public class BatScript : MonoBehaviour
         Constants.LevelTotalZombies = Constants.LevelTotalZombies - 1;
         if (Constants.no_of_zombies <= 0)
         {
-            if (Constants.GameMode == 1)
+            if (Constants.GameMode == (int)Constants.GAMEMODE.NORMAL)
             {
                 transform.root.GetComponent<GamePlayCameraScript>().CallLevelCompletedWithDelay(2);
             }
