@@ -75,8 +75,8 @@ public class s_CharacterSlot : MonoBehaviour
 		if (GameDataManager.GetHeroStatus (3) == 0 && GameDataManager.GetHeroStatus (4) == 0) {
 			// Range(1, 5) over ints returns 1 to 4. Cases {1,4} and {2,3} give each hero a 50%
 			// chance.
-			int num = UnityEngine.Random.Range (1, 5);
-			switch (num) {
+			int roll = UnityEngine.Random.Range (1, 5);
+			switch (roll) {
 			case 1:
 			case 4:		
 				Current_Character = 3;
@@ -146,8 +146,8 @@ public class s_CharacterSlot : MonoBehaviour
 			UIManager.FLURRYHELPER ("Spin_Promotion", "8_Special_Offer_Non_Purchasing", "Special_Open_Pot_3.99");
 			
 			
-			int num = UnityEngine.Random.Range (1, 5);
-			switch (num) {
+			int roll = UnityEngine.Random.Range (1, 5);
+			switch (roll) {
 			case 1:
 			case 4:		
 				Current_Character = 3;
