@@ -43,8 +43,8 @@ public class s_HelpLevel_10 : MonoBehaviour {
 		
 		// Throws if no UnicornScript exists in the scene, because FindObjectOfType then returns
 		// null.
-		UnicornScript mInstance = (UnicornScript)FindObjectOfType(typeof(UnicornScript));
-		mInstance.MoveAngelUnicorn();
+		UnicornScript unicornScript = (UnicornScript)FindObjectOfType(typeof(UnicornScript));
+		unicornScript.MoveAngelUnicorn();
 	}
 	
 	    void OnShortTapEvent( Vector2 pos )
@@ -166,22 +166,22 @@ public class s_HelpLevel_10 : MonoBehaviour {
 
 	IEnumerator CreateParticle()
 	{
-		Transform unicorn = InstantiatePoolObject.SpawnPoolObject("AngelUnicornDestroy");
-		unicorn.parent = transform;
-		unicorn.position = AngelUnicorn.position;
+		Transform destroyEffect = InstantiatePoolObject.SpawnPoolObject("AngelUnicornDestroy");
+		destroyEffect.parent = transform;
+		destroyEffect.position = AngelUnicorn.position;
 		// Layer 17 is applied to the effect and its direct children so they render with the help
 		// screen.
-		unicorn.gameObject.layer = 17;
-		foreach(Transform t in unicorn)
+		destroyEffect.gameObject.layer = 17;
+		foreach(Transform t in destroyEffect)
 			t.gameObject.layer = 17;
 
 		AngelUnicorn.gameObject.SetActive(false);
 		Arrow.rigidbody.isKinematic = true;
 		Arrow.gameObject.SetActive(false);
 		yield return new WaitForSeconds(0.3f);
-		extraArrow.position = unicorn.position;
+		extraArrow.position = destroyEffect.position;
 		extraArrow.gameObject.SetActive(true);
 		yield return new WaitForSeconds(2f);
-		Destroy(unicorn.gameObject);
+		Destroy(destroyEffect.gameObject);
 	}
 }
