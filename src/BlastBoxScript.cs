@@ -103,16 +103,14 @@ public class BlastBoxScript : MonoBehaviour
         Destroy(spark.gameObject);
         // Takes the first object in the scene named BlastBoxDynamite.
         GameObject TNTDynamite = GameObject.Find("BlastBoxDynamite");
-        Transform _poolObject = InstantiatePoolObject.SpawnPoolObject("BlastBoxExplosion");
-        _poolObject.gameObject.AddComponent<AutoDestroyScript>().DestoryGameObject(3, null);
+        Transform explosion = InstantiatePoolObject.SpawnPoolObject("BlastBoxExplosion");
+        explosion.gameObject.AddComponent<AutoDestroyScript>().DestoryGameObject(3, null);
         // The enlarged Sphere trigger is what kills bats within reach.
-        _poolObject.FindChild("Sphere").GetComponent<SphereCollider>().radius = 3;
-        _poolObject.position = TNTDynamite.transform.position;
+        explosion.FindChild("Sphere").GetComponent<SphereCollider>().radius = 3;
+        explosion.position = TNTDynamite.transform.position;
         Destroy(TNTDynamite.gameObject);
         Destroy(GetComponent<LineRenderer>());
 
-        TNTDynamite = null;
-        _poolObject = null;
         spark = null;
     }
 
@@ -166,7 +164,6 @@ public class BlastBoxScript : MonoBehaviour
                 iTween.MoveTo(TNTSwitch, iTween.Hash("y", TNTSwitch.transform.localPosition.y + 0.2f, "time", 0.2f, "easetype", "easeOutQuad", "islocal", true));
                 yield return new WaitForSeconds(0.2f);
                 iTween.Stop(TNTSwitch);
-                TNTSwitch = null;
             }
         }
     }
