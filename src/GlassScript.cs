@@ -124,7 +124,7 @@ public class GlassScript : MonoBehaviour
 		
 		Transform particle = InstantiatePoolObject.SpawnPoolObject("GlassBreak");
 		
-		particle.audio.clip = PlaySound();
+		particle.audio.clip = PickBreakSound();
 		
 		particle.audio.Play();
 		
@@ -145,7 +145,7 @@ public class GlassScript : MonoBehaviour
 	/// <summary>
 	/// Returns null when sound is off, so the particle's audio then plays nothing.
 	/// </summary>
-	AudioClip PlaySound()
+	AudioClip PickBreakSound()
 	{
 		if (Constants.SOUND_STATUS == 0)
 		{
