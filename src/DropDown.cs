@@ -14,7 +14,7 @@ public class DropDown : MonoBehaviour {
 
     public GUIStyle generalListStyle = new GUIStyle();
 
-    private GUIContent[] listColours = new GUIContent[5];
+    private GUIContent[] modeEntries = new GUIContent[5];
 
     public static int listEntrySelected = 0;
 
@@ -23,11 +23,11 @@ public class DropDown : MonoBehaviour {
     {
         dropdownListHash = "DropdownList".GetHashCode();
 
-        this.listColours[0] = new GUIContent("1. Normal Mode");
-        this.listColours[1] = new GUIContent("2. Zombie Ship Mode");
-        this.listColours[2] = new GUIContent("3. Top Bottom Mode");
-        this.listColours[3] = new GUIContent("4. Save The Angel Mode");
-        this.listColours[4] = new GUIContent("5. Balloon & Parachute Mode");
+        this.modeEntries[0] = new GUIContent("1. Normal Mode");
+        this.modeEntries[1] = new GUIContent("2. Zombie Ship Mode");
+        this.modeEntries[2] = new GUIContent("3. Top Bottom Mode");
+        this.modeEntries[3] = new GUIContent("4. Save The Angel Mode");
+        this.modeEntries[4] = new GUIContent("5. Balloon & Parachute Mode");
 
         this.generalListStyle.padding.left = 4;
         this.generalListStyle.padding.right = 4;
@@ -98,7 +98,7 @@ public class DropDown : MonoBehaviour {
         // The header shows the selected entry; x = width - 220 with width 200 leaves a 20-pixel
         // right margin.
         List(new Rect(Screen.width - 220, 5, 200, 20),
-            showList, listEntry, this.listColours[DropDown.listEntrySelected],
-            this.listColours, "Button", "Box", this.generalListStyle);
+            showList, listEntry, this.modeEntries[DropDown.listEntrySelected],
+            this.modeEntries, "Button", "Box", this.generalListStyle);
     }
 }
