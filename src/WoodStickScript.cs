@@ -47,15 +47,15 @@ public class WoodStickScript : MonoBehaviour
 		}
 	}
 	
-	void StuckArrow(Transform c)
+	void StuckArrow(Transform arrow)
 	{
-		c.collider.enabled=false;
-		c.rigidbody.isKinematic=true;
-		c.parent=this.transform;
+		arrow.collider.enabled=false;
+		arrow.rigidbody.isKinematic=true;
+		arrow.parent=this.transform;
 		// Z 0.1 keeps the stuck arrow at a fixed depth relative to the stick.
-		c.transform.localPosition=new Vector3(c.transform.localPosition.x,c.transform.localPosition.y,0.1f);
-		c.GetComponent<ArrowScript>().StuckArrow(false,false);
-		ReadFullLevel.UpdateScore(73,true,c.transform.position);
+		arrow.transform.localPosition=new Vector3(arrow.transform.localPosition.x,arrow.transform.localPosition.y,0.1f);
+		arrow.GetComponent<ArrowScript>().StuckArrow(false,false);
+		ReadFullLevel.UpdateScore(73,true,arrow.transform.position);
 		Invoke("SetSmokeBoolValue",1.0f);
 	}
 	void SetSmokeBoolValue()
