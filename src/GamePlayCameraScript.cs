@@ -19,7 +19,7 @@ public class GamePlayCameraScript : MonoBehaviour {
 	private List<GameObject> listOfGameObjectsWithVelocity;
 	private string failMsgForRescue = string.Empty;
 
-	private bool isLevel19HelpCalled = false;
+	private bool isLevel9HelpCalled = false;
 
 	void Start ()
 	{
@@ -211,7 +211,7 @@ public class GamePlayCameraScript : MonoBehaviour {
 		{
 			// The first win on CURRENT_LEVEL 9 shows the character help and clears the guard, so
 			// the next request completes the level.
-			if(Constants.CURRENT_LEVEL != 9 || isLevel19HelpCalled)
+			if(Constants.CURRENT_LEVEL != 9 || isLevel9HelpCalled)
 			{
 				StopAllCoroutinesForVelocity();
 
@@ -298,7 +298,7 @@ public class GamePlayCameraScript : MonoBehaviour {
 			}
 			else
 			{
-				isLevel19HelpCalled = true;
+				isLevel9HelpCalled = true;
 				isDelayFunctionCalled = false;
 				foreach(Transform child in transform.Cast<Transform>().ToList())
 				{
