@@ -69,17 +69,17 @@ public class GamePlayCameraScript : MonoBehaviour {
 
 		Invoke("CheckForLevelFail", 10.0f);
 		
-		foreach(MovableObjects GPO in (MovableObjects[]) FindObjectsOfType(typeof(MovableObjects)))
+		foreach(MovableObjects movable in (MovableObjects[]) FindObjectsOfType(typeof(MovableObjects)))
 		{
 			// Objects under a parent whose name contains Dynamic are ignored, so their motion
 			// never delays the result.
-			if(!GPO.rigidbody.isKinematic && !GPO.transform.parent.name.Contains("Dynamic"))
+			if(!movable.rigidbody.isKinematic && !movable.transform.parent.name.Contains("Dynamic"))
 			{
-				listOfGameObjectsWithVelocity.Add(GPO.gameObject);
+				listOfGameObjectsWithVelocity.Add(movable.gameObject);
 				// Previous velocity and a repeat count are kept in PlayerPrefs, keyed by list
 				// index, e.g. PreVelocity0 and Cnt0.
-				PlayerPrefs.SetString("PreVelocity"+listOfGameObjectsWithVelocity.IndexOf(GPO.gameObject), GPO.rigidbody.velocity.ToString());
-				PlayerPrefs.SetInt("Cnt"+listOfGameObjectsWithVelocity.IndexOf(GPO.gameObject), 0);
+				PlayerPrefs.SetString("PreVelocity"+listOfGameObjectsWithVelocity.IndexOf(movable.gameObject), movable.rigidbody.velocity.ToString());
+				PlayerPrefs.SetInt("Cnt"+listOfGameObjectsWithVelocity.IndexOf(movable.gameObject), 0);
 			}
 		}
 		StartCoroutine("CheckVelocity");
