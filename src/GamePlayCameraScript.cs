@@ -422,44 +422,44 @@ public class GamePlayCameraScript : MonoBehaviour {
 			// message they were given.
 			if(Constants.GameMode == 2)
 			{
-				Transform zombie = UIManager.UIinstance.SpawnObjectFromResource("UIPrefabs", "LevelFailShipAnimation").transform;
-				zombie.name = "LevelFailAnimation";
-				zombie.parent = screen.transform;
+				Transform failAnimation = UIManager.UIinstance.SpawnObjectFromResource("UIPrefabs", "LevelFailShipAnimation").transform;
+				failAnimation.name = "LevelFailAnimation";
+				failAnimation.parent = screen.transform;
 				failmsg = "lf_txt_msg_1";
 			}
 			else if(Constants.GameMode == 5)
 			{
-				Transform zombie = UIManager.UIinstance.SpawnObjectFromResource("UIPrefabs", "LevelFailBalloonAnimation").transform;
-				zombie.name = "LevelFailAnimation";
-				zombie.parent = screen.transform;
+				Transform failAnimation = UIManager.UIinstance.SpawnObjectFromResource("UIPrefabs", "LevelFailBalloonAnimation").transform;
+				failAnimation.name = "LevelFailAnimation";
+				failAnimation.parent = screen.transform;
 				failmsg = "lf_txt_msg_2";
 			}
 			else if(Constants.GameMode == 4 && failmsg == "You've Killed Innocent Boy")
 			{
-				Transform zombie = UIManager.UIinstance.SpawnObjectFromResource("UIPrefabs", "LevelFailInnocentBoy").transform;
-				zombie.name = "LevelFailAnimation";
-				zombie.parent = screen.transform;
+				Transform failAnimation = UIManager.UIinstance.SpawnObjectFromResource("UIPrefabs", "LevelFailInnocentBoy").transform;
+				failAnimation.name = "LevelFailAnimation";
+				failAnimation.parent = screen.transform;
 				failmsg = "lf_txt_msg_4";
 			}
 			else if(failmsg != null && failmsg.Contains("Unicorn"))
 			{
-				Transform zombie = UIManager.UIinstance.SpawnObjectFromResource("UIPrefabs", "LevelFailZombieUnicornAnimation").transform;
-				zombie.name = "LevelFailAnimation";
-				zombie.parent = screen.transform;
+				Transform failAnimation = UIManager.UIinstance.SpawnObjectFromResource("UIPrefabs", "LevelFailZombieUnicornAnimation").transform;
+				failAnimation.name = "LevelFailAnimation";
+				failAnimation.parent = screen.transform;
 				failmsg = "lf_txt_msg_3";
 			}
 			else if(failmsg != null && failmsg.Contains("Zeppeline"))
 			{
-				Transform zombie = UIManager.UIinstance.SpawnObjectFromResource("UIPrefabs", "LevelFailZeppelineAnimation").transform;
-				zombie.name = "LevelFailAnimation";
-				zombie.parent = screen.transform;
+				Transform failAnimation = UIManager.UIinstance.SpawnObjectFromResource("UIPrefabs", "LevelFailZeppelineAnimation").transform;
+				failAnimation.name = "LevelFailAnimation";
+				failAnimation.parent = screen.transform;
 				failmsg = "lf_txt_msg_5";
 			}
 			else
 			{
-				Transform zombie = UIManager.UIinstance.SpawnObjectFromResource("UIPrefabs", "LevelFailZombieAnimation").transform;
-				zombie.name = "LevelFailAnimation";
-				zombie.parent = screen.transform;
+				Transform failAnimation = UIManager.UIinstance.SpawnObjectFromResource("UIPrefabs", "LevelFailZombieAnimation").transform;
+				failAnimation.name = "LevelFailAnimation";
+				failAnimation.parent = screen.transform;
 				if(failmsg != null && failmsg.Contains("Zombies Killed"))
 				{
 					failmsg = "lf_txt_msg_6";
