@@ -511,8 +511,8 @@ public class GamePlayCameraScript : MonoBehaviour {
 		{
 			if(ReadFullLevel.scoreBoard.FindChild("icon-zombie"))
 			{
-				tk2dSprite temp = ReadFullLevel.scoreBoard.FindChild("icon-zombie").GetComponent<tk2dSprite>();
-				temp.spriteId = temp.GetSpriteIdByName("hade-2");
+				tk2dSprite zombieIcon = ReadFullLevel.scoreBoard.FindChild("icon-zombie").GetComponent<tk2dSprite>();
+				zombieIcon.spriteId = zombieIcon.GetSpriteIdByName("hade-2");
 				if(Constants.SOUND_STATUS == 0)
 				{
 					// The range is 0 to 3, so a_zombiescoreboard needs at least four clips.
