@@ -102,7 +102,7 @@ public class RagdollScript : MonoBehaviour {
 		Constants.LevelTotalZombies--;
 		// Modes 1 and 4 win when no zombies remain; mode 4 also fails once RemainZombies runs out
 		// before completion.
-		if(Constants.GameMode == 1 || Constants.GameMode == 4)
+		if(Constants.GameMode == (int)Constants.GAMEMODE.NORMAL || Constants.GameMode == 4)
 		{
 			if(Constants.no_of_zombies <= 0)
 				{

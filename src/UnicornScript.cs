@@ -84,7 +84,7 @@ public class UnicornScript : MonoBehaviour {
     /// the level.
     /// </summary>
     private void UnicornAnimationComplete() {
-        if (transform.name == "ZombieUnicorn" && Constants.GameMode == 1) {
+        if (transform.name == "ZombieUnicorn" && Constants.GameMode == (int)Constants.GAMEMODE.NORMAL) {
             transform.root.GetComponent<GamePlayCameraScript>().CallLevelFailedWithDelay(1, "Zombie Unicorn Flew Away", false);
         }
         Destroy(transform.parent.gameObject);
@@ -209,7 +209,7 @@ public class UnicornScript : MonoBehaviour {
             Constants.LevelTotalZombies -= 1;
             ReadFullLevel.UpdateTargetText();
             // The level completes only once the zombie count reaches zero in game mode 1.
-            if (Constants.no_of_zombies <= 0 && Constants.GameMode == 1) {
+            if (Constants.no_of_zombies <= 0 && Constants.GameMode == (int)Constants.GAMEMODE.NORMAL) {
                 transform.root.GetComponent<GamePlayCameraScript>().CallLevelCompletedWithDelay(2f);
             }
         }

@@ -476,7 +476,7 @@ public class ZombieScript : MonoBehaviour
             
             // In mode 1, the level completes two seconds after the last zombie is destroyed this
             // way.
-            if ((Constants.no_of_zombies <= 0 && Constants.GameMode == 1))
+            if ((Constants.no_of_zombies <= 0 && Constants.GameMode == (int)Constants.GAMEMODE.NORMAL))
             {
                 transform.root.GetComponent<GamePlayCameraScript>().CallLevelCompletedWithDelay(2);
             }
@@ -727,7 +727,7 @@ public class ZombieScript : MonoBehaviour
         // Skips objects that are being deactivated or unloaded.
         if (gameObject.activeInHierarchy)
         {
-            if (Constants.GameMode == 1  && isLevelLoaded && !name.Contains("Ghost"))
+            if (Constants.GameMode == (int)Constants.GAMEMODE.NORMAL  && isLevelLoaded && !name.Contains("Ghost"))
             {
                 StartCoroutine("CallLevelFail");
             }
