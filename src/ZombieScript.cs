@@ -513,23 +513,21 @@ public class ZombieScript : MonoBehaviour
         walkingSpriteAnimator.Play(newAnim);
 
         flipSprite = transform.FindChild("ZombieAnimations").GetComponent<tk2dSprite>();
-        float dy, dx, angle;
+        float dx, dy, angle;
         // A zero extraPos walks the path forward with the sprite flipped. Any other value reverses
         // the segment used for the facing angle.
         if (extraPos == 0)
         {
             flipSprite.FlipX = true;
-            // The names dy and dx are swapped: dy holds the X difference, so Atan2 gets Y then X
-            // as usual.
-            dy = ZombiePositions[listStartIndex].x - ZombiePositions[listStartIndex - 1].x;
-            dx = ZombiePositions[listStartIndex].y - ZombiePositions[listStartIndex - 1].y;
-            angle = Mathf.Atan2(dx, dy) * Mathf.Rad2Deg;
+            dx = ZombiePositions[listStartIndex].x - ZombiePositions[listStartIndex - 1].x;
+            dy = ZombiePositions[listStartIndex].y - ZombiePositions[listStartIndex - 1].y;
+            angle = Mathf.Atan2(dy, dx) * Mathf.Rad2Deg;
         }
         else
         {
-            dy = ZombiePositions[listStartIndex - 1].x - ZombiePositions[listStartIndex].x;
-            dx = ZombiePositions[listStartIndex - 1].y - ZombiePositions[listStartIndex].y;
-            angle = Mathf.Atan2(dx, dy) * Mathf.Rad2Deg;
+            dx = ZombiePositions[listStartIndex - 1].x - ZombiePositions[listStartIndex].x;
+            dy = ZombiePositions[listStartIndex - 1].y - ZombiePositions[listStartIndex].y;
+            angle = Mathf.Atan2(dy, dx) * Mathf.Rad2Deg;
         }
 
         transform.rotation = Quaternion.Euler(new Vector3(0, 0, angle));
@@ -550,18 +548,18 @@ public class ZombieScript : MonoBehaviour
             // gives 3 fps.
             float waittime = (Vector3.Distance(ZombiePositions[listStartIndex], ZombiePositions[listStartIndex - 1]) / 2);
             listStartIndex++;
-            float dy, dx, angle;
+            float dx, dy, angle;
             if (extraPos_Test == 0)
             {
-                dy = ZombiePositions[listStartIndex].x - ZombiePositions[listStartIndex - 1].x;
-                dx = ZombiePositions[listStartIndex].y - ZombiePositions[listStartIndex - 1].y;
-                angle = Mathf.Atan2(dx, dy) * Mathf.Rad2Deg;
+                dx = ZombiePositions[listStartIndex].x - ZombiePositions[listStartIndex - 1].x;
+                dy = ZombiePositions[listStartIndex].y - ZombiePositions[listStartIndex - 1].y;
+                angle = Mathf.Atan2(dy, dx) * Mathf.Rad2Deg;
             }
             else
             {
-                dy = ZombiePositions[listStartIndex - 1].x - ZombiePositions[listStartIndex].x;
-                dx = ZombiePositions[listStartIndex - 1].y - ZombiePositions[listStartIndex].y;
-                angle = Mathf.Atan2(dx, dy) * Mathf.Rad2Deg;
+                dx = ZombiePositions[listStartIndex - 1].x - ZombiePositions[listStartIndex].x;
+                dy = ZombiePositions[listStartIndex - 1].y - ZombiePositions[listStartIndex].y;
+                angle = Mathf.Atan2(dy, dx) * Mathf.Rad2Deg;
             }
 
             iTween.RotateTo(gameObject, iTween.Hash("z", angle, "time", 0.5f, "easetype", "linear"));
