@@ -546,7 +546,7 @@ public class ZombieScript : MonoBehaviour
         {
             // The segment just finished is halved to give the new frame rate. A segment of 6 units
             // gives 3 fps.
-            float waittime = (Vector3.Distance(ZombiePositions[listStartIndex], ZombiePositions[listStartIndex - 1]) / 2);
+            float walkFps = (Vector3.Distance(ZombiePositions[listStartIndex], ZombiePositions[listStartIndex - 1]) / 2);
             listStartIndex++;
             float dx, dy, angle;
             if (extraPos_Test == 0)
@@ -583,7 +583,7 @@ public class ZombieScript : MonoBehaviour
                 }
             }
 
-            walkingSpriteAnimator.CurrentClip.fps = waittime;
+            walkingSpriteAnimator.CurrentClip.fps = walkFps;
             iTween.MoveTo(gameObject, iTween.Hash("x", ZombiePositions[listStartIndex].x, "y", ZombiePositions[listStartIndex].y + 1, "speed", speed, "easetype", "linear", "oncomplete", "MoveZombieToOtherPoint"));
         }
     }
