@@ -11,7 +11,7 @@ public class ZombieScript : MonoBehaviour
     public bool isDiedWithPoison;
 
     private bool isBomb;
-    private float waitTime;
+    private float patrolDistance;
     private GameObject ZombieHead;
     private float bombObjectPosition;
     private float impactForceX;
@@ -65,13 +65,13 @@ public class ZombieScript : MonoBehaviour
                     {
                         // The tilt sets both the patrol distance and the duration. An X of 4 moves
                         // the zombie 4 units right over 8 seconds, then PingPong brings it back.
-                        waitTime = transform.eulerAngles.x;
+                        patrolDistance = transform.eulerAngles.x;
                         transform.FindChild("ZombieAnimations").GetComponent<tk2dSpriteAnimator>().Play("ZombieWalking");
                         // Kinematic mode keeps physics from fighting the iTween movement.
                         // Collisions still reach OnCollisionEnter because the collider stays
                         // enabled.
                         rigidbody.isKinematic = true;
-                        iTween.MoveTo(gameObject, iTween.Hash("x", transform.position.x + waitTime, "loopType", "PingPong", "time", waitTime * 2, "easeType", "linear", "onComplete", "ChangeDirection"));
+                        iTween.MoveTo(gameObject, iTween.Hash("x", transform.position.x + patrolDistance, "loopType", "PingPong", "time", patrolDistance * 2, "easeType", "linear", "onComplete", "ChangeDirection"));
                         flipSprite = transform.FindChild("ZombieAnimations").GetComponent<tk2dSprite>();
                         flipSprite.FlipX = true;
                         // The idle animation script is removed so it cannot override the walking
@@ -88,13 +88,13 @@ public class ZombieScript : MonoBehaviour
                     {
                         // For tilts such as 356, the distance is 360 minus the angle, which gives
                         // 4 units to the left over 8 seconds.
-                        waitTime = 360 - transform.eulerAngles.x;
+                        patrolDistance = 360 - transform.eulerAngles.x;
                         transform.FindChild("ZombieAnimations").GetComponent<tk2dSpriteAnimator>().Play("ZombieWalking");
                         rigidbody.isKinematic = true;
                         // FlipX is not set here, unlike the rightward branch, so the sprite keeps
                         // its default facing.
                         flipSprite = transform.FindChild("ZombieAnimations").GetComponent<tk2dSprite>();
-                        iTween.MoveTo(gameObject, iTween.Hash("x", transform.position.x - waitTime, "loopType", "PingPong", "time", waitTime * 2, "easeType", "linear", "onComplete", "ChangeDirection"));
+                        iTween.MoveTo(gameObject, iTween.Hash("x", transform.position.x - patrolDistance, "loopType", "PingPong", "time", patrolDistance * 2, "easeType", "linear", "onComplete", "ChangeDirection"));
                         Destroy(GetComponent<ZombieAnimationScript>());
                         transform.eulerAngles = new Vector3(0, 0, transform.eulerAngles.z);
                     }
