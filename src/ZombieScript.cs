@@ -177,8 +177,8 @@ public class ZombieScript : MonoBehaviour
                         // The angle from the zombie centre to the contact point, minus 90, turns
                         // the shield effect to face the hit. A contact straight above gives 90 -
                         // 90 = 0.
-                        float hangle = Mathf.Atan2(target.y, target.x) * Mathf.Rad2Deg;
-                        shieldHit.rotation = Quaternion.Euler(new Vector3(0, 0, hangle - 90));
+                        float hitAngle = Mathf.Atan2(target.y, target.x) * Mathf.Rad2Deg;
+                        shieldHit.rotation = Quaternion.Euler(new Vector3(0, 0, hitAngle - 90));
 
                         Destroy(c.gameObject);
                     }
