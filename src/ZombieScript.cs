@@ -257,7 +257,6 @@ public class ZombieScript : MonoBehaviour
                     Destroy(transform.GetComponent<FixedJoint>());
                     Transform AirBalloon = transform.parent;
                     Destroy(AirBalloon.gameObject);
-                    AirBalloon = null;
                 }
                 // The explosion X is kept so CreateRagdoll can push the ragdoll away from it.
                 bombObjectPosition = c.transform.position.x;
@@ -425,7 +424,6 @@ public class ZombieScript : MonoBehaviour
                 balloon.rigidbody.isKinematic = false;
                 balloon.AddComponent<ConstantForce>();
                 balloon.rigidbody.constantForce.force = new Vector3(0, 50, 0);
-                balloon = null;
             }
 
             if (isBomb)
@@ -458,7 +456,6 @@ public class ZombieScript : MonoBehaviour
                 fire.parent = ragdoll;
                 fire.localPosition = new Vector3(0, -1.0f, -0.1f);
             }
-            ragdoll = null;
         }
         else
         {
@@ -483,7 +480,6 @@ public class ZombieScript : MonoBehaviour
             GameObject explosion = InstantiatePoolObject.SpawnPoolObject("PrisonZombieExplosion").gameObject;
             explosion.AddComponent<AutoDestroyScript>().DestoryGameObject(3, null);
             explosion.transform.position = transform.FindChild("Chest").position;
-            explosion = null;
         }
         // The score is taken from the object name, so renamed or unlisted zombies score nothing.
         CalculateScore(isDiedWithBlast);
