@@ -172,18 +172,18 @@ public class UnicornScript : MonoBehaviour {
                     Destroy(transform.parent.parent.FindChild("RopeParant").gameObject);
             }
             if (c.transform.parent.name.Contains("ArrowDetonator")) {
-                DailyChallanges_Manager.UpdateDailyChallengeObjectCounter(7, 1);
+                DailyChallanges_Manager.UpdateDailyChallengeObjectCounter((int)DailyChallengeModeType.ChallengeType_Arrow_Detonator, 1);
             }
             else if (c.transform.parent.name.Contains("HomingMissileExplosion") && Constants.CURRENT_LEVEL != 27) {
-                DailyChallanges_Manager.UpdateDailyChallengeObjectCounter(33, 1);
+                DailyChallanges_Manager.UpdateDailyChallengeObjectCounter((int)DailyChallengeModeType.ChallengeType_HomingMissile, 1);
             }
             else if (c.transform.parent.name.Contains("BlastBoxExplosion")) {
-                Achievements_Manager.UpdateAchievementObjectCounter(8, 1);
+                Achievements_Manager.UpdateAchievementObjectCounter((int)ObjectivesType.ObjectType_BlastZombies, 1);
             }
             else if (c.transform.parent.name.Contains("RedBombExplosion")) {
-                Achievements_Manager.UpdateAchievementObjectCounter(13, 1);
+                Achievements_Manager.UpdateAchievementObjectCounter((int)ObjectivesType.ObjectType_BombZombies, 1);
             }
-            DailyChallanges_Manager.UpdateDailyChallengeObjectCounter(10, 1);
+            DailyChallanges_Manager.UpdateDailyChallengeObjectCounter((int)DailyChallengeModeType.ChallengeType_ZombieBlast, 1);
             StartCoroutine(DestroyGameObject());
         }
     }
