@@ -217,13 +217,13 @@ public class UnicornScript : MonoBehaviour {
         DailyChallanges_Manager.UpdateDailyChallengeObjectCounter(1, 1);
         DailyChallanges_Manager.UpdateDailyChallengeObjectCounter(44, 1);
         // The pool key is this object's name plus "Destroy", e.g. "ZombieUnicornDestroy".
-        Transform goBirdDestroy = InstantiatePoolObject.SpawnPoolObject(name + "Destroy");
-        goBirdDestroy.position = transform.position;
+        Transform destroyEffect = InstantiatePoolObject.SpawnPoolObject(name + "Destroy");
+        destroyEffect.position = transform.position;
         if (Constants.SOUND_STATUS == 0) {
-            goBirdDestroy.audio.Play();
+            destroyEffect.audio.Play();
         }
-        goBirdDestroy.parent = transform.root;
-        goBirdDestroy = null;
+        destroyEffect.parent = transform.root;
+        destroyEffect = null;
         Destroy(transform.parent.gameObject);
     }
 
