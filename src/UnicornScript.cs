@@ -57,12 +57,12 @@ public class UnicornScript : MonoBehaviour {
 
         // Every sibling of the parent is snapped to the same start x. Siblings with four or more
         // children also have those children's local x reset to 0.
-        foreach (Transform childItem1 in transform.parent.parent) {
-            if (childItem1.name != transform.parent.name) {
-                childItem1.position = new Vector3(transform.parent.position.x, childItem1.position.y, childItem1.position.z);
-                if (childItem1.childCount >= 4) {
-                    foreach (Transform childItem2 in childItem1.transform) {
-                        childItem2.localPosition = new Vector3(0, childItem2.localPosition.y, childItem2.localPosition.z);
+        foreach (Transform sibling in transform.parent.parent) {
+            if (sibling.name != transform.parent.name) {
+                sibling.position = new Vector3(transform.parent.position.x, sibling.position.y, sibling.position.z);
+                if (sibling.childCount >= 4) {
+                    foreach (Transform siblingChild in sibling.transform) {
+                        siblingChild.localPosition = new Vector3(0, siblingChild.localPosition.y, siblingChild.localPosition.z);
                     }
                 }
             }
