@@ -367,8 +367,6 @@ public class InnocentBoyScript : MonoBehaviour
 			shield.localPosition = new Vector3(0,0,-0.1f);
 			
 			StartCoroutine(DestroyShield(shield,10));
-			
-			shield = null;
 		}
 	}
 	

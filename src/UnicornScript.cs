@@ -137,7 +137,6 @@ public class UnicornScript : MonoBehaviour {
                     GameObject ropeParent = transform.parent.parent.FindChild("RopeParant").gameObject;
                     Destroy(ropeParent.transform.GetChild(0).GetComponent<HingeJoint>());
                     ropeParent.GetComponent<RopeParentScript>().CallDestroyRope(string.Empty);
-                    ropeParent = null;
                 }
             }
             // Drill, shape-cutter and laser arrows pass through and are not destroyed.
@@ -223,7 +222,6 @@ public class UnicornScript : MonoBehaviour {
             destroyEffect.audio.Play();
         }
         destroyEffect.parent = transform.root;
-        destroyEffect = null;
         Destroy(transform.parent.gameObject);
     }
 
