@@ -139,9 +139,9 @@ public class InnocentBoyScript : MonoBehaviour
 			}
 			else
 			{
-				Transform shiledE = InstantiatePoolObject.SpawnPoolObject("ShieldCollision");
+				Transform shieldHit = InstantiatePoolObject.SpawnPoolObject("ShieldCollision");
 				
-				shiledE.position = c.transform.position;
+				shieldHit.position = c.transform.position;
 				
 				float  xDir = c.transform.position.x - transform.position.x;
 				
@@ -149,7 +149,7 @@ public class InnocentBoyScript : MonoBehaviour
 				
 				float angle = (Mathf.Atan2(yDir,xDir) * Mathf.Rad2Deg);
 				
-				shiledE.rotation = Quaternion.Euler(new Vector3(0,0,(angle-90)));
+				shieldHit.rotation = Quaternion.Euler(new Vector3(0,0,(angle-90)));
 				
 				// With the shield up, the arrow's parent object is destroyed instead and a deflect
 				// effect is shown, facing away from the boy.
@@ -189,30 +189,30 @@ public class InnocentBoyScript : MonoBehaviour
 					beatingEffect.position = new Vector3(c.contacts[0].point.x,c.contacts[0].point.y+1,-5.1f);
 					
 					
-					Transform zomebie = InstantiatePoolObject.SpawnPoolObject("WalkingZombieAnimation");
+					Transform beatingZombie = InstantiatePoolObject.SpawnPoolObject("WalkingZombieAnimation");
 					
-					zomebie.parent = transform.root;
+					beatingZombie.parent = transform.root;
 					
-					zomebie.localPosition = new Vector3(c.transform.localPosition.x - 0.35f,c.transform.localPosition.y,-5f);
+					beatingZombie.localPosition = new Vector3(c.transform.localPosition.x - 0.35f,c.transform.localPosition.y,-5f);
 					
 					// The beating zombie is placed 0.35 toward the side the original zombie faced,
 					// and a flipped sprite is mirrored.
 					if (c.transform.FindChild("ZombieAnimations").GetComponent<tk2dSprite>().FlipX)
 					{
-						zomebie.eulerAngles = new Vector3(0,180,0);
+						beatingZombie.eulerAngles = new Vector3(0,180,0);
 					
-						zomebie.localPosition = new Vector3(c.transform.localPosition.x - 0.35f,c.transform.localPosition.y,-5f);
+						beatingZombie.localPosition = new Vector3(c.transform.localPosition.x - 0.35f,c.transform.localPosition.y,-5f);
 					}
 					else
 					{
-						zomebie.localPosition = new Vector3(c.transform.localPosition.x + 0.35f,c.transform.localPosition.y,-5f);
+						beatingZombie.localPosition = new Vector3(c.transform.localPosition.x + 0.35f,c.transform.localPosition.y,-5f);
 					}
 					
-					beatingEffect.parent = zomebie;
+					beatingEffect.parent = beatingZombie;
 					
 					isZombieBeating = true;
 					
-					StartCoroutine("CheckForZombieCollision",zomebie);
+					StartCoroutine("CheckForZombieCollision",beatingZombie);
 				}
 				else
 				{
@@ -370,11 +370,11 @@ public class InnocentBoyScript : MonoBehaviour
 		}
 	}
 	
-	IEnumerator DestroyShield(Transform shiled, float time)
+	IEnumerator DestroyShield(Transform shield, float time)
 	{
 		yield return new WaitForSeconds(time);
 		
-		Destroy(shiled.gameObject);
+		Destroy(shield.gameObject);
 		
 		isShieldActive = false;
 	}
