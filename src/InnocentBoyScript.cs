@@ -264,9 +264,9 @@ public class InnocentBoyScript : MonoBehaviour
 			{
 				tr.parent = null;
 				
-				foreach (Transform tr1 in tr)
+				foreach (Transform cameraChild in tr)
 				{
-					Destroy(tr1.gameObject);
+					Destroy(cameraChild.gameObject);
 				}
 			}
 			else if (tr.name != name && tr.name != "0_PoolManager_0" && !tr.name.Contains("Shape"))
