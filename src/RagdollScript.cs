@@ -17,14 +17,13 @@ public class RagdollScript : MonoBehaviour {
 	public AudioClip[] a_balloonModeSounds;
 	void Start () {
 
-		Transform o;
+		Transform extraKillParticle;
 		if(Constants.isExtraZombieKillPoints)
 		{
-			o=InstantiatePoolObject.SpawnPoolObject("ExtraZombieKillParticle");
-			o.gameObject.AddComponent<AutoDestroyScript>().DestoryGameObject(2f,null);
-            o.position=new Vector3(transform.position.x,transform.position.y,-5.11f);
-			o.parent=transform.root;
-			o=null;
+			extraKillParticle=InstantiatePoolObject.SpawnPoolObject("ExtraZombieKillParticle");
+			extraKillParticle.gameObject.AddComponent<AutoDestroyScript>().DestoryGameObject(2f,null);
+            extraKillParticle.position=new Vector3(transform.position.x,transform.position.y,-5.11f);
+			extraKillParticle.parent=transform.root;
 		}
 
 		// Counters change before any end-of-level check below, which reads the updated totals.
@@ -196,9 +195,9 @@ public class RagdollScript : MonoBehaviour {
 		// Zombies whose parent is tagged LaserArrow are left in place with no puff.
 		if(transform.parent.tag != "LaserArrow")
 		   {
-			Transform p=InstantiatePoolObject.SpawnPoolObject("ZombiePuff");
-		   	p.position=new Vector3(transform.position.x,transform.position.y,-5.1f);
-			p.gameObject.AddComponent<AutoDestroyScript>().DestoryGameObject(2f,null);
+			Transform puff=InstantiatePoolObject.SpawnPoolObject("ZombiePuff");
+		   	puff.position=new Vector3(transform.position.x,transform.position.y,-5.1f);
+			puff.gameObject.AddComponent<AutoDestroyScript>().DestoryGameObject(2f,null);
 			Destroy(gameObject);
 		   }
 	}
