@@ -62,10 +62,9 @@ public class RedBombScript : MonoBehaviour {
 
 	void CreateParticle()
 	{
-		GameObject p=InstantiatePoolObject.SpawnPoolObject("RedBombExplosion").gameObject;
-		p.AddComponent<AutoDestroyScript>().DestoryGameObject(3f,null);
-		p.transform.position=transform.position;
-		p=null;
+		GameObject explosion=InstantiatePoolObject.SpawnPoolObject("RedBombExplosion").gameObject;
+		explosion.AddComponent<AutoDestroyScript>().DestoryGameObject(3f,null);
+		explosion.transform.position=transform.position;
 		isBombActive=true;
 		if(callVelocityFunction)
 			transform.root.GetComponent<GamePlayCameraScript>().StartCalculation();
