@@ -90,8 +90,8 @@ public class s_HelpLevel_2 : MonoBehaviour {
 		trippleShotArrowsParent = transform.FindChild("TrippleShotArrows");
 		
 		transform.FindChild("Text").GetChild(0).GetComponent<LocaleText>().SetLocaleTextID("Inst_3_1");
-		string tapArrowText = LocaleManager.instance.GetLocaleString("txt_arrow_tripleshot")+" "+LocaleManager.instance.GetLocaleString("txt_arrow");
-		transform.FindChild("Arrow").FindChild("txt-instruction").GetComponent<LocaleText>().SetLocaleString(tapArrowText,"txt_arrow_tripleshot");
+		string tripleShotArrowText = LocaleManager.instance.GetLocaleString("txt_arrow_tripleshot")+" "+LocaleManager.instance.GetLocaleString("txt_arrow");
+		transform.FindChild("Arrow").FindChild("txt-instruction").GetComponent<LocaleText>().SetLocaleString(tripleShotArrowText,"txt_arrow_tripleshot");
 		
 		// Start changes this static value, so it stays at -8.01 until OnDisable resets it.
 		TrajectorySimulation.trajectoryZpos= -8.01f; 
