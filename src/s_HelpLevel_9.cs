@@ -123,24 +123,24 @@ public class s_HelpLevel_9 : MonoBehaviour {
 		StartCoroutine(ArrowRotation());		
 		yield return new WaitForSeconds(0.1f);
 		// Hits are timed (0.1 s, then 0.2 s later) rather than found by collision.
-		Transform zombie1 = InstantiatePoolObject.SpawnPoolObject("GhostDieParticle");
-		zombie1.parent = transform;
-		zombie1.position=Zombie1.position;
+		Transform dieParticle1 = InstantiatePoolObject.SpawnPoolObject("GhostDieParticle");
+		dieParticle1.parent = transform;
+		dieParticle1.position=Zombie1.position;
 		Zombie1.gameObject.SetActive(false);
-		ChangeLayer(zombie1);
+		ChangeLayer(dieParticle1);
 		yield return new WaitForSeconds(0.2f);
-		Transform zombie3 = InstantiatePoolObject.SpawnPoolObject("GhostDieParticle");
-		zombie3.parent = transform;
-		zombie3.position=Zombie3.position;
+		Transform dieParticle3 = InstantiatePoolObject.SpawnPoolObject("GhostDieParticle");
+		dieParticle3.parent = transform;
+		dieParticle3.position=Zombie3.position;
 		Zombie3.gameObject.SetActive(false);
-		ChangeLayer(zombie3);
+		ChangeLayer(dieParticle3);
         yield return new WaitForSeconds(1f);
         // Hiding the arrow also ends ArrowRotation, which stops once the arrow is inactive.
         Arrow.rigidbody.isKinematic = true;
         Arrow.gameObject.SetActive(false);
         yield return new WaitForSeconds(1f);
-        Destroy(zombie1.gameObject);
-        Destroy(zombie3.gameObject);
+        Destroy(dieParticle1.gameObject);
+        Destroy(dieParticle3.gameObject);
         yield return new WaitForSeconds(1f);
 	    StopCoroutine("OnBowClick");
         // The demo replays forever; each pass re-shows the ghosts and puts the arrow back on the
