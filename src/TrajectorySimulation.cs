@@ -16,7 +16,7 @@ public static float trajectoryZpos = -5.1f;
 	public float fireStrength=1f;
 	public static string ArrowTag;
 	RaycastHit hit;
-	private float A, B, Angle;
+	private float speedY, speedX, Angle;
 	List<tk2dSpriteAnimator>  childAnimatedSprite=new List<tk2dSpriteAnimator>();
 	bool isUpdatingList = true;
 	public Transform point;
@@ -141,16 +141,16 @@ public static float trajectoryZpos = -5.1f;
 		// Tap and laser arrows use 500 on both axes, a nearly straight line; other arrows use 35
 		// vertically and 30 horizontally.
 		if (ArrowTag != "TapArrow" && ArrowTag != "LaserArrow") {
-			A = Mathf.Sin (Angle) * 35;
-			B = Mathf.Cos (Angle) * 30;
+			speedY = Mathf.Sin (Angle) * 35;
+			speedX = Mathf.Cos (Angle) * 30;
 			
 		} else {
-			A = Mathf.Sin (Angle) * 500;
-			B = Mathf.Cos (Angle) * 500;
+			speedY = Mathf.Sin (Angle) * 500;
+			speedX = Mathf.Cos (Angle) * 500;
 			
 		}
 
-		segVelocity=new Vector3(B*0.4f, A*0.4f, 0) * fireStrength;
+		segVelocity=new Vector3(speedX*0.4f, speedY*0.4f, 0) * fireStrength;
 		
 		_hitObject = null;
 		for(int segmentCounter = 1; segmentCounter < segmentCount; segmentCounter++) 
