@@ -157,11 +157,11 @@ public static float trajectoryZpos = -5.1f;
 		{
 			// Each step lasts segmentScale divided by speed, so every segment is about
 			// segmentScale long.
-			float rayLength=segVelocity.sqrMagnitude!=0? segmentScale / segVelocity.magnitude : 0;
+			float stepTime=segVelocity.sqrMagnitude!=0? segmentScale / segVelocity.magnitude : 0;
 			
 			//quick approximation of period of small time interval for gravity
-			segVelocity = segVelocity + Physics.gravity * rayLength;
-			segments[segmentCounter] = segments[segmentCounter - 1] + segVelocity * rayLength;
+			segVelocity = segVelocity + Physics.gravity * stepTime;
+			segments[segmentCounter] = segments[segmentCounter - 1] + segVelocity * stepTime;
 			
 			
 		}
