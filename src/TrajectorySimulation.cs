@@ -85,10 +85,10 @@ public static float trajectoryZpos = -5.1f;
 			// 0.625.
 			activeChild = segmentCount / no_of_points;
 			childAnimatedSprite = new List<tk2dSpriteAnimator> ();
-			int count1 = 0;
+			int childIndex = 0;
 			foreach (Transform child in transform) {
 					tk2dSprite sprite = child.GetComponent<tk2dSprite> ();
-					if (count1 < activeChild) {
+					if (childIndex < activeChild) {
 							child.gameObject.SetActive (true);
 						sprite.scale = new Vector3(lastObjectScale,lastObjectScale,lastObjectScale);
 							lastObjectScale -= (scaleDiff/activeChild);
@@ -97,7 +97,7 @@ public static float trajectoryZpos = -5.1f;
 					} else {
 							child.gameObject.SetActive (false);
 					}
-					count1++;
+					childIndex++;
 			}
 			StopCoroutine ("PointAnimation");
 			StartCoroutine ("PointAnimation");
