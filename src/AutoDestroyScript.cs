@@ -13,13 +13,13 @@ public class AutoDestroyScript : MonoBehaviour {
 		{
 			audio.PlayOneShot(a_audioclip);
 		}
-		StartCoroutine(Disable1Touch(time));
+		StartCoroutine(DestroyAfter(time));
 	}
 	
-	IEnumerator Disable1Touch(float time) {
+	IEnumerator DestroyAfter(float time) {
 		// Real time is used so the countdown still runs when Time.timeScale is zero.
-		float pauseEndTime1 = Time.realtimeSinceStartup + time;
-		while (Time.realtimeSinceStartup < pauseEndTime1) {
+		float destroyTime = Time.realtimeSinceStartup + time;
+		while (Time.realtimeSinceStartup < destroyTime) {
 			yield return 0;
 		}
 		Destroy(gameObject);
