@@ -9,9 +9,9 @@ public class InstantiatePoolObject : MonoBehaviour {
 		PoolObject =  PoolManager.Pools["Objects"];
 	}
 	
-	public Transform SpawnObjectFromPool(Transform ObjectName)
+	public Transform SpawnObjectFromPool(Transform prefab)
 	{
-		Transform PooledObject = PoolManager.Pools["Objects"].Spawn(ObjectName);
+		Transform PooledObject = PoolManager.Pools["Objects"].Spawn(prefab);
 		// Strip the "(Clone)" suffix so name checks such as name == "ArrowTip" match pooled
 		// copies.
 		PooledObject.name = PooledObject.name.Replace("(Clone)", string.Empty);
