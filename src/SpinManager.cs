@@ -1093,10 +1093,10 @@ public class SpinManager : MonoBehaviour
 			UIManager.UIinstance.UpdateGameCurrencyFromConstans(0,reward);
 			rewardType = "note_"+reward+";";
 
-			Transform temp = UIManager.UIinstance.SpawnObjectFromResource("UIPrefabs","SpinFreePowerParticle").transform;
-			temp.gameObject.AddComponent<AutoDestroyScript>().DestoryGameObject(1f);
-			temp.parent = SpinnigWheel.FindChild(CurrentObject);
-			temp.localPosition = new Vector3(0f,0f,-0.1f);
+			Transform particle = UIManager.UIinstance.SpawnObjectFromResource("UIPrefabs","SpinFreePowerParticle").transform;
+			particle.gameObject.AddComponent<AutoDestroyScript>().DestoryGameObject(1f);
+			particle.parent = SpinnigWheel.FindChild(CurrentObject);
+			particle.localPosition = new Vector3(0f,0f,-0.1f);
 
 
 		}
@@ -1108,10 +1108,10 @@ public class SpinManager : MonoBehaviour
 			UIManager.UIinstance.UpdateGameCurrencyFromConstans(reward,0);
 			rewardType = "gold_"+reward+";";
 
-			Transform temp = UIManager.UIinstance.SpawnObjectFromResource("UIPrefabs","SpinFreePowerParticle").transform;
-			temp.gameObject.AddComponent<AutoDestroyScript>().DestoryGameObject(1f);
-			temp.parent = SpinnigWheel.FindChild(CurrentObject);
-			temp.localPosition = new Vector3(0f,0f,-0.1f);
+			Transform particle = UIManager.UIinstance.SpawnObjectFromResource("UIPrefabs","SpinFreePowerParticle").transform;
+			particle.gameObject.AddComponent<AutoDestroyScript>().DestoryGameObject(1f);
+			particle.parent = SpinnigWheel.FindChild(CurrentObject);
+			particle.localPosition = new Vector3(0f,0f,-0.1f);
 		}
 		else if(CurrentObject == "Bundle1")
 		{
@@ -1120,10 +1120,10 @@ public class SpinManager : MonoBehaviour
 			UIManager.UIinstance.UpdateGameCurrencyFromConstans(0,100);
 			rewardType = "note_100;LaserArrow_1";
 
-			Transform temp = UIManager.UIinstance.SpawnObjectFromResource("UIPrefabs","SpinFreePowerParticle").transform;
-			temp.gameObject.AddComponent<AutoDestroyScript>().DestoryGameObject(1f);
-			temp.parent = SpinnigWheel.FindChild(CurrentObject);
-			temp.localPosition = new Vector3(0f,0f,-0.1f);
+			Transform particle = UIManager.UIinstance.SpawnObjectFromResource("UIPrefabs","SpinFreePowerParticle").transform;
+			particle.gameObject.AddComponent<AutoDestroyScript>().DestoryGameObject(1f);
+			particle.parent = SpinnigWheel.FindChild(CurrentObject);
+			particle.localPosition = new Vector3(0f,0f,-0.1f);
 		}
 		else if(CurrentObject == "Bundle2")
 		{
@@ -1132,19 +1132,19 @@ public class SpinManager : MonoBehaviour
 
 			rewardType = "Trajectory_1;PoisonArrow_1";
 
-			Transform temp = UIManager.UIinstance.SpawnObjectFromResource("UIPrefabs","SpinFreePowerParticle").transform;
-			temp.gameObject.AddComponent<AutoDestroyScript>().DestoryGameObject(1f);
-			temp.parent = SpinnigWheel.FindChild(CurrentObject);
-			temp.localPosition = new Vector3(0f,0f,-0.1f);
+			Transform particle = UIManager.UIinstance.SpawnObjectFromResource("UIPrefabs","SpinFreePowerParticle").transform;
+			particle.gameObject.AddComponent<AutoDestroyScript>().DestoryGameObject(1f);
+			particle.parent = SpinnigWheel.FindChild(CurrentObject);
+			particle.localPosition = new Vector3(0f,0f,-0.1f);
 		}
 		else if(CurrentObject == "FreeSpin")
 		{
 			PlaySound(2);
 
-			Transform temp = UIManager.UIinstance.SpawnObjectFromResource("UIPrefabs","SpinFreePowerParticle").transform;
-			temp.gameObject.AddComponent<AutoDestroyScript>().DestoryGameObject(1f);
-			temp.parent = SpinnigWheel.FindChild(CurrentObject);
-			temp.localPosition = new Vector3(0f,0f,-0.1f);
+			Transform particle = UIManager.UIinstance.SpawnObjectFromResource("UIPrefabs","SpinFreePowerParticle").transform;
+			particle.gameObject.AddComponent<AutoDestroyScript>().DestoryGameObject(1f);
+			particle.parent = SpinnigWheel.FindChild(CurrentObject);
+			particle.localPosition = new Vector3(0f,0f,-0.1f);
 
 			TotalWoodSpin++;
 			UpdateAvailbleSpin();
@@ -1156,10 +1156,10 @@ public class SpinManager : MonoBehaviour
 			// play Sound
 			PlaySound(2);
 
-			Transform temp = UIManager.UIinstance.SpawnObjectFromResource("UIPrefabs","SpinFreePowerParticle").transform;
-			temp.gameObject.AddComponent<AutoDestroyScript>().DestoryGameObject(1f);
-			temp.parent = SpinnigWheel.FindChild(CurrentObject);
-			temp.localPosition = new Vector3(0f,0f,-0.1f);
+			Transform particle = UIManager.UIinstance.SpawnObjectFromResource("UIPrefabs","SpinFreePowerParticle").transform;
+			particle.gameObject.AddComponent<AutoDestroyScript>().DestoryGameObject(1f);
+			particle.parent = SpinnigWheel.FindChild(CurrentObject);
+			particle.localPosition = new Vector3(0f,0f,-0.1f);
 
 			TotalSilverSpin++;
 			UpdateAvailbleSpin();
@@ -1171,10 +1171,10 @@ public class SpinManager : MonoBehaviour
 			// play Sound
 			PlaySound(2);
 
-			Transform temp = UIManager.UIinstance.SpawnObjectFromResource("UIPrefabs","SpinFreePowerParticle").transform;
-			temp.gameObject.AddComponent<AutoDestroyScript>().DestoryGameObject(1f);
-			temp.parent = SpinnigWheel.FindChild(CurrentObject);
-			temp.localPosition = new Vector3(0f,0f,-0.1f);
+			Transform particle = UIManager.UIinstance.SpawnObjectFromResource("UIPrefabs","SpinFreePowerParticle").transform;
+			particle.gameObject.AddComponent<AutoDestroyScript>().DestoryGameObject(1f);
+			particle.parent = SpinnigWheel.FindChild(CurrentObject);
+			particle.localPosition = new Vector3(0f,0f,-0.1f);
 
 			TotalGoldenSpin++;
 			
@@ -1192,10 +1192,10 @@ public class SpinManager : MonoBehaviour
 			// play Sound
 			PlaySound(2);
 
-			Transform temp = UIManager.UIinstance.SpawnObjectFromResource("UIPrefabs","SpinFreePowerParticle").transform;
-			temp.gameObject.AddComponent<AutoDestroyScript>().DestoryGameObject(1f);
-			temp.parent = SpinnigWheel.FindChild(CurrentObject);
-			temp.localPosition = new Vector3(0f,0f,-0.1f);
+			Transform particle = UIManager.UIinstance.SpawnObjectFromResource("UIPrefabs","SpinFreePowerParticle").transform;
+			particle.gameObject.AddComponent<AutoDestroyScript>().DestoryGameObject(1f);
+			particle.parent = SpinnigWheel.FindChild(CurrentObject);
+			particle.localPosition = new Vector3(0f,0f,-0.1f);
 
 			TotalDiamondSpin++;
 			
@@ -1213,10 +1213,10 @@ public class SpinManager : MonoBehaviour
 			// play Sound
 			PlaySound(2);
 
-			Transform temp = UIManager.UIinstance.SpawnObjectFromResource("UIPrefabs","SpinFreePowerParticle").transform;
-			temp.gameObject.AddComponent<AutoDestroyScript>().DestoryGameObject(1f);
-			temp.parent = SpinnigWheel.FindChild(CurrentObject);
-			temp.localPosition = new Vector3(0f,0f,-0.1f);
+			Transform particle = UIManager.UIinstance.SpawnObjectFromResource("UIPrefabs","SpinFreePowerParticle").transform;
+			particle.gameObject.AddComponent<AutoDestroyScript>().DestoryGameObject(1f);
+			particle.parent = SpinnigWheel.FindChild(CurrentObject);
+			particle.localPosition = new Vector3(0f,0f,-0.1f);
 
 			PlayerPrefs.SetString("FreeArrow",CurrentObject);
 
