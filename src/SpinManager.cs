@@ -1006,12 +1006,12 @@ public class SpinManager : MonoBehaviour
 	/// Walks from the end: each slot n takes a random element from slots n..Count-1, so every order
 	/// is equally likely. Empty or one-item lists are left as they are.
 	/// </summary>
-	private void ShuffleGenericList<MyList>( List<MyList> list)
+	private void ShuffleGenericList<T>( List<T> list)
 	{
 		var rng = new System.Random();
 		var n = list.Count;
 		
-		MyList value;
+		T value;
 		while(n>=1)
 		{
 			n--;
