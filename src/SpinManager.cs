@@ -972,11 +972,11 @@ public class SpinManager : MonoBehaviour
 
         for (int i = 0; i < Data.Length; i++)
         {
-	        string[] tempData = Data[i].Split('-');
+	        string[] pair = Data[i].Split('-');
 
-            for (int j = 0; j < int.Parse(tempData[1]); j++)
+            for (int j = 0; j < int.Parse(pair[1]); j++)
             {
-	            DailySpinPower_lst.Add(int.Parse(tempData[0]));
+	            DailySpinPower_lst.Add(int.Parse(pair[0]));
 	        }
 	       }
 		
