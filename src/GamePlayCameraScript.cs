@@ -96,17 +96,17 @@ public class GamePlayCameraScript : MonoBehaviour {
 			PlayerPrefs.SetInt("FunctionCheckVelocity", 1);
 			while(true)
 			{
-				int tempCnt = 0;
+				int repeatCount = 0;
 				foreach(GameObject t in listOfGameObjectsWithVelocity)
 				{
 					if(t == null)
 						continue;
-					tempCnt = PlayerPrefs.GetInt("Cnt"+listOfGameObjectsWithVelocity.IndexOf(t), 0);
-					if(t.rigidbody.velocity.ToString() == PlayerPrefs.GetString("PreVelocity"+listOfGameObjectsWithVelocity.IndexOf(t)) && tempCnt <= 3)
+					repeatCount = PlayerPrefs.GetInt("Cnt"+listOfGameObjectsWithVelocity.IndexOf(t), 0);
+					if(t.rigidbody.velocity.ToString() == PlayerPrefs.GetString("PreVelocity"+listOfGameObjectsWithVelocity.IndexOf(t)) && repeatCount <= 3)
 					{
-						tempCnt++;
-						PlayerPrefs.SetInt("Cnt"+listOfGameObjectsWithVelocity.IndexOf(t), tempCnt);
-						if(tempCnt == 3)
+						repeatCount++;
+						PlayerPrefs.SetInt("Cnt"+listOfGameObjectsWithVelocity.IndexOf(t), repeatCount);
+						if(repeatCount == 3)
 							t.rigidbody.velocity = Vector3.zero;
 						// An unchanged body keeps its previous velocity; the later bodies are still
 						// checked that second.
@@ -120,8 +120,8 @@ public class GamePlayCameraScript : MonoBehaviour {
 						}
 						else
 						{
-							tempCnt = 0;
-							PlayerPrefs.SetInt("Cnt"+listOfGameObjectsWithVelocity.IndexOf(t), tempCnt);
+							repeatCount = 0;
+							PlayerPrefs.SetInt("Cnt"+listOfGameObjectsWithVelocity.IndexOf(t), repeatCount);
 						}
 					}
 					PlayerPrefs.SetString("PreVelocity"+listOfGameObjectsWithVelocity.IndexOf(t), t.rigidbody.velocity.ToString());
@@ -150,20 +150,20 @@ public class GamePlayCameraScript : MonoBehaviour {
 
 	private IEnumerator IsZeroVelocity()
 	{
-       	int numberOfObjcts = 0;
+       	int stoppedCount = 0;
 		foreach(GameObject t in listOfGameObjectsWithVelocity)
 		{
 			if(t != null)
 			{
 				if(t.rigidbody.velocity == Vector3.zero)
 				{
-					numberOfObjcts++;
+					stoppedCount++;
 				}
 			}
 			yield return new WaitForSeconds(0.2f);
 		}
 
-		if(numberOfObjcts == listOfGameObjectsWithVelocity.Count)
+		if(stoppedCount == listOfGameObjectsWithVelocity.Count)
 		{
 			PlayerPrefs.SetInt("FunctionCheckVelocity", 0);
 			
