@@ -19,7 +19,7 @@ public class GamePlayCameraScript : MonoBehaviour {
 	private List<GameObject> listOfGameObjectsWithVelocity;
 	private string failMsgForRescue = string.Empty;
 
-	private bool isLevel19HelpCalled = false;
+	private bool isLevel9HelpCalled = false;
 
 	void Start ()
 	{
@@ -69,17 +69,17 @@ public class GamePlayCameraScript : MonoBehaviour {
 
 		Invoke("CheckForLevelFail", 10.0f);
 		
-		foreach(MovableObjects GPO in (MovableObjects[]) FindObjectsOfType(typeof(MovableObjects)))
+		foreach(MovableObjects movable in (MovableObjects[]) FindObjectsOfType(typeof(MovableObjects)))
 		{
 			// Objects under a parent whose name contains Dynamic are ignored, so their motion
 			// never delays the result.
-			if(!GPO.rigidbody.isKinematic && !GPO.transform.parent.name.Contains("Dynamic"))
+			if(!movable.rigidbody.isKinematic && !movable.transform.parent.name.Contains("Dynamic"))
 			{
-				listOfGameObjectsWithVelocity.Add(GPO.gameObject);
+				listOfGameObjectsWithVelocity.Add(movable.gameObject);
 				// Previous velocity and a repeat count are kept in PlayerPrefs, keyed by list
 				// index, e.g. PreVelocity0 and Cnt0.
-				PlayerPrefs.SetString("PreVelocity"+listOfGameObjectsWithVelocity.IndexOf(GPO.gameObject), GPO.rigidbody.velocity.ToString());
-				PlayerPrefs.SetInt("Cnt"+listOfGameObjectsWithVelocity.IndexOf(GPO.gameObject), 0);
+				PlayerPrefs.SetString("PreVelocity"+listOfGameObjectsWithVelocity.IndexOf(movable.gameObject), movable.rigidbody.velocity.ToString());
+				PlayerPrefs.SetInt("Cnt"+listOfGameObjectsWithVelocity.IndexOf(movable.gameObject), 0);
 			}
 		}
 		StartCoroutine("CheckVelocity");
@@ -96,17 +96,17 @@ public class GamePlayCameraScript : MonoBehaviour {
 			PlayerPrefs.SetInt("FunctionCheckVelocity", 1);
 			while(true)
 			{
-				int tempCnt = 0;
+				int repeatCount = 0;
 				foreach(GameObject t in listOfGameObjectsWithVelocity)
 				{
 					if(t == null)
 						continue;
-					tempCnt = PlayerPrefs.GetInt("Cnt"+listOfGameObjectsWithVelocity.IndexOf(t), 0);
-					if(t.rigidbody.velocity.ToString() == PlayerPrefs.GetString("PreVelocity"+listOfGameObjectsWithVelocity.IndexOf(t)) && tempCnt <= 3)
+					repeatCount = PlayerPrefs.GetInt("Cnt"+listOfGameObjectsWithVelocity.IndexOf(t), 0);
+					if(t.rigidbody.velocity.ToString() == PlayerPrefs.GetString("PreVelocity"+listOfGameObjectsWithVelocity.IndexOf(t)) && repeatCount <= 3)
 					{
-						tempCnt++;
-						PlayerPrefs.SetInt("Cnt"+listOfGameObjectsWithVelocity.IndexOf(t), tempCnt);
-						if(tempCnt == 3)
+						repeatCount++;
+						PlayerPrefs.SetInt("Cnt"+listOfGameObjectsWithVelocity.IndexOf(t), repeatCount);
+						if(repeatCount == 3)
 							t.rigidbody.velocity = Vector3.zero;
 						// An unchanged body keeps its previous velocity; the later bodies are still
 						// checked that second.
@@ -120,8 +120,8 @@ public class GamePlayCameraScript : MonoBehaviour {
 						}
 						else
 						{
-							tempCnt = 0;
-							PlayerPrefs.SetInt("Cnt"+listOfGameObjectsWithVelocity.IndexOf(t), tempCnt);
+							repeatCount = 0;
+							PlayerPrefs.SetInt("Cnt"+listOfGameObjectsWithVelocity.IndexOf(t), repeatCount);
 						}
 					}
 					PlayerPrefs.SetString("PreVelocity"+listOfGameObjectsWithVelocity.IndexOf(t), t.rigidbody.velocity.ToString());
@@ -150,20 +150,20 @@ public class GamePlayCameraScript : MonoBehaviour {
 
 	private IEnumerator IsZeroVelocity()
 	{
-       	int numberOfObjcts = 0;
+       	int stoppedCount = 0;
 		foreach(GameObject t in listOfGameObjectsWithVelocity)
 		{
 			if(t != null)
 			{
 				if(t.rigidbody.velocity == Vector3.zero)
 				{
-					numberOfObjcts++;
+					stoppedCount++;
 				}
 			}
 			yield return new WaitForSeconds(0.2f);
 		}
 
-		if(numberOfObjcts == listOfGameObjectsWithVelocity.Count)
+		if(stoppedCount == listOfGameObjectsWithVelocity.Count)
 		{
 			PlayerPrefs.SetInt("FunctionCheckVelocity", 0);
 			
@@ -211,7 +211,7 @@ public class GamePlayCameraScript : MonoBehaviour {
 		{
 			// The first win on CURRENT_LEVEL 9 shows the character help and clears the guard, so
 			// the next request completes the level.
-			if(Constants.CURRENT_LEVEL != 9 || isLevel19HelpCalled)
+			if(Constants.CURRENT_LEVEL != 9 || isLevel9HelpCalled)
 			{
 				StopAllCoroutinesForVelocity();
 
@@ -298,7 +298,7 @@ public class GamePlayCameraScript : MonoBehaviour {
 			}
 			else
 			{
-				isLevel19HelpCalled = true;
+				isLevel9HelpCalled = true;
 				isDelayFunctionCalled = false;
 				foreach(Transform child in transform.Cast<Transform>().ToList())
 				{
@@ -422,44 +422,44 @@ public class GamePlayCameraScript : MonoBehaviour {
 			// message they were given.
 			if(Constants.GameMode == 2)
 			{
-				Transform zombie = UIManager.UIinstance.SpawnObjectFromResource("UIPrefabs", "LevelFailShipAnimation").transform;
-				zombie.name = "LevelFailAnimation";
-				zombie.parent = screen.transform;
+				Transform failAnimation = UIManager.UIinstance.SpawnObjectFromResource("UIPrefabs", "LevelFailShipAnimation").transform;
+				failAnimation.name = "LevelFailAnimation";
+				failAnimation.parent = screen.transform;
 				failmsg = "lf_txt_msg_1";
 			}
 			else if(Constants.GameMode == 5)
 			{
-				Transform zombie = UIManager.UIinstance.SpawnObjectFromResource("UIPrefabs", "LevelFailBalloonAnimation").transform;
-				zombie.name = "LevelFailAnimation";
-				zombie.parent = screen.transform;
+				Transform failAnimation = UIManager.UIinstance.SpawnObjectFromResource("UIPrefabs", "LevelFailBalloonAnimation").transform;
+				failAnimation.name = "LevelFailAnimation";
+				failAnimation.parent = screen.transform;
 				failmsg = "lf_txt_msg_2";
 			}
 			else if(Constants.GameMode == 4 && failmsg == "You've Killed Innocent Boy")
 			{
-				Transform zombie = UIManager.UIinstance.SpawnObjectFromResource("UIPrefabs", "LevelFailInnocentBoy").transform;
-				zombie.name = "LevelFailAnimation";
-				zombie.parent = screen.transform;
+				Transform failAnimation = UIManager.UIinstance.SpawnObjectFromResource("UIPrefabs", "LevelFailInnocentBoy").transform;
+				failAnimation.name = "LevelFailAnimation";
+				failAnimation.parent = screen.transform;
 				failmsg = "lf_txt_msg_4";
 			}
 			else if(failmsg != null && failmsg.Contains("Unicorn"))
 			{
-				Transform zombie = UIManager.UIinstance.SpawnObjectFromResource("UIPrefabs", "LevelFailZombieUnicornAnimation").transform;
-				zombie.name = "LevelFailAnimation";
-				zombie.parent = screen.transform;
+				Transform failAnimation = UIManager.UIinstance.SpawnObjectFromResource("UIPrefabs", "LevelFailZombieUnicornAnimation").transform;
+				failAnimation.name = "LevelFailAnimation";
+				failAnimation.parent = screen.transform;
 				failmsg = "lf_txt_msg_3";
 			}
 			else if(failmsg != null && failmsg.Contains("Zeppeline"))
 			{
-				Transform zombie = UIManager.UIinstance.SpawnObjectFromResource("UIPrefabs", "LevelFailZeppelineAnimation").transform;
-				zombie.name = "LevelFailAnimation";
-				zombie.parent = screen.transform;
+				Transform failAnimation = UIManager.UIinstance.SpawnObjectFromResource("UIPrefabs", "LevelFailZeppelineAnimation").transform;
+				failAnimation.name = "LevelFailAnimation";
+				failAnimation.parent = screen.transform;
 				failmsg = "lf_txt_msg_5";
 			}
 			else
 			{
-				Transform zombie = UIManager.UIinstance.SpawnObjectFromResource("UIPrefabs", "LevelFailZombieAnimation").transform;
-				zombie.name = "LevelFailAnimation";
-				zombie.parent = screen.transform;
+				Transform failAnimation = UIManager.UIinstance.SpawnObjectFromResource("UIPrefabs", "LevelFailZombieAnimation").transform;
+				failAnimation.name = "LevelFailAnimation";
+				failAnimation.parent = screen.transform;
 				if(failmsg != null && failmsg.Contains("Zombies Killed"))
 				{
 					failmsg = "lf_txt_msg_6";
@@ -511,8 +511,8 @@ public class GamePlayCameraScript : MonoBehaviour {
 		{
 			if(ReadFullLevel.scoreBoard.FindChild("icon-zombie"))
 			{
-				tk2dSprite temp = ReadFullLevel.scoreBoard.FindChild("icon-zombie").GetComponent<tk2dSprite>();
-				temp.spriteId = temp.GetSpriteIdByName("hade-2");
+				tk2dSprite zombieIcon = ReadFullLevel.scoreBoard.FindChild("icon-zombie").GetComponent<tk2dSprite>();
+				zombieIcon.spriteId = zombieIcon.GetSpriteIdByName("hade-2");
 				if(Constants.SOUND_STATUS == 0)
 				{
 					// The range is 0 to 3, so a_zombiescoreboard needs at least four clips.

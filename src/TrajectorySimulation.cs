@@ -16,7 +16,7 @@ public static float trajectoryZpos = -5.1f;
 	public float fireStrength=1f;
 	public static string ArrowTag;
 	RaycastHit hit;
-	private float A, B, Angle;
+	private float speedY, speedX, Angle;
 	List<tk2dSpriteAnimator>  childAnimatedSprite=new List<tk2dSpriteAnimator>();
 	bool isUpdatingList = true;
 	public Transform point;
@@ -85,10 +85,10 @@ public static float trajectoryZpos = -5.1f;
 			// 0.625.
 			activeChild = segmentCount / no_of_points;
 			childAnimatedSprite = new List<tk2dSpriteAnimator> ();
-			int count1 = 0;
+			int childIndex = 0;
 			foreach (Transform child in transform) {
 					tk2dSprite sprite = child.GetComponent<tk2dSprite> ();
-					if (count1 < activeChild) {
+					if (childIndex < activeChild) {
 							child.gameObject.SetActive (true);
 						sprite.scale = new Vector3(lastObjectScale,lastObjectScale,lastObjectScale);
 							lastObjectScale -= (scaleDiff/activeChild);
@@ -97,7 +97,7 @@ public static float trajectoryZpos = -5.1f;
 					} else {
 							child.gameObject.SetActive (false);
 					}
-					count1++;
+					childIndex++;
 			}
 			StopCoroutine ("PointAnimation");
 			StartCoroutine ("PointAnimation");
@@ -141,27 +141,27 @@ public static float trajectoryZpos = -5.1f;
 		// Tap and laser arrows use 500 on both axes, a nearly straight line; other arrows use 35
 		// vertically and 30 horizontally.
 		if (ArrowTag != "TapArrow" && ArrowTag != "LaserArrow") {
-			A = Mathf.Sin (Angle) * 35;
-			B = Mathf.Cos (Angle) * 30;
+			speedY = Mathf.Sin (Angle) * 35;
+			speedX = Mathf.Cos (Angle) * 30;
 			
 		} else {
-			A = Mathf.Sin (Angle) * 500;
-			B = Mathf.Cos (Angle) * 500;
+			speedY = Mathf.Sin (Angle) * 500;
+			speedX = Mathf.Cos (Angle) * 500;
 			
 		}
 
-		segVelocity=new Vector3(B*0.4f, A*0.4f, 0) * fireStrength;
+		segVelocity=new Vector3(speedX*0.4f, speedY*0.4f, 0) * fireStrength;
 		
 		_hitObject = null;
 		for(int segmentCounter = 1; segmentCounter < segmentCount; segmentCounter++) 
 		{
 			// Each step lasts segmentScale divided by speed, so every segment is about
 			// segmentScale long.
-			float rayLength=segVelocity.sqrMagnitude!=0? segmentScale / segVelocity.magnitude : 0;
+			float stepTime=segVelocity.sqrMagnitude!=0? segmentScale / segVelocity.magnitude : 0;
 			
 			//quick approximation of period of small time interval for gravity
-			segVelocity = segVelocity + Physics.gravity * rayLength;
-			segments[segmentCounter] = segments[segmentCounter - 1] + segVelocity * rayLength;
+			segVelocity = segVelocity + Physics.gravity * stepTime;
+			segments[segmentCounter] = segments[segmentCounter - 1] + segVelocity * stepTime;
 			
 			
 		}

@@ -57,12 +57,12 @@ public class UnicornScript : MonoBehaviour {
 
         // Every sibling of the parent is snapped to the same start x. Siblings with four or more
         // children also have those children's local x reset to 0.
-        foreach (Transform childItem1 in transform.parent.parent) {
-            if (childItem1.name != transform.parent.name) {
-                childItem1.position = new Vector3(transform.parent.position.x, childItem1.position.y, childItem1.position.z);
-                if (childItem1.childCount >= 4) {
-                    foreach (Transform childItem2 in childItem1.transform) {
-                        childItem2.localPosition = new Vector3(0, childItem2.localPosition.y, childItem2.localPosition.z);
+        foreach (Transform sibling in transform.parent.parent) {
+            if (sibling.name != transform.parent.name) {
+                sibling.position = new Vector3(transform.parent.position.x, sibling.position.y, sibling.position.z);
+                if (sibling.childCount >= 4) {
+                    foreach (Transform siblingChild in sibling.transform) {
+                        siblingChild.localPosition = new Vector3(0, siblingChild.localPosition.y, siblingChild.localPosition.z);
                     }
                 }
             }
@@ -84,7 +84,7 @@ public class UnicornScript : MonoBehaviour {
     /// the level.
     /// </summary>
     private void UnicornAnimationComplete() {
-        if (transform.name == "ZombieUnicorn" && Constants.GameMode == 1) {
+        if (transform.name == "ZombieUnicorn" && Constants.GameMode == (int)Constants.GAMEMODE.NORMAL) {
             transform.root.GetComponent<GamePlayCameraScript>().CallLevelFailedWithDelay(1, "Zombie Unicorn Flew Away", false);
         }
         Destroy(transform.parent.gameObject);
@@ -137,7 +137,6 @@ public class UnicornScript : MonoBehaviour {
                     GameObject ropeParent = transform.parent.parent.FindChild("RopeParant").gameObject;
                     Destroy(ropeParent.transform.GetChild(0).GetComponent<HingeJoint>());
                     ropeParent.GetComponent<RopeParentScript>().CallDestroyRope(string.Empty);
-                    ropeParent = null;
                 }
             }
             // Drill, shape-cutter and laser arrows pass through and are not destroyed.
@@ -172,18 +171,18 @@ public class UnicornScript : MonoBehaviour {
                     Destroy(transform.parent.parent.FindChild("RopeParant").gameObject);
             }
             if (c.transform.parent.name.Contains("ArrowDetonator")) {
-                DailyChallanges_Manager.UpdateDailyChallengeObjectCounter(7, 1);
+                DailyChallanges_Manager.UpdateDailyChallengeObjectCounter((int)DailyChallengeModeType.ChallengeType_Arrow_Detonator, 1);
             }
             else if (c.transform.parent.name.Contains("HomingMissileExplosion") && Constants.CURRENT_LEVEL != 27) {
-                DailyChallanges_Manager.UpdateDailyChallengeObjectCounter(33, 1);
+                DailyChallanges_Manager.UpdateDailyChallengeObjectCounter((int)DailyChallengeModeType.ChallengeType_HomingMissile, 1);
             }
             else if (c.transform.parent.name.Contains("BlastBoxExplosion")) {
-                Achievements_Manager.UpdateAchievementObjectCounter(8, 1);
+                Achievements_Manager.UpdateAchievementObjectCounter((int)ObjectivesType.ObjectType_BlastZombies, 1);
             }
             else if (c.transform.parent.name.Contains("RedBombExplosion")) {
-                Achievements_Manager.UpdateAchievementObjectCounter(13, 1);
+                Achievements_Manager.UpdateAchievementObjectCounter((int)ObjectivesType.ObjectType_BombZombies, 1);
             }
-            DailyChallanges_Manager.UpdateDailyChallengeObjectCounter(10, 1);
+            DailyChallanges_Manager.UpdateDailyChallengeObjectCounter((int)DailyChallengeModeType.ChallengeType_ZombieBlast, 1);
             StartCoroutine(DestroyGameObject());
         }
     }
@@ -209,7 +208,7 @@ public class UnicornScript : MonoBehaviour {
             Constants.LevelTotalZombies -= 1;
             ReadFullLevel.UpdateTargetText();
             // The level completes only once the zombie count reaches zero in game mode 1.
-            if (Constants.no_of_zombies <= 0 && Constants.GameMode == 1) {
+            if (Constants.no_of_zombies <= 0 && Constants.GameMode == (int)Constants.GAMEMODE.NORMAL) {
                 transform.root.GetComponent<GamePlayCameraScript>().CallLevelCompletedWithDelay(2f);
             }
         }
@@ -217,13 +216,12 @@ public class UnicornScript : MonoBehaviour {
         DailyChallanges_Manager.UpdateDailyChallengeObjectCounter(1, 1);
         DailyChallanges_Manager.UpdateDailyChallengeObjectCounter(44, 1);
         // The pool key is this object's name plus "Destroy", e.g. "ZombieUnicornDestroy".
-        Transform goBirdDestroy = InstantiatePoolObject.SpawnPoolObject(name + "Destroy");
-        goBirdDestroy.position = transform.position;
+        Transform destroyEffect = InstantiatePoolObject.SpawnPoolObject(name + "Destroy");
+        destroyEffect.position = transform.position;
         if (Constants.SOUND_STATUS == 0) {
-            goBirdDestroy.audio.Play();
+            destroyEffect.audio.Play();
         }
-        goBirdDestroy.parent = transform.root;
-        goBirdDestroy = null;
+        destroyEffect.parent = transform.root;
         Destroy(transform.parent.gameObject);
     }
 

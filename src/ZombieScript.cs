@@ -11,7 +11,7 @@ public class ZombieScript : MonoBehaviour
     public bool isDiedWithPoison;
 
     private bool isBomb;
-    private float waitTime;
+    private float patrolDistance;
     private GameObject ZombieHead;
     private float bombObjectPosition;
     private float impactForceX;
@@ -65,13 +65,13 @@ public class ZombieScript : MonoBehaviour
                     {
                         // The tilt sets both the patrol distance and the duration. An X of 4 moves
                         // the zombie 4 units right over 8 seconds, then PingPong brings it back.
-                        waitTime = transform.eulerAngles.x;
+                        patrolDistance = transform.eulerAngles.x;
                         transform.FindChild("ZombieAnimations").GetComponent<tk2dSpriteAnimator>().Play("ZombieWalking");
                         // Kinematic mode keeps physics from fighting the iTween movement.
                         // Collisions still reach OnCollisionEnter because the collider stays
                         // enabled.
                         rigidbody.isKinematic = true;
-                        iTween.MoveTo(gameObject, iTween.Hash("x", transform.position.x + waitTime, "loopType", "PingPong", "time", waitTime * 2, "easeType", "linear", "onComplete", "ChangeDirection"));
+                        iTween.MoveTo(gameObject, iTween.Hash("x", transform.position.x + patrolDistance, "loopType", "PingPong", "time", patrolDistance * 2, "easeType", "linear", "onComplete", "ChangeDirection"));
                         flipSprite = transform.FindChild("ZombieAnimations").GetComponent<tk2dSprite>();
                         flipSprite.FlipX = true;
                         // The idle animation script is removed so it cannot override the walking
@@ -88,13 +88,13 @@ public class ZombieScript : MonoBehaviour
                     {
                         // For tilts such as 356, the distance is 360 minus the angle, which gives
                         // 4 units to the left over 8 seconds.
-                        waitTime = 360 - transform.eulerAngles.x;
+                        patrolDistance = 360 - transform.eulerAngles.x;
                         transform.FindChild("ZombieAnimations").GetComponent<tk2dSpriteAnimator>().Play("ZombieWalking");
                         rigidbody.isKinematic = true;
                         // FlipX is not set here, unlike the rightward branch, so the sprite keeps
                         // its default facing.
                         flipSprite = transform.FindChild("ZombieAnimations").GetComponent<tk2dSprite>();
-                        iTween.MoveTo(gameObject, iTween.Hash("x", transform.position.x - waitTime, "loopType", "PingPong", "time", waitTime * 2, "easeType", "linear", "onComplete", "ChangeDirection"));
+                        iTween.MoveTo(gameObject, iTween.Hash("x", transform.position.x - patrolDistance, "loopType", "PingPong", "time", patrolDistance * 2, "easeType", "linear", "onComplete", "ChangeDirection"));
                         Destroy(GetComponent<ZombieAnimationScript>());
                         transform.eulerAngles = new Vector3(0, 0, transform.eulerAngles.z);
                     }
@@ -177,8 +177,8 @@ public class ZombieScript : MonoBehaviour
                         // The angle from the zombie centre to the contact point, minus 90, turns
                         // the shield effect to face the hit. A contact straight above gives 90 -
                         // 90 = 0.
-                        float hangle = Mathf.Atan2(target.y, target.x) * Mathf.Rad2Deg;
-                        shieldHit.rotation = Quaternion.Euler(new Vector3(0, 0, hangle - 90));
+                        float hitAngle = Mathf.Atan2(target.y, target.x) * Mathf.Rad2Deg;
+                        shieldHit.rotation = Quaternion.Euler(new Vector3(0, 0, hitAngle - 90));
 
                         Destroy(c.gameObject);
                     }
@@ -257,7 +257,6 @@ public class ZombieScript : MonoBehaviour
                     Destroy(transform.GetComponent<FixedJoint>());
                     Transform AirBalloon = transform.parent;
                     Destroy(AirBalloon.gameObject);
-                    AirBalloon = null;
                 }
                 // The explosion X is kept so CreateRagdoll can push the ragdoll away from it.
                 bombObjectPosition = c.transform.position.x;
@@ -425,7 +424,6 @@ public class ZombieScript : MonoBehaviour
                 balloon.rigidbody.isKinematic = false;
                 balloon.AddComponent<ConstantForce>();
                 balloon.rigidbody.constantForce.force = new Vector3(0, 50, 0);
-                balloon = null;
             }
 
             if (isBomb)
@@ -458,7 +456,6 @@ public class ZombieScript : MonoBehaviour
                 fire.parent = ragdoll;
                 fire.localPosition = new Vector3(0, -1.0f, -0.1f);
             }
-            ragdoll = null;
         }
         else
         {
@@ -476,14 +473,13 @@ public class ZombieScript : MonoBehaviour
             
             // In mode 1, the level completes two seconds after the last zombie is destroyed this
             // way.
-            if ((Constants.no_of_zombies <= 0 && Constants.GameMode == 1))
+            if ((Constants.no_of_zombies <= 0 && Constants.GameMode == (int)Constants.GAMEMODE.NORMAL))
             {
                 transform.root.GetComponent<GamePlayCameraScript>().CallLevelCompletedWithDelay(2);
             }
             GameObject explosion = InstantiatePoolObject.SpawnPoolObject("PrisonZombieExplosion").gameObject;
             explosion.AddComponent<AutoDestroyScript>().DestoryGameObject(3, null);
             explosion.transform.position = transform.FindChild("Chest").position;
-            explosion = null;
         }
         // The score is taken from the object name, so renamed or unlisted zombies score nothing.
         CalculateScore(isDiedWithBlast);
@@ -513,23 +509,21 @@ public class ZombieScript : MonoBehaviour
         walkingSpriteAnimator.Play(newAnim);
 
         flipSprite = transform.FindChild("ZombieAnimations").GetComponent<tk2dSprite>();
-        float dy, dx, angle;
+        float dx, dy, angle;
         // A zero extraPos walks the path forward with the sprite flipped. Any other value reverses
         // the segment used for the facing angle.
         if (extraPos == 0)
         {
             flipSprite.FlipX = true;
-            // The names dy and dx are swapped: dy holds the X difference, so Atan2 gets Y then X
-            // as usual.
-            dy = ZombiePositions[listStartIndex].x - ZombiePositions[listStartIndex - 1].x;
-            dx = ZombiePositions[listStartIndex].y - ZombiePositions[listStartIndex - 1].y;
-            angle = Mathf.Atan2(dx, dy) * Mathf.Rad2Deg;
+            dx = ZombiePositions[listStartIndex].x - ZombiePositions[listStartIndex - 1].x;
+            dy = ZombiePositions[listStartIndex].y - ZombiePositions[listStartIndex - 1].y;
+            angle = Mathf.Atan2(dy, dx) * Mathf.Rad2Deg;
         }
         else
         {
-            dy = ZombiePositions[listStartIndex - 1].x - ZombiePositions[listStartIndex].x;
-            dx = ZombiePositions[listStartIndex - 1].y - ZombiePositions[listStartIndex].y;
-            angle = Mathf.Atan2(dx, dy) * Mathf.Rad2Deg;
+            dx = ZombiePositions[listStartIndex - 1].x - ZombiePositions[listStartIndex].x;
+            dy = ZombiePositions[listStartIndex - 1].y - ZombiePositions[listStartIndex].y;
+            angle = Mathf.Atan2(dy, dx) * Mathf.Rad2Deg;
         }
 
         transform.rotation = Quaternion.Euler(new Vector3(0, 0, angle));
@@ -548,20 +542,20 @@ public class ZombieScript : MonoBehaviour
         {
             // The segment just finished is halved to give the new frame rate. A segment of 6 units
             // gives 3 fps.
-            float waittime = (Vector3.Distance(ZombiePositions[listStartIndex], ZombiePositions[listStartIndex - 1]) / 2);
+            float walkFps = (Vector3.Distance(ZombiePositions[listStartIndex], ZombiePositions[listStartIndex - 1]) / 2);
             listStartIndex++;
-            float dy, dx, angle;
+            float dx, dy, angle;
             if (extraPos_Test == 0)
             {
-                dy = ZombiePositions[listStartIndex].x - ZombiePositions[listStartIndex - 1].x;
-                dx = ZombiePositions[listStartIndex].y - ZombiePositions[listStartIndex - 1].y;
-                angle = Mathf.Atan2(dx, dy) * Mathf.Rad2Deg;
+                dx = ZombiePositions[listStartIndex].x - ZombiePositions[listStartIndex - 1].x;
+                dy = ZombiePositions[listStartIndex].y - ZombiePositions[listStartIndex - 1].y;
+                angle = Mathf.Atan2(dy, dx) * Mathf.Rad2Deg;
             }
             else
             {
-                dy = ZombiePositions[listStartIndex - 1].x - ZombiePositions[listStartIndex].x;
-                dx = ZombiePositions[listStartIndex - 1].y - ZombiePositions[listStartIndex].y;
-                angle = Mathf.Atan2(dx, dy) * Mathf.Rad2Deg;
+                dx = ZombiePositions[listStartIndex - 1].x - ZombiePositions[listStartIndex].x;
+                dy = ZombiePositions[listStartIndex - 1].y - ZombiePositions[listStartIndex].y;
+                angle = Mathf.Atan2(dy, dx) * Mathf.Rad2Deg;
             }
 
             iTween.RotateTo(gameObject, iTween.Hash("z", angle, "time", 0.5f, "easetype", "linear"));
@@ -585,7 +579,7 @@ public class ZombieScript : MonoBehaviour
                 }
             }
 
-            walkingSpriteAnimator.CurrentClip.fps = waittime;
+            walkingSpriteAnimator.CurrentClip.fps = walkFps;
             iTween.MoveTo(gameObject, iTween.Hash("x", ZombiePositions[listStartIndex].x, "y", ZombiePositions[listStartIndex].y + 1, "speed", speed, "easetype", "linear", "oncomplete", "MoveZombieToOtherPoint"));
         }
     }
@@ -727,7 +721,7 @@ public class ZombieScript : MonoBehaviour
         // Skips objects that are being deactivated or unloaded.
         if (gameObject.activeInHierarchy)
         {
-            if (Constants.GameMode == 1  && isLevelLoaded && !name.Contains("Ghost"))
+            if (Constants.GameMode == (int)Constants.GAMEMODE.NORMAL  && isLevelLoaded && !name.Contains("Ghost"))
             {
                 StartCoroutine("CallLevelFail");
             }
