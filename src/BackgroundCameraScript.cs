@@ -22,7 +22,7 @@ public class BackgroundCameraScript : MonoBehaviour {
 		bg1 = ParentBg.FindChild("bg-1");
 		bg2 = ParentBg.FindChild("bg-2");
 
-		float aspectRatio = (float)Screen.width/(float)Screen.height;
+		float aspectRatio = (float)Screen.width/Screen.height;
 		// The starting limit scales with the screen shape, for example 16:9 gives about 8.89.
 		startingLimit = aspectRatio * 5;
 		// Both drag limits are still zero here, so they start equal to startingLimit.
@@ -68,7 +68,7 @@ public class BackgroundCameraScript : MonoBehaviour {
 	}
 	
 	void SetDragLimit(){
-		float aspectRatio = (float)Screen.width/(float)Screen.height;
+		float aspectRatio = (float)Screen.width/Screen.height;
 		// The limit shrinks as the camera zooms out; at orthographicSize 5.05 the difference is
 		// zero and dragging is locked.
 		xDragLimit = aspectRatio * (camera.orthographicSize - 0.05f); 
