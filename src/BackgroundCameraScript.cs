@@ -90,12 +90,12 @@ public class BackgroundCameraScript : MonoBehaviour {
 	void onPinchEndE(Vector3 pos) {
 		// After a pinch, the drag origin is reset so the next drag does not jump by the distance
 		// the fingers moved.
-		if(Constants.GameMode == 1)
+		if(Constants.GameMode == (int)Constants.GAMEMODE.NORMAL)
 			dragOrigin = camera.ScreenToWorldPoint(new Vector3(pos.x,pos.y,0));
 	}
 	
 	void onPinchE(float val) {
-		if(Constants.GameMode == 1 && Constants.isPinchZoomAvailable && !Constants.isBowClicked)
+		if(Constants.GameMode == (int)Constants.GAMEMODE.NORMAL && Constants.isPinchZoomAvailable && !Constants.isBowClicked)
 		{
 			if(val >0)
 			{
@@ -119,12 +119,12 @@ public class BackgroundCameraScript : MonoBehaviour {
 	}
 	
 	void onDraggingStartE(DragInfo dragInfo) {
-		if(Constants.GameMode == 1 && !Constants.isBowClicked && Constants.isDragAvailable)
+		if(Constants.GameMode == (int)Constants.GAMEMODE.NORMAL && !Constants.isBowClicked && Constants.isDragAvailable)
 		dragOrigin = camera.ScreenToWorldPoint(new Vector3(dragInfo.pos.x,dragInfo.pos.y,0));
 	}
 		
 	void onDraggingE(DragInfo dragInfo) {
-		if(Constants.GameMode == 1 && Camera.main.orthographicSize <Constants.CameraMaxZoom && Constants.isDragAvailable && !Constants.isBowClicked){			
+		if(Constants.GameMode == (int)Constants.GAMEMODE.NORMAL && Camera.main.orthographicSize <Constants.CameraMaxZoom && Constants.isDragAvailable && !Constants.isBowClicked){			
 			currentPosition = camera.ScreenToWorldPoint(new Vector3(dragInfo.pos.x,dragInfo.pos.y,0));
 			xPosDiff = (dragOrigin.x - currentPosition.x)/4.0f;
 			yPosDiff = (currentPosition.y - dragOrigin.y)/2.0f;

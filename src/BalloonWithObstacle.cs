@@ -33,7 +33,7 @@ public class BalloonWithObstacle : MonoBehaviour {
 			iTween.MoveTo(transform.parent.gameObject, iTween.Hash("x", transform.parent.position.x + 0.03f, "time", 0.1f,"easeType", "linear","loopType", "PingPong"));
 			iTween.MoveTo(gameObject, iTween.Hash("y", transform.eulerAngles.y + transform.localPosition.y,  "loopType", "PingPong","time",transform.eulerAngles.y,"easeType", "linear",  "islocal", true));
 			transform.eulerAngles = new Vector3(0,0,transform.eulerAngles.z);
-		}else if(name == "Balloon" && Constants.GameMode == 1){
+		}else if(name == "Balloon" && Constants.GameMode == (int)Constants.GAMEMODE.NORMAL){
 			GetComponent<Rigidbody>().isKinematic = false;
 			// In mode 1 a free balloon is non-kinematic and gets a constant upward force so it
 			// floats.
@@ -63,7 +63,7 @@ public class BalloonWithObstacle : MonoBehaviour {
     private void DestroyRope(string tag) {
         // In mode 1 the rope sits next to the balloon's parent; otherwise it is a sibling of the
         // balloon.
-        if (transform.parent.parent.childCount > 1 && Constants.GameMode == 1)
+        if (transform.parent.parent.childCount > 1 && Constants.GameMode == (int)Constants.GAMEMODE.NORMAL)
         {
             if(transform.parent.parent.FindChild("RopeParant"))
 			{
@@ -85,7 +85,7 @@ public class BalloonWithObstacle : MonoBehaviour {
     }
 
     private void DestroyRopeOnSphereHit() {
-        if (transform.parent.parent.childCount > 1 && Constants.GameMode == 1)
+        if (transform.parent.parent.childCount > 1 && Constants.GameMode == (int)Constants.GAMEMODE.NORMAL)
         {
             if(transform.parent.parent.FindChild("RopeParant"))
 				transform.parent.parent.FindChild("RopeParant").GetComponent<RopeParentScript>().CallDestroyRope(string.Empty);

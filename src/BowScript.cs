@@ -280,12 +280,12 @@ public class BowScript : MonoBehaviour {
 			// modes count per arrow type below.
 			if(Constants.ArrowTags.Count > 0 || arrowName != null || back.childCount == 3)
 			{
-				if(Constants.GameMode == 1)
+				if(Constants.GameMode == (int)Constants.GAMEMODE.NORMAL)
 				{
 					OnBowClick();
 				}
 			}
-			if(Constants.GameMode != 1)
+			if(Constants.GameMode != (int)Constants.GAMEMODE.NORMAL)
 			{
 			if(ReadFullLevel.CurrentArrow.Equals("NormalArrow"))
 			{
@@ -627,7 +627,7 @@ public class BowScript : MonoBehaviour {
 		}
 
 		/// Arrow SpawnningL
-		if(Constants.GameMode == 1)
+		if(Constants.GameMode == (int)Constants.GAMEMODE.NORMAL)
 		{
 			// For HardCore Mode, arrow will be directly seleceted from c onstants.ArrowTags list
 			if(back.childCount < 3) // To Make Sure that at a time only one arrow is there at bow back.
@@ -661,7 +661,7 @@ public class BowScript : MonoBehaviour {
 			}
 			
 		}
-		else if(Constants.GameMode != 1)
+		else if(Constants.GameMode != (int)Constants.GAMEMODE.NORMAL)
 		{
 			if(back.childCount < 3) // To Make Sure that at a time only one arrow is there at bow back.
 			{
@@ -692,7 +692,7 @@ public class BowScript : MonoBehaviour {
 
 		// When this type's count reaches zero, the selection moves to the next stocked type so the
 		// next draw has one ready.
-		if(Constants.GameMode != 1 && arrowCount <= 0)
+		if(Constants.GameMode != (int)Constants.GAMEMODE.NORMAL && arrowCount <= 0)
 		{
 			CheckForNextArrow();
 		}
@@ -784,7 +784,7 @@ public class BowScript : MonoBehaviour {
 			Constants.totalArrowFired++;
 				// set last arrow particle
 
-			if(Constants.total_no_of_arrows == 2 && Constants.GameMode != 1)
+			if(Constants.total_no_of_arrows == 2 && Constants.GameMode != (int)Constants.GAMEMODE.NORMAL)
 			{
 				foreach(Transform child in ArrowContainer)
 				{
@@ -802,7 +802,7 @@ public class BowScript : MonoBehaviour {
 			isBowClicked = false;
 			Constants.isBowClicked = false;
 			
-			if(Constants.GameMode == 1)
+			if(Constants.GameMode == (int)Constants.GAMEMODE.NORMAL)
 			{
 				Camera.main.GetComponent<CameraZoomInOut>().dragOrigin = Input.mousePosition;
 			}
@@ -916,7 +916,7 @@ public class BowScript : MonoBehaviour {
 					arrowChange.position = new Vector3(transform.position.x, transform.position.y, -5.1f);
 
 				}
-				else if(Constants.GameMode != 1)
+				else if(Constants.GameMode != (int)Constants.GAMEMODE.NORMAL)
 				{
 					Invoke("CheckForLevelFail",2.5f);
 				}

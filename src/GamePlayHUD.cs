@@ -153,7 +153,7 @@ if(HelpManager.isShowingHelp){UIManager.UIinstance.OnNextButtonPressed();}LoadFr
 public void LoadFreeArrow(){base.transform.FindChild("FreeSlot").gameObject.SetActive(false);var str=PlayerPrefs.GetString("FreeArrow");PlayerPrefs.SetString("FreeArrow",string.Empty);PlayerPrefs.SetInt("FlurryFreePowerUser",1);
 // Outside mode 1, with no arrows left, the free arrow is added to the level's own counters instead
 // of the saved ones.
-if(Constants.GameMode!=1&&Constants.total_no_of_arrows<=0){IncreacePowerCount(str,false);}
+if(Constants.GameMode!=(int)Constants.GAMEMODE.NORMAL&&Constants.total_no_of_arrows<=0){IncreacePowerCount(str,false);}
 switch(str){
 case "NormalArrow": UIManager.FLURRYHELPER("Power_Used","1_Power_Used","Normal_Arrow_Free");break;
 case "BounceArrow":UIManager.FLURRYHELPER("Power_Used","1_Power_Used","Bouncy_Arrow_Free");break;
