@@ -463,17 +463,17 @@ public class NormalModeScript : MonoBehaviour
 		// bags 4 and 5 are hidden and EndPart sits 0.625 to the right of ArrowBag3.
 		if(count < 5)
 		{
-			Transform erac = HUD.FindChild("EndPart") as Transform;
+			Transform endPart = HUD.FindChild("EndPart");
 			for(int i = count + 1; i <= 5; i++)
 				HUD.FindChild("ArrowBag" + i).gameObject.SetActive(false);
 			// EndPart is parented to the last used bag only so the local offset is measured from
 			// that bag. Re-parenting to HUD afterwards keeps its world position.
-			erac.parent =  HUD.FindChild("ArrowBag" + count);
+			endPart.parent =  HUD.FindChild("ArrowBag" + count);
 			if(count == 1)
-				erac.localPosition = new Vector3(0.55f, -0.075f, 0f);
+				endPart.localPosition = new Vector3(0.55f, -0.075f, 0f);
 			else
-				erac.localPosition = new Vector3(0.625f, -0.075f, 0f);
-			erac.parent =  HUD;
+				endPart.localPosition = new Vector3(0.625f, -0.075f, 0f);
+			endPart.parent =  HUD;
 		}
 		Arrows.Clear();
 
