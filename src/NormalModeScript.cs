@@ -24,7 +24,7 @@ public class NormalModeScript : MonoBehaviour
 	void Start()
 	{
 		points = new List<Vector3>();
-		BackgroundCamera = GameObject.Find("BackgroundCamera") as GameObject;
+		BackgroundCamera = GameObject.Find("BackgroundCamera");
 		SetupLevel();
 	}
 	#endregion start
