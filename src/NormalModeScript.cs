@@ -88,10 +88,10 @@ public class NormalModeScript : MonoBehaviour
 				// so entries pair with elements in document order.
 				XElement outerCoord = XMLParser.XMLInst.GetDataFromField(xml, "Object", "name", "GhostZombiePoints", ghostzombiecount);
 				// Here start is the number of children the prefab had. Because start drops by one
-				// per point, f counts 0, 1, 2 and so on. The first descendant element is skipped
+				// per point, childIndex counts 0, 1, 2 and so on. The first descendant element is skipped
 				// by size>0, so point k after it goes to child k-1.
 				int start=PooledObject.transform.childCount;
-				int f=0;
+				int childIndex=0;
 				int size = 0;
 				foreach(var node in outerCoord.DescendantNodes())
 				{
@@ -100,11 +100,11 @@ public class NormalModeScript : MonoBehaviour
 						if(size>0)
 						{
 							XElement element = (XElement)node;
-							f = PooledObject.transform.childCount - start;
+							childIndex = PooledObject.transform.childCount - start;
 					pos = new Vector3(float.Parse(element.Attribute("x").Value, CultureInfo.InvariantCulture),float.Parse(element.Attribute("y").Value, CultureInfo.InvariantCulture),float.Parse(element.Attribute("z").Value, CultureInfo.InvariantCulture));
-					if(f>=0 && f<PooledObject.transform.childCount)
-					if(PooledObject.transform.GetChild(f)!=null)
-						PooledObject.transform.GetChild(f).localPosition = pos;
+					if(childIndex>=0 && childIndex<PooledObject.transform.childCount)
+					if(PooledObject.transform.GetChild(childIndex)!=null)
+						PooledObject.transform.GetChild(childIndex).localPosition = pos;
 					pos = Vector3.zero;
 						
 							start=start-1;	
@@ -131,7 +131,7 @@ public class NormalModeScript : MonoBehaviour
 				// each ship in a level gets its own element's points.
 				XElement outerCoord = XMLParser.XMLInst.GetDataFromField(xml, "Object", "name", "ZombieShipPoints", zombieshipcount);
 				int start=PooledObject.transform.childCount;
-				int f=0;
+				int childIndex=0;
 				int size = 0;
 				foreach(var node in outerCoord.DescendantNodes())
 				{
@@ -140,11 +140,11 @@ public class NormalModeScript : MonoBehaviour
 						if(size>0)
 						{
 							XElement element = (XElement)node;
-							f = PooledObject.transform.childCount - start;
+							childIndex = PooledObject.transform.childCount - start;
 							pos = new Vector3(float.Parse(element.Attribute("x").Value, CultureInfo.InvariantCulture),float.Parse(element.Attribute("y").Value, CultureInfo.InvariantCulture),float.Parse(element.Attribute("z").Value, CultureInfo.InvariantCulture));
-							if(f>=0 && f<PooledObject.transform.childCount)
-								if(PooledObject.transform.GetChild(f)!=null)
-								PooledObject.transform.GetChild(f).localPosition = pos;
+							if(childIndex>=0 && childIndex<PooledObject.transform.childCount)
+								if(PooledObject.transform.GetChild(childIndex)!=null)
+								PooledObject.transform.GetChild(childIndex).localPosition = pos;
 						
 							start=start-1;	
 						}
