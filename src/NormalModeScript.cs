@@ -9,7 +9,7 @@ public class NormalModeScript : MonoBehaviour
 {
 
 	XDocument xml;
-	GameObject PooledObject;
+	GameObject levelObject;
 	public static List<Vector3> points;
 	private List<GameObject> Arrows = new List<GameObject>();
 	private List<Vector3> ArrowsPostions = new List<Vector3>();
@@ -81,8 +81,8 @@ public class NormalModeScript : MonoBehaviour
 			}
 			else if(type=="GhostZombiePoints"){	
 				Constants.no_of_zombies++;
-				PooledObject = (GameObject)Instantiate(Resources.Load("Prefabs/" + type, typeof(GameObject)));
-				PooledObject.transform.position = new Vector3(float.Parse(XMLParser.data[i]._Position.x, CultureInfo.InvariantCulture),float.Parse(XMLParser.data[i]._Position.y, CultureInfo.InvariantCulture),float.Parse(XMLParser.data[i]._Position.z, CultureInfo.InvariantCulture));
+				levelObject = (GameObject)Instantiate(Resources.Load("Prefabs/" + type, typeof(GameObject)));
+				levelObject.transform.position = new Vector3(float.Parse(XMLParser.data[i]._Position.x, CultureInfo.InvariantCulture),float.Parse(XMLParser.data[i]._Position.y, CultureInfo.InvariantCulture),float.Parse(XMLParser.data[i]._Position.z, CultureInfo.InvariantCulture));
 				Vector3 pos;
 				// ghostzombiecount selects which GhostZombiePoints element belongs to this entry,
 				// so entries pair with elements in document order.
@@ -90,7 +90,7 @@ public class NormalModeScript : MonoBehaviour
 				// Here start is the number of children the prefab had. Because start drops by one
 				// per point, childIndex counts 0, 1, 2 and so on. The first descendant element is skipped
 				// by size>0, so point k after it goes to child k-1.
-				int start=PooledObject.transform.childCount;
+				int start=levelObject.transform.childCount;
 				int childIndex=0;
 				int size = 0;
 				foreach(var node in outerCoord.DescendantNodes())
@@ -100,11 +100,11 @@ public class NormalModeScript : MonoBehaviour
 						if(size>0)
 						{
 							XElement element = (XElement)node;
-							childIndex = PooledObject.transform.childCount - start;
+							childIndex = levelObject.transform.childCount - start;
 					pos = new Vector3(float.Parse(element.Attribute("x").Value, CultureInfo.InvariantCulture),float.Parse(element.Attribute("y").Value, CultureInfo.InvariantCulture),float.Parse(element.Attribute("z").Value, CultureInfo.InvariantCulture));
-					if(childIndex>=0 && childIndex<PooledObject.transform.childCount)
-					if(PooledObject.transform.GetChild(childIndex)!=null)
-						PooledObject.transform.GetChild(childIndex).localPosition = pos;
+					if(childIndex>=0 && childIndex<levelObject.transform.childCount)
+					if(levelObject.transform.GetChild(childIndex)!=null)
+						levelObject.transform.GetChild(childIndex).localPosition = pos;
 					pos = Vector3.zero;
 						
 							start=start-1;	
@@ -115,22 +115,22 @@ public class NormalModeScript : MonoBehaviour
 					
 				}	
 				ghostzombiecount++;
-				PooledObject.name = 	type;
-				PooledObject.transform.parent = this.transform;
+				levelObject.name = 	type;
+				levelObject.transform.parent = this.transform;
 
 				GameObject ZombieObj = (GameObject)Instantiate(Resources.Load("Prefabs/GhostZombie", typeof(GameObject)));
 				ZombieObj.name = "GhostZombie";
-				ZombieObj.transform.position  = PooledObject.transform.position;
-				ZombieObj.transform.parent = PooledObject.transform;
+				ZombieObj.transform.position  = levelObject.transform.position;
+				ZombieObj.transform.parent = levelObject.transform;
 			}	
 			else if(type=="ZombieShipPoints"){	
-				PooledObject = (GameObject)Instantiate(Resources.Load("Prefabs/" + type, typeof(GameObject)));
-				PooledObject.transform.position = new Vector3(float.Parse(XMLParser.data[i]._Position.x, CultureInfo.InvariantCulture),float.Parse(XMLParser.data[i]._Position.y, CultureInfo.InvariantCulture),float.Parse(XMLParser.data[i]._Position.z, CultureInfo.InvariantCulture));
+				levelObject = (GameObject)Instantiate(Resources.Load("Prefabs/" + type, typeof(GameObject)));
+				levelObject.transform.position = new Vector3(float.Parse(XMLParser.data[i]._Position.x, CultureInfo.InvariantCulture),float.Parse(XMLParser.data[i]._Position.y, CultureInfo.InvariantCulture),float.Parse(XMLParser.data[i]._Position.z, CultureInfo.InvariantCulture));
 				Vector3 pos;
 				// zombieshipcount selects which ZombieShipPoints element belongs to this entry, so
 				// each ship in a level gets its own element's points.
 				XElement outerCoord = XMLParser.XMLInst.GetDataFromField(xml, "Object", "name", "ZombieShipPoints", zombieshipcount);
-				int start=PooledObject.transform.childCount;
+				int start=levelObject.transform.childCount;
 				int childIndex=0;
 				int size = 0;
 				foreach(var node in outerCoord.DescendantNodes())
@@ -140,11 +140,11 @@ public class NormalModeScript : MonoBehaviour
 						if(size>0)
 						{
 							XElement element = (XElement)node;
-							childIndex = PooledObject.transform.childCount - start;
+							childIndex = levelObject.transform.childCount - start;
 							pos = new Vector3(float.Parse(element.Attribute("x").Value, CultureInfo.InvariantCulture),float.Parse(element.Attribute("y").Value, CultureInfo.InvariantCulture),float.Parse(element.Attribute("z").Value, CultureInfo.InvariantCulture));
-							if(childIndex>=0 && childIndex<PooledObject.transform.childCount)
-								if(PooledObject.transform.GetChild(childIndex)!=null)
-								PooledObject.transform.GetChild(childIndex).localPosition = pos;
+							if(childIndex>=0 && childIndex<levelObject.transform.childCount)
+								if(levelObject.transform.GetChild(childIndex)!=null)
+								levelObject.transform.GetChild(childIndex).localPosition = pos;
 						
 							start=start-1;	
 						}
@@ -154,60 +154,60 @@ public class NormalModeScript : MonoBehaviour
 					
 				}	
 				zombieshipcount++;
-				PooledObject.name = 	type;
-				PooledObject.transform.parent = this.transform;
+				levelObject.name = 	type;
+				levelObject.transform.parent = this.transform;
 				GameObject ZombieObj = (GameObject)Instantiate(Resources.Load("Prefabs/ZombieShip", typeof(GameObject)));
 				ZombieObj.name = "ZombieShip";
 				// The ship starts at the first path child, which is set in the loop just above, so
 				// the prefab needs at least one child.
-				ZombieObj.transform.position  = PooledObject.transform.GetChild(0).position; 
-				ZombieObj.transform.parent = PooledObject.transform;
+				ZombieObj.transform.position  = levelObject.transform.GetChild(0).position; 
+				ZombieObj.transform.parent = levelObject.transform;
 			}			
 			else if(!type.Contains("p_Shape") && type != "Platform2" && !type.Contains("Arrow") && !type.Contains("cameraXml")){
 
-				PooledObject = (GameObject)Instantiate(Resources.Load("Prefabs/" + type, typeof(GameObject)));
+				levelObject = (GameObject)Instantiate(Resources.Load("Prefabs/" + type, typeof(GameObject)));
 				// The prefab is kept inactive while its transform is set, and its children are
 				// turned off. Components then see the final position, rotation and scale when they
 				// activate.
-				PooledObject.SetActive(false);
-				PooledObject.transform.parent = this.transform;
+				levelObject.SetActive(false);
+				levelObject.transform.parent = this.transform;
                
-                if (PooledObject.transform.childCount > 0)
+                if (levelObject.transform.childCount > 0)
                 {
 
-                    foreach (Transform child in PooledObject.transform)
+                    foreach (Transform child in levelObject.transform)
                     {
                         child.gameObject.SetActive(false);
                     }
-                    PooledObject.transform.position = new Vector3(float.Parse(XMLParser.data[i]._Position.x, CultureInfo.InvariantCulture), float.Parse(XMLParser.data[i]._Position.y, CultureInfo.InvariantCulture), float.Parse(XMLParser.data[i]._Position.z, CultureInfo.InvariantCulture));
-                    PooledObject.transform.localEulerAngles = new Vector3(float.Parse(XMLParser.data[i]._Rotation.x, CultureInfo.InvariantCulture), float.Parse(XMLParser.data[i]._Rotation.y, CultureInfo.InvariantCulture), float.Parse(XMLParser.data[i]._Rotation.z, CultureInfo.InvariantCulture));
-                    PooledObject.transform.localScale = new Vector3(float.Parse(XMLParser.data[i]._Scale.x, CultureInfo.InvariantCulture), float.Parse(XMLParser.data[i]._Scale.y, CultureInfo.InvariantCulture), float.Parse(XMLParser.data[i]._Scale.z, CultureInfo.InvariantCulture));
-                    PooledObject.name = type;
+                    levelObject.transform.position = new Vector3(float.Parse(XMLParser.data[i]._Position.x, CultureInfo.InvariantCulture), float.Parse(XMLParser.data[i]._Position.y, CultureInfo.InvariantCulture), float.Parse(XMLParser.data[i]._Position.z, CultureInfo.InvariantCulture));
+                    levelObject.transform.localEulerAngles = new Vector3(float.Parse(XMLParser.data[i]._Rotation.x, CultureInfo.InvariantCulture), float.Parse(XMLParser.data[i]._Rotation.y, CultureInfo.InvariantCulture), float.Parse(XMLParser.data[i]._Rotation.z, CultureInfo.InvariantCulture));
+                    levelObject.transform.localScale = new Vector3(float.Parse(XMLParser.data[i]._Scale.x, CultureInfo.InvariantCulture), float.Parse(XMLParser.data[i]._Scale.y, CultureInfo.InvariantCulture), float.Parse(XMLParser.data[i]._Scale.z, CultureInfo.InvariantCulture));
+                    levelObject.name = type;
 
-                    foreach (Transform child in PooledObject.transform)
+                    foreach (Transform child in levelObject.transform)
                     {
                         child.gameObject.SetActive(true);
                     }
-                    PooledObject.SetActive(true);
+                    levelObject.SetActive(true);
                     // Only these prefab names add to the zombie count. The Bow position is
                     // recorded for the camera, so the Bow entry must come before cameraXml in the
                     // data.
-                    if (PooledObject.name.Contains("ZombieWithoutRagdoll") || PooledObject.name.Contains("Hanging") || PooledObject.name == "Bat" || PooledObject.name == "ZombieWithAirBalloon" || PooledObject.name == "ZombieUnicorn")
+                    if (levelObject.name.Contains("ZombieWithoutRagdoll") || levelObject.name.Contains("Hanging") || levelObject.name == "Bat" || levelObject.name == "ZombieWithAirBalloon" || levelObject.name == "ZombieUnicorn")
                     {
                         Constants.no_of_zombies++;
                     }
-                    else if (PooledObject.name == "Bow")
+                    else if (levelObject.name == "Bow")
                     {
-                        bowPosition = PooledObject.transform.position;
+                        bowPosition = levelObject.transform.position;
                     }
                 }
                 else
                 {
-                    PooledObject.transform.position = new Vector3(float.Parse(XMLParser.data[i]._Position.x, CultureInfo.InvariantCulture), float.Parse(XMLParser.data[i]._Position.y, CultureInfo.InvariantCulture), float.Parse(XMLParser.data[i]._Position.z, CultureInfo.InvariantCulture));
-                    PooledObject.transform.localEulerAngles = new Vector3(float.Parse(XMLParser.data[i]._Rotation.x, CultureInfo.InvariantCulture), float.Parse(XMLParser.data[i]._Rotation.y, CultureInfo.InvariantCulture), float.Parse(XMLParser.data[i]._Rotation.z, CultureInfo.InvariantCulture));
-                    PooledObject.transform.localScale = new Vector3(float.Parse(XMLParser.data[i]._Scale.x, CultureInfo.InvariantCulture), float.Parse(XMLParser.data[i]._Scale.y, CultureInfo.InvariantCulture), float.Parse(XMLParser.data[i]._Scale.z, CultureInfo.InvariantCulture));
-                    PooledObject.name = type;
-                    PooledObject.SetActive(true);
+                    levelObject.transform.position = new Vector3(float.Parse(XMLParser.data[i]._Position.x, CultureInfo.InvariantCulture), float.Parse(XMLParser.data[i]._Position.y, CultureInfo.InvariantCulture), float.Parse(XMLParser.data[i]._Position.z, CultureInfo.InvariantCulture));
+                    levelObject.transform.localEulerAngles = new Vector3(float.Parse(XMLParser.data[i]._Rotation.x, CultureInfo.InvariantCulture), float.Parse(XMLParser.data[i]._Rotation.y, CultureInfo.InvariantCulture), float.Parse(XMLParser.data[i]._Rotation.z, CultureInfo.InvariantCulture));
+                    levelObject.transform.localScale = new Vector3(float.Parse(XMLParser.data[i]._Scale.x, CultureInfo.InvariantCulture), float.Parse(XMLParser.data[i]._Scale.y, CultureInfo.InvariantCulture), float.Parse(XMLParser.data[i]._Scale.z, CultureInfo.InvariantCulture));
+                    levelObject.name = type;
+                    levelObject.SetActive(true);
                 }
 			}
 			else if(type.Contains("Arrow"))
@@ -255,32 +255,32 @@ public class NormalModeScript : MonoBehaviour
 			}
 			else if(type.Contains("p_Shape")||type=="Platform2"){
 				
-				PooledObject = (GameObject)Instantiate(Resources.Load("Shapes/" + type, typeof(GameObject)));	
+				levelObject = (GameObject)Instantiate(Resources.Load("Shapes/" + type, typeof(GameObject)));	
 				
-				PooledObject.transform.parent = this.transform;
+				levelObject.transform.parent = this.transform;
 				
 				float depth = float.Parse(XMLParser.data[i]._Position.z, CultureInfo.InvariantCulture);
-					PooledObject.transform.position = new Vector3(float.Parse(XMLParser.data[i]._Position.x, CultureInfo.InvariantCulture),float.Parse(XMLParser.data[i]._Position.y, CultureInfo.InvariantCulture),depth);
-				PooledObject.transform.localEulerAngles = new Vector3(float.Parse(XMLParser.data[i]._Rotation.x, CultureInfo.InvariantCulture), float.Parse(XMLParser.data[i]._Rotation.y, CultureInfo.InvariantCulture),float.Parse(XMLParser.data[i]._Rotation.z, CultureInfo.InvariantCulture));
+					levelObject.transform.position = new Vector3(float.Parse(XMLParser.data[i]._Position.x, CultureInfo.InvariantCulture),float.Parse(XMLParser.data[i]._Position.y, CultureInfo.InvariantCulture),depth);
+				levelObject.transform.localEulerAngles = new Vector3(float.Parse(XMLParser.data[i]._Rotation.x, CultureInfo.InvariantCulture), float.Parse(XMLParser.data[i]._Rotation.y, CultureInfo.InvariantCulture),float.Parse(XMLParser.data[i]._Rotation.z, CultureInfo.InvariantCulture));
 
-				PooledObject.transform.localScale = new Vector3(float.Parse(XMLParser.data[i]._Scale.x, CultureInfo.InvariantCulture),float.Parse(XMLParser.data[i]._Scale.y, CultureInfo.InvariantCulture),float.Parse(XMLParser.data[i]._Scale.z, CultureInfo.InvariantCulture));
+				levelObject.transform.localScale = new Vector3(float.Parse(XMLParser.data[i]._Scale.x, CultureInfo.InvariantCulture),float.Parse(XMLParser.data[i]._Scale.y, CultureInfo.InvariantCulture),float.Parse(XMLParser.data[i]._Scale.z, CultureInfo.InvariantCulture));
 								
 				// The collider is rebuilt before the terrain components are destroyed. The mesh
 				// collider is set non-convex so concave shapes keep their outline.
-				PooledObject.GetComponent<Ferr2DT_PathTerrain>().RecreateCollider();
-				PooledObject.GetComponent<MeshCollider>().convex = false;
+				levelObject.GetComponent<Ferr2DT_PathTerrain>().RecreateCollider();
+				levelObject.GetComponent<MeshCollider>().convex = false;
 								
-				PooledObject.GetComponent<Ferr2DT_PathTerrain>().RecreatePath();
+				levelObject.GetComponent<Ferr2DT_PathTerrain>().RecreatePath();
 								
-				PooledObject.GetComponent<Ferr2DT_PathTerrain>().ForceMaterial(shapeMaterial,false,true);
+				levelObject.GetComponent<Ferr2DT_PathTerrain>().ForceMaterial(shapeMaterial,false,true);
 				
 				// Once the mesh and material are built, the path components are no longer needed
 				// and are removed. The object is marked static.
-				Destroy(PooledObject.GetComponent<Ferr2DT_PathTerrain>());
-				Destroy(PooledObject.GetComponent<Ferr2D_Path>());
+				Destroy(levelObject.GetComponent<Ferr2DT_PathTerrain>());
+				Destroy(levelObject.GetComponent<Ferr2D_Path>());
 				
-				PooledObject.name = type;
-				PooledObject.isStatic = true;
+				levelObject.name = type;
+				levelObject.isStatic = true;
 			} 
 			else if(type.Contains("cameraXml"))
 			{
