@@ -105,7 +105,6 @@ public class NormalModeScript : MonoBehaviour
 					if(childIndex>=0 && childIndex<levelObject.transform.childCount)
 					if(levelObject.transform.GetChild(childIndex)!=null)
 						levelObject.transform.GetChild(childIndex).localPosition = pos;
-					pos = Vector3.zero;
 						
 							start=start-1;	
 						}
