@@ -263,20 +263,20 @@ public class ShipModeScript : MonoBehaviour
                 points = null;
                 points = new List<Vector3>();
                 int j = 0;
-                Vector3 _arrThingToUpload;
-                var zigets = XMLParser.XMLInst.GetDataFromField(xml, "Object", "name", "LinePoints", 0);
-                foreach (XNode node in zigets.DescendantNodes())
+                Vector3 point;
+                var pointsElement = XMLParser.XMLInst.GetDataFromField(xml, "Object", "name", "LinePoints", 0);
+                foreach (XNode node in pointsElement.DescendantNodes())
                 {
                     if (node is XElement)
                     {
                         var xmlNode = node as XElement;
 
-                        _arrThingToUpload = new Vector3(float.Parse(xmlNode.Attribute("x").Value, CultureInfo.InvariantCulture),
+                        point = new Vector3(float.Parse(xmlNode.Attribute("x").Value, CultureInfo.InvariantCulture),
                                                         float.Parse(xmlNode.Attribute("y").Value, CultureInfo.InvariantCulture),
                                                         float.Parse(xmlNode.Attribute("z").Value, CultureInfo.InvariantCulture));
 
                         //Create A Multipath
-                        points.Add(_arrThingToUpload);
+                        points.Add(point);
 
                     }
                     j++;
@@ -293,12 +293,12 @@ public class ShipModeScript : MonoBehaviour
 
                 // ghostzombiecount selects the matching GhostZombiePoints element, so the n-th
                 // data entry pairs with the n-th XML element of that name.
-                var zigets = XMLParser.XMLInst.GetDataFromField(xml, "Object", "name", _ObjectName, ghostzombiecount);
+                var pointsElement = XMLParser.XMLInst.GetDataFromField(xml, "Object", "name", _ObjectName, ghostzombiecount);
                 int index = platform.transform.childCount;
                 int p = 0;
                 int k = 0;
-                Vector3 _arrThingToUpload;
-                foreach (XNode node in zigets.DescendantNodes())
+                Vector3 point;
+                foreach (XNode node in pointsElement.DescendantNodes())
                 {
                     if (node is XElement)
                     {
@@ -310,13 +310,13 @@ public class ShipModeScript : MonoBehaviour
                             // with each point, so the points fill the children in order. Surplus
                             // points are ignored by the range check.
                             p = platform.transform.childCount - index;
-                            _arrThingToUpload = new Vector3(float.Parse(xmlNode.Attribute("x").Value, CultureInfo.InvariantCulture),
+                            point = new Vector3(float.Parse(xmlNode.Attribute("x").Value, CultureInfo.InvariantCulture),
                                                             float.Parse(xmlNode.Attribute("y").Value, CultureInfo.InvariantCulture),
                                                             float.Parse(xmlNode.Attribute("z").Value, CultureInfo.InvariantCulture));
 
                             if (p >= 0 && p < platform.transform.childCount && platform.transform.GetChild(p) != null)
                             {
-                                platform.transform.GetChild(p).localPosition = _arrThingToUpload;
+                                platform.transform.GetChild(p).localPosition = point;
                             }
                             index--;
                         }
@@ -338,12 +338,12 @@ public class ShipModeScript : MonoBehaviour
                                                           float.Parse(XMLParser.data[i]._Position.y, CultureInfo.InvariantCulture),
                                                           float.Parse(XMLParser.data[i]._Position.z, CultureInfo.InvariantCulture));
 
-                var zigets = XMLParser.XMLInst.GetDataFromField(xml, "Object", "name", _ObjectName, zombieshipcount);
+                var pointsElement = XMLParser.XMLInst.GetDataFromField(xml, "Object", "name", _ObjectName, zombieshipcount);
                 int index = platform.transform.childCount;
                 int p = 0;
                 int k = 0;
-                Vector3 _arrThingToUpload;
-                foreach (XNode node in zigets.DescendantNodes())
+                Vector3 point;
+                foreach (XNode node in pointsElement.DescendantNodes())
                 {
                     if (node is XElement)
                     {
@@ -351,7 +351,7 @@ public class ShipModeScript : MonoBehaviour
                         {
                             var xmlNode = node as XElement;
                             p = platform.transform.childCount - index;
-                            _arrThingToUpload = new Vector3(float.Parse(xmlNode.Attribute("x").Value, CultureInfo.InvariantCulture),
+                            point = new Vector3(float.Parse(xmlNode.Attribute("x").Value, CultureInfo.InvariantCulture),
                                                             float.Parse(xmlNode.Attribute("y").Value, CultureInfo.InvariantCulture),
                                                             float.Parse(xmlNode.Attribute("z").Value, CultureInfo.InvariantCulture));
                             // The first point decides which side the camera starts on: a negative
@@ -359,7 +359,7 @@ public class ShipModeScript : MonoBehaviour
                             if (k == 1)
                             {
 
-                                if (_arrThingToUpload.x < 0)
+                                if (point.x < 0)
                                 {
                                     Camera.main.transform.position = new Vector3(-24, 2, -15);
                                 }
@@ -370,7 +370,7 @@ public class ShipModeScript : MonoBehaviour
                             }
                             if (p >= 0 && p < platform.transform.childCount && platform.transform.GetChild(p) != null)
                             {
-                                platform.transform.GetChild(p).localPosition = _arrThingToUpload;
+                                platform.transform.GetChild(p).localPosition = point;
                             }
                             index--;
                         }
