@@ -295,7 +295,7 @@ public class ShipModeScript : MonoBehaviour
                 // data entry pairs with the n-th XML element of that name.
                 var pointsElement = XMLParser.XMLInst.GetDataFromField(xml, "Object", "name", _ObjectName, ghostzombiecount);
                 int index = platform.transform.childCount;
-                int p = 0;
+                int childIndex = 0;
                 int k = 0;
                 Vector3 point;
                 foreach (XNode node in pointsElement.DescendantNodes())
@@ -306,17 +306,17 @@ public class ShipModeScript : MonoBehaviour
                         if (k > 0)
                         {
                             var xmlNode = node as XElement;
-                            // Starts at childCount minus childCount, which is 0. p rises by one
+                            // Starts at childCount minus childCount, which is 0. childIndex rises by one
                             // with each point, so the points fill the children in order. Surplus
                             // points are ignored by the range check.
-                            p = platform.transform.childCount - index;
+                            childIndex = platform.transform.childCount - index;
                             point = new Vector3(float.Parse(xmlNode.Attribute("x").Value, CultureInfo.InvariantCulture),
                                                             float.Parse(xmlNode.Attribute("y").Value, CultureInfo.InvariantCulture),
                                                             float.Parse(xmlNode.Attribute("z").Value, CultureInfo.InvariantCulture));
 
-                            if (p >= 0 && p < platform.transform.childCount && platform.transform.GetChild(p) != null)
+                            if (childIndex >= 0 && childIndex < platform.transform.childCount && platform.transform.GetChild(childIndex) != null)
                             {
-                                platform.transform.GetChild(p).localPosition = point;
+                                platform.transform.GetChild(childIndex).localPosition = point;
                             }
                             index--;
                         }
@@ -340,7 +340,7 @@ public class ShipModeScript : MonoBehaviour
 
                 var pointsElement = XMLParser.XMLInst.GetDataFromField(xml, "Object", "name", _ObjectName, zombieshipcount);
                 int index = platform.transform.childCount;
-                int p = 0;
+                int childIndex = 0;
                 int k = 0;
                 Vector3 point;
                 foreach (XNode node in pointsElement.DescendantNodes())
@@ -350,7 +350,7 @@ public class ShipModeScript : MonoBehaviour
                         if (k > 0)
                         {
                             var xmlNode = node as XElement;
-                            p = platform.transform.childCount - index;
+                            childIndex = platform.transform.childCount - index;
                             point = new Vector3(float.Parse(xmlNode.Attribute("x").Value, CultureInfo.InvariantCulture),
                                                             float.Parse(xmlNode.Attribute("y").Value, CultureInfo.InvariantCulture),
                                                             float.Parse(xmlNode.Attribute("z").Value, CultureInfo.InvariantCulture));
@@ -368,9 +368,9 @@ public class ShipModeScript : MonoBehaviour
                                     Camera.main.transform.position = new Vector3(24, 2, -15);
                                 }
                             }
-                            if (p >= 0 && p < platform.transform.childCount && platform.transform.GetChild(p) != null)
+                            if (childIndex >= 0 && childIndex < platform.transform.childCount && platform.transform.GetChild(childIndex) != null)
                             {
-                                platform.transform.GetChild(p).localPosition = point;
+                                platform.transform.GetChild(childIndex).localPosition = point;
                             }
                             index--;
                         }
