@@ -286,15 +286,15 @@ public class ShipModeScript : MonoBehaviour
             {
                 // Each ghost zombie counts toward LevelTotalZombies.
                 Constants.LevelTotalZombies++;
-                GameObject platform = (GameObject)Instantiate(Resources.Load("Prefabs/" + _ObjectName, typeof(GameObject)));
-                platform.transform.position = new Vector3(float.Parse(XMLParser.data[i]._Position.x, CultureInfo.InvariantCulture),
+                GameObject levelObject = (GameObject)Instantiate(Resources.Load("Prefabs/" + _ObjectName, typeof(GameObject)));
+                levelObject.transform.position = new Vector3(float.Parse(XMLParser.data[i]._Position.x, CultureInfo.InvariantCulture),
                                                           float.Parse(XMLParser.data[i]._Position.y, CultureInfo.InvariantCulture),
                                                           float.Parse(XMLParser.data[i]._Position.z, CultureInfo.InvariantCulture));
 
                 // ghostzombiecount selects the matching GhostZombiePoints element, so the n-th
                 // data entry pairs with the n-th XML element of that name.
                 var pointsElement = XMLParser.XMLInst.GetDataFromField(xml, "Object", "name", _ObjectName, ghostzombiecount);
-                int index = platform.transform.childCount;
+                int index = levelObject.transform.childCount;
                 int childIndex = 0;
                 int k = 0;
                 Vector3 point;
@@ -309,14 +309,14 @@ public class ShipModeScript : MonoBehaviour
                             // Starts at childCount minus childCount, which is 0. childIndex rises by one
                             // with each point, so the points fill the children in order. Surplus
                             // points are ignored by the range check.
-                            childIndex = platform.transform.childCount - index;
+                            childIndex = levelObject.transform.childCount - index;
                             point = new Vector3(float.Parse(xmlNode.Attribute("x").Value, CultureInfo.InvariantCulture),
                                                             float.Parse(xmlNode.Attribute("y").Value, CultureInfo.InvariantCulture),
                                                             float.Parse(xmlNode.Attribute("z").Value, CultureInfo.InvariantCulture));
 
-                            if (childIndex >= 0 && childIndex < platform.transform.childCount && platform.transform.GetChild(childIndex) != null)
+                            if (childIndex >= 0 && childIndex < levelObject.transform.childCount && levelObject.transform.GetChild(childIndex) != null)
                             {
-                                platform.transform.GetChild(childIndex).localPosition = point;
+                                levelObject.transform.GetChild(childIndex).localPosition = point;
                             }
                             index--;
                         }
@@ -324,22 +324,22 @@ public class ShipModeScript : MonoBehaviour
                     }
                 }
                 ghostzombiecount++;
-                platform.name = _ObjectName;
-                platform.transform.parent = transform;
+                levelObject.name = _ObjectName;
+                levelObject.transform.parent = transform;
                 GameObject go = (GameObject)Instantiate(Resources.Load("Prefabs/GhostZombie", typeof(GameObject)));
                 go.name = "GhostZombie";
-                go.transform.position = platform.transform.position;
-                go.transform.parent = platform.transform;
+                go.transform.position = levelObject.transform.position;
+                go.transform.parent = levelObject.transform;
             }
             else if (_ObjectName == "ZombieShipPoints")
             {
-                GameObject platform = (GameObject)Instantiate(Resources.Load("Prefabs/" + _ObjectName, typeof(GameObject)));
-                platform.transform.position = new Vector3(float.Parse(XMLParser.data[i]._Position.x, CultureInfo.InvariantCulture),
+                GameObject levelObject = (GameObject)Instantiate(Resources.Load("Prefabs/" + _ObjectName, typeof(GameObject)));
+                levelObject.transform.position = new Vector3(float.Parse(XMLParser.data[i]._Position.x, CultureInfo.InvariantCulture),
                                                           float.Parse(XMLParser.data[i]._Position.y, CultureInfo.InvariantCulture),
                                                           float.Parse(XMLParser.data[i]._Position.z, CultureInfo.InvariantCulture));
 
                 var pointsElement = XMLParser.XMLInst.GetDataFromField(xml, "Object", "name", _ObjectName, zombieshipcount);
-                int index = platform.transform.childCount;
+                int index = levelObject.transform.childCount;
                 int childIndex = 0;
                 int k = 0;
                 Vector3 point;
@@ -350,7 +350,7 @@ public class ShipModeScript : MonoBehaviour
                         if (k > 0)
                         {
                             var xmlNode = node as XElement;
-                            childIndex = platform.transform.childCount - index;
+                            childIndex = levelObject.transform.childCount - index;
                             point = new Vector3(float.Parse(xmlNode.Attribute("x").Value, CultureInfo.InvariantCulture),
                                                             float.Parse(xmlNode.Attribute("y").Value, CultureInfo.InvariantCulture),
                                                             float.Parse(xmlNode.Attribute("z").Value, CultureInfo.InvariantCulture));
@@ -368,9 +368,9 @@ public class ShipModeScript : MonoBehaviour
                                     Camera.main.transform.position = new Vector3(24, 2, -15);
                                 }
                             }
-                            if (childIndex >= 0 && childIndex < platform.transform.childCount && platform.transform.GetChild(childIndex) != null)
+                            if (childIndex >= 0 && childIndex < levelObject.transform.childCount && levelObject.transform.GetChild(childIndex) != null)
                             {
-                                platform.transform.GetChild(childIndex).localPosition = point;
+                                levelObject.transform.GetChild(childIndex).localPosition = point;
                             }
                             index--;
                         }
@@ -378,68 +378,68 @@ public class ShipModeScript : MonoBehaviour
                     }
                 }
                 zombieshipcount++;
-                platform.name = _ObjectName;
-                platform.transform.parent = transform;
+                levelObject.name = _ObjectName;
+                levelObject.transform.parent = transform;
                 GameObject go = (GameObject)Instantiate(Resources.Load("Prefabs/ZombieShip", typeof(GameObject)));
                 go.name = "ZombieShip";
                 go.GetComponent<ZombieShipScript>().speed = speed;
                 // The ship spawns at the first path child. This needs the prefab to have at least
                 // one child, otherwise GetChild(0) throws.
-                go.transform.position = platform.transform.GetChild(0).position;
-                go.transform.parent = platform.transform;
+                go.transform.position = levelObject.transform.GetChild(0).position;
+                go.transform.parent = levelObject.transform;
             }
             else if (!_ObjectName.Contains("p_Shape") && _ObjectName != "Platform2" && !_ObjectName.Contains("cameraXml"))
             {
-                GameObject platform = (GameObject)Instantiate(Resources.Load("Prefabs/" + _ObjectName, typeof(GameObject)));
+                GameObject levelObject = (GameObject)Instantiate(Resources.Load("Prefabs/" + _ObjectName, typeof(GameObject)));
                 // Deactivated while the transform is set so child scripts wake up with the final
                 // position, rotation and scale rather than the prefab defaults.
-                platform.SetActive(false);
-                platform.transform.parent = transform;
+                levelObject.SetActive(false);
+                levelObject.transform.parent = transform;
 
 
-                if (platform.transform.childCount > 0)
+                if (levelObject.transform.childCount > 0)
                 {
-                    foreach (Transform child in platform.transform)
+                    foreach (Transform child in levelObject.transform)
                     {
                         child.gameObject.SetActive(false);
                     }
-                    platform.transform.position = new Vector3(float.Parse(XMLParser.data[i]._Position.x, CultureInfo.InvariantCulture),
+                    levelObject.transform.position = new Vector3(float.Parse(XMLParser.data[i]._Position.x, CultureInfo.InvariantCulture),
                                                               float.Parse(XMLParser.data[i]._Position.y, CultureInfo.InvariantCulture),
                                                               float.Parse(XMLParser.data[i]._Position.z, CultureInfo.InvariantCulture));
 
-                    platform.transform.localEulerAngles = new Vector3(float.Parse(XMLParser.data[i]._Rotation.x, CultureInfo.InvariantCulture),
+                    levelObject.transform.localEulerAngles = new Vector3(float.Parse(XMLParser.data[i]._Rotation.x, CultureInfo.InvariantCulture),
                                                                       float.Parse(XMLParser.data[i]._Rotation.y, CultureInfo.InvariantCulture),
                                                                       float.Parse(XMLParser.data[i]._Rotation.z, CultureInfo.InvariantCulture));
 
-                    platform.transform.localScale = new Vector3(float.Parse(XMLParser.data[i]._Scale.x, CultureInfo.InvariantCulture),
+                    levelObject.transform.localScale = new Vector3(float.Parse(XMLParser.data[i]._Scale.x, CultureInfo.InvariantCulture),
                                                                 float.Parse(XMLParser.data[i]._Scale.y, CultureInfo.InvariantCulture),
                                                                 float.Parse(XMLParser.data[i]._Scale.z, CultureInfo.InvariantCulture));
-                    platform.name = _ObjectName;
-                    foreach (Transform child in platform.transform)
+                    levelObject.name = _ObjectName;
+                    foreach (Transform child in levelObject.transform)
                     {
                         child.gameObject.SetActive(true);
                     }
-                    platform.SetActive(true);
+                    levelObject.SetActive(true);
                 }
                 else
                 {
-                    platform.transform.position = new Vector3(float.Parse(XMLParser.data[i]._Position.x, CultureInfo.InvariantCulture),
+                    levelObject.transform.position = new Vector3(float.Parse(XMLParser.data[i]._Position.x, CultureInfo.InvariantCulture),
                                                               float.Parse(XMLParser.data[i]._Position.y, CultureInfo.InvariantCulture),
                                                               float.Parse(XMLParser.data[i]._Position.z, CultureInfo.InvariantCulture));
 
-                    platform.transform.localEulerAngles = new Vector3(float.Parse(XMLParser.data[i]._Rotation.x, CultureInfo.InvariantCulture),
+                    levelObject.transform.localEulerAngles = new Vector3(float.Parse(XMLParser.data[i]._Rotation.x, CultureInfo.InvariantCulture),
                                                                       float.Parse(XMLParser.data[i]._Rotation.y, CultureInfo.InvariantCulture),
                                                                       float.Parse(XMLParser.data[i]._Rotation.z, CultureInfo.InvariantCulture));
 
-                    platform.transform.localScale = new Vector3(float.Parse(XMLParser.data[i]._Scale.x, CultureInfo.InvariantCulture),
+                    levelObject.transform.localScale = new Vector3(float.Parse(XMLParser.data[i]._Scale.x, CultureInfo.InvariantCulture),
                                                                 float.Parse(XMLParser.data[i]._Scale.y, CultureInfo.InvariantCulture),
                                                                 float.Parse(XMLParser.data[i]._Scale.z, CultureInfo.InvariantCulture));
-                    platform.name = _ObjectName;
-                    platform.SetActive(true);
+                    levelObject.name = _ObjectName;
+                    levelObject.SetActive(true);
                 }
 
                 // Enemy counter increase
-                if (platform.name.Contains("ZombieWithoutRagdoll") || platform.name.Contains("Hanging") || platform.name == "Bat" || platform.name == "ZombieWithAirBalloon" || platform.name == "ZombieUnicorn")
+                if (levelObject.name.Contains("ZombieWithoutRagdoll") || levelObject.name.Contains("Hanging") || levelObject.name == "Bat" || levelObject.name == "ZombieWithAirBalloon" || levelObject.name == "ZombieUnicorn")
                 {
                     Constants.LevelTotalZombies++;
                 }
@@ -447,8 +447,8 @@ public class ShipModeScript : MonoBehaviour
             //p_Shape Creation
             else if (_ObjectName.Contains("p_Shape") || _ObjectName == "Platform2")
             {
-                GameObject platform = (GameObject)Instantiate(Resources.Load("Shapes/" + _ObjectName, typeof(GameObject)));
-                platform.transform.parent = transform;
+                GameObject levelObject = (GameObject)Instantiate(Resources.Load("Shapes/" + _ObjectName, typeof(GameObject)));
+                levelObject.transform.parent = transform;
 
                 // z is clamped to just above -5, so shapes never sit at or in front of -5.
                 float pos = float.Parse(XMLParser.data[i]._Position.z, CultureInfo.InvariantCulture);
@@ -456,28 +456,28 @@ public class ShipModeScript : MonoBehaviour
                     pos = -4.999f;
                 }
 
-                platform.transform.position = new Vector3(float.Parse(XMLParser.data[i]._Position.x, CultureInfo.InvariantCulture),
+                levelObject.transform.position = new Vector3(float.Parse(XMLParser.data[i]._Position.x, CultureInfo.InvariantCulture),
                                                           float.Parse(XMLParser.data[i]._Position.y, CultureInfo.InvariantCulture),
                                                           pos);
 
-                platform.transform.localEulerAngles = new Vector3(float.Parse(XMLParser.data[i]._Rotation.x, CultureInfo.InvariantCulture),
+                levelObject.transform.localEulerAngles = new Vector3(float.Parse(XMLParser.data[i]._Rotation.x, CultureInfo.InvariantCulture),
                                                                   float.Parse(XMLParser.data[i]._Rotation.y, CultureInfo.InvariantCulture),
                                                                   float.Parse(XMLParser.data[i]._Rotation.z, CultureInfo.InvariantCulture));
 
-                platform.transform.localScale = new Vector3(float.Parse(XMLParser.data[i]._Scale.x, CultureInfo.InvariantCulture),
+                levelObject.transform.localScale = new Vector3(float.Parse(XMLParser.data[i]._Scale.x, CultureInfo.InvariantCulture),
                                                             float.Parse(XMLParser.data[i]._Scale.y, CultureInfo.InvariantCulture),
                                                             float.Parse(XMLParser.data[i]._Scale.z, CultureInfo.InvariantCulture));
 
                 // Collider and path are built once. Then the Ferr2D components are removed, which
                 // freezes the shape as a static mesh that cannot be edited at runtime.
-                platform.GetComponent<Ferr2DT_PathTerrain>().RecreateCollider();
-                platform.GetComponent<MeshCollider>().convex = false;
-                platform.GetComponent<Ferr2DT_PathTerrain>().RecreatePath();
-                platform.GetComponent<Ferr2DT_PathTerrain>().ForceMaterial(shapeMaterial, false, true);
-                Destroy(platform.GetComponent<Ferr2DT_PathTerrain>());
-                Destroy(platform.GetComponent<Ferr2D_Path>());
-                platform.name = _ObjectName;
-                platform.isStatic = true;
+                levelObject.GetComponent<Ferr2DT_PathTerrain>().RecreateCollider();
+                levelObject.GetComponent<MeshCollider>().convex = false;
+                levelObject.GetComponent<Ferr2DT_PathTerrain>().RecreatePath();
+                levelObject.GetComponent<Ferr2DT_PathTerrain>().ForceMaterial(shapeMaterial, false, true);
+                Destroy(levelObject.GetComponent<Ferr2DT_PathTerrain>());
+                Destroy(levelObject.GetComponent<Ferr2D_Path>());
+                levelObject.name = _ObjectName;
+                levelObject.isStatic = true;
 
             }
             else if (_ObjectName.Contains("cameraXml"))
