@@ -451,14 +451,14 @@ public class ShipModeScript : MonoBehaviour
                 levelObject.transform.parent = transform;
 
                 // z is clamped to just above -5, so shapes never sit at or in front of -5.
-                float pos = float.Parse(XMLParser.data[i]._Position.z, CultureInfo.InvariantCulture);
-                if (pos <= -5) {
-                    pos = -4.999f;
+                float depth = float.Parse(XMLParser.data[i]._Position.z, CultureInfo.InvariantCulture);
+                if (depth <= -5) {
+                    depth = -4.999f;
                 }
 
                 levelObject.transform.position = new Vector3(float.Parse(XMLParser.data[i]._Position.x, CultureInfo.InvariantCulture),
                                                           float.Parse(XMLParser.data[i]._Position.y, CultureInfo.InvariantCulture),
-                                                          pos);
+                                                          depth);
 
                 levelObject.transform.localEulerAngles = new Vector3(float.Parse(XMLParser.data[i]._Rotation.x, CultureInfo.InvariantCulture),
                                                                   float.Parse(XMLParser.data[i]._Rotation.y, CultureInfo.InvariantCulture),
