@@ -49,7 +49,7 @@ public class ShipModeScript : MonoBehaviour
             // First() throws when no Level element has No equal to Constants.CURRENT_LEVEL, and
             // the cast throws when a Level lacks the No attribute.
             XElement xmlItem = xml.Descendants("Level").Where
-                              (weapon => (int)weapon.Attribute("No") == Constants.CURRENT_LEVEL).First();
+                              (level => (int)level.Attribute("No") == Constants.CURRENT_LEVEL).First();
             // Position counter over every descendant node, text and comments included, because i
             // is incremented for all of them. Element order in the file therefore decides meaning:
             // positions 0-9 are arrow entries, 10 holds Speed, 11 holds KillZombie.
