@@ -14,7 +14,7 @@ public class ZombieShipScript : MonoBehaviour
     private GameObject ZombieShip;
     private Transform Anchor, DynamicRope;
     private List<Vector3> ZombiePositions;
-    private int count;
+    private int waypointIndex;
     private bool isLeftToRight;
     public float speed = 2;
     public AudioClip a_leveltimeout;
@@ -73,8 +73,8 @@ public class ZombieShipScript : MonoBehaviour
         transform.parent = transform.root;
         Destroy(tempParent);
 
-        // count starts at 1 because waypoint 0 is only used for the direction.
-        count++;
+        // waypointIndex starts at 1 because waypoint 0 is only used for the direction.
+        waypointIndex++;
         Anchor = DynamicRope.FindChild("Anchor");
         Anchor.transform.localScale = new Vector3(1, 1, 1);
         // On level 17, StartLevel is called from elsewhere.
@@ -94,7 +94,7 @@ public class ZombieShipScript : MonoBehaviour
     /// </summary>
     public void StartLevel()
     {
-        iTween.MoveTo(gameObject, iTween.Hash("x", ZombiePositions[count].x, "y", ZombiePositions[count].y, "speed", 1.5f, "easetype", "linear" , "oncomplete", "ChangeMovement", "oncompletetarget", gameObject));
+        iTween.MoveTo(gameObject, iTween.Hash("x", ZombiePositions[waypointIndex].x, "y", ZombiePositions[waypointIndex].y, "speed", 1.5f, "easetype", "linear" , "oncomplete", "ChangeMovement", "oncompletetarget", gameObject));
     }
 
     /// <summary>
@@ -103,15 +103,15 @@ public class ZombieShipScript : MonoBehaviour
     void ChangeMovement()
     {
         // Waypoint 6 is the last one used, so the list needs at least seven entries.
-        if (count < 6)
+        if (waypointIndex < 6)
         {
-            count++;
-            if (count == 6)
+            waypointIndex++;
+            if (waypointIndex == 6)
             {
                 // The distance to the last point over the speed gives the time left at the
                 // current speed. If more than 10 seconds remain, the timeout sound starts 10
                 // seconds before arrival.
-                float waittime = Mathf.Abs(transform.position.x - ZombiePositions[count].x * AspectGetter.CurrentAspectRatio);
+                float waittime = Mathf.Abs(transform.position.x - ZombiePositions[waypointIndex].x * AspectGetter.CurrentAspectRatio);
                 waittime = waittime / speed;
                 if (waittime > 10)
                 {
@@ -122,18 +122,18 @@ public class ZombieShipScript : MonoBehaviour
                     StartCoroutine(StartLevelEndSound(0));
                 }
                 // The final X is scaled by the aspect ratio so the ship leaves the wider screens.
-                iTween.MoveTo(gameObject, iTween.Hash("x", ZombiePositions[count].x * AspectGetter.CurrentAspectRatio, "y", ZombiePositions[count].y, "speed", speed, "easetype", "linear", "oncomplete", "ChangeMovement", "oncompletetarget", gameObject));
+                iTween.MoveTo(gameObject, iTween.Hash("x", ZombiePositions[waypointIndex].x * AspectGetter.CurrentAspectRatio, "y", ZombiePositions[waypointIndex].y, "speed", speed, "easetype", "linear", "oncomplete", "ChangeMovement", "oncompletetarget", gameObject));
                 iTween.MoveTo(Camera.main.gameObject, iTween.Hash("x", destinationPoint, "speed", speed, "easetype", "linear"));
               
                 GameObject.Find("BackgroundCamera").GetComponent<BackgroundCameraScript>().StopShipModeAnimation();
             }
             else
             {
-                iTween.MoveTo(gameObject, iTween.Hash("x", ZombiePositions[count].x, "y", ZombiePositions[count].y , "speed", speed, "easetype", "linear", "oncomplete", "ChangeMovement", "oncompletetarget", gameObject));
-                iTween.MoveTo(Camera.main.gameObject, iTween.Hash("x", ZombiePositions[count].x, "speed", speed, "easetype", "linear"));
+                iTween.MoveTo(gameObject, iTween.Hash("x", ZombiePositions[waypointIndex].x, "y", ZombiePositions[waypointIndex].y , "speed", speed, "easetype", "linear", "oncomplete", "ChangeMovement", "oncompletetarget", gameObject));
+                iTween.MoveTo(Camera.main.gameObject, iTween.Hash("x", ZombiePositions[waypointIndex].x, "speed", speed, "easetype", "linear"));
 
                 // Background scrolling starts at the second waypoint and stops at the last.
-                if (count == 2)
+                if (waypointIndex == 2)
                 {
                     GameObject.Find("BackgroundCamera").GetComponent<BackgroundCameraScript>().StartShipModeAnimation(speed , isLeftToRight);
                 }
@@ -170,11 +170,11 @@ public class ZombieShipScript : MonoBehaviour
 
     void OnBecameInvisible()
     {
-        // Only a ship past waypoint 5 can end the level by leaving the view. Resetting count stops
+        // Only a ship past waypoint 5 can end the level by leaving the view. Resetting waypointIndex stops
         // a repeat.
-        if (count > 5 && gameObject.activeSelf)
+        if (waypointIndex > 5 && gameObject.activeSelf)
         {
-            count = 0;
+            waypointIndex = 0;
             CheckForLevelFail();
         }
     }
