@@ -49,8 +49,8 @@ public class ZombieShipScript : MonoBehaviour
             }
             Transform ship = ZombieShip.transform.FindChild("ShipZombie");
             ship.localPosition = new Vector3(ship.localPosition.x, ship.localPosition.y, -ship.localPosition.z);
-            Vector3 anchor = DynamicRope.localPosition;
-            DynamicRope.localPosition = new Vector3(anchor.x, anchor.y, 0.1f);
+            Vector3 ropePosition = DynamicRope.localPosition;
+            DynamicRope.localPosition = new Vector3(ropePosition.x, ropePosition.y, 0.1f);
         }
         else
         {
