@@ -69,9 +69,9 @@ public class ZombieShipScript : MonoBehaviour
         }
 
         // The waypoint parent is removed only after its positions have been copied.
-        GameObject tempParent = transform.parent.gameObject;
+        GameObject waypointParent = transform.parent.gameObject;
         transform.parent = transform.root;
-        Destroy(tempParent);
+        Destroy(waypointParent);
 
         // waypointIndex starts at 1 because waypoint 0 is only used for the direction.
         waypointIndex++;
