@@ -23,7 +23,7 @@ public class HomingMissileScript : MonoBehaviour
 	/// Input stage: 0 waits for the touch, 1 touched, 2 dragging, 3 released or exploded. Each
 	/// handler only moves it forward.
 	/// </summary>
-	float no_of_touchCount;
+	float inputStage;
 	
 	public Transform Bow;
 	
@@ -100,22 +100,22 @@ public class HomingMissileScript : MonoBehaviour
 	
 	void onDraggingStartE(DragInfo dragInfo)
 	{
-		if (no_of_touchCount == 1 && Time.timeScale == 1)
+		if (inputStage == 1 && Time.timeScale == 1)
 		{
 			if (Constants.SOUND_STATUS == 0)
 			{
 				audio.Play();
 			}
 			
-			no_of_touchCount = 2;
+			inputStage = 2;
 		}
 	}
 	
 	void onTouchUpE(Vector2 pos)
 	{
-		if (no_of_touchCount == 2 && Time.timeScale == 1)
+		if (inputStage == 2 && Time.timeScale == 1)
 		{
-			no_of_touchCount = 3;
+			inputStage = 3;
 			
 			touchPoint = Camera.main.ScreenToWorldPoint(Input.mousePosition);
 			
@@ -140,7 +140,7 @@ public class HomingMissileScript : MonoBehaviour
 	
 	void onDraggingE(DragInfo dragInfo)
 	{
-		if (no_of_touchCount == 2 && Time.timeScale == 1)
+		if (inputStage == 2 && Time.timeScale == 1)
 		{
 			// Depth 5 is used for the screen-to-world conversion so perspective cameras return a
 			// point in front of them.
@@ -166,9 +166,9 @@ public class HomingMissileScript : MonoBehaviour
 	
 	void onTouchDownE(Vector2 pos)
 	{
-		if (no_of_touchCount == 0 && Time.timeScale == 1)
+		if (inputStage == 0 && Time.timeScale == 1)
 		{
-			no_of_touchCount = 1;
+			inputStage = 1;
 			
 			touchPoint = Camera.main.ScreenToWorldPoint(new Vector3(pos.x,pos.y, 5f));
 			
@@ -222,7 +222,7 @@ public class HomingMissileScript : MonoBehaviour
 	void CreateBlast()
 	{
 		// Stage 3 stops any later touch handling before the object is destroyed.
-		no_of_touchCount = 3;
+		inputStage = 3;
 		
 		isFired = false;
 		
