@@ -236,8 +236,6 @@ public class HomingMissileScript : MonoBehaviour
 		// different size.
 		blast.FindChild("Sphere").GetComponent<SphereCollider>().radius = 3.3f;
 		
-		blast = null;
-		
 		ReadFullLevel.UpdateScore(750,false,Vector3.zero);
 		
 		Destroy(gameObject);
