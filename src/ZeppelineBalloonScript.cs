@@ -68,11 +68,9 @@ public class ZeppelineBalloonScript : MonoBehaviour
 				Transform t1 =InstantiatePoolObject.SpawnPoolObject("ZeppelinFireParticle");
 				t1.parent=this.transform;
 				t1.localPosition=new Vector3(0f,-0.15f,-0.1f);
-				t1=null;
 				t1 =InstantiatePoolObject.SpawnPoolObject("ZeppelinSmokeParticle");
 				t1.parent=this.transform;
 				t1.localPosition=new Vector3(0f,1.45f,-0.1f);
-				t1=null;
 				
 				if(c.transform.tag=="PoisonArrow")
 				{
@@ -102,12 +100,9 @@ public class ZeppelineBalloonScript : MonoBehaviour
 					Transform t1 =InstantiatePoolObject.SpawnPoolObject("ZeppelinFireParticle");
 					t1.parent=this.transform;
 					t1.localPosition=new Vector3(0f,-0.15f,-0.1f);
-					t1=null;
 					t1 =InstantiatePoolObject.SpawnPoolObject("ZeppelinSmokeParticle");
 					t1.parent=this.transform;
 					t1.localPosition=new Vector3(0f,1.45f,-0.1f);
-					
-					t1=null;
 				}
 				if(c.transform.tag=="PoisonArrow")
 				{
