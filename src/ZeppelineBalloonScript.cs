@@ -50,8 +50,8 @@ public class ZeppelineBalloonScript : MonoBehaviour
 		// applies.
 		if(c.gameObject.tag.Contains("Arrow") && c.gameObject.tag!="LaserArrow")
 		{
-			 tk2dSprite t=GetComponent<tk2dSprite>();
-			t.spriteId=t.GetSpriteIdByName("fired-zeppelin");
+			 tk2dSprite sprite=GetComponent<tk2dSprite>();
+			sprite.spriteId=sprite.GetSpriteIdByName("fired-zeppelin");
 			// The first NormalArrow hit only sets the ship on fire. It descends 2 units over 20 s
 			// and can still escape.
 			if(c.gameObject.tag == "NormalArrow" && !isCollideFirst )
@@ -65,12 +65,12 @@ public class ZeppelineBalloonScript : MonoBehaviour
 					iTween.MoveTo(this.gameObject, iTween.Hash("x", -20,"y",this.transform.position.y-2.0f, "time",20.0f, "easetype", "linear", "oncomplete", "CheckForLevelFail", "oncompletetarget", gameObject));
 				}
 				PlaySound(2);
-				Transform t1 =InstantiatePoolObject.SpawnPoolObject("ZeppelinFireParticle");
-				t1.parent=this.transform;
-				t1.localPosition=new Vector3(0f,-0.15f,-0.1f);
-				t1 =InstantiatePoolObject.SpawnPoolObject("ZeppelinSmokeParticle");
-				t1.parent=this.transform;
-				t1.localPosition=new Vector3(0f,1.45f,-0.1f);
+				Transform particle =InstantiatePoolObject.SpawnPoolObject("ZeppelinFireParticle");
+				particle.parent=this.transform;
+				particle.localPosition=new Vector3(0f,-0.15f,-0.1f);
+				particle =InstantiatePoolObject.SpawnPoolObject("ZeppelinSmokeParticle");
+				particle.parent=this.transform;
+				particle.localPosition=new Vector3(0f,1.45f,-0.1f);
 				
 				if(c.transform.tag=="PoisonArrow")
 				{
@@ -97,12 +97,12 @@ public class ZeppelineBalloonScript : MonoBehaviour
 						iTween.MoveTo(this.gameObject, iTween.Hash("x", -20,"y",this.transform.position.y-5.0f, "time",40.0f, "easetype", "linear", "oncomplete", "CheckForLevelFail", "oncompletetarget", gameObject));
 					}
 					PlaySound(2);
-					Transform t1 =InstantiatePoolObject.SpawnPoolObject("ZeppelinFireParticle");
-					t1.parent=this.transform;
-					t1.localPosition=new Vector3(0f,-0.15f,-0.1f);
-					t1 =InstantiatePoolObject.SpawnPoolObject("ZeppelinSmokeParticle");
-					t1.parent=this.transform;
-					t1.localPosition=new Vector3(0f,1.45f,-0.1f);
+					Transform particle =InstantiatePoolObject.SpawnPoolObject("ZeppelinFireParticle");
+					particle.parent=this.transform;
+					particle.localPosition=new Vector3(0f,-0.15f,-0.1f);
+					particle =InstantiatePoolObject.SpawnPoolObject("ZeppelinSmokeParticle");
+					particle.parent=this.transform;
+					particle.localPosition=new Vector3(0f,1.45f,-0.1f);
 				}
 				if(c.transform.tag=="PoisonArrow")
 				{
@@ -125,8 +125,8 @@ public class ZeppelineBalloonScript : MonoBehaviour
 		{
 			isZeppelinBlast=true;
 			ReadFullLevel.UpdateScore(950,true,c.transform.position);
-			tk2dSprite t=GetComponent<tk2dSprite>();
-			t.spriteId=t.GetSpriteIdByName("fired-zeppelin");
+			tk2dSprite sprite=GetComponent<tk2dSprite>();
+			sprite.spriteId=sprite.GetSpriteIdByName("fired-zeppelin");
 			StartCoroutine("AddGravity");
 		}
 	}
