@@ -143,31 +143,31 @@ public class ZeppelineBalloonScript : MonoBehaviour
 		// Particles and fans stay; the rest is destroyed.
 		for(int i=this.transform.childCount-1;i>=0;i--)
 		{
-			Transform t3=this.transform.GetChild(i);
-			if( t3.name.Contains("Basket"))
+			Transform part=this.transform.GetChild(i);
+			if( part.name.Contains("Basket"))
 			{
-				t3.parent= this.transform.root;
-				for(int j=t3.childCount-1;j>=0;j--)
+				part.parent= this.transform.root;
+				for(int j=part.childCount-1;j>=0;j--)
 				{
-					Transform child=t3.GetChild(j);
+					Transform child=part.GetChild(j);
 					if(child.name.Contains("Zombie"))
 					{
 						child.parent = this.transform.root;
 					}
 				}
 			}
-			else if(t3 != null && ! t3.name.Contains("Basket"))
+			else if(part != null && ! part.name.Contains("Basket"))
 			{
-				if( !t3.name.Contains("Particle") && !t3.name.Contains("Fan") )
-					Destroy(t3.gameObject);
+				if( !part.name.Contains("Particle") && !part.name.Contains("Fan") )
+					Destroy(part.gameObject);
 				else
 				{
 					// Only BackFan is given physics and knocked away.
-					if(t3.name=="BackFan")
+					if(part.name=="BackFan")
 					{
-						t3.gameObject.AddComponent<Rigidbody>();
-						t3.rigidbody.constraints=RigidbodyConstraints.FreezeRotationX | RigidbodyConstraints.FreezePositionZ | RigidbodyConstraints.FreezeRotationY;
-						t3.rigidbody.AddForce(2f, 3f, 0,ForceMode.Impulse);
+						part.gameObject.AddComponent<Rigidbody>();
+						part.rigidbody.constraints=RigidbodyConstraints.FreezeRotationX | RigidbodyConstraints.FreezePositionZ | RigidbodyConstraints.FreezeRotationY;
+						part.rigidbody.AddForce(2f, 3f, 0,ForceMode.Impulse);
 					}
 					
 				}
