@@ -72,7 +72,6 @@ public class BalloonWithObstacle : MonoBehaviour {
 				// destroy routine runs.
 				Destroy(RopeParant.transform.GetChild(0).GetComponent<HingeJoint>());
 				RopeParant.GetComponent<RopeParentScript>().CallDestroyRope(tag);
-				RopeParant = null;
 			}
         }
         else if (transform.parent.childCount > 1 && transform.parent.FindChild("RopeParant"))
@@ -80,7 +79,6 @@ public class BalloonWithObstacle : MonoBehaviour {
 			GameObject RopeParant = transform.parent.FindChild("RopeParant").gameObject;
 			Destroy(RopeParant.transform.GetChild(0).GetComponent<HingeJoint>());
 			RopeParant.GetComponent<RopeParentScript>().CallDestroyRope(tag);            
-            RopeParant = null;
         }
     }
 
@@ -96,7 +94,6 @@ public class BalloonWithObstacle : MonoBehaviour {
 			if(RopeParant && RopeParant.childCount > 0)
 				Destroy(RopeParant.GetChild(0).GetComponent<HingeJoint>());
 			RopeParant.GetComponent<RopeParentScript>().CallDestroyRope(string.Empty);
-            RopeParant = null;
         }
     }
 
@@ -112,7 +109,6 @@ public class BalloonWithObstacle : MonoBehaviour {
         t.FindChild("blood-1").GetComponent<ParticleSystem>().startColor = balloonColor;
         t.FindChild("PumpkinPieces").GetComponent<ParticleSystem>().startColor = balloonColor;
         t.gameObject.AddComponent<AutoDestroyScript>().DestoryGameObject(3.0f);
-        t = null;
         // A balloon inside a "BalloonParent" takes its whole group down with it.
         if (transform.parent.name == "BalloonParent")
 			Destroy (transform.parent.gameObject);
