@@ -28,7 +28,6 @@ public class LionScript : MonoBehaviour {
 		Transform LionFlame = transform.FindChild("LionFlame");
 		FireParticle1 = LionFlame.GetComponent<ParticleSystem>(); 
 		FireParticle1.Stop();
-		LionFlame =null;
 		lionCollider = transform.FindChild("BlankCollider").GetComponent<CapsuleCollider>();
 		lionCollider.enabled = false;
 		// PlayAnimation and StopAnimation start each other by name, so the flame cycles for as
