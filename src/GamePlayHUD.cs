@@ -172,7 +172,7 @@ DailyChallanges_Manager.UpdateDailyChallengeObjectCounter(19,1);GenerateArrow(st
 /// The pause screen gets this fixed name before it is pushed, presumably so other code can find it
 /// by name.
 /// </summary>
-public void PauseGame(){var obj2=UIManager.UIinstance.SpawnObjectFromResource("UIPrefabs","PauseScreen");obj2.name="Pause-Screen-RState";UIManager.UIinstance.Push(obj2);obj2=null;}
+public void PauseGame(){var pauseScreen=UIManager.UIinstance.SpawnObjectFromResource("UIPrefabs","PauseScreen");pauseScreen.name="Pause-Screen-RState";UIManager.UIinstance.Push(pauseScreen);}
 private void GenerateShockPower(){var parent=GameObject.Find("GamePlayRootObject").transform;
 // Every zombie is swapped for a pooled skeleton at the same position and then destroyed. The
 // skeletons are parented under GamePlayRootObject.
