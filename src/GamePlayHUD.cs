@@ -176,7 +176,7 @@ public void PauseGame(){var pauseScreen=UIManager.UIinstance.SpawnObjectFromReso
 private void GenerateShockPower(){var parent=GameObject.Find("GamePlayRootObject").transform;
 // Every zombie is swapped for a pooled skeleton at the same position and then destroyed. The
 // skeletons are parented under GamePlayRootObject.
-foreach(ZombieScript script in UnityEngine.Object.FindObjectsOfType(typeof(ZombieScript))as ZombieScript[]){var zombieSkeleton=base.transform.root.GetComponent<InstantiatePoolObject>().SpawnObjectFromPool(ZombieSkeleton);zombieSkeleton.name="ZombieSkeleton";zombieSkeleton.position=script.transform.position;zombieSkeleton.parent=parent;UnityEngine.Object.Destroy(script.gameObject);}parent=null;}
+foreach(ZombieScript script in UnityEngine.Object.FindObjectsOfType(typeof(ZombieScript))as ZombieScript[]){var zombieSkeleton=base.transform.root.GetComponent<InstantiatePoolObject>().SpawnObjectFromPool(ZombieSkeleton);zombieSkeleton.name="ZombieSkeleton";zombieSkeleton.position=script.transform.position;zombieSkeleton.parent=parent;UnityEngine.Object.Destroy(script.gameObject);}}
 /// <summary>
 /// Handles the four non-arrow powers. Order of payment: free charge (or unlimited on the unlock
 /// level), then currency, then the shop.
