@@ -331,9 +331,9 @@ if(isLevelCompleted){GameDataManager.SetArrowCount("SlowDown",Constants.slowDown
 /// slow-down takes hold and then wears off.
 /// </summary>
 private IEnumerator ResetBalloonModePower(){
-foreach(GameObject obj2 in GameObject.FindGameObjectsWithTag("FlyingZombie")){iTween.Stop(obj2);base.transform.root.GetComponent<BalloonModeScript>().ResetBalloonSpeed(obj2);}
+foreach(GameObject flyingZombie in GameObject.FindGameObjectsWithTag("FlyingZombie")){iTween.Stop(flyingZombie);base.transform.root.GetComponent<BalloonModeScript>().ResetBalloonSpeed(flyingZombie);}
 yield return new WaitForSeconds(15f);Camera.main.audio.pitch=1f;Constants.isSlowDownBalloonPowerActive=false;
-foreach(GameObject obj2 in GameObject.FindGameObjectsWithTag("FlyingZombie")){iTween.Stop(obj2);base.transform.root.GetComponent<BalloonModeScript>().ResetBalloonSpeed(obj2);}}
+foreach(GameObject flyingZombie in GameObject.FindGameObjectsWithTag("FlyingZombie")){iTween.Stop(flyingZombie);base.transform.root.GetComponent<BalloonModeScript>().ResetBalloonSpeed(flyingZombie);}}
 private void OpenInGameShopScreen(int sku){var pNode=UIManager.UIinstance.SpawnObjectFromResource("UIPrefabs/InGameShop-Screen","InGameShop-Screen");pNode.GetComponent<InGameShop>().initinGameSkus(sku);UIManager.UIinstance.Push(pNode);}
 
 /// <summary>
