@@ -290,7 +290,7 @@ if(parent.childCount>2){
 foreach(Transform child in parent){
 if(!child.name.Contains("Side")){Destroy(child.gameObject);}}}
 // The new arrow takes the holder's rotation and sits 1 unit up its local y.
-var obj4=InstantiatePoolObject.SpawnPoolObject(arrowName);obj4.parent=parent;obj4.eulerAngles=parent.eulerAngles;obj4.localPosition=new Vector3(0f,1f,0f);}
+var arrow=InstantiatePoolObject.SpawnPoolObject(arrowName);arrow.parent=parent;arrow.eulerAngles=parent.eulerAngles;arrow.localPosition=new Vector3(0f,1f,0f);}
     
 /// <summary>
 /// isLevelCompleted defaults to true. With true, the saved counts go up and are written to
