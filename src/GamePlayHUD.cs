@@ -231,7 +231,7 @@ private void ResetShieldPower(){isShieldPowerActive=false;}
 /// Does nothing when there is no bow. Otherwise the missile spawns at the bow and the bow is
 /// disabled.
 /// </summary>
-private void CreateHomingMissile(){if(Bow!=null){var gameObject=(GameObject)UnityEngine.Object.Instantiate(Resources.Load("Prefabs/HomingMissile",typeof(GameObject)));gameObject.transform.parent=base.transform.root;gameObject.GetComponent<HomingMissileScript>().Bow=Bow;gameObject.transform.position=Bow.transform.position;Bow.GetComponent<BowScript>().DisableBow();}}
+private void CreateHomingMissile(){if(Bow!=null){var missile=(GameObject)UnityEngine.Object.Instantiate(Resources.Load("Prefabs/HomingMissile",typeof(GameObject)));missile.transform.parent=base.transform.root;missile.GetComponent<HomingMissileScript>().Bow=Bow;missile.transform.position=Bow.transform.position;Bow.GetComponent<BowScript>().DisableBow();}}
 /// <summary>
 /// The price is parsed from the button label before any change. Arrows are only added while the
 /// bow's Back holder has fewer than 3 children.
