@@ -27,7 +27,7 @@ void OnDisable(){PlayerPrefs.SetString("FreeArrow",string.Empty);if(Constants.is
 /// A y above -5 means the power tray is open. The two button icons are reset to angle 0, and the
 /// tray slides down to -5.85 over 0.5 s.
 /// </summary>
-private void CloseBottomArrows(){var trans=base.transform.FindChild("PowerContainer");if(trans.localPosition.y>-5f){trans.FindChild("btn-down").GetChild(0).localEulerAngles=new Vector3(0f,0,0f);trans.FindChild("btn-down").GetChild(1).localEulerAngles=new Vector3(0f,0,0f);iTween.MoveTo(trans.gameObject,iTween.Hash("y",-5.85f,"easetype",iTween.EaseType.easeOutQuad,"time",0.5f));}}
+private void CloseBottomArrows(){var powerContainer=base.transform.FindChild("PowerContainer");if(powerContainer.localPosition.y>-5f){powerContainer.FindChild("btn-down").GetChild(0).localEulerAngles=new Vector3(0f,0,0f);powerContainer.FindChild("btn-down").GetChild(1).localEulerAngles=new Vector3(0f,0,0f);iTween.MoveTo(powerContainer.gameObject,iTween.Hash("y",-5.85f,"easetype",iTween.EaseType.easeOutQuad,"time",0.5f));}}
 /// <summary>
 /// Unlocks happen on reaching fixed levels. Each case writes the cloud weapon entry and the local
 /// arrow status together, so they stay in step. The case order does not matter.
@@ -50,10 +50,10 @@ case 40:CloudDataController.UpdateCloud_WeaponData(8,1,-1);GameDataManager.SetAr
 /// locked, gets the disabled sprite and the lock icon, and its collider is turned off so taps never
 /// reach it.
 /// </summary>
-public void SetUpPowerCount(){var trans=base.transform.FindChild("PowerContainer/InGamePowerArrows");
+public void SetUpPowerCount(){var powerArrows=base.transform.FindChild("PowerContainer/InGamePowerArrows");
 // In modes 4 and 5 the tray is moved to a fixed spot, presumably to make room for the Shield or
 // SlowDown button those modes show.
-if(Constants.GameMode==4||Constants.GameMode==5){trans.parent.localPosition=new Vector3(-1f,-4.3f,0f);}
+if(Constants.GameMode==4||Constants.GameMode==5){powerArrows.parent.localPosition=new Vector3(-1f,-4.3f,0f);}
 // A pending free reward is read here. Arrow names that are unlocked fill the free slot. Trajectory
 // and HomingMissile rewards instead add one charge to their counters.
 if(PlayerPrefs.GetString("FreeArrow",string.Empty)!=string.Empty){var str=PlayerPrefs.GetString("FreeArrow",string.Empty);
@@ -64,7 +64,7 @@ else if(str=="Trajectory"){Constants.trajectoryCnt++;}
 else if(str=="HomingMissile"){Constants.homingMissileCnt++;}}
 // SlowDown and Shield are skipped in this branch. They are handled below, only in the game mode
 // that shows them.
-foreach (Transform child in trans){
+foreach (Transform child in powerArrows){
 if(child.name!="SlowDown"&&child.name!="Shield"){                        
 // "0" stands for no charges. It is also the value for any child name not listed in the switch.
 string str="0";
@@ -85,7 +85,7 @@ if(str!="0"){
 if(GameDataManager.GetArrowStatus(child.name)==1){child.FindChild("Power-Bg-Box/value-bg").gameObject.SetActive(false);child.FindChild("Power-Bg-Box/img-locked").gameObject.SetActive(false); child.FindChild("Power-Bg-Box/ArrowCount").gameObject.SetActive(true);child.FindChild("Power-Bg-Box/ArrowCount/txt-value").GetComponent<TextMesh>().text=str;}
 else{tk2dSprite sprite=child.GetComponent<tk2dSprite>();sprite.spriteId=sprite.GetSpriteIdByName(child.name+"-Big-Disable");child.FindChild("Power-Bg-Box/value-bg").gameObject.SetActive(false);child.FindChild("Power-Bg-Box/ArrowCount").gameObject.SetActive(false);child.FindChild("Power-Bg-Box/img-locked").gameObject.SetActive(true);child.FindChild("Power-Bg-Box").collider.enabled=false;}}
 else if(GameDataManager.GetArrowStatus(child.name)==0){tk2dSprite sprite=child.GetComponent<tk2dSprite>();sprite.spriteId=sprite.GetSpriteIdByName(child.name+"-Big-Disable");child.FindChild("Power-Bg-Box/value-bg").gameObject.SetActive(false);child.FindChild("Power-Bg-Box/ArrowCount").gameObject.SetActive(false);child.FindChild("Power-Bg-Box/img-locked").gameObject.SetActive(true);child.FindChild("Power-Bg-Box").collider.enabled=false;}}
-else if(child.name=="Shield"&&Constants.GameMode==4){trans.FindChild("Shield").gameObject.SetActive(true);
+else if(child.name=="Shield"&&Constants.GameMode==4){powerArrows.FindChild("Shield").gameObject.SetActive(true);
 // Shield is only shown in mode 4. On level 29 it shows even with no charges, since that level
 // gives unlimited use.
 if(Constants.shieldCnt>0||Constants.CURRENT_LEVEL==29){
@@ -96,7 +96,7 @@ else{child.FindChild("Power-Bg-Box/ArrowCount/txt-value").GetComponent<TextMesh>
 else{tk2dSprite sprite=child.GetComponent<tk2dSprite>();sprite.spriteId=sprite.GetSpriteIdByName(child.name+"-Big-Disable");child.FindChild("Power-Bg-Box/value-bg").gameObject.SetActive(false);child.FindChild("Power-Bg-Box/ArrowCount").gameObject.SetActive(false);child.FindChild("Power-Bg-Box/img-locked").gameObject.SetActive(true);child.FindChild("Power-Bg-Box").collider.enabled=false;}}
 else if(GameDataManager.GetArrowCount(child.name)==0&&GameDataManager.GetArrowStatus(child.name)==0){
 tk2dSprite sprite=child.GetComponent<tk2dSprite>();sprite.spriteId=sprite.GetSpriteIdByName(child.name+"-Big-Disable");child.FindChild("Power-Bg-Box/value-bg").gameObject.SetActive(false);child.FindChild("Power-Bg-Box/ArrowCount").gameObject.SetActive(false);child.FindChild("Power-Bg-Box/img-locked").gameObject.SetActive(true);child.FindChild("Power-Bg-Box").collider.enabled=false;}}
-else if(child.name=="SlowDown"&&Constants.GameMode==5){trans.FindChild("SlowDown").gameObject.SetActive(true);
+else if(child.name=="SlowDown"&&Constants.GameMode==5){powerArrows.FindChild("SlowDown").gameObject.SetActive(true);
 // SlowDown is only shown in mode 5. On level 6 it shows even with no charges, since that level
 // gives unlimited use.
 if(Constants.slowDownCnt>0||Constants.CURRENT_LEVEL==6){
