@@ -56,33 +56,33 @@ public void SetUpPowerCount(){var powerArrows=base.transform.FindChild("PowerCon
 if(Constants.GameMode==4||Constants.GameMode==5){powerArrows.parent.localPosition=new Vector3(-1f,-4.3f,0f);}
 // A pending free reward is read here. Arrow names that are unlocked fill the free slot. Trajectory
 // and HomingMissile rewards instead add one charge to their counters.
-if(PlayerPrefs.GetString("FreeArrow",string.Empty)!=string.Empty){var str=PlayerPrefs.GetString("FreeArrow",string.Empty);
-if(GameDataManager.GetArrowStatus(str)==1&&str.Contains("Arrow")){tk2dSprite sprite= base.transform.FindChild("FreeSlot/Arrow1").GetComponent<tk2dSprite>();sprite.spriteId=sprite.GetSpriteIdByName(str+"-Small-1");base.transform.FindChild("FreeSlot").gameObject.SetActive(true);
+if(PlayerPrefs.GetString("FreeArrow",string.Empty)!=string.Empty){var freeArrow=PlayerPrefs.GetString("FreeArrow",string.Empty);
+if(GameDataManager.GetArrowStatus(freeArrow)==1&&freeArrow.Contains("Arrow")){tk2dSprite sprite= base.transform.FindChild("FreeSlot/Arrow1").GetComponent<tk2dSprite>();sprite.spriteId=sprite.GetSpriteIdByName(freeArrow+"-Small-1");base.transform.FindChild("FreeSlot").gameObject.SetActive(true);
 // A SOUND_STATUS of 0 is the only state in which the free-slot sound plays.
 if(Constants.SOUND_STATUS==0){base.transform.FindChild("FreeSlot/onfire 2").GetComponent<AudioSource>().Play();}}
-else if(str=="Trajectory"){Constants.trajectoryCnt++;}
-else if(str=="HomingMissile"){Constants.homingMissileCnt++;}}
+else if(freeArrow=="Trajectory"){Constants.trajectoryCnt++;}
+else if(freeArrow=="HomingMissile"){Constants.homingMissileCnt++;}}
 // SlowDown and Shield are skipped in this branch. They are handled below, only in the game mode
 // that shows them.
 foreach (Transform child in powerArrows){
 if(child.name!="SlowDown"&&child.name!="Shield"){                        
 // "0" stands for no charges. It is also the value for any child name not listed in the switch.
-string str="0";
+string countText="0";
 switch(child.name){
-case "LaserArrow":str=Constants.laserArrowCnt.ToString();break;
-case "PoisonArrow":str=Constants.poisonArrowCnt.ToString();break;
-case "DrillArrow":str=Constants.drillArrowCnt.ToString();break;
-case "BombArrow":str=Constants.bombArrowCnt.ToString();break;
-case "ShapeCutterArrow":str=Constants.shapeCutterArrowCnt.ToString();break;
+case "LaserArrow":countText=Constants.laserArrowCnt.ToString();break;
+case "PoisonArrow":countText=Constants.poisonArrowCnt.ToString();break;
+case "DrillArrow":countText=Constants.drillArrowCnt.ToString();break;
+case "BombArrow":countText=Constants.bombArrowCnt.ToString();break;
+case "ShapeCutterArrow":countText=Constants.shapeCutterArrowCnt.ToString();break;
 // On level 27 the missile is unlimited, so ∞ is shown instead of a count. Example: with
 // homingMissileCnt = 2 on level 27 the label still reads ∞.
-case "HomingMissile":if(Constants.CURRENT_LEVEL!=27){str=Constants.homingMissileCnt.ToString();}else{str='∞'.ToString();}break;
+case "HomingMissile":if(Constants.CURRENT_LEVEL!=27){countText=Constants.homingMissileCnt.ToString();}else{countText='∞'.ToString();}break;
 // On level 8 Trajectory is unlimited in the same way.
-case "Trajectory":if(Constants.CURRENT_LEVEL!=8){str=Constants.trajectoryCnt.ToString();}else{str="∞";}break;}
+case "Trajectory":if(Constants.CURRENT_LEVEL!=8){countText=Constants.trajectoryCnt.ToString();}else{countText="∞";}break;}
 // A button with charges shows the count if unlocked and the lock if not. A button with no charges
 // shows the lock only when its status is 0; otherwise it keeps its price label.
-if(str!="0"){
-if(GameDataManager.GetArrowStatus(child.name)==1){child.FindChild("Power-Bg-Box/value-bg").gameObject.SetActive(false);child.FindChild("Power-Bg-Box/img-locked").gameObject.SetActive(false); child.FindChild("Power-Bg-Box/ArrowCount").gameObject.SetActive(true);child.FindChild("Power-Bg-Box/ArrowCount/txt-value").GetComponent<TextMesh>().text=str;}
+if(countText!="0"){
+if(GameDataManager.GetArrowStatus(child.name)==1){child.FindChild("Power-Bg-Box/value-bg").gameObject.SetActive(false);child.FindChild("Power-Bg-Box/img-locked").gameObject.SetActive(false); child.FindChild("Power-Bg-Box/ArrowCount").gameObject.SetActive(true);child.FindChild("Power-Bg-Box/ArrowCount/txt-value").GetComponent<TextMesh>().text=countText;}
 else{tk2dSprite sprite=child.GetComponent<tk2dSprite>();sprite.spriteId=sprite.GetSpriteIdByName(child.name+"-Big-Disable");child.FindChild("Power-Bg-Box/value-bg").gameObject.SetActive(false);child.FindChild("Power-Bg-Box/ArrowCount").gameObject.SetActive(false);child.FindChild("Power-Bg-Box/img-locked").gameObject.SetActive(true);child.FindChild("Power-Bg-Box").collider.enabled=false;}}
 else if(GameDataManager.GetArrowStatus(child.name)==0){tk2dSprite sprite=child.GetComponent<tk2dSprite>();sprite.spriteId=sprite.GetSpriteIdByName(child.name+"-Big-Disable");child.FindChild("Power-Bg-Box/value-bg").gameObject.SetActive(false);child.FindChild("Power-Bg-Box/ArrowCount").gameObject.SetActive(false);child.FindChild("Power-Bg-Box/img-locked").gameObject.SetActive(true);child.FindChild("Power-Bg-Box").collider.enabled=false;}}
 else if(child.name=="Shield"&&Constants.GameMode==4){powerArrows.FindChild("Shield").gameObject.SetActive(true);
@@ -150,11 +150,11 @@ if(HelpManager.isShowingHelp){UIManager.UIinstance.OnNextButtonPressed();}LoadFr
 /// <summary>
 /// FreeArrow is cleared before the arrow is built, so a free reward can be loaded only once.
 /// </summary>
-public void LoadFreeArrow(){base.transform.FindChild("FreeSlot").gameObject.SetActive(false);var str=PlayerPrefs.GetString("FreeArrow");PlayerPrefs.SetString("FreeArrow",string.Empty);PlayerPrefs.SetInt("FlurryFreePowerUser",1);
+public void LoadFreeArrow(){base.transform.FindChild("FreeSlot").gameObject.SetActive(false);var freeArrow=PlayerPrefs.GetString("FreeArrow");PlayerPrefs.SetString("FreeArrow",string.Empty);PlayerPrefs.SetInt("FlurryFreePowerUser",1);
 // Outside mode 1, with no arrows left, the free arrow is added to the level's own counters instead
 // of the saved ones.
-if(Constants.GameMode!=(int)Constants.GAMEMODE.NORMAL&&Constants.total_no_of_arrows<=0){IncreacePowerCount(str,false);}
-switch(str){
+if(Constants.GameMode!=(int)Constants.GAMEMODE.NORMAL&&Constants.total_no_of_arrows<=0){IncreacePowerCount(freeArrow,false);}
+switch(freeArrow){
 case "NormalArrow": UIManager.FLURRYHELPER("Power_Used","1_Power_Used","Normal_Arrow_Free");break;
 case "BounceArrow":UIManager.FLURRYHELPER("Power_Used","1_Power_Used","Bouncy_Arrow_Free");break;
 case "TrippleShotArrow":UIManager.FLURRYHELPER("Power_Used","1_Power_Used","Triple_Shot_Arrow_Free");break;
@@ -167,7 +167,7 @@ case "PoisonArrow":UIManager.FLURRYHELPER("Power_Used","1_Power_Used","Poison_Ar
 case "Trajectory":UIManager.FLURRYHELPER("Power_Used","1_Power_Used","Trajectory_Arrow_Free");break;
 case "HomingMissile":UIManager.FLURRYHELPER("Power_Used","1_Power_Used","Missile_Arrow_Free");break;}
 // Counts toward daily challenge 19, once per free arrow used.
-DailyChallanges_Manager.UpdateDailyChallengeObjectCounter(19,1);GenerateArrow(str);}
+DailyChallanges_Manager.UpdateDailyChallengeObjectCounter(19,1);GenerateArrow(freeArrow);}
 /// <summary>
 /// The pause screen gets this fixed name before it is pushed, presumably so other code can find it
 /// by name.
