@@ -1167,10 +1167,10 @@ public class BowScript : MonoBehaviour {
 		endPart.localPosition = new Vector3(0.625f , -0.075f , 0);
 		endPart.parent = ArrowContainer; // Reparent End Part
 		
-		tk2dSprite tk2dObj = ArrowContainer.GetChild(totalArrows).GetChild(0).GetComponent<tk2dSprite>();
+		tk2dSprite slotSprite = ArrowContainer.GetChild(totalArrows).GetChild(0).GetComponent<tk2dSprite>();
 		
 		ArrowContainer.GetChild(totalArrows).GetChild(0).gameObject.SetActive(true); 
-		tk2dObj.spriteId = tk2dObj.GetSpriteIdByName(tag + "-Small-1");
+		slotSprite.spriteId = slotSprite.GetSpriteIdByName(tag + "-Small-1");
 		Constants.total_no_of_arrows++;
 		totalArrows++;
 	}
