@@ -845,21 +845,21 @@ public class BowScript : MonoBehaviour {
 			float AngleRad = Mathf.Atan2(distance_y,distance_x);
 			// Vertical speed is 35 * sin times 0.4, so 14 units at most. Horizontal is 35 (tap and
 			// laser) or 30 (others) times cos times 0.4, giving at most 14 or 12.
-			float force = 35 * Mathf.Sin(AngleRad);
+			float directionY = 35 * Mathf.Sin(AngleRad);
 			float directionX;
 			
 			if(Arrow.tag == "TapArrow" || Arrow.tag == "LaserArrow")
 			{
 				directionX = 35 * Mathf.Cos(AngleRad);
 				Arrow.rigidbody.isKinematic = false;
-				Arrow.rigidbody.velocity = new Vector3(directionX *0.4f , force*0.4f , 0);
+				Arrow.rigidbody.velocity = new Vector3(directionX *0.4f , directionY*0.4f , 0);
 				Arrow.GetComponent<ArrowScript>().FireTapArrow();
 			}
 			else 
 			{
 				directionX = 30 * Mathf.Cos(AngleRad);
 				Arrow.rigidbody.isKinematic = false;
-				Arrow.rigidbody.velocity = new Vector3(directionX *0.4f , force*0.4f , 0);
+				Arrow.rigidbody.velocity = new Vector3(directionX *0.4f , directionY*0.4f , 0);
 				
 				
 				/// Trigger first arrow which is special case arrow...
