@@ -31,7 +31,7 @@ public class BowScript : MonoBehaviour {
 	public int totalArrows;
 	bool  isAngleChanged;
 	Transform charFrontHand;
-	float speed, newSpeed;
+	float speed, scrollTime;
 	int unicornArrow;
 	int fingerTouchId = 100;
 	
@@ -118,9 +118,9 @@ public class BowScript : MonoBehaviour {
 				GamePlayRootObject = transform.root;
 				yield return new WaitForSeconds(0.5f);
 				
-				newSpeed = 16 * (GamePlayCameraScript.totalScreen - 1);
+				scrollTime = 16 * (GamePlayCameraScript.totalScreen - 1);
 				iTween.MoveTo(Camera.main.gameObject, iTween.Hash("y", 16 * (GamePlayCameraScript.totalScreen -1), 
-						"time", newSpeed, "easetype", "linear", "oncomplete","SendBowOutOfScreen",
+						"time", scrollTime, "easetype", "linear", "oncomplete","SendBowOutOfScreen",
 						"oncompletetarget",gameObject));
 
 			
