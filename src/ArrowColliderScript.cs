@@ -2,7 +2,7 @@ using UnityEngine;
 
 public class ArrowColliderScript : MonoBehaviour
 {
-	bool isFunctionCalled;
+	bool isStuck;
 	bool bounceValue;
 	ArrowScript parentScript;
 	string parentTag;
@@ -17,14 +17,14 @@ public class ArrowColliderScript : MonoBehaviour
 	void OnTriggerEnter(Collider c)
 	{
 		// Layer 12 is handled on every contact, layer 13 only until the first stick.
-		if (c.gameObject.layer == 12 || (c.gameObject.layer == 13 && !isFunctionCalled))
+		if (c.gameObject.layer == 12 || (c.gameObject.layer == 13 && !isStuck))
 		{
 			if (parentTag == "PoisonArrow")
 			{
 				// Disabling the collider first prevents further triggers from sticking the arrow
 				// twice.
 				collider.enabled = false;
-				isFunctionCalled = true;
+				isStuck = true;
 				StuckArrow(c.transform);
 				Transform ps = InstantiatePoolObject.SpawnPoolObject("PoisonSmoke");
 				if(Constants.SOUND_STATUS == 0)
@@ -40,7 +40,7 @@ public class ArrowColliderScript : MonoBehaviour
 				if (parentScript.isArrowBounce)
 				{
 					collider.enabled = false;
-					isFunctionCalled = true;
+					isStuck = true;
 					StuckArrow(c.transform);
 				}
 			}
@@ -50,7 +50,7 @@ public class ArrowColliderScript : MonoBehaviour
                 if (parentTag != "BombArrow")
                 {
                     collider.enabled = false;
-                    isFunctionCalled = true;
+                    isStuck = true;
                     StuckArrow(c.transform);
                 }
             }
