@@ -31,7 +31,7 @@ public class BowScript : MonoBehaviour {
 	public int totalArrows;
 	bool  isAngleChanged;
 	Transform charFrontHand;
-	float speed, newSpeed;
+	float speed, scrollTime;
 	int unicornArrow;
 	int fingerTouchId = 100;
 	
@@ -118,9 +118,9 @@ public class BowScript : MonoBehaviour {
 				GamePlayRootObject = transform.root;
 				yield return new WaitForSeconds(0.5f);
 				
-				newSpeed = 16 * (GamePlayCameraScript.totalScreen - 1);
+				scrollTime = 16 * (GamePlayCameraScript.totalScreen - 1);
 				iTween.MoveTo(Camera.main.gameObject, iTween.Hash("y", 16 * (GamePlayCameraScript.totalScreen -1), 
-						"time", newSpeed, "easetype", "linear", "oncomplete","SendBowOutOfScreen",
+						"time", scrollTime, "easetype", "linear", "oncomplete","SendBowOutOfScreen",
 						"oncompletetarget",gameObject));
 
 			
@@ -280,12 +280,12 @@ public class BowScript : MonoBehaviour {
 			// modes count per arrow type below.
 			if(Constants.ArrowTags.Count > 0 || arrowName != null || back.childCount == 3)
 			{
-				if(Constants.GameMode == 1)
+				if(Constants.GameMode == (int)Constants.GAMEMODE.NORMAL)
 				{
 					OnBowClick();
 				}
 			}
-			if(Constants.GameMode != 1)
+			if(Constants.GameMode != (int)Constants.GAMEMODE.NORMAL)
 			{
 			if(ReadFullLevel.CurrentArrow.Equals("NormalArrow"))
 			{
@@ -627,7 +627,7 @@ public class BowScript : MonoBehaviour {
 		}
 
 		/// Arrow SpawnningL
-		if(Constants.GameMode == 1)
+		if(Constants.GameMode == (int)Constants.GAMEMODE.NORMAL)
 		{
 			// For HardCore Mode, arrow will be directly seleceted from c onstants.ArrowTags list
 			if(back.childCount < 3) // To Make Sure that at a time only one arrow is there at bow back.
@@ -661,7 +661,7 @@ public class BowScript : MonoBehaviour {
 			}
 			
 		}
-		else if(Constants.GameMode != 1)
+		else if(Constants.GameMode != (int)Constants.GAMEMODE.NORMAL)
 		{
 			if(back.childCount < 3) // To Make Sure that at a time only one arrow is there at bow back.
 			{
@@ -692,7 +692,7 @@ public class BowScript : MonoBehaviour {
 
 		// When this type's count reaches zero, the selection moves to the next stocked type so the
 		// next draw has one ready.
-		if(Constants.GameMode != 1 && arrowCount <= 0)
+		if(Constants.GameMode != (int)Constants.GAMEMODE.NORMAL && arrowCount <= 0)
 		{
 			CheckForNextArrow();
 		}
@@ -784,7 +784,7 @@ public class BowScript : MonoBehaviour {
 			Constants.totalArrowFired++;
 				// set last arrow particle
 
-			if(Constants.total_no_of_arrows == 2 && Constants.GameMode != 1)
+			if(Constants.total_no_of_arrows == 2 && Constants.GameMode != (int)Constants.GAMEMODE.NORMAL)
 			{
 				foreach(Transform child in ArrowContainer)
 				{
@@ -802,7 +802,7 @@ public class BowScript : MonoBehaviour {
 			isBowClicked = false;
 			Constants.isBowClicked = false;
 			
-			if(Constants.GameMode == 1)
+			if(Constants.GameMode == (int)Constants.GAMEMODE.NORMAL)
 			{
 				Camera.main.GetComponent<CameraZoomInOut>().dragOrigin = Input.mousePosition;
 			}
@@ -845,21 +845,21 @@ public class BowScript : MonoBehaviour {
 			float AngleRad = Mathf.Atan2(distance_y,distance_x);
 			// Vertical speed is 35 * sin times 0.4, so 14 units at most. Horizontal is 35 (tap and
 			// laser) or 30 (others) times cos times 0.4, giving at most 14 or 12.
-			float force = 35 * Mathf.Sin(AngleRad);
+			float directionY = 35 * Mathf.Sin(AngleRad);
 			float directionX;
 			
 			if(Arrow.tag == "TapArrow" || Arrow.tag == "LaserArrow")
 			{
 				directionX = 35 * Mathf.Cos(AngleRad);
 				Arrow.rigidbody.isKinematic = false;
-				Arrow.rigidbody.velocity = new Vector3(directionX *0.4f , force*0.4f , 0);
+				Arrow.rigidbody.velocity = new Vector3(directionX *0.4f , directionY*0.4f , 0);
 				Arrow.GetComponent<ArrowScript>().FireTapArrow();
 			}
 			else 
 			{
 				directionX = 30 * Mathf.Cos(AngleRad);
 				Arrow.rigidbody.isKinematic = false;
-				Arrow.rigidbody.velocity = new Vector3(directionX *0.4f , force*0.4f , 0);
+				Arrow.rigidbody.velocity = new Vector3(directionX *0.4f , directionY*0.4f , 0);
 				
 				
 				/// Trigger first arrow which is special case arrow...
@@ -916,7 +916,7 @@ public class BowScript : MonoBehaviour {
 					arrowChange.position = new Vector3(transform.position.x, transform.position.y, -5.1f);
 
 				}
-				else if(Constants.GameMode != 1)
+				else if(Constants.GameMode != (int)Constants.GAMEMODE.NORMAL)
 				{
 					Invoke("CheckForLevelFail",2.5f);
 				}
@@ -1167,10 +1167,10 @@ public class BowScript : MonoBehaviour {
 		endPart.localPosition = new Vector3(0.625f , -0.075f , 0);
 		endPart.parent = ArrowContainer; // Reparent End Part
 		
-		tk2dSprite tk2dObj = ArrowContainer.GetChild(totalArrows).GetChild(0).GetComponent<tk2dSprite>();
+		tk2dSprite slotSprite = ArrowContainer.GetChild(totalArrows).GetChild(0).GetComponent<tk2dSprite>();
 		
 		ArrowContainer.GetChild(totalArrows).GetChild(0).gameObject.SetActive(true); 
-		tk2dObj.spriteId = tk2dObj.GetSpriteIdByName(tag + "-Small-1");
+		slotSprite.spriteId = slotSprite.GetSpriteIdByName(tag + "-Small-1");
 		Constants.total_no_of_arrows++;
 		totalArrows++;
 	}

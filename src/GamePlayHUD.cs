@@ -27,7 +27,7 @@ void OnDisable(){PlayerPrefs.SetString("FreeArrow",string.Empty);if(Constants.is
 /// A y above -5 means the power tray is open. The two button icons are reset to angle 0, and the
 /// tray slides down to -5.85 over 0.5 s.
 /// </summary>
-private void CloseBottomArrows(){var trans=base.transform.FindChild("PowerContainer");if(trans.localPosition.y>-5f){trans.FindChild("btn-down").GetChild(0).localEulerAngles=new Vector3(0f,0,0f);trans.FindChild("btn-down").GetChild(1).localEulerAngles=new Vector3(0f,0,0f);iTween.MoveTo(trans.gameObject,iTween.Hash("y",-5.85f,"easetype",iTween.EaseType.easeOutQuad,"time",0.5f));}}
+private void CloseBottomArrows(){var powerContainer=base.transform.FindChild("PowerContainer");if(powerContainer.localPosition.y>-5f){powerContainer.FindChild("btn-down").GetChild(0).localEulerAngles=new Vector3(0f,0,0f);powerContainer.FindChild("btn-down").GetChild(1).localEulerAngles=new Vector3(0f,0,0f);iTween.MoveTo(powerContainer.gameObject,iTween.Hash("y",-5.85f,"easetype",iTween.EaseType.easeOutQuad,"time",0.5f));}}
 /// <summary>
 /// Unlocks happen on reaching fixed levels. Each case writes the cloud weapon entry and the local
 /// arrow status together, so they stay in step. The case order does not matter.
@@ -50,42 +50,42 @@ case 40:CloudDataController.UpdateCloud_WeaponData(8,1,-1);GameDataManager.SetAr
 /// locked, gets the disabled sprite and the lock icon, and its collider is turned off so taps never
 /// reach it.
 /// </summary>
-public void SetUpPowerCount(){var trans=base.transform.FindChild("PowerContainer/InGamePowerArrows");
+public void SetUpPowerCount(){var powerArrows=base.transform.FindChild("PowerContainer/InGamePowerArrows");
 // In modes 4 and 5 the tray is moved to a fixed spot, presumably to make room for the Shield or
 // SlowDown button those modes show.
-if(Constants.GameMode==4||Constants.GameMode==5){trans.parent.localPosition=new Vector3(-1f,-4.3f,0f);}
+if(Constants.GameMode==4||Constants.GameMode==5){powerArrows.parent.localPosition=new Vector3(-1f,-4.3f,0f);}
 // A pending free reward is read here. Arrow names that are unlocked fill the free slot. Trajectory
 // and HomingMissile rewards instead add one charge to their counters.
-if(PlayerPrefs.GetString("FreeArrow",string.Empty)!=string.Empty){var str=PlayerPrefs.GetString("FreeArrow",string.Empty);
-if(GameDataManager.GetArrowStatus(str)==1&&str.Contains("Arrow")){tk2dSprite sprite= base.transform.FindChild("FreeSlot/Arrow1").GetComponent<tk2dSprite>();sprite.spriteId=sprite.GetSpriteIdByName(str+"-Small-1");base.transform.FindChild("FreeSlot").gameObject.SetActive(true);
+if(PlayerPrefs.GetString("FreeArrow",string.Empty)!=string.Empty){var freeArrow=PlayerPrefs.GetString("FreeArrow",string.Empty);
+if(GameDataManager.GetArrowStatus(freeArrow)==1&&freeArrow.Contains("Arrow")){tk2dSprite sprite= base.transform.FindChild("FreeSlot/Arrow1").GetComponent<tk2dSprite>();sprite.spriteId=sprite.GetSpriteIdByName(freeArrow+"-Small-1");base.transform.FindChild("FreeSlot").gameObject.SetActive(true);
 // A SOUND_STATUS of 0 is the only state in which the free-slot sound plays.
 if(Constants.SOUND_STATUS==0){base.transform.FindChild("FreeSlot/onfire 2").GetComponent<AudioSource>().Play();}}
-else if(str=="Trajectory"){Constants.trajectoryCnt++;}
-else if(str=="HomingMissile"){Constants.homingMissileCnt++;}}
+else if(freeArrow=="Trajectory"){Constants.trajectoryCnt++;}
+else if(freeArrow=="HomingMissile"){Constants.homingMissileCnt++;}}
 // SlowDown and Shield are skipped in this branch. They are handled below, only in the game mode
 // that shows them.
-foreach (Transform child in trans){
+foreach (Transform child in powerArrows){
 if(child.name!="SlowDown"&&child.name!="Shield"){                        
 // "0" stands for no charges. It is also the value for any child name not listed in the switch.
-string str="0";
+string countText="0";
 switch(child.name){
-case "LaserArrow":str=Constants.laserArrowCnt.ToString();break;
-case "PoisonArrow":str=Constants.poisonArrowCnt.ToString();break;
-case "DrillArrow":str=Constants.drillArrowCnt.ToString();break;
-case "BombArrow":str=Constants.bombArrowCnt.ToString();break;
-case "ShapeCutterArrow":str=Constants.shapeCutterArrowCnt.ToString();break;
+case "LaserArrow":countText=Constants.laserArrowCnt.ToString();break;
+case "PoisonArrow":countText=Constants.poisonArrowCnt.ToString();break;
+case "DrillArrow":countText=Constants.drillArrowCnt.ToString();break;
+case "BombArrow":countText=Constants.bombArrowCnt.ToString();break;
+case "ShapeCutterArrow":countText=Constants.shapeCutterArrowCnt.ToString();break;
 // On level 27 the missile is unlimited, so ∞ is shown instead of a count. Example: with
 // homingMissileCnt = 2 on level 27 the label still reads ∞.
-case "HomingMissile":if(Constants.CURRENT_LEVEL!=27){str=Constants.homingMissileCnt.ToString();}else{str='∞'.ToString();}break;
+case "HomingMissile":if(Constants.CURRENT_LEVEL!=27){countText=Constants.homingMissileCnt.ToString();}else{countText='∞'.ToString();}break;
 // On level 8 Trajectory is unlimited in the same way.
-case "Trajectory":if(Constants.CURRENT_LEVEL!=8){str=Constants.trajectoryCnt.ToString();}else{str="∞";}break;}
+case "Trajectory":if(Constants.CURRENT_LEVEL!=8){countText=Constants.trajectoryCnt.ToString();}else{countText="∞";}break;}
 // A button with charges shows the count if unlocked and the lock if not. A button with no charges
 // shows the lock only when its status is 0; otherwise it keeps its price label.
-if(str!="0"){
-if(GameDataManager.GetArrowStatus(child.name)==1){child.FindChild("Power-Bg-Box/value-bg").gameObject.SetActive(false);child.FindChild("Power-Bg-Box/img-locked").gameObject.SetActive(false); child.FindChild("Power-Bg-Box/ArrowCount").gameObject.SetActive(true);child.FindChild("Power-Bg-Box/ArrowCount/txt-value").GetComponent<TextMesh>().text=str;}
+if(countText!="0"){
+if(GameDataManager.GetArrowStatus(child.name)==1){child.FindChild("Power-Bg-Box/value-bg").gameObject.SetActive(false);child.FindChild("Power-Bg-Box/img-locked").gameObject.SetActive(false); child.FindChild("Power-Bg-Box/ArrowCount").gameObject.SetActive(true);child.FindChild("Power-Bg-Box/ArrowCount/txt-value").GetComponent<TextMesh>().text=countText;}
 else{tk2dSprite sprite=child.GetComponent<tk2dSprite>();sprite.spriteId=sprite.GetSpriteIdByName(child.name+"-Big-Disable");child.FindChild("Power-Bg-Box/value-bg").gameObject.SetActive(false);child.FindChild("Power-Bg-Box/ArrowCount").gameObject.SetActive(false);child.FindChild("Power-Bg-Box/img-locked").gameObject.SetActive(true);child.FindChild("Power-Bg-Box").collider.enabled=false;}}
 else if(GameDataManager.GetArrowStatus(child.name)==0){tk2dSprite sprite=child.GetComponent<tk2dSprite>();sprite.spriteId=sprite.GetSpriteIdByName(child.name+"-Big-Disable");child.FindChild("Power-Bg-Box/value-bg").gameObject.SetActive(false);child.FindChild("Power-Bg-Box/ArrowCount").gameObject.SetActive(false);child.FindChild("Power-Bg-Box/img-locked").gameObject.SetActive(true);child.FindChild("Power-Bg-Box").collider.enabled=false;}}
-else if(child.name=="Shield"&&Constants.GameMode==4){trans.FindChild("Shield").gameObject.SetActive(true);
+else if(child.name=="Shield"&&Constants.GameMode==4){powerArrows.FindChild("Shield").gameObject.SetActive(true);
 // Shield is only shown in mode 4. On level 29 it shows even with no charges, since that level
 // gives unlimited use.
 if(Constants.shieldCnt>0||Constants.CURRENT_LEVEL==29){
@@ -96,7 +96,7 @@ else{child.FindChild("Power-Bg-Box/ArrowCount/txt-value").GetComponent<TextMesh>
 else{tk2dSprite sprite=child.GetComponent<tk2dSprite>();sprite.spriteId=sprite.GetSpriteIdByName(child.name+"-Big-Disable");child.FindChild("Power-Bg-Box/value-bg").gameObject.SetActive(false);child.FindChild("Power-Bg-Box/ArrowCount").gameObject.SetActive(false);child.FindChild("Power-Bg-Box/img-locked").gameObject.SetActive(true);child.FindChild("Power-Bg-Box").collider.enabled=false;}}
 else if(GameDataManager.GetArrowCount(child.name)==0&&GameDataManager.GetArrowStatus(child.name)==0){
 tk2dSprite sprite=child.GetComponent<tk2dSprite>();sprite.spriteId=sprite.GetSpriteIdByName(child.name+"-Big-Disable");child.FindChild("Power-Bg-Box/value-bg").gameObject.SetActive(false);child.FindChild("Power-Bg-Box/ArrowCount").gameObject.SetActive(false);child.FindChild("Power-Bg-Box/img-locked").gameObject.SetActive(true);child.FindChild("Power-Bg-Box").collider.enabled=false;}}
-else if(child.name=="SlowDown"&&Constants.GameMode==5){trans.FindChild("SlowDown").gameObject.SetActive(true);
+else if(child.name=="SlowDown"&&Constants.GameMode==5){powerArrows.FindChild("SlowDown").gameObject.SetActive(true);
 // SlowDown is only shown in mode 5. On level 6 it shows even with no charges, since that level
 // gives unlimited use.
 if(Constants.slowDownCnt>0||Constants.CURRENT_LEVEL==6){
@@ -150,11 +150,11 @@ if(HelpManager.isShowingHelp){UIManager.UIinstance.OnNextButtonPressed();}LoadFr
 /// <summary>
 /// FreeArrow is cleared before the arrow is built, so a free reward can be loaded only once.
 /// </summary>
-public void LoadFreeArrow(){base.transform.FindChild("FreeSlot").gameObject.SetActive(false);var str=PlayerPrefs.GetString("FreeArrow");PlayerPrefs.SetString("FreeArrow",string.Empty);PlayerPrefs.SetInt("FlurryFreePowerUser",1);
+public void LoadFreeArrow(){base.transform.FindChild("FreeSlot").gameObject.SetActive(false);var freeArrow=PlayerPrefs.GetString("FreeArrow");PlayerPrefs.SetString("FreeArrow",string.Empty);PlayerPrefs.SetInt("FlurryFreePowerUser",1);
 // Outside mode 1, with no arrows left, the free arrow is added to the level's own counters instead
 // of the saved ones.
-if(Constants.GameMode!=1&&Constants.total_no_of_arrows<=0){IncreacePowerCount(str,false);}
-switch(str){
+if(Constants.GameMode!=(int)Constants.GAMEMODE.NORMAL&&Constants.total_no_of_arrows<=0){IncreacePowerCount(freeArrow,false);}
+switch(freeArrow){
 case "NormalArrow": UIManager.FLURRYHELPER("Power_Used","1_Power_Used","Normal_Arrow_Free");break;
 case "BounceArrow":UIManager.FLURRYHELPER("Power_Used","1_Power_Used","Bouncy_Arrow_Free");break;
 case "TrippleShotArrow":UIManager.FLURRYHELPER("Power_Used","1_Power_Used","Triple_Shot_Arrow_Free");break;
@@ -167,16 +167,16 @@ case "PoisonArrow":UIManager.FLURRYHELPER("Power_Used","1_Power_Used","Poison_Ar
 case "Trajectory":UIManager.FLURRYHELPER("Power_Used","1_Power_Used","Trajectory_Arrow_Free");break;
 case "HomingMissile":UIManager.FLURRYHELPER("Power_Used","1_Power_Used","Missile_Arrow_Free");break;}
 // Counts toward daily challenge 19, once per free arrow used.
-DailyChallanges_Manager.UpdateDailyChallengeObjectCounter(19,1);GenerateArrow(str);}
+DailyChallanges_Manager.UpdateDailyChallengeObjectCounter(19,1);GenerateArrow(freeArrow);}
 /// <summary>
 /// The pause screen gets this fixed name before it is pushed, presumably so other code can find it
 /// by name.
 /// </summary>
-public void PauseGame(){var obj2=UIManager.UIinstance.SpawnObjectFromResource("UIPrefabs","PauseScreen");obj2.name="Pause-Screen-RState";UIManager.UIinstance.Push(obj2);obj2=null;}
+public void PauseGame(){var pauseScreen=UIManager.UIinstance.SpawnObjectFromResource("UIPrefabs","PauseScreen");pauseScreen.name="Pause-Screen-RState";UIManager.UIinstance.Push(pauseScreen);}
 private void GenerateShockPower(){var parent=GameObject.Find("GamePlayRootObject").transform;
 // Every zombie is swapped for a pooled skeleton at the same position and then destroyed. The
 // skeletons are parented under GamePlayRootObject.
-foreach(ZombieScript script in UnityEngine.Object.FindObjectsOfType(typeof(ZombieScript))as ZombieScript[]){var zombieSkeleton=base.transform.root.GetComponent<InstantiatePoolObject>().SpawnObjectFromPool(ZombieSkeleton);zombieSkeleton.name="ZombieSkeleton";zombieSkeleton.position=script.transform.position;zombieSkeleton.parent=parent;UnityEngine.Object.Destroy(script.gameObject);}parent=null;}
+foreach(ZombieScript script in UnityEngine.Object.FindObjectsOfType(typeof(ZombieScript))as ZombieScript[]){var zombieSkeleton=base.transform.root.GetComponent<InstantiatePoolObject>().SpawnObjectFromPool(ZombieSkeleton);zombieSkeleton.name="ZombieSkeleton";zombieSkeleton.position=script.transform.position;zombieSkeleton.parent=parent;UnityEngine.Object.Destroy(script.gameObject);}}
 /// <summary>
 /// Handles the four non-arrow powers. Order of payment: free charge (or unlimited on the unlock
 /// level), then currency, then the shop.
@@ -231,7 +231,7 @@ private void ResetShieldPower(){isShieldPowerActive=false;}
 /// Does nothing when there is no bow. Otherwise the missile spawns at the bow and the bow is
 /// disabled.
 /// </summary>
-private void CreateHomingMissile(){if(Bow!=null){var gameObject=(GameObject)UnityEngine.Object.Instantiate(Resources.Load("Prefabs/HomingMissile",typeof(GameObject)));gameObject.transform.parent=base.transform.root;gameObject.GetComponent<HomingMissileScript>().Bow=Bow;gameObject.transform.position=Bow.transform.position;Bow.GetComponent<BowScript>().DisableBow();}}
+private void CreateHomingMissile(){if(Bow!=null){var missile=(GameObject)UnityEngine.Object.Instantiate(Resources.Load("Prefabs/HomingMissile",typeof(GameObject)));missile.transform.parent=base.transform.root;missile.GetComponent<HomingMissileScript>().Bow=Bow;missile.transform.position=Bow.transform.position;Bow.GetComponent<BowScript>().DisableBow();}}
 /// <summary>
 /// The price is parsed from the button label before any change. Arrows are only added while the
 /// bow's Back holder has fewer than 3 children.
@@ -290,7 +290,7 @@ if(parent.childCount>2){
 foreach(Transform child in parent){
 if(!child.name.Contains("Side")){Destroy(child.gameObject);}}}
 // The new arrow takes the holder's rotation and sits 1 unit up its local y.
-var obj4=InstantiatePoolObject.SpawnPoolObject(arrowName);obj4.parent=parent;obj4.eulerAngles=parent.eulerAngles;obj4.localPosition=new Vector3(0f,1f,0f);}
+var arrow=InstantiatePoolObject.SpawnPoolObject(arrowName);arrow.parent=parent;arrow.eulerAngles=parent.eulerAngles;arrow.localPosition=new Vector3(0f,1f,0f);}
     
 /// <summary>
 /// isLevelCompleted defaults to true. With true, the saved counts go up and are written to
@@ -331,9 +331,9 @@ if(isLevelCompleted){GameDataManager.SetArrowCount("SlowDown",Constants.slowDown
 /// slow-down takes hold and then wears off.
 /// </summary>
 private IEnumerator ResetBalloonModePower(){
-foreach(GameObject obj2 in GameObject.FindGameObjectsWithTag("FlyingZombie")){iTween.Stop(obj2);base.transform.root.GetComponent<BalloonModeScript>().ResetBalloonSpeed(obj2);}
+foreach(GameObject flyingZombie in GameObject.FindGameObjectsWithTag("FlyingZombie")){iTween.Stop(flyingZombie);base.transform.root.GetComponent<BalloonModeScript>().ResetBalloonSpeed(flyingZombie);}
 yield return new WaitForSeconds(15f);Camera.main.audio.pitch=1f;Constants.isSlowDownBalloonPowerActive=false;
-foreach(GameObject obj2 in GameObject.FindGameObjectsWithTag("FlyingZombie")){iTween.Stop(obj2);base.transform.root.GetComponent<BalloonModeScript>().ResetBalloonSpeed(obj2);}}
+foreach(GameObject flyingZombie in GameObject.FindGameObjectsWithTag("FlyingZombie")){iTween.Stop(flyingZombie);base.transform.root.GetComponent<BalloonModeScript>().ResetBalloonSpeed(flyingZombie);}}
 private void OpenInGameShopScreen(int sku){var pNode=UIManager.UIinstance.SpawnObjectFromResource("UIPrefabs/InGameShop-Screen","InGameShop-Screen");pNode.GetComponent<InGameShop>().initinGameSkus(sku);UIManager.UIinstance.Push(pNode);}
 
 /// <summary>

@@ -50,8 +50,8 @@ public class ZeppelineBalloonScript : MonoBehaviour
 		// applies.
 		if(c.gameObject.tag.Contains("Arrow") && c.gameObject.tag!="LaserArrow")
 		{
-			 tk2dSprite t=GetComponent<tk2dSprite>();
-			t.spriteId=t.GetSpriteIdByName("fired-zeppelin");
+			 tk2dSprite sprite=GetComponent<tk2dSprite>();
+			sprite.spriteId=sprite.GetSpriteIdByName("fired-zeppelin");
 			// The first NormalArrow hit only sets the ship on fire. It descends 2 units over 20 s
 			// and can still escape.
 			if(c.gameObject.tag == "NormalArrow" && !isCollideFirst )
@@ -65,14 +65,12 @@ public class ZeppelineBalloonScript : MonoBehaviour
 					iTween.MoveTo(this.gameObject, iTween.Hash("x", -20,"y",this.transform.position.y-2.0f, "time",20.0f, "easetype", "linear", "oncomplete", "CheckForLevelFail", "oncompletetarget", gameObject));
 				}
 				PlaySound(2);
-				Transform t1 =InstantiatePoolObject.SpawnPoolObject("ZeppelinFireParticle");
-				t1.parent=this.transform;
-				t1.localPosition=new Vector3(0f,-0.15f,-0.1f);
-				t1=null;
-				t1 =InstantiatePoolObject.SpawnPoolObject("ZeppelinSmokeParticle");
-				t1.parent=this.transform;
-				t1.localPosition=new Vector3(0f,1.45f,-0.1f);
-				t1=null;
+				Transform particle =InstantiatePoolObject.SpawnPoolObject("ZeppelinFireParticle");
+				particle.parent=this.transform;
+				particle.localPosition=new Vector3(0f,-0.15f,-0.1f);
+				particle =InstantiatePoolObject.SpawnPoolObject("ZeppelinSmokeParticle");
+				particle.parent=this.transform;
+				particle.localPosition=new Vector3(0f,1.45f,-0.1f);
 				
 				if(c.transform.tag=="PoisonArrow")
 				{
@@ -99,15 +97,12 @@ public class ZeppelineBalloonScript : MonoBehaviour
 						iTween.MoveTo(this.gameObject, iTween.Hash("x", -20,"y",this.transform.position.y-5.0f, "time",40.0f, "easetype", "linear", "oncomplete", "CheckForLevelFail", "oncompletetarget", gameObject));
 					}
 					PlaySound(2);
-					Transform t1 =InstantiatePoolObject.SpawnPoolObject("ZeppelinFireParticle");
-					t1.parent=this.transform;
-					t1.localPosition=new Vector3(0f,-0.15f,-0.1f);
-					t1=null;
-					t1 =InstantiatePoolObject.SpawnPoolObject("ZeppelinSmokeParticle");
-					t1.parent=this.transform;
-					t1.localPosition=new Vector3(0f,1.45f,-0.1f);
-					
-					t1=null;
+					Transform particle =InstantiatePoolObject.SpawnPoolObject("ZeppelinFireParticle");
+					particle.parent=this.transform;
+					particle.localPosition=new Vector3(0f,-0.15f,-0.1f);
+					particle =InstantiatePoolObject.SpawnPoolObject("ZeppelinSmokeParticle");
+					particle.parent=this.transform;
+					particle.localPosition=new Vector3(0f,1.45f,-0.1f);
 				}
 				if(c.transform.tag=="PoisonArrow")
 				{
@@ -130,8 +125,8 @@ public class ZeppelineBalloonScript : MonoBehaviour
 		{
 			isZeppelinBlast=true;
 			ReadFullLevel.UpdateScore(950,true,c.transform.position);
-			tk2dSprite t=GetComponent<tk2dSprite>();
-			t.spriteId=t.GetSpriteIdByName("fired-zeppelin");
+			tk2dSprite sprite=GetComponent<tk2dSprite>();
+			sprite.spriteId=sprite.GetSpriteIdByName("fired-zeppelin");
 			StartCoroutine("AddGravity");
 		}
 	}
@@ -148,31 +143,31 @@ public class ZeppelineBalloonScript : MonoBehaviour
 		// Particles and fans stay; the rest is destroyed.
 		for(int i=this.transform.childCount-1;i>=0;i--)
 		{
-			Transform t3=this.transform.GetChild(i);
-			if( t3.name.Contains("Basket"))
+			Transform part=this.transform.GetChild(i);
+			if( part.name.Contains("Basket"))
 			{
-				t3.parent= this.transform.root;
-				for(int j=t3.childCount-1;j>=0;j--)
+				part.parent= this.transform.root;
+				for(int j=part.childCount-1;j>=0;j--)
 				{
-					Transform child=t3.GetChild(j);
+					Transform child=part.GetChild(j);
 					if(child.name.Contains("Zombie"))
 					{
 						child.parent = this.transform.root;
 					}
 				}
 			}
-			else if(t3 != null && ! t3.name.Contains("Basket"))
+			else if(part != null && ! part.name.Contains("Basket"))
 			{
-				if( !t3.name.Contains("Particle") && !t3.name.Contains("Fan") )
-					Destroy(t3.gameObject);
+				if( !part.name.Contains("Particle") && !part.name.Contains("Fan") )
+					Destroy(part.gameObject);
 				else
 				{
 					// Only BackFan is given physics and knocked away.
-					if(t3.name=="BackFan")
+					if(part.name=="BackFan")
 					{
-						t3.gameObject.AddComponent<Rigidbody>();
-						t3.rigidbody.constraints=RigidbodyConstraints.FreezeRotationX | RigidbodyConstraints.FreezePositionZ | RigidbodyConstraints.FreezeRotationY;
-						t3.rigidbody.AddForce(2f, 3f, 0,ForceMode.Impulse);
+						part.gameObject.AddComponent<Rigidbody>();
+						part.rigidbody.constraints=RigidbodyConstraints.FreezeRotationX | RigidbodyConstraints.FreezePositionZ | RigidbodyConstraints.FreezeRotationY;
+						part.rigidbody.AddForce(2f, 3f, 0,ForceMode.Impulse);
 					}
 					
 				}
