@@ -251,7 +251,7 @@ public class ArrowScript : MonoBehaviour {
 		{	
 			isLastArrow = false;//may be redudant..
 			
-			if(Constants.GameMode == 1)
+			if(Constants.GameMode == (int)Constants.GAMEMODE.NORMAL)
 				GamePlayRootObject.GetComponent<GamePlayCameraScript>().StartCalculation();
 		}
 	}

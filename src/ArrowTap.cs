@@ -18,7 +18,7 @@ public class ArrowTap : MonoBehaviour {
 		yield return new WaitForSeconds(0);
 		// In game mode 1 no highlight is found, so SelectedArrow stays null and the other methods
 		// must not reach it.
-		if(Constants.GameMode != 1)
+		if(Constants.GameMode != (int)Constants.GAMEMODE.NORMAL)
 		{
 			foreach(Transform child in transform.FindChild("ArrowContainer")){
 				// Each slot's first child carries the arrow type as its tag, and that tag is
@@ -67,7 +67,7 @@ public class ArrowTap : MonoBehaviour {
 		if(Physics.Raycast(ray, out hit, 100.0f))
 		{
 			GameObject go = hit.transform.gameObject;
-			if(go.name.Contains("ArrowBag") && Constants.GameMode != 1 )
+			if(go.name.Contains("ArrowBag") && Constants.GameMode != (int)Constants.GAMEMODE.NORMAL )
 			{
 				// The highlight moves only when the tapped arrow type still has ammo left; an
 				// empty type leaves the selection as it was.

@@ -26,7 +26,7 @@ public class MovableObjects : MonoBehaviour
         yield return new WaitForSeconds(10f);
         // Freezing happens only in ship mode and never to objects under a DynamicRope. A missing
         // parent makes transform.parent.name throw.
-        if (rigidbody && !transform.parent.name.Contains("DynamicRope") && Constants.GameMode == 1) // 1 for shipmode
+        if (rigidbody && !transform.parent.name.Contains("DynamicRope") && Constants.GameMode == (int)Constants.GAMEMODE.NORMAL) // 1 for shipmode
         {
             rigidbody.constraints = RigidbodyConstraints.FreezeAll;
         }

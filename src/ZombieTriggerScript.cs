@@ -114,7 +114,7 @@ public class ZombieTriggerScript : MonoBehaviour
 												}
 												// This completes the level only in game mode 1, once
 												// the remaining zombie count reaches zero or below.
-												if (Constants.no_of_zombies <= 0 && Constants.GameMode == 1) {
+												if (Constants.no_of_zombies <= 0 && Constants.GameMode == (int)Constants.GAMEMODE.NORMAL) {
 														transform.root.GetComponent<GamePlayCameraScript> ().CallLevelCompletedWithDelay (2f);
 												}
 												Transform t = InstantiatePoolObject.SpawnPoolObject ("PrisonZombieExplosion");
