@@ -93,16 +93,16 @@ public class ZombieTriggerScript : MonoBehaviour
 												Constants.no_of_zombies--;
 												Constants.LevelTotalZombies--;
 												ReadFullLevel.UpdateTargetText ();
-												DailyChallanges_Manager.UpdateDailyChallengeObjectCounter (35, 1);//35 --Kill --- 1 --Zombie with prisonner zombie
+												DailyChallanges_Manager.UpdateDailyChallengeObjectCounter ((int)DailyChallengeModeType.ChallengeType_Prisoner, 1);//35 --Kill --- 1 --Zombie with prisonner zombie
 												if (Constants.GameMode == 3) {
-														Achievements_Manager.UpdateAchievementObjectCounter (7, 1);
+														Achievements_Manager.UpdateAchievementObjectCounter ((int)ObjectivesType.ObjectType_DestroyPrisoners, 1);
 												}
 												if (c.transform.parent.tag == "TrippleShotArrow") {
 														DailyChallanges_Manager.UpdateDailyChallengeObjectCounter (4, 1);//4--Zombie With TrippleShot
 												} else if (c.transform.parent.tag == "TapArrow") {
 														DailyChallanges_Manager.UpdateDailyChallengeObjectCounter (23, 1);//23---Kill protection Zombie
 												} else if (c.transform.parent.tag == "PoisonArrow") {
-														DailyChallanges_Manager.UpdateDailyChallengeObjectCounter (20, 1);//20--Zombie With PPoisonArrow
+														DailyChallanges_Manager.UpdateDailyChallengeObjectCounter ((int)DailyChallengeModeType.ChallengeType_Zombie_PoisonExplosive, 1);//20--Zombie With PPoisonArrow
 												} else if (c.transform.parent.tag == "DrillArrow") {
 														DailyChallanges_Manager.UpdateDailyChallengeObjectCounter (5, 1);//5--Zombie With Drill Arrow 
 														DailyChallanges_Manager.UpdateDailyChallengeObjectCounter (37, 1);//37 Kill Zombie with Drill
@@ -277,7 +277,7 @@ public class ZombieTriggerScript : MonoBehaviour
 														t.audio.Play ();
 												t.position = c.position;
 												t.gameObject.AddComponent<AutoDestroyScript> ().DestoryGameObject (3f, null);
-												DailyChallanges_Manager.UpdateDailyChallengeObjectCounter (20, 1);//20--Zombie With PPoisonArrow
+												DailyChallanges_Manager.UpdateDailyChallengeObjectCounter ((int)DailyChallengeModeType.ChallengeType_Zombie_PoisonExplosive, 1);//20--Zombie With PPoisonArrow
 										} else if (c.parent.tag == "TrippleShotArrow") {
 												DailyChallanges_Manager.UpdateDailyChallengeObjectCounter (4, 1);//4--Zombie With TrippleShot
 										} else if (c.parent.tag == "TapArrow") {
@@ -337,7 +337,7 @@ public class ZombieTriggerScript : MonoBehaviour
 														if (Constants.SOUND_STATUS == 0)
 																t.audio.Play ();
 														t.gameObject.AddComponent<AutoDestroyScript> ().DestoryGameObject (3f, null);
-														DailyChallanges_Manager.UpdateDailyChallengeObjectCounter (20, 1);//20--Zombie With PPoisonArrow
+														DailyChallanges_Manager.UpdateDailyChallengeObjectCounter ((int)DailyChallengeModeType.ChallengeType_Zombie_PoisonExplosive, 1);//20--Zombie With PPoisonArrow
 												} else if (c.parent.tag == "TrippleShotArrow") {
 														DailyChallanges_Manager.UpdateDailyChallengeObjectCounter (4, 1);//4--Zombie With TrippleShot
 												} else if (c.parent.tag == "TapArrow") {
@@ -398,7 +398,7 @@ public class ZombieTriggerScript : MonoBehaviour
 						if (parentTransform.name == "RichLadyZombieWithoutRagdoll" && c.parent.tag == "NormalArrow") {
 								DailyChallanges_Manager.UpdateDailyChallengeObjectCounter (16, 1);//16--Kill two RichLady
 						} else if (((parentTransform.name == "TarzanZombieWithoutRagdoll")) || ((parentTransform.name == "TaporiZombieWithoutRagdoll"))) {
-								DailyChallanges_Manager.UpdateDailyChallengeObjectCounter (25, 1);//25-Kill Tarzan Zombie   
+								DailyChallanges_Manager.UpdateDailyChallengeObjectCounter ((int)DailyChallengeModeType.ChallengeType_TarzanZombieBlast, 1);//25-Kill Tarzan Zombie   
 								GamePlayCameraScript.isShakeCameraPosition = false;
 						}
 						
