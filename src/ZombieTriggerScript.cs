@@ -117,14 +117,14 @@ public class ZombieTriggerScript : MonoBehaviour
 												if (Constants.no_of_zombies <= 0 && Constants.GameMode == (int)Constants.GAMEMODE.NORMAL) {
 														transform.root.GetComponent<GamePlayCameraScript> ().CallLevelCompletedWithDelay (2f);
 												}
-												Transform t = InstantiatePoolObject.SpawnPoolObject ("PrisonZombieExplosion");
-												t.gameObject.AddComponent<AutoDestroyScript> ().DestoryGameObject (3f, null);
+												Transform explosion = InstantiatePoolObject.SpawnPoolObject ("PrisonZombieExplosion");
+												explosion.gameObject.AddComponent<AutoDestroyScript> ().DestoryGameObject (3f, null);
 												if (this.name == "Head") {
-														t.position = OtherTransform.position;
+														explosion.position = OtherTransform.position;
 												} else {
-														t.position = this.transform.position;
+														explosion.position = this.transform.position;
 												}
-												t = null;
+												explosion = null;
 												// A laser arrow keeps flying through targets, so it
 												// is not destroyed here.
 												if (c.transform.parent.tag != "LaserArrow") {
@@ -146,11 +146,11 @@ public class ZombieTriggerScript : MonoBehaviour
 								if (c.transform.parent.tag != "LaserArrow" && c.transform.parent.tag != "ShapeCutterArrow" && c.transform.parent.tag != "DrillArrow") {
 										c.collider.enabled = false;
 										if (c.transform.parent.tag == "PoisonArrow") {
-												Transform t = InstantiatePoolObject.SpawnPoolObject ("PoisonSmoke");
+												Transform poisonSmoke = InstantiatePoolObject.SpawnPoolObject ("PoisonSmoke");
 												if (Constants.SOUND_STATUS == 0)
-														t.audio.Play ();
-												t.position = c.transform.position;
-												t.gameObject.AddComponent<AutoDestroyScript> ().DestoryGameObject (3f, null);
+														poisonSmoke.audio.Play ();
+												poisonSmoke.position = c.transform.position;
+												poisonSmoke.gameObject.AddComponent<AutoDestroyScript> ().DestoryGameObject (3f, null);
 										}
 										StuckArrowInZombie (c.transform);
 								} else {
@@ -175,11 +175,11 @@ public class ZombieTriggerScript : MonoBehaviour
 								} else {
 										Invoke ("SetZombieStrength", 0.00001f);
 								}
-								Transform tf = InstantiatePoolObject.SpawnPoolObject (particleName);
-								tf.gameObject.AddComponent<AutoDestroyScript> ().DestoryGameObject (2f, null);
-								tf.parent = transform.root;
-								tf.position = new Vector3 (c.transform.position.x, c.transform.position.y, -5.1f);
-								tf = null;
+								Transform particle = InstantiatePoolObject.SpawnPoolObject (particleName);
+								particle.gameObject.AddComponent<AutoDestroyScript> ().DestoryGameObject (2f, null);
+								particle.parent = transform.root;
+								particle.position = new Vector3 (c.transform.position.x, c.transform.position.y, -5.1f);
+								particle = null;
 						}
 				}
 		}
@@ -223,12 +223,12 @@ public class ZombieTriggerScript : MonoBehaviour
 						if (parentTransform.name.Contains ("Hanging")) {
 								if (parentTransform.parent.FindChild ("BalloonParant")) {
 										if (parentTransform.parent.FindChild ("BalloonParant").childCount > 0) {
-												GameObject bln = parentTransform.parent.FindChild ("BalloonParant").FindChild ("Balloon").gameObject;
-												iTween.Stop (bln);
-												bln.rigidbody.isKinematic = false;
-												bln.AddComponent<ConstantForce> ();
-												bln.rigidbody.constantForce.force = new Vector3 (0, 60, 0);
-												bln = null;
+												GameObject balloon = parentTransform.parent.FindChild ("BalloonParant").FindChild ("Balloon").gameObject;
+												iTween.Stop (balloon);
+												balloon.rigidbody.isKinematic = false;
+												balloon.AddComponent<ConstantForce> ();
+												balloon.rigidbody.constantForce.force = new Vector3 (0, 60, 0);
+												balloon = null;
 										}
 										DailyChallanges_Manager.UpdateDailyChallengeObjectCounter (42, 1);
 								} else {
@@ -272,11 +272,11 @@ public class ZombieTriggerScript : MonoBehaviour
 												}
 												Achievements_Manager.UpdateAchievementObjectCounter (14, 1);
 										} else if (c.parent.tag == "PoisonArrow") {
-												Transform t = InstantiatePoolObject.SpawnPoolObject ("PoisonSmoke");
+												Transform poisonSmoke = InstantiatePoolObject.SpawnPoolObject ("PoisonSmoke");
 												if (Constants.SOUND_STATUS == 0)
-														t.audio.Play ();
-												t.position = c.position;
-												t.gameObject.AddComponent<AutoDestroyScript> ().DestoryGameObject (3f, null);
+														poisonSmoke.audio.Play ();
+												poisonSmoke.position = c.position;
+												poisonSmoke.gameObject.AddComponent<AutoDestroyScript> ().DestoryGameObject (3f, null);
 												DailyChallanges_Manager.UpdateDailyChallengeObjectCounter ((int)DailyChallengeModeType.ChallengeType_Zombie_PoisonExplosive, 1);//20--Zombie With PPoisonArrow
 										} else if (c.parent.tag == "TrippleShotArrow") {
 												DailyChallanges_Manager.UpdateDailyChallengeObjectCounter (4, 1);//4--Zombie With TrippleShot
@@ -332,11 +332,11 @@ public class ZombieTriggerScript : MonoBehaviour
 														}
 														Achievements_Manager.UpdateAchievementObjectCounter (14, 1);
 												} else if (c.parent.tag == "PoisonArrow") {
-														Transform t = InstantiatePoolObject.SpawnPoolObject ("PoisonSmoke");
-														t.position = c.position;
+														Transform poisonSmoke = InstantiatePoolObject.SpawnPoolObject ("PoisonSmoke");
+														poisonSmoke.position = c.position;
 														if (Constants.SOUND_STATUS == 0)
-																t.audio.Play ();
-														t.gameObject.AddComponent<AutoDestroyScript> ().DestoryGameObject (3f, null);
+																poisonSmoke.audio.Play ();
+														poisonSmoke.gameObject.AddComponent<AutoDestroyScript> ().DestoryGameObject (3f, null);
 														DailyChallanges_Manager.UpdateDailyChallengeObjectCounter ((int)DailyChallengeModeType.ChallengeType_Zombie_PoisonExplosive, 1);//20--Zombie With PPoisonArrow
 												} else if (c.parent.tag == "TrippleShotArrow") {
 														DailyChallanges_Manager.UpdateDailyChallengeObjectCounter (4, 1);//4--Zombie With TrippleShot
