@@ -124,7 +124,6 @@ public class ZombieTriggerScript : MonoBehaviour
 												} else {
 														explosion.position = this.transform.position;
 												}
-												explosion = null;
 												// A laser arrow keeps flying through targets, so it
 												// is not destroyed here.
 												if (c.transform.parent.tag != "LaserArrow") {
@@ -179,7 +178,6 @@ public class ZombieTriggerScript : MonoBehaviour
 								particle.gameObject.AddComponent<AutoDestroyScript> ().DestoryGameObject (2f, null);
 								particle.parent = transform.root;
 								particle.position = new Vector3 (c.transform.position.x, c.transform.position.y, -5.1f);
-								particle = null;
 						}
 				}
 		}
@@ -228,7 +226,6 @@ public class ZombieTriggerScript : MonoBehaviour
 												balloon.rigidbody.isKinematic = false;
 												balloon.AddComponent<ConstantForce> ();
 												balloon.rigidbody.constantForce.force = new Vector3 (0, 60, 0);
-												balloon = null;
 										}
 										DailyChallanges_Manager.UpdateDailyChallengeObjectCounter (42, 1);
 								} else {
@@ -250,7 +247,6 @@ public class ZombieTriggerScript : MonoBehaviour
 								particle.gameObject.AddComponent<AutoDestroyScript> ().DestoryGameObject (2f, null);
 								particle.parent = transform.root;
 								particle.position = new Vector3 (c.position.x, c.position.y, -5.11f);
-								particle = null;
 				
 								if (c.parent.rigidbody) {
 										head.rigidbody.AddForce (c.parent.rigidbody.velocity / 2, ForceMode.VelocityChange);
@@ -302,13 +298,11 @@ public class ZombieTriggerScript : MonoBehaviour
 										}
 								}
 				
-								head = null;
 						} else {
 								Transform particle = InstantiatePoolObject.SpawnPoolObject (particleName);
 								particle.gameObject.AddComponent<AutoDestroyScript> ().DestoryGameObject (2f, null);
 								particle.position = new Vector3 (c.position.x, c.position.y, -5.11f);
 								particle.parent = transform.root;
-								particle = null;
 				
 								if (c.parent.rigidbody) {
 										Ragdoll.rigidbody.velocity = c.parent.rigidbody.velocity;
