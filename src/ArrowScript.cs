@@ -119,14 +119,14 @@ public class ArrowScript : MonoBehaviour {
 	IEnumerator FadeOut()
 	{
 		
-		float val = 1;
+		float alpha = 1;
 		tk2dSprite tk2dsprite = GetComponent<tk2dSprite>();
 		// The sprite alpha drops 0.05 every 0.1 s, about 20 steps or 2 s, before the object is
 		// destroyed.
-		while(val > 0)
+		while(alpha > 0)
 		{
-			tk2dsprite.color = new Color(1,1,1,val);
-			val -= 0.05f;
+			tk2dsprite.color = new Color(1,1,1,alpha);
+			alpha -= 0.05f;
 			
 			yield return new WaitForSeconds(0.1f);
 		}
@@ -275,25 +275,25 @@ public class ArrowScript : MonoBehaviour {
 	public void FireTrippleShotArrow()
 	{
 		//to create clone of trippleShor Arrow
-		Transform obj;
+		Transform splitArrow;
 		
 		// i runs -1, 0, 1, adding -2.5, 0 and +2.5 to vertical speed. With vy = 4 the three clones
 		// get 1.5, 4 and 6.5.
 		for(int i = -1;i <2;i++)
 		{
-			obj = InstantiatePoolObject.SpawnPoolObject("TrippleArrows");
+			splitArrow = InstantiatePoolObject.SpawnPoolObject("TrippleArrows");
 			
 			    
 			//To set Tripple arrow's position and velocity
-			obj.rotation = transform.rotation;
-			obj.rigidbody.isKinematic = false;
-			obj.rigidbody.velocity = new Vector3(rigidbody.velocity.x,rigidbody.velocity.y + (i * 2.5f),0);
-			obj.position = transform.position;
+			splitArrow.rotation = transform.rotation;
+			splitArrow.rigidbody.isKinematic = false;
+			splitArrow.rigidbody.velocity = new Vector3(rigidbody.velocity.x,rigidbody.velocity.y + (i * 2.5f),0);
+			splitArrow.position = transform.position;
 			
-			obj.collider.enabled = true;
-			obj.GetChild(0).collider.enabled = true;
+			splitArrow.collider.enabled = true;
+			splitArrow.GetChild(0).collider.enabled = true;
 			
-			obj.parent = GamePlayRootObject;			
+			splitArrow.parent = GamePlayRootObject;			
 			
 			// Only the middle clone becomes the bow's current arrow and inherits isLastArrow, so
 			// focus and scoring follow one arrow.
@@ -301,15 +301,14 @@ public class ArrowScript : MonoBehaviour {
 			{
 				if(ParentBow)
 				{
-					ParentBow.GetComponent<BowScript>().Arrow = obj.gameObject;
+					ParentBow.GetComponent<BowScript>().Arrow = splitArrow.gameObject;
 				}
 				
 				if(isLastArrow)
 				{
-					obj.GetComponent<ArrowScript>().isLastArrow = true;	
+					splitArrow.GetComponent<ArrowScript>().isLastArrow = true;	
 				}
 			}
-			obj = null;
 		}
 		// The flag is cleared before Destroy so this arrow's OnDestroy does not run FocusBow. The
 		// middle clone now carries the last-arrow role.
