@@ -100,7 +100,7 @@ public class AngelModeScript : MonoBehaviour {
 	/// </summary>
 	void SortArrows()
 	{
-		Transform temp = GameObject.Find("GamePlayHUD").transform.FindChild("ArrowContainer").transform;
+		Transform arrowContainer = GameObject.Find("GamePlayHUD").transform.FindChild("ArrowContainer").transform;
 	
 		int j=0;
 		for(int i=0; i<Arrows.Count;i++)
@@ -112,28 +112,28 @@ public class AngelModeScript : MonoBehaviour {
 				{
 					ReadFullLevel.CurrentArrow = Arrows[i]; // assigning current arrow type
 				
-					Transform selectedArrow = temp.FindChild("SelectedArrow").transform;
+					Transform selectedArrow = arrowContainer.FindChild("SelectedArrow").transform;
 					selectedArrow.GetChild(0).gameObject.SetActive(true);
 					// The local offset is saved before reparenting and restored after, so the
 					// marker keeps its place inside the new slot.
-					Vector3 newPos = selectedArrow.localPosition;
-					selectedArrow.parent = temp.GetChild(j).transform;
-					selectedArrow.localPosition = newPos;
+					Vector3 selectedArrowPos = selectedArrow.localPosition;
+					selectedArrow.parent = arrowContainer.GetChild(j).transform;
+					selectedArrow.localPosition = selectedArrowPos;
 					selectedArrow = null;
 				}
 				
 				// Sprite children are named from 1: slot 0 holds "Arrow1".
-				tk2dSprite tempSprite = temp.GetChild(j).FindChild("Arrow"+(j+1)).GetComponent<tk2dSprite>();
-				tempSprite.gameObject.SetActive(true);
-				tempSprite.spriteId = tempSprite.GetSpriteIdByName(Arrows[i]+"-Small-1");
-				tempSprite.tag = Arrows[i];
+				tk2dSprite arrowSprite = arrowContainer.GetChild(j).FindChild("Arrow"+(j+1)).GetComponent<tk2dSprite>();
+				arrowSprite.gameObject.SetActive(true);
+				arrowSprite.spriteId = arrowSprite.GetSpriteIdByName(Arrows[i]+"-Small-1");
+				arrowSprite.tag = Arrows[i];
 			
 				if(Arrows[i] == "DrillArrow" || Arrows[i] == "BombArrow" || Arrows[i] == "ShapeCutterArrow")
 				{
-					temp.GetChild(j).FindChild("SpecialArrow").gameObject.SetActive(true);
+					arrowContainer.GetChild(j).FindChild("SpecialArrow").gameObject.SetActive(true);
 				}
 				
-				TextMesh count = temp.GetChild(j).FindChild("Count").GetComponent<TextMesh>();
+				TextMesh count = arrowContainer.GetChild(j).FindChild("Count").GetComponent<TextMesh>();
 				count.gameObject.SetActive(true);
 				count.text = ArrowsCount[i].ToString();
 				j++;
@@ -144,12 +144,12 @@ public class AngelModeScript : MonoBehaviour {
 		// example, j=3 hides ArrowBag4 and ArrowBag5.
 		if(j<5)
 		{
-			Transform endArrow = temp.FindChild("EndPart");
+			Transform endArrow = arrowContainer.FindChild("EndPart");
 			for(int i=j+1;i<=5;i++)
 			{
-				temp.FindChild("ArrowBag"+i).gameObject.SetActive(false);
+				arrowContainer.FindChild("ArrowBag"+i).gameObject.SetActive(false);
 			}
-			endArrow.parent = temp.FindChild("ArrowBag"+j);
+			endArrow.parent = arrowContainer.FindChild("ArrowBag"+j);
 			if(j == 1)
 			{
 				endArrow.localPosition = new Vector3(0.55f,-0.075f,0);
@@ -159,7 +159,7 @@ public class AngelModeScript : MonoBehaviour {
 				endArrow.localPosition = new Vector3(0.625f,-0.075f,0);
 			}
 			// Reparenting back to the container keeps the world position just set.
-			endArrow.parent = temp;
+			endArrow.parent = arrowContainer;
 		}
 		
 		// Both lists are unusable after this, so this runs once per level.
@@ -205,12 +205,12 @@ public class AngelModeScript : MonoBehaviour {
 		
 		ReadFullLevel.RemainZombies = ReadFullLevel.LevelTotalZombies;
 		
-		int bombAvgTime = 0;
+		int zombiesPerBomb = 0;
 		if(ReadFullLevel.bombcount > 0)
 		{
 			// Integer division: 10 zombies and 3 bombs give 3, so bombs drop after zombies 3, 6
 			// and 9.
-			bombAvgTime = Math.Max(1, ReadFullLevel.RemainZombies/ReadFullLevel.bombcount);
+			zombiesPerBomb = Math.Max(1, ReadFullLevel.RemainZombies/ReadFullLevel.bombcount);
 		}
 		
 		List<int> ZombieList = new List<int>();
@@ -296,7 +296,7 @@ public class AngelModeScript : MonoBehaviour {
 				ZombieCounter++;
 				if(ReadFullLevel.bombcount > 0)
 				{
-					if(ZombieCounter % bombAvgTime == 0)
+					if(ZombieCounter % zombiesPerBomb == 0)
 					{
 						ReadFullLevel.bombcount--;
 						GameObject ParachuteBomb = UIManager.UIinstance.SpawnObjectFromResource("Prefabs","ParachuteBomb");
@@ -317,15 +317,15 @@ public class AngelModeScript : MonoBehaviour {
 	}
 	
 	/// <summary>
-	/// fz is the landed parachute wrapper. Its zombie or dynamite is moved under this object before
+	/// parachute is the landed parachute wrapper. Its zombie or dynamite is moved under this object before
 	/// the wrapper is destroyed.
 	/// </summary>
-	public void MoveParachuteZombie(Transform fz)
+	public void MoveParachuteZombie(Transform parachute)
 	{
 		int angelSide =2;
-		if(fz.FindChild("ZombieWithoutRagdoll"))
+		if(parachute.FindChild("ZombieWithoutRagdoll"))
 		{
-			Transform zombie = fz.FindChild("ZombieWithoutRagdoll");
+			Transform zombie = parachute.FindChild("ZombieWithoutRagdoll");
 			Transform parent = zombie.parent;
 			zombie.parent = transform;
 			zombie.eulerAngles = Vector3.zero;
@@ -359,14 +359,14 @@ public class AngelModeScript : MonoBehaviour {
 				// For points x 0, 3, 6, 9 and landing 4, the walk starts at 3.
 				for(int m=0; m<tempList.Count; m++)
 				{
-					if(fz.position.x < tempList[m].x)
+					if(parachute.position.x < tempList[m].x)
 					{
-						Vector3 gPos = tempList[m-1];
-						for(int ammo=0; ammo<m-1; ammo++)
+						Vector3 startPoint = tempList[m-1];
+						for(int removed=0; removed<m-1; removed++)
 						{
 							tempList.RemoveAt(0);
 						}
-						tempList[0] = gPos;
+						tempList[0] = startPoint;
 						// If no point lies beyond the landing x, MoveZombie is never called.
 						zombie.GetComponent<ZombieScript>().MoveZombie(ZombieType2SpeedMin, ZombieType2SpeedMax,tempList, 0);
 						break;
@@ -383,23 +383,23 @@ public class AngelModeScript : MonoBehaviour {
 				}
 				for(int m=0; m<tempList.Count; m++)
 				{
-					if(fz.position.x > tempList[m].x)
+					if(parachute.position.x > tempList[m].x)
 					{
-						Vector3 gPos = tempList[m-1];
-						for(int ammo=0; ammo<m-1; ammo++)
+						Vector3 startPoint = tempList[m-1];
+						for(int removed=0; removed<m-1; removed++)
 						{
 							tempList.RemoveAt(0);
 						}
-						tempList[0] = gPos;
+						tempList[0] = startPoint;
 						zombie.GetComponent<ZombieScript>().MoveZombie(ZombieType2SpeedMin, ZombieType2SpeedMax, tempList, 1);
 						break;
 					}
 				}
 			}
 		}
-		else  if(fz.FindChild("Dynamite"))
+		else  if(parachute.FindChild("Dynamite"))
 		{
-			Transform Dynamite = fz.FindChild("Dynamite");
+			Transform Dynamite = parachute.FindChild("Dynamite");
 			Transform parent = Dynamite.parent;
 			// Once non-kinematic, physics takes over the dynamite after landing.
 			Dynamite.rigidbody.isKinematic = false;
@@ -409,7 +409,7 @@ public class AngelModeScript : MonoBehaviour {
 		}
 		else
 		{
-			Destroy( fz.gameObject);
+			Destroy( parachute.gameObject);
 		}
 	}
 
