@@ -119,7 +119,6 @@ public class AngelModeScript : MonoBehaviour {
 					Vector3 selectedArrowPos = selectedArrow.localPosition;
 					selectedArrow.parent = arrowContainer.GetChild(j).transform;
 					selectedArrow.localPosition = selectedArrowPos;
-					selectedArrow = null;
 				}
 				
 				// Sprite children are named from 1: slot 0 holds "Arrow1".
@@ -289,7 +288,6 @@ public class AngelModeScript : MonoBehaviour {
 					// -2, iTween calls MoveParachuteZombie with this transform.
 					fZombie.transform.position = new Vector3(ParachuteZombiePositions[UnityEngine.Random.Range(0,ParachuteZombiePositions.Count) ], 10 ,-5);
 					iTween.MoveTo(fZombie, iTween.Hash("y",-2,"speed", UnityEngine.Random.Range(ZombieType2SpeedMin, ZombieType2SpeedMax),"easetype", "linear", "oncomplete", "MoveParachuteZombie", "oncompletetarget", gameObject,"oncompleteparams", fZombie.transform));
-					fZombie = null;
 					loopWaitTime = UnityEngine.Random.Range(0.75f, 1);
 				
 				}
@@ -303,7 +301,6 @@ public class AngelModeScript : MonoBehaviour {
 						ParachuteBomb.transform.parent = transform;
 						ParachuteBomb.transform.position = new Vector3(ParachuteZombiePositions[UnityEngine.Random.Range(0,ParachuteZombiePositions.Count) ], 10 ,-5);
 						iTween.MoveTo(ParachuteBomb, iTween.Hash("y",-2.75f,"speed", UnityEngine.Random.Range(BombSpeedMin, BombSpeedMax),"easetype", "linear", "oncomplete", "MoveParachuteZombie", "oncompletetarget", gameObject,"oncompleteparams", ParachuteBomb.transform));
-						ParachuteBomb = null;
 					}
 				}
 				yield return new WaitForSeconds(loopWaitTime);
