@@ -69,8 +69,8 @@ public class s_HelpLevel_3 : MonoBehaviour {
 		
 		transform.FindChild("Text").GetChild(0).GetComponent<LocaleText>().SetLocaleTextID("Inst_20_1");
 		transform.FindChild("Text").GetChild(0).GetComponent<WrapTextMesh>().Wrap();
-		string tapArrowText = LocaleManager.instance.GetLocaleString("txt_arrow_laser")+" "+LocaleManager.instance.GetLocaleString("txt_arrow");
-		transform.FindChild("Arrow").FindChild("txt-instruction").GetComponent<LocaleText>().SetLocaleString(tapArrowText,"txt_arrow_laser");
+		string laserArrowText = LocaleManager.instance.GetLocaleString("txt_arrow_laser")+" "+LocaleManager.instance.GetLocaleString("txt_arrow");
+		transform.FindChild("Arrow").FindChild("txt-instruction").GetComponent<LocaleText>().SetLocaleString(laserArrowText,"txt_arrow_laser");
 		
 		TrajectorySimulation.trajectoryZpos = -8.01f;
 		// This static tag stays "LaserArrow" after the screen closes, because OnDisable does not
