@@ -70,9 +70,9 @@ public class s_HelpLevel_11 : MonoBehaviour {
 		txt.characterSize = 0.07f;
 		transform.FindChild("Text").GetChild(0).GetComponent<LocaleText>().SetLocaleTextID("Inst_9_1");
 		transform.FindChild("Text").GetChild(0).GetComponent<WrapTextMesh>().Wrap();
-		string str = LocaleManager.instance.GetLocaleString("txt_arrow_saw") + " " + LocaleManager.instance.GetLocaleString("txt_arrow") ;
+		string sawArrowText = LocaleManager.instance.GetLocaleString("txt_arrow_saw") + " " + LocaleManager.instance.GetLocaleString("txt_arrow") ;
 		// The label joins two localised strings; "txt_arrow_saw" is passed with it as the key.
-		transform.FindChild("Arrow").FindChild("txt-instruction").GetComponent<LocaleText>().SetLocaleString(str,"txt_arrow_saw");
+		transform.FindChild("Arrow").FindChild("txt-instruction").GetComponent<LocaleText>().SetLocaleString(sawArrowText,"txt_arrow_saw");
 		TrajectorySimulation.trajectoryZpos = -8.01f;
 		StartCoroutine("OnBowClick");
 		
@@ -182,23 +182,23 @@ public class s_HelpLevel_11 : MonoBehaviour {
 	
 	void CreateBlastParticle(Transform t)
 	{
-		Transform key = InstantiatePoolObject.SpawnPoolObject("WoodBlastParticle");
-		key.parent = transform;
+		Transform particle = InstantiatePoolObject.SpawnPoolObject("WoodBlastParticle");
+		particle.parent = transform;
 		// The blast is removed after 2 s; its sound plays only when the sound setting is 0.
-		key.gameObject.AddComponent<AutoDestroyScript>().DestoryGameObject(2,null);
-		key.position = t.position;
+		particle.gameObject.AddComponent<AutoDestroyScript>().DestoryGameObject(2,null);
+		particle.position = t.position;
 		if(Constants.SOUND_STATUS == 0)
-			key.audio.Play();
-		ChangeLayer(key);
+			particle.audio.Play();
+		ChangeLayer(particle);
 	}
 	
 	/// <summary>
 	/// Only the object and its direct children get layer 17; deeper descendants keep their layer.
 	/// </summary>
-	void ChangeLayer(Transform key)
+	void ChangeLayer(Transform particle)
 	{
-		key.gameObject.layer = 17;
-		foreach(Transform t in key)
+		particle.gameObject.layer = 17;
+		foreach(Transform t in particle)
 		{
 			t.gameObject.layer = 17;
 		}
