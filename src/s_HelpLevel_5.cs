@@ -132,18 +132,18 @@ public class s_HelpLevel_5: MonoBehaviour {
 	/// </summary>
 	public void CreateRagdoll()
 	{
-		Transform z = InstantiatePoolObject.SpawnPoolObject("HelpScreenZombie");
-		z.parent = transform;
-		z.position = Zombie.position;
+		Transform zombie = InstantiatePoolObject.SpawnPoolObject("HelpScreenZombie");
+		zombie.parent = transform;
+		zombie.position = Zombie.position;
 		Zombie.gameObject.SetActive(false);
 		
-		StartCoroutine(DestroyZombie(z.gameObject));
+		StartCoroutine(DestroyZombie(zombie.gameObject));
 	}
 	
-	IEnumerator DestroyZombie(GameObject z)
+	IEnumerator DestroyZombie(GameObject zombie)
 	{
 		yield return new WaitForSeconds(2);
 	
-		Destroy(z);
+		Destroy(zombie);
 	}
 }
