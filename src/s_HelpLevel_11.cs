@@ -10,9 +10,6 @@ public class s_HelpLevel_11 : MonoBehaviour {
 	private Transform Arrow,bowBack;
 	public Transform Zombie1,WoodBox,WoodStick,Zombie2;
 	private Vector3 oldPos,newPos;
-    public s_HelpLevel_11()
-    {
-    }
     void OnEnable () 
 	{
 		Constants.isPinchZoomAvailable = false;
