@@ -32,10 +32,10 @@ public class s_Energy : MonoBehaviour
 	
 	void ReadSavedTime()
 	{
-		long lTemp = System.Int64.Parse(PlayerPrefs.GetString("LocalTime","0"));
-		System.DateTime lLastFlury = System.DateTime.FromBinary(lTemp);
-		lLastFlury = lLastFlury.AddSeconds((System.DateTime.Now - lLastFlury).TotalSeconds);
-		PlayerPrefs.SetString("LocalTime",lLastFlury.ToBinary().ToString());
+		long savedTimeBinary = System.Int64.Parse(PlayerPrefs.GetString("LocalTime","0"));
+		System.DateTime savedTime = System.DateTime.FromBinary(savedTimeBinary);
+		savedTime = savedTime.AddSeconds((System.DateTime.Now - savedTime).TotalSeconds);
+		PlayerPrefs.SetString("LocalTime",savedTime.ToBinary().ToString());
 	}
 	
 	void ReadLocalTime()
@@ -49,10 +49,10 @@ public class s_Energy : MonoBehaviour
 				ReadSavedTime();
 			}
 			
-			long lTemp = System.Int64.Parse(PlayerPrefs.GetString("LocalTime","0"));
+			long savedTimeBinary = System.Int64.Parse(PlayerPrefs.GetString("LocalTime","0"));
 			
 			// GO BACK AND COMPARE TO LAST SAVED TIME
-			System.DateTime lastTime = System.DateTime.FromBinary(lTemp);
+			System.DateTime lastTime = System.DateTime.FromBinary(savedTimeBinary);
 			System.DateTime newTime = System.DateTime.Now;
 			System.TimeSpan diff = newTime.Subtract(lastTime);
 			
