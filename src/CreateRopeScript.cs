@@ -153,7 +153,6 @@ public class CreateRopeScript : MonoBehaviour {
 							childsList[i].localPosition = new Vector3(childsList[i].localPosition.x, childsList[i-1].localPosition.y - 0.3754773f, 0);
 					}
 					GetComponent<HingeJoint>().connectedBody = c.gameObject.rigidbody;
-					childsList = null;
 					DestroyScript();
 				}
 			}
@@ -182,7 +181,6 @@ public class CreateRopeScript : MonoBehaviour {
 
 				c.transform.localPosition = new Vector3(c.transform.localPosition.x, c.transform.localPosition.y, -0.01f);
 				StartCoroutine("SetGravity", c.gameObject);
-				childsList = null;
 			}
 		}
 		else if(c.gameObject.name == "Base")
@@ -259,6 +257,5 @@ public class CreateRopeScript : MonoBehaviour {
 			}
 		}
 		DestroyScript();
-		c =null;
 	}
 }
