@@ -19,7 +19,7 @@ public class ArrowScript : MonoBehaviour {
 		{
 			// Pooled split arrows are already in flight when they spawn, so they start tracking at
 			// once instead of waiting for FireArrow.
-			stopArrow = 1;
+			trackFlight = 1;
 			isStuckAnimation = true;
 		}
 		
@@ -81,7 +81,7 @@ public class ArrowScript : MonoBehaviour {
 	void FixedUpdate ()
 	{
 		
-	if(stopArrow == 1)	{		
+	if(trackFlight == 1)	{		
 		
 		if(rigidbody)
 		{
@@ -102,7 +102,7 @@ public class ArrowScript : MonoBehaviour {
 			// checked, so an arrow sliding straight down still counts as stopped.
 			if(newPos.x.ToString("F2") == oldPos.x.ToString("F2") &&  no_of_collision > 2)//no speed
 			{
-				stopArrow = 0;
+				trackFlight = 0;
 			
 				transform.FindChild("BlankCollider").collider.enabled = true;
 				Destroy(transform.FindChild("ArrowTip").gameObject);
@@ -165,7 +165,7 @@ public class ArrowScript : MonoBehaviour {
 	{
 		// Tracking is switched off first so FixedUpdate no longer steers or fades an arrow that is
 		// sticking.
-		stopArrow = 0;
+		trackFlight = 0;
 		audio.Stop();
 		// Magnet steering coroutines would keep writing velocity. They are stopped before the
 		// rigidbody goes.
@@ -373,7 +373,7 @@ public class ArrowScript : MonoBehaviour {
 		transform.position = new Vector3(transform.position.x,transform.position.y,-5f);
 		newPos = transform.position;
 		oldPos = newPos;
-		stopArrow = 1;
+		trackFlight = 1;
 	}
 	
 	
@@ -1017,7 +1017,7 @@ public class ArrowScript : MonoBehaviour {
 	/// <summary>
 	/// 1 while in flight and tracked, 0 when stuck, stopped or not yet fired.
 	/// </summary>
-	int stopArrow = 0;
+	int trackFlight = 0;
 	
 	Vector3 oldPos;
 	Vector3 newPos;
