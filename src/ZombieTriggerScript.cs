@@ -93,16 +93,16 @@ public class ZombieTriggerScript : MonoBehaviour
 												Constants.no_of_zombies--;
 												Constants.LevelTotalZombies--;
 												ReadFullLevel.UpdateTargetText ();
-												DailyChallanges_Manager.UpdateDailyChallengeObjectCounter (35, 1);//35 --Kill --- 1 --Zombie with prisonner zombie
+												DailyChallanges_Manager.UpdateDailyChallengeObjectCounter ((int)DailyChallengeModeType.ChallengeType_Prisoner, 1);//35 --Kill --- 1 --Zombie with prisonner zombie
 												if (Constants.GameMode == 3) {
-														Achievements_Manager.UpdateAchievementObjectCounter (7, 1);
+														Achievements_Manager.UpdateAchievementObjectCounter ((int)ObjectivesType.ObjectType_DestroyPrisoners, 1);
 												}
 												if (c.transform.parent.tag == "TrippleShotArrow") {
 														DailyChallanges_Manager.UpdateDailyChallengeObjectCounter (4, 1);//4--Zombie With TrippleShot
 												} else if (c.transform.parent.tag == "TapArrow") {
 														DailyChallanges_Manager.UpdateDailyChallengeObjectCounter (23, 1);//23---Kill protection Zombie
 												} else if (c.transform.parent.tag == "PoisonArrow") {
-														DailyChallanges_Manager.UpdateDailyChallengeObjectCounter (20, 1);//20--Zombie With PPoisonArrow
+														DailyChallanges_Manager.UpdateDailyChallengeObjectCounter ((int)DailyChallengeModeType.ChallengeType_Zombie_PoisonExplosive, 1);//20--Zombie With PPoisonArrow
 												} else if (c.transform.parent.tag == "DrillArrow") {
 														DailyChallanges_Manager.UpdateDailyChallengeObjectCounter (5, 1);//5--Zombie With Drill Arrow 
 														DailyChallanges_Manager.UpdateDailyChallengeObjectCounter (37, 1);//37 Kill Zombie with Drill
@@ -114,17 +114,16 @@ public class ZombieTriggerScript : MonoBehaviour
 												}
 												// This completes the level only in game mode 1, once
 												// the remaining zombie count reaches zero or below.
-												if (Constants.no_of_zombies <= 0 && Constants.GameMode == 1) {
+												if (Constants.no_of_zombies <= 0 && Constants.GameMode == (int)Constants.GAMEMODE.NORMAL) {
 														transform.root.GetComponent<GamePlayCameraScript> ().CallLevelCompletedWithDelay (2f);
 												}
-												Transform t = InstantiatePoolObject.SpawnPoolObject ("PrisonZombieExplosion");
-												t.gameObject.AddComponent<AutoDestroyScript> ().DestoryGameObject (3f, null);
+												Transform explosion = InstantiatePoolObject.SpawnPoolObject ("PrisonZombieExplosion");
+												explosion.gameObject.AddComponent<AutoDestroyScript> ().DestoryGameObject (3f, null);
 												if (this.name == "Head") {
-														t.position = OtherTransform.position;
+														explosion.position = OtherTransform.position;
 												} else {
-														t.position = this.transform.position;
+														explosion.position = this.transform.position;
 												}
-												t = null;
 												// A laser arrow keeps flying through targets, so it
 												// is not destroyed here.
 												if (c.transform.parent.tag != "LaserArrow") {
@@ -146,11 +145,11 @@ public class ZombieTriggerScript : MonoBehaviour
 								if (c.transform.parent.tag != "LaserArrow" && c.transform.parent.tag != "ShapeCutterArrow" && c.transform.parent.tag != "DrillArrow") {
 										c.collider.enabled = false;
 										if (c.transform.parent.tag == "PoisonArrow") {
-												Transform t = InstantiatePoolObject.SpawnPoolObject ("PoisonSmoke");
+												Transform poisonSmoke = InstantiatePoolObject.SpawnPoolObject ("PoisonSmoke");
 												if (Constants.SOUND_STATUS == 0)
-														t.audio.Play ();
-												t.position = c.transform.position;
-												t.gameObject.AddComponent<AutoDestroyScript> ().DestoryGameObject (3f, null);
+														poisonSmoke.audio.Play ();
+												poisonSmoke.position = c.transform.position;
+												poisonSmoke.gameObject.AddComponent<AutoDestroyScript> ().DestoryGameObject (3f, null);
 										}
 										StuckArrowInZombie (c.transform);
 								} else {
@@ -175,11 +174,10 @@ public class ZombieTriggerScript : MonoBehaviour
 								} else {
 										Invoke ("SetZombieStrength", 0.00001f);
 								}
-								Transform tf = InstantiatePoolObject.SpawnPoolObject (particleName);
-								tf.gameObject.AddComponent<AutoDestroyScript> ().DestoryGameObject (2f, null);
-								tf.parent = transform.root;
-								tf.position = new Vector3 (c.transform.position.x, c.transform.position.y, -5.1f);
-								tf = null;
+								Transform particle = InstantiatePoolObject.SpawnPoolObject (particleName);
+								particle.gameObject.AddComponent<AutoDestroyScript> ().DestoryGameObject (2f, null);
+								particle.parent = transform.root;
+								particle.position = new Vector3 (c.transform.position.x, c.transform.position.y, -5.1f);
 						}
 				}
 		}
@@ -223,12 +221,11 @@ public class ZombieTriggerScript : MonoBehaviour
 						if (parentTransform.name.Contains ("Hanging")) {
 								if (parentTransform.parent.FindChild ("BalloonParant")) {
 										if (parentTransform.parent.FindChild ("BalloonParant").childCount > 0) {
-												GameObject bln = parentTransform.parent.FindChild ("BalloonParant").FindChild ("Balloon").gameObject;
-												iTween.Stop (bln);
-												bln.rigidbody.isKinematic = false;
-												bln.AddComponent<ConstantForce> ();
-												bln.rigidbody.constantForce.force = new Vector3 (0, 60, 0);
-												bln = null;
+												GameObject balloon = parentTransform.parent.FindChild ("BalloonParant").FindChild ("Balloon").gameObject;
+												iTween.Stop (balloon);
+												balloon.rigidbody.isKinematic = false;
+												balloon.AddComponent<ConstantForce> ();
+												balloon.rigidbody.constantForce.force = new Vector3 (0, 60, 0);
 										}
 										DailyChallanges_Manager.UpdateDailyChallengeObjectCounter (42, 1);
 								} else {
@@ -250,7 +247,6 @@ public class ZombieTriggerScript : MonoBehaviour
 								particle.gameObject.AddComponent<AutoDestroyScript> ().DestoryGameObject (2f, null);
 								particle.parent = transform.root;
 								particle.position = new Vector3 (c.position.x, c.position.y, -5.11f);
-								particle = null;
 				
 								if (c.parent.rigidbody) {
 										head.rigidbody.AddForce (c.parent.rigidbody.velocity / 2, ForceMode.VelocityChange);
@@ -272,12 +268,12 @@ public class ZombieTriggerScript : MonoBehaviour
 												}
 												Achievements_Manager.UpdateAchievementObjectCounter (14, 1);
 										} else if (c.parent.tag == "PoisonArrow") {
-												Transform t = InstantiatePoolObject.SpawnPoolObject ("PoisonSmoke");
+												Transform poisonSmoke = InstantiatePoolObject.SpawnPoolObject ("PoisonSmoke");
 												if (Constants.SOUND_STATUS == 0)
-														t.audio.Play ();
-												t.position = c.position;
-												t.gameObject.AddComponent<AutoDestroyScript> ().DestoryGameObject (3f, null);
-												DailyChallanges_Manager.UpdateDailyChallengeObjectCounter (20, 1);//20--Zombie With PPoisonArrow
+														poisonSmoke.audio.Play ();
+												poisonSmoke.position = c.position;
+												poisonSmoke.gameObject.AddComponent<AutoDestroyScript> ().DestoryGameObject (3f, null);
+												DailyChallanges_Manager.UpdateDailyChallengeObjectCounter ((int)DailyChallengeModeType.ChallengeType_Zombie_PoisonExplosive, 1);//20--Zombie With PPoisonArrow
 										} else if (c.parent.tag == "TrippleShotArrow") {
 												DailyChallanges_Manager.UpdateDailyChallengeObjectCounter (4, 1);//4--Zombie With TrippleShot
 										} else if (c.parent.tag == "TapArrow") {
@@ -302,13 +298,11 @@ public class ZombieTriggerScript : MonoBehaviour
 										}
 								}
 				
-								head = null;
 						} else {
 								Transform particle = InstantiatePoolObject.SpawnPoolObject (particleName);
 								particle.gameObject.AddComponent<AutoDestroyScript> ().DestoryGameObject (2f, null);
 								particle.position = new Vector3 (c.position.x, c.position.y, -5.11f);
 								particle.parent = transform.root;
-								particle = null;
 				
 								if (c.parent.rigidbody) {
 										Ragdoll.rigidbody.velocity = c.parent.rigidbody.velocity;
@@ -332,12 +326,12 @@ public class ZombieTriggerScript : MonoBehaviour
 														}
 														Achievements_Manager.UpdateAchievementObjectCounter (14, 1);
 												} else if (c.parent.tag == "PoisonArrow") {
-														Transform t = InstantiatePoolObject.SpawnPoolObject ("PoisonSmoke");
-														t.position = c.position;
+														Transform poisonSmoke = InstantiatePoolObject.SpawnPoolObject ("PoisonSmoke");
+														poisonSmoke.position = c.position;
 														if (Constants.SOUND_STATUS == 0)
-																t.audio.Play ();
-														t.gameObject.AddComponent<AutoDestroyScript> ().DestoryGameObject (3f, null);
-														DailyChallanges_Manager.UpdateDailyChallengeObjectCounter (20, 1);//20--Zombie With PPoisonArrow
+																poisonSmoke.audio.Play ();
+														poisonSmoke.gameObject.AddComponent<AutoDestroyScript> ().DestoryGameObject (3f, null);
+														DailyChallanges_Manager.UpdateDailyChallengeObjectCounter ((int)DailyChallengeModeType.ChallengeType_Zombie_PoisonExplosive, 1);//20--Zombie With PPoisonArrow
 												} else if (c.parent.tag == "TrippleShotArrow") {
 														DailyChallanges_Manager.UpdateDailyChallengeObjectCounter (4, 1);//4--Zombie With TrippleShot
 												} else if (c.parent.tag == "TapArrow") {
@@ -398,7 +392,7 @@ public class ZombieTriggerScript : MonoBehaviour
 						if (parentTransform.name == "RichLadyZombieWithoutRagdoll" && c.parent.tag == "NormalArrow") {
 								DailyChallanges_Manager.UpdateDailyChallengeObjectCounter (16, 1);//16--Kill two RichLady
 						} else if (((parentTransform.name == "TarzanZombieWithoutRagdoll")) || ((parentTransform.name == "TaporiZombieWithoutRagdoll"))) {
-								DailyChallanges_Manager.UpdateDailyChallengeObjectCounter (25, 1);//25-Kill Tarzan Zombie   
+								DailyChallanges_Manager.UpdateDailyChallengeObjectCounter ((int)DailyChallengeModeType.ChallengeType_TarzanZombieBlast, 1);//25-Kill Tarzan Zombie   
 								GamePlayCameraScript.isShakeCameraPosition = false;
 						}
 						
