@@ -15,7 +15,7 @@ public class MagnetScript : MonoBehaviour {
 		transform.localScale = Vector3.one;
 		// The int overload of Random.Range excludes its max, so the delay is always 1s and the
 		// repeat is 2 to 5s.
-		InvokeRepeating("PlayAnimation", (float)Random.Range(1,2), (float)Random.Range(2,6));
+		InvokeRepeating("PlayAnimation", Random.Range(1,2), Random.Range(2,6));
 		if(Constants.SOUND_STATUS == 0)
 		{
 			transform.FindChild("MagnetRings").GetComponent<AudioSource>().Play();
