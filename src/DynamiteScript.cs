@@ -45,16 +45,16 @@ public class DynamiteScript : MonoBehaviour {
 		}
 	}
 	
-	public void BlastDynamite(float t)
+	public void BlastDynamite(float delay)
 	{
 		// The flag is set here too, so an outside call also blocks any later collision blast.
 		isDynamiteBlast = true;
-		StartCoroutine("CreateParticle", t);
+		StartCoroutine("CreateParticle", delay);
 	}
 
-	IEnumerator CreateParticle(float t)
+	IEnumerator CreateParticle(float delay)
 	{
-		yield return new WaitForSeconds(t);
+		yield return new WaitForSeconds(delay);
 		GameObject detonator = InstantiatePoolObject.SpawnPoolObject("DynamiteExplosion").gameObject;
 		detonator.AddComponent<AutoDestroyScript>().DestoryGameObject(3, null);
 		if(Constants.GameMode == (int)Constants.GAMEMODE.DAILYCHALLANGE)
@@ -69,7 +69,6 @@ public class DynamiteScript : MonoBehaviour {
 			detonator.transform.FindChild("Sphere").GetComponent<SphereCollider>().radius = 3;
 		}
 		detonator.transform.position = transform.position;
-		detonator = null;
 		GameObject.Destroy(gameObject);
 	}
 }
