@@ -6,20 +6,20 @@ public class FlyBalloonWithObstacle : MonoBehaviour {
 
 	void Start()
 	{
-		tk2dSprite temp = GetComponent<tk2dSprite>();
+		tk2dSprite sprite = GetComponent<tk2dSprite>();
 
 		if(name == "Balloon")
 		{
 			// Values from 2.0 to 2.9 keep the sprite and animation set in the prefab.
-			float temprand = Random.Range(0.1f, 2.9f);
-			if(temprand < 1.0f)
+			float colorRoll = Random.Range(0.1f, 2.9f);
+			if(colorRoll < 1.0f)
 			{
-				temp.spriteId = temp.GetSpriteIdByName("OrangeBalloon-1");
+				sprite.spriteId = sprite.GetSpriteIdByName("OrangeBalloon-1");
 				transform.GetComponent<tk2dSpriteAnimator>().Play("OrangeBalloonAnimation");
 			}
-			else if(temprand < 2.0f)
+			else if(colorRoll < 2.0f)
 			{
-				temp.spriteId = temp.GetSpriteIdByName("RedBalloon-1");
+				sprite.spriteId = sprite.GetSpriteIdByName("RedBalloon-1");
 				transform.GetComponent<tk2dSpriteAnimator>().Play("RedBalloonAnimation");
 			}
 		}
@@ -85,22 +85,20 @@ public class FlyBalloonWithObstacle : MonoBehaviour {
 			{
 				if(transform.parent.FindChild("RopeParant"))
 				{
-					GameObject temp = transform.parent.FindChild("RopeParant").gameObject;
+					GameObject ropeParent = transform.parent.FindChild("RopeParant").gameObject;
 					// The top rope link's hinge is removed first so the rope lets go before it is
 					// torn down.
-					Object.Destroy(temp.transform.GetChild(0).GetComponent<HingeJoint>());
-					temp.GetComponent<RopeParentScript>().CallDestroyRope();
-					temp = null;
+					Object.Destroy(ropeParent.transform.GetChild(0).GetComponent<HingeJoint>());
+					ropeParent.GetComponent<RopeParentScript>().CallDestroyRope();
 				}
 			}
 			else if(transform.parent.childCount > 1)
 			{
 				if(transform.parent.FindChild("RopeParant"))
 				{
-					GameObject temp = transform.parent.FindChild("RopeParant").gameObject;
-					Object.Destroy(temp.transform.GetChild(0).GetComponent<HingeJoint>());
-					temp.GetComponent<RopeParentScript>().CallDestroyRope();
-					temp = null;
+					GameObject ropeParent = transform.parent.FindChild("RopeParant").gameObject;
+					Object.Destroy(ropeParent.transform.GetChild(0).GetComponent<HingeJoint>());
+					ropeParent.GetComponent<RopeParentScript>().CallDestroyRope();
 				}
 			}
 
@@ -122,10 +120,9 @@ public class FlyBalloonWithObstacle : MonoBehaviour {
 
 	private void DestroyGameObject()
 	{
-		Transform temp = InstantiatePoolObject.SpawnPoolObject("BalloonBlastParticle");
-		temp.position = transform.position;
-		temp.gameObject.AddComponent<AutoDestroyScript>().DestoryGameObject(3f);
-		temp = null;
+		Transform blastParticle = InstantiatePoolObject.SpawnPoolObject("BalloonBlastParticle");
+		blastParticle.position = transform.position;
+		blastParticle.gameObject.AddComponent<AutoDestroyScript>().DestoryGameObject(3f);
 		
 		// A balloon under a BalloonParent takes the whole group with it; otherwise only the
 		// balloon goes.
