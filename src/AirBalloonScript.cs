@@ -45,11 +45,11 @@ public class AirBalloonScript : MonoBehaviour
         // More than two children means a passenger is still attached.
         if (transform.childCount > 2)
         {
-            Transform chi = transform.FindChild("ZombieWithoutRagdoll");
-            chi.rigidbody.isKinematic = false;
+            Transform passenger = transform.FindChild("ZombieWithoutRagdoll");
+            passenger.rigidbody.isKinematic = false;
             // Re-parenting to the root keeps the passenger alive when the balloon is destroyed.
-            chi.parent = transform.root;
-            chi.gameObject.AddComponent<ZombieAnimationScript>();
+            passenger.parent = transform.root;
+            passenger.gameObject.AddComponent<ZombieAnimationScript>();
         }
         Destroy(gameObject);
     }
@@ -67,19 +67,18 @@ public class AirBalloonScript : MonoBehaviour
             isArrowCollide = true;
             if (transform.childCount > 2 && Constants.GameMode != 5 && Constants.GameMode != 4)
             {
-                Transform tr = transform.FindChild("ZombieWithoutRagdoll");
-                tr.parent = transform.root;
-                tr.rigidbody.isKinematic = false;
+                Transform passenger = transform.FindChild("ZombieWithoutRagdoll");
+                passenger.parent = transform.root;
+                passenger.rigidbody.isKinematic = false;
                 // Removing the joint lets the now non-kinematic passenger fall freely.
-                Destroy(tr.GetComponent<FixedJoint>());
-                tr = null;
+                Destroy(passenger.GetComponent<FixedJoint>());
             }
             else if (transform.childCount > 3)
             {
                 if (transform.FindChild("ZombieWithoutRagdoll"))
                 {
-                    Transform tr = transform.FindChild("ZombieWithoutRagdoll");
-                    ZombieScript zomScript = tr.GetComponent<ZombieScript>();
+                    Transform passenger = transform.FindChild("ZombieWithoutRagdoll");
+                    ZombieScript zomScript = passenger.GetComponent<ZombieScript>();
                     if (zomScript && !zomScript.isZombieDied)
                     {
                         zomScript.isZombieDied = true;
@@ -122,11 +121,10 @@ public class AirBalloonScript : MonoBehaviour
                             DailyChallanges_Manager.UpdateDailyChallengeObjectCounter(31, 1);
                         }
                         // A pooled "Zombie" replaces the killed passenger, worth 500 points.
-                        Transform obj = InstantiatePoolObject.SpawnPoolObject("Zombie");
-                        obj.position = tr.position;
-                        ReadFullLevel.UpdateScore(500, true, tr.position);
-                        obj.name = "Zombie";
-                        obj = null;
+                        Transform zombie = InstantiatePoolObject.SpawnPoolObject("Zombie");
+                        zombie.position = passenger.position;
+                        ReadFullLevel.UpdateScore(500, true, passenger.position);
+                        zombie.name = "Zombie";
                         if (c.name == "Spear")
                         {
                             if (c.transform.parent.name.Contains("DynamiteExplosion") && Constants.GameMode == 4)
@@ -141,18 +139,17 @@ public class AirBalloonScript : MonoBehaviour
                             }
                         }
                     }
-                    Destroy(tr.gameObject);
-                    tr = null;
+                    Destroy(passenger.gameObject);
                 }
                 else
                 {
                     // With no passenger, the remaining payload is the dynamite, released to fall
                     // before the balloon goes.
-                    Transform ch = transform.FindChild("Dynamite");
-                    Transform p = ch.parent;
-                    ch.rigidbody.isKinematic = false;
-                    ch.parent = transform.root;
-                    Destroy(p.gameObject);
+                    Transform dynamite = transform.FindChild("Dynamite");
+                    Transform dynamiteParent = dynamite.parent;
+                    dynamite.rigidbody.isKinematic = false;
+                    dynamite.parent = transform.root;
+                    Destroy(dynamiteParent.gameObject);
                 }
             }
 
