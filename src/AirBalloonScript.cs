@@ -130,12 +130,12 @@ public class AirBalloonScript : MonoBehaviour
                             if (c.transform.parent.name.Contains("DynamiteExplosion") && Constants.GameMode == 4)
                             {
 
-                                DailyChallanges_Manager.UpdateDailyChallengeObjectCounter(39, 1);
+                                DailyChallanges_Manager.UpdateDailyChallengeObjectCounter((int)DailyChallengeModeType.ChallengeType_Angel_Dynamite, 1);
                             }
                             else if (c.transform.parent.name.Contains("ArrowDetonator"))
                             {
 
-                                DailyChallanges_Manager.UpdateDailyChallengeObjectCounter(7, 1);
+                                DailyChallanges_Manager.UpdateDailyChallengeObjectCounter((int)DailyChallengeModeType.ChallengeType_Arrow_Detonator, 1);
                             }
                         }
                     }
