@@ -81,7 +81,7 @@ public class FlyBalloonWithObstacle : MonoBehaviour {
 			isBalloonDestroyed = true;
 			ReadFullLevel.UpdateScore(277, true, transform.position);
 
-			if(transform.parent.childCount > 1 && Constants.GameMode == 1)
+			if(transform.parent.childCount > 1 && Constants.GameMode == (int)Constants.GAMEMODE.NORMAL)
 			{
 				if(transform.parent.FindChild("RopeParant"))
 				{
@@ -108,7 +108,7 @@ public class FlyBalloonWithObstacle : MonoBehaviour {
 		{
 			isBalloonDestroyed = true;
 
-			if(transform.parent.childCount > 1 && Constants.GameMode == 1)
+			if(transform.parent.childCount > 1 && Constants.GameMode == (int)Constants.GAMEMODE.NORMAL)
 			{
 				if(transform.parent.FindChild("RopeParant"))
 					transform.parent.FindChild("RopeParant").GetComponent<RopeParentScript>().CallDestroyRope();

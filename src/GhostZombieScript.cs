@@ -174,7 +174,7 @@ public class GhostZombieScript : MonoBehaviour
 		ReadFullLevel.UpdateTargetText();
 		
 		// In game mode 1 only, the last zombie killed triggers level completion after 2 seconds.
-		if (Constants.no_of_zombies <=0 && Constants.GameMode == 1)
+		if (Constants.no_of_zombies <=0 && Constants.GameMode == (int)Constants.GAMEMODE.NORMAL)
 		{
 			transform.root.GetComponent<GamePlayCameraScript>().CallLevelCompletedWithDelay(2);
 		}

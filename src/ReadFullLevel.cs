@@ -129,7 +129,7 @@ public class ReadFullLevel : MonoBehaviour {
 		//HANDLING GAME-MODE LEVELS FROM HERE
 		if(!Constants.BalloonMode_LNO.Contains(id) && !Constants.AngelMode_LNO.Contains(id) && !Constants.TopToBottomMode_LNO.Contains(id) && !Constants.ShipMode_LNO.Contains(id))
 		{
-		  Constants.GameMode=1;
+		  Constants.GameMode=(int)Constants.GAMEMODE.NORMAL;
 		  gameObject.AddComponent<NormalModeScript>().arrowTransforms=arrowTransforms;
 		  GetComponent<NormalModeScript>().shapeMaterial=shapeMaterials[EpisodeNo-1];
 		}

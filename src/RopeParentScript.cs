@@ -239,7 +239,7 @@ bool isFunctionCalled, isHangingZombieFound;
         }
         // In mode 1 every other child is detached before the rope is destroyed, since destroying
         // it would otherwise leave the parent and those children in place.
-        if (transform.parent.name != "Zeppelin" && Constants.GameMode == 1)
+        if (transform.parent.name != "Zeppelin" && Constants.GameMode == (int)Constants.GAMEMODE.NORMAL)
         {
             for (int i = transform.parent.childCount - 1; i >= 0; i--)
             {
