@@ -71,40 +71,37 @@ bool isFunctionCalled, isHangingZombieFound;
         // falls to the balloon and unicorn checks.
         if(transform.parent.name == "Zeppelin")
         {
-            Transform parentTranform = transform.parent;
-            float no_of_ropes = parentTranform.GetComponent<ZeppelineBalloonScript>().no_of_ropes;
+            Transform zeppelin = transform.parent;
+            float no_of_ropes = zeppelin.GetComponent<ZeppelineBalloonScript>().no_of_ropes;
             if (name == "RopeLeft" || name == "RopeRight")
             {
 				// Only the left and right ropes count down, and each one cut drops the front and
 				// back colliders 0.25 units.
 				no_of_ropes--;
-				Transform temp=parentTranform.FindChild("FrontCollider");
-				temp.position = new Vector3 (temp.position.x, temp.position.y - 0.25f, temp.position.z);
-				temp = null;
-				temp=parentTranform.FindChild("BackCollider");
-				temp.position = new Vector3 (temp.position.x, temp.position.y - 0.25f, temp.position.z);
-				temp = null;
-				parentTranform.GetComponent<ZeppelineBalloonScript>().no_of_ropes = no_of_ropes;
+				Transform colliderTransform=zeppelin.FindChild("FrontCollider");
+				colliderTransform.position = new Vector3 (colliderTransform.position.x, colliderTransform.position.y - 0.25f, colliderTransform.position.z);
+				colliderTransform=zeppelin.FindChild("BackCollider");
+				colliderTransform.position = new Vector3 (colliderTransform.position.x, colliderTransform.position.y - 0.25f, colliderTransform.position.z);
+				zeppelin.GetComponent<ZeppelineBalloonScript>().no_of_ropes = no_of_ropes;
             }
             // Setting -1 after reaching zero stops a later cut from detaching the basket a second
             // time.
             if (no_of_ropes == 0)
             {
 				no_of_ropes=-1;
-				parentTranform.GetComponent<ZeppelineBalloonScript>().no_of_ropes = no_of_ropes;
-                Transform temp = parentTranform.FindChild("Zeppelin-Basket-front");
+				zeppelin.GetComponent<ZeppelineBalloonScript>().no_of_ropes = no_of_ropes;
+                Transform basket = zeppelin.FindChild("Zeppelin-Basket-front");
                 // The basket and the zombies inside it are moved to the scene root so they no
                 // longer follow the zeppelin.
-                temp.parent = transform.root;
-                for (int i = temp.childCount - 1; i >= 0; i--)
+                basket.parent = transform.root;
+                for (int i = basket.childCount - 1; i >= 0; i--)
                 {
-                    Transform child = temp.GetChild(i);
+                    Transform child = basket.GetChild(i);
                     if (child.name.Contains("Zombie"))
                     {
                         child.parent = transform.root;
                     }
                 }
-                temp = null;
             }
         }
         else
