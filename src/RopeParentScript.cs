@@ -155,14 +155,13 @@ bool isFunctionCalled, isHangingZombieFound;
                     // A dead hanging zombie is removed without a replacement.
                     if (!HangingZombie.GetComponent<ZombieScript>().isZombieDied)
                     {
-                        GameObject z = UIManager.UIinstance.SpawnObjectFromResource("Prefabs", "ZombieWithoutRagdoll");
-                        z.transform.parent = transform.root;
-                        z.transform.position = HangingZombie.position;
-                        z.name = "ZombieWithoutRagdoll";
+                        GameObject zombie = UIManager.UIinstance.SpawnObjectFromResource("Prefabs", "ZombieWithoutRagdoll");
+                        zombie.transform.parent = transform.root;
+                        zombie.transform.position = HangingZombie.position;
+                        zombie.name = "ZombieWithoutRagdoll";
                     }
            
                     Destroy(HangingZombie.gameObject);
-                    HangingZombie = null;
                 }
                 else
                 {
@@ -170,15 +169,14 @@ bool isFunctionCalled, isHangingZombieFound;
                     Transform HangingZombie = transform.parent.FindChild("HangingZombie");
                     if (!HangingZombie.GetComponent<ZombieScript>().isZombieDied)
                     {
-                        GameObject z = UIManager.UIinstance.SpawnObjectFromResource("Prefabs", "Zombie");
-                        z.transform.parent = transform.root;
-                        z.transform.position = HangingZombie.position;
-                        z.transform.eulerAngles = new Vector3(0, 0, 90);
-                        z.name = "Zombie";
+                        GameObject zombie = UIManager.UIinstance.SpawnObjectFromResource("Prefabs", "Zombie");
+                        zombie.transform.parent = transform.root;
+                        zombie.transform.position = HangingZombie.position;
+                        zombie.transform.eulerAngles = new Vector3(0, 0, 90);
+                        zombie.name = "Zombie";
                         ReadFullLevel.UpdateScore(500,true,HangingZombie.position);
                     }
                     Destroy(HangingZombie.gameObject);
-                    HangingZombie = null;
                 }
             }
        else if (transform.parent.FindChild("HangingZombie-1") && !isHangingZombieFound)
@@ -188,15 +186,14 @@ bool isFunctionCalled, isHangingZombieFound;
                 HangingZombie.collider.enabled = false;
                 if (!HangingZombie.GetComponent<ZombieScript>().isZombieDied)
                 {
-                    GameObject z = UIManager.UIinstance.SpawnObjectFromResource("Prefabs", "ZombieWithoutRagdoll");
-                    z.transform.parent = transform.root;
-                    z.transform.position = HangingZombie.position;
-                    z.transform.rotation = Quaternion.Euler(new Vector3(0, 0, 180));
-                    z.name = "ZombieWithoutRagdoll";
+                    GameObject zombie = UIManager.UIinstance.SpawnObjectFromResource("Prefabs", "ZombieWithoutRagdoll");
+                    zombie.transform.parent = transform.root;
+                    zombie.transform.position = HangingZombie.position;
+                    zombie.transform.rotation = Quaternion.Euler(new Vector3(0, 0, 180));
+                    zombie.name = "ZombieWithoutRagdoll";
                  }
            
                 Destroy(HangingZombie.gameObject);
-                HangingZombie = null;
            }
        else if (transform.parent.FindChild("HangingBridal") && !isHangingZombieFound)
         {
@@ -205,31 +202,30 @@ bool isFunctionCalled, isHangingZombieFound;
                 HangingZombie.collider.enabled = false;
                 if (!HangingZombie.GetComponent<ZombieScript>().isZombieDied)
                 {
-                   GameObject z = UIManager.UIinstance.SpawnObjectFromResource("Prefabs", "BridalZombieWithoutRagdoll");
-                   z.transform.parent = transform.root;
-                   z.transform.position = HangingZombie.position;
-                    z.name = "BridalZombieWithoutRagdoll";
+                   GameObject zombie = UIManager.UIinstance.SpawnObjectFromResource("Prefabs", "BridalZombieWithoutRagdoll");
+                   zombie.transform.parent = transform.root;
+                   zombie.transform.position = HangingZombie.position;
+                    zombie.name = "BridalZombieWithoutRagdoll";
                 }
                 Destroy(HangingZombie.gameObject);
-                HangingZombie = null;
         }
         // Rope pieces stop colliding and falling before the fade, so they stay in place while they
         // disappear.
-        foreach (Transform br in transform)
+        foreach (Transform ropePiece in transform)
         {
-            br.collider.enabled = false;
-            br.rigidbody.useGravity = false;
+            ropePiece.collider.enabled = false;
+            ropePiece.rigidbody.useGravity = false;
         }
-        float BR_tempCount = 1.0f;
+        float alpha = 1.0f;
         // Alpha steps 0.8, 0.6, 0.4, about 0.2, one step every 0.05 s, so the fade takes about 0.2
         // s.
-        while (BR_tempCount > 0.2f)
+        while (alpha > 0.2f)
         {
-            BR_tempCount -= 0.2f;
-            foreach (Transform br in transform)
+            alpha -= 0.2f;
+            foreach (Transform ropePiece in transform)
             {
 
-                br.GetComponent<tk2dSprite>().color = new Color(1, 1, 1, BR_tempCount);
+                ropePiece.GetComponent<tk2dSprite>().color = new Color(1, 1, 1, alpha);
 
             }
             yield return new WaitForSeconds(0.05f);
@@ -240,9 +236,9 @@ bool isFunctionCalled, isHangingZombieFound;
         {
             for (int i = transform.parent.childCount - 1; i >= 0; i--)
             {
-                Transform t = transform.parent.GetChild(i);
-                if (t != transform)
-                    t.parent = transform.root;
+                Transform child = transform.parent.GetChild(i);
+                if (child != transform)
+                    child.parent = transform.root;
             }
         }
         if (transform.parent.FindChild("Dynamite") && Constants.GameMode == 5)
