@@ -33,15 +33,13 @@ public class GhostZombieScript : MonoBehaviour
 			ZombiePositions.Add(pos);
 		}
 		
-		GameObject go = transform.parent.gameObject;
+		GameObject spotsParent = transform.parent.gameObject;
 		
 		// The ghost is moved to the root before its parent is destroyed, because destroying the
 		// parent would otherwise take the ghost down with it.
 		transform.parent = transform.root;
 		
-		Destroy(go);
-		
-		go = null;
+		Destroy(spotsParent);
 		
 		ghostAnimation = GetComponent<tk2dSpriteAnimator>();
 		
