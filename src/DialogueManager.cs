@@ -13,8 +13,8 @@ public class DialogueManager : MonoBehaviour
 	bool isAnotherHelpCalled;
 	Transform gamePlayHUD;
 	
-	float defaultCameraOrthiSize = 5f;
-	float currentCameraOrthiSize = 5f;
+	float defaultCameraOrthoSize = 5f;
+	float currentCameraOrthoSize = 5f;
 	float dialogueBoxScaleFactor = 1f;
 	
 	/*********************************
@@ -34,8 +34,8 @@ public class DialogueManager : MonoBehaviour
 	
 	public void CreateDialogue(float cameraOrthoSize,float width,float height,Vector3 dialoguePosition)
 	{
-		currentCameraOrthiSize = cameraOrthoSize;
-		dialogueBoxScaleFactor = currentCameraOrthiSize / defaultCameraOrthiSize;
+		currentCameraOrthoSize = cameraOrthoSize;
+		dialogueBoxScaleFactor = currentCameraOrthoSize / defaultCameraOrthoSize;
 		thisDialogueBox.localScale *= dialogueBoxScaleFactor;
 		mainPattern.GetComponent<tk2dTiledSprite>().dimensions = new Vector2(width-10,height-10);
 		borderPattern.GetComponent<tk2dSlicedSprite>().dimensions = new Vector2(width+2.5f,height+5);
@@ -116,8 +116,8 @@ public class DialogueManager : MonoBehaviour
 	
 	IEnumerator Disable1Touch(float nextTouchDelay)
 	{
-		float pauseEndTime1 = Time.realtimeSinceStartup + nextTouchDelay;
-		while (Time.realtimeSinceStartup < pauseEndTime1)
+		float pauseEndTime = Time.realtimeSinceStartup + nextTouchDelay;
+		while (Time.realtimeSinceStartup < pauseEndTime)
 		{
 			yield return 0;
 		}
