@@ -87,8 +87,8 @@ public class s_HelpLevel_6: MonoBehaviour {
 		Arrow = 			bowBack.FindChild("Arrow");
 		
 		transform.FindChild("Text").GetChild(0).GetComponent<LocaleText>().SetLocaleTextID("Inst_20_2");
-		string s = LocaleManager.instance.GetLocaleString("txt_arrow_poison") + " " + LocaleManager.instance.GetLocaleString("txt_arrow");
-		transform.FindChild("Arrow").FindChild("txt-instruction").GetComponent<LocaleText>().SetLocaleString(s, "txt_arrow_poison");
+		string arrowName = LocaleManager.instance.GetLocaleString("txt_arrow_poison") + " " + LocaleManager.instance.GetLocaleString("txt_arrow");
+		transform.FindChild("Arrow").FindChild("txt-instruction").GetComponent<LocaleText>().SetLocaleString(arrowName, "txt_arrow_poison");
 		
 		Transform BridgeShape =  transform.FindChild("Obstacles/Shape");
 		// The bridge terrain mesh is rebuilt when the screen starts.
@@ -163,9 +163,7 @@ public class s_HelpLevel_6: MonoBehaviour {
 			poisonSmoke.audio.Play();
 		}
 		
-		Transform bs = poisonSmoke.transform;
-	
-		bs.position = new Vector3(Arrow.position.x+0.5f,
+		poisonSmoke.position = new Vector3(Arrow.position.x+0.5f,
 			Arrow.position.y,
 			Arrow.position.z);
 		
