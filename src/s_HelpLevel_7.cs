@@ -78,8 +78,8 @@ public class s_HelpLevel_7: MonoBehaviour {
 		
 		transform.FindChild("Text").GetChild(0).GetComponent<LocaleText>().SetLocaleTextID("Inst_30_1");
 		transform.FindChild("Text").GetChild(0).GetComponent<WrapTextMesh>().Wrap();
-		string s = LocaleManager.instance.GetLocaleString("txt_arrow_bouncy") + " " + LocaleManager.instance.GetLocaleString("txt_arrow");
-		transform.FindChild("Arrow").FindChild("txt-instruction").GetComponent<LocaleText>().SetLocaleString(s, "txt_arrow_bouncy");
+		string arrowName = LocaleManager.instance.GetLocaleString("txt_arrow_bouncy") + " " + LocaleManager.instance.GetLocaleString("txt_arrow");
+		transform.FindChild("Arrow").FindChild("txt-instruction").GetComponent<LocaleText>().SetLocaleString(arrowName, "txt_arrow_bouncy");
 		
 		Transform BridgeShape =  transform.FindChild("Obstacles/Shape");
 		BridgeShape.GetComponent<Ferr2DT_PathTerrain>().RecreatePath();
