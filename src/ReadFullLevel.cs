@@ -209,11 +209,11 @@ public class ReadFullLevel : MonoBehaviour {
 		if(isCreateText){
 			Transform ScoreText=InstantiatePoolObject.SpawnPoolObject("ScoreAnimation");
 			tk2dTextMesh
-				t=ScoreText.GetChild(0).GetComponent<tk2dTextMesh>();
-			t.text=score.ToString();
-			t.transform.parent.position=pos;
+				popupText=ScoreText.GetChild(0).GetComponent<tk2dTextMesh>();
+			popupText.text=score.ToString();
+			popupText.transform.parent.position=pos;
 
-			t.transform.parent.gameObject.AddComponent<AutoDestroyScript>().DestoryGameObject(1f,null);
+			popupText.transform.parent.gameObject.AddComponent<AutoDestroyScript>().DestoryGameObject(1f,null);
 		}
 	}
 
