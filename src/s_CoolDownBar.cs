@@ -16,14 +16,12 @@ public class s_CoolDownBar : MonoBehaviour
 	{
 		// Fill drops from 1 at a rate of 1/coolDownTime per second; e.g. 5 seconds gives 0.02 per
 		// 0.1 s tick.
-		float value = 1,increTime = value/coolDownTime;
-		int cnt = 0;
+		float value = 1,dropPerSecond = value/coolDownTime;
 		// Stops at 0.1 rather than 0, so the loop ends at about 90% of coolDownTime.
 		while(value >0.1f)
 		{
 			yield return new WaitForSeconds(0.1f);
-			cnt++;
-			value -= increTime*0.1f;
+			value -= dropPerSecond*0.1f;
 			sprite.ClipRect = new Rect(0,0,1,value);
 		}
 		// Levels 6 and 29 skip restoring the empty-count marker.
