@@ -182,46 +182,45 @@ public class DailyChallanges_Manager : MonoBehaviour
 		if(mlist_Daily_Challange[0].totalCount >= mlist_Daily_Challange[0].limitCount)
 		{
 			mlist_Daily_Challange[0].status = 2;
-			string data1 = "Daily_Challenges_Level_1_to_25";
-			string data2 = string.Empty;
+			string analyticsEvent = "Daily_Challenges_Level_1_to_25";
+			string analyticsKey = string.Empty;
 			
-			int temp = mlist_Daily_Challange[0].priority_slot * 5;
+			int slotLastLevel = mlist_Daily_Challange[0].priority_slot * 5;
 			// Slot_1 : 1-5, Slot_2 : 6-10, Slot_3 : 11-15, Slot_4 : 16-20, Slot_5 : 21-25, Slot_6 : 26-30, Slot_7 : 31-35, Slot_8 : 36-40, Slot_9 : 41-45
 			// Slot_10 : 46-50, Slot_11 : 51-55, Slot_12 : 56-60, Slot_13 : 61-65, Slot_14 : 66-70, Slot_15 : 71-75, Slot_16 : 76-80, Slot_17 : 81-85, Slot_18 : 86-90, Slot_19 : 91-95, Slot_20 : 96-100
 			// Slot_21 : 101-105, Slot_22 : 106-110, Slot_23 : 111-115, Slot_24 : 116-120
-			int temp2 = temp - 4;
+			int slotFirstLevel = slotLastLevel - 4;
 			
-			data2 = mlist_Daily_Challange[0].goalId + "_Id_" + mlist_Daily_Challange[0].goalId+ "_Slot_"+ temp2 + "_to_" + temp +"_"+ mlist_Daily_Challange[0].desc.Replace(' ','_');
+			analyticsKey = mlist_Daily_Challange[0].goalId + "_Id_" + mlist_Daily_Challange[0].goalId+ "_Slot_"+ slotFirstLevel + "_to_" + slotLastLevel +"_"+ mlist_Daily_Challange[0].desc.Replace(' ','_');
 			if(mlist_Daily_Challange[0].goalId > 100)
 			{
-				data1 = "Daily_Challenges_Level_101_to_120";
-				data2 = (mlist_Daily_Challange[0].goalId - 100) + "_Id_" + mlist_Daily_Challange[0].goalId+ "_Slot_"+ temp2 + "_to_" + temp +"_"+ mlist_Daily_Challange[0].desc.Replace(' ','_');
+				analyticsEvent = "Daily_Challenges_Level_101_to_120";
+				analyticsKey = (mlist_Daily_Challange[0].goalId - 100) + "_Id_" + mlist_Daily_Challange[0].goalId+ "_Slot_"+ slotFirstLevel + "_to_" + slotLastLevel +"_"+ mlist_Daily_Challange[0].desc.Replace(' ','_');
 			}
 			else if(mlist_Daily_Challange[0].goalId > 75)
 			{
-				data1 = "Daily_Challenges_Level_76_to_100";
-				data2 = (mlist_Daily_Challange[0].goalId - 75) + "_Id_" + mlist_Daily_Challange[0].goalId+ "_Slot_"+ temp2 + "_to_" + temp +"_"+ mlist_Daily_Challange[0].desc.Replace(' ','_');
+				analyticsEvent = "Daily_Challenges_Level_76_to_100";
+				analyticsKey = (mlist_Daily_Challange[0].goalId - 75) + "_Id_" + mlist_Daily_Challange[0].goalId+ "_Slot_"+ slotFirstLevel + "_to_" + slotLastLevel +"_"+ mlist_Daily_Challange[0].desc.Replace(' ','_');
 			}
 			else if(mlist_Daily_Challange[0].goalId > 50)
 			{
-				data1 = "Daily_Challenges_Level_51_to_75";
-				data2 = (mlist_Daily_Challange[0].goalId - 50) + "_Id_" + mlist_Daily_Challange[0].goalId+ "_Slot_"+ temp2 + "_to_" + temp +"_"+ mlist_Daily_Challange[0].desc.Replace(' ','_');
+				analyticsEvent = "Daily_Challenges_Level_51_to_75";
+				analyticsKey = (mlist_Daily_Challange[0].goalId - 50) + "_Id_" + mlist_Daily_Challange[0].goalId+ "_Slot_"+ slotFirstLevel + "_to_" + slotLastLevel +"_"+ mlist_Daily_Challange[0].desc.Replace(' ','_');
 			}
 			else if(mlist_Daily_Challange[0].goalId > 25)
 			{
-				data1 = "Daily_Challenges_Level_26_to_50";
-				data2 = (mlist_Daily_Challange[0].goalId - 25) + "_Id_" + mlist_Daily_Challange[0].goalId+ "_Slot_"+ temp2 + "_to_" + temp +"_"+ mlist_Daily_Challange[0].desc.Replace(' ','_');
+				analyticsEvent = "Daily_Challenges_Level_26_to_50";
+				analyticsKey = (mlist_Daily_Challange[0].goalId - 25) + "_Id_" + mlist_Daily_Challange[0].goalId+ "_Slot_"+ slotFirstLevel + "_to_" + slotLastLevel +"_"+ mlist_Daily_Challange[0].desc.Replace(' ','_');
 			}
 			else
 			{
-				data2 = mlist_Daily_Challange[0].goalId + "_Id_" + mlist_Daily_Challange[0].goalId+ "_Slot_"+ temp2 + "_to_" + temp +"_"+ mlist_Daily_Challange[0].desc.Replace(' ','_');
+				analyticsKey = mlist_Daily_Challange[0].goalId + "_Id_" + mlist_Daily_Challange[0].goalId+ "_Slot_"+ slotFirstLevel + "_to_" + slotLastLevel +"_"+ mlist_Daily_Challange[0].desc.Replace(' ','_');
 			}
 
-			UIManager.FLURRYHELPER(data1, data2, "Level_" + Constants.CURRENT_LEVEL);
+			UIManager.FLURRYHELPER(analyticsEvent, analyticsKey, "Level_" + Constants.CURRENT_LEVEL);
 			UIManager.FLURRYHELPER("Daily_Challenges_Level_101_to_120", "6_Daily_Challenges_Completed", "Id_" + mlist_Daily_Challange[0].goalId);
 			
-			int type = mlist_Daily_Challange[0].rewardtype;
-			switch (type) {
+			switch (mlist_Daily_Challange[0].rewardtype) {
 			case 1:
 				Constants.gold += mlist_Daily_Challange[0].rewardvalue;
 				break;
