@@ -246,8 +246,8 @@ public class DailyChallanges_Manager : MonoBehaviour
 	}
 	int getPrioritySlot()
 	{
-		int temp = int.Parse (GameDataManager.GetGameDataField ("highestunlocklevel"));
-		switch(temp)
+		int highestUnlockLevel = int.Parse (GameDataManager.GetGameDataField ("highestunlocklevel"));
+		switch(highestUnlockLevel)
 		{
 		case 1:case 2:case 3:case 4:case 5:
 			return 1;
@@ -309,23 +309,23 @@ public class DailyChallanges_Manager : MonoBehaviour
 	{
 		int CurrentEpisodeId = int.Parse(GameDataManager.GetGameDataField("CurrentEpisodeId"));
 		int CurrentSlotId = int.Parse(GameDataManager.GetGameDataField("CurrentSlotId"));
-		List<EpisodeData> tempData = GameDataManager.lstEpisodeData.FindAll (delegate(EpisodeData f) {
+		List<EpisodeData> slotLevels = GameDataManager.lstEpisodeData.FindAll (delegate(EpisodeData f) {
 			return f.EpisodeNo == CurrentEpisodeId && f.SlotId == CurrentSlotId;	
 		});
 		
-		int tempLevelNo = 0;
+		int firstUncompletedLevelNo = 0;
 		
-		foreach (EpisodeData item in tempData) {
-			if(tempLevelNo==0)
-			if(item.Status==0)
-				tempLevelNo = item.LevelNo;
+		foreach (EpisodeData level in slotLevels) {
+			if(firstUncompletedLevelNo==0)
+			if(level.Status==0)
+				firstUncompletedLevelNo = level.LevelNo;
 		}
 		
 		int highestLevelNo = int.Parse(GameDataManager.GetGameDataField("highestunlocklevel"));
-		if(tempLevelNo > highestLevelNo)
+		if(firstUncompletedLevelNo > highestLevelNo)
 		{
-			GameDataManager.SetGameDataField("highestunlocklevel",tempLevelNo.ToString());
-			CloudDataController.UpdateCloud_Gamedata("highestunlocklevel",tempLevelNo.ToString());
+			GameDataManager.SetGameDataField("highestunlocklevel",firstUncompletedLevelNo.ToString());
+			CloudDataController.UpdateCloud_Gamedata("highestunlocklevel",firstUncompletedLevelNo.ToString());
 		}
 		
 		isDailyChallangesActive = true;
