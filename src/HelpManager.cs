@@ -372,9 +372,9 @@ public class HelpManager : MonoBehaviour {
 				
 				Transform HelpLine = HelpInstruction.FindChild("HelpLine");
 				HelpLine.gameObject.SetActive(true);
-				Vector3 BowTransform = transform.FindChild("Bow").position;
+				Vector3 BowPos = transform.FindChild("Bow").position;
 				// The guide line starts two units left of the bow, level with it.
-				HelpLine.position = new Vector3(BowTransform.x -2 ,BowTransform.y,HelpLine.position.z);
+				HelpLine.position = new Vector3(BowPos.x -2 ,BowPos.y,HelpLine.position.z);
 				
 				Transform Bow = transform.FindChild("Bow");
 				Transform HelpTrajectoryLine = UIManager.UIinstance.SpawnObjectFromResource("Prefabs", "HelpTrajectory").transform;
@@ -428,10 +428,10 @@ public class HelpManager : MonoBehaviour {
 			Hand.gameObject.layer = 17;
 			Hand.parent = transform;
 			
-			Vector3 ZombieCount = transform.FindChild("GamePlayHUD/ScoreBoard/ScoreBoard/icon-zombie").position;
+			Vector3 ZombieIconPos = transform.FindChild("GamePlayHUD/ScoreBoard/ScoreBoard/icon-zombie").position;
 			Hand.localEulerAngles = new Vector3(0,0,-55);
 			// The hand is placed half a unit right of and one unit below the zombie icon.
-			Hand.position = new Vector3(ZombieCount.x + .5f, ZombieCount.y - 1f, -0.1f);
+			Hand.position = new Vector3(ZombieIconPos.x + .5f, ZombieIconPos.y - 1f, -0.1f);
 			Hand.gameObject.SetActive(true);
 			Hand.localScale = Vector3.one;
 			Hand.parent = HelpInstruction;
@@ -594,8 +594,8 @@ public class HelpManager : MonoBehaviour {
 			Hand.gameObject.layer = 17;
 			Hand.parent = transform;
 			Hand.localEulerAngles = new Vector3(0,0,35);
-			Vector3 SlowDown = transform.FindChild("GamePlayHUD/PowerContainer/InGamePowerArrows/Trajectory").position;
-			Hand.position = new Vector3(SlowDown.x + 1.5f, SlowDown.y, -0.1f);
+			Vector3 Trajectory = transform.FindChild("GamePlayHUD/PowerContainer/InGamePowerArrows/Trajectory").position;
+			Hand.position = new Vector3(Trajectory.x + 1.5f, Trajectory.y, -0.1f);
 			Hand.gameObject.SetActive(true);
 			Hand.localScale = Vector3.one;
 			Hand.parent = ArrowBoostHelp;
@@ -797,12 +797,12 @@ public class HelpManager : MonoBehaviour {
 					HelpInstruction.FindChild("txt-message").GetComponent<WrapTextMesh>().desiredWidthOfMesh = 20;
 					HelpInstruction.FindChild("txt-message").GetComponent<WrapTextMesh>().Wrap();
 					
-					tk2dSprite bg = HelpInstruction.FindChild("Power").GetComponent<tk2dSprite>();
-					bg.spriteId = bg.GetSpriteIdByName("angle-mode-image");
+					tk2dSprite sprite = HelpInstruction.FindChild("Power").GetComponent<tk2dSprite>();
+					sprite.spriteId = sprite.GetSpriteIdByName("angle-mode-image");
 					HelpInstruction.FindChild("Power/txt-name").GetComponent<LocaleText>().SetLocaleTextID("txt_innocentboy");
 					// The preview sprite is halved, likely because the shared Power slot is sized
 					// for power icons.
-					bg.scale = new Vector3(0.5f,0.5f,0.5f);
+					sprite.scale = new Vector3(0.5f,0.5f,0.5f);
 				}
 			}
 			
@@ -814,32 +814,32 @@ public class HelpManager : MonoBehaviour {
 			public void ShowHelpLevel29() {
 				if(Constants.no_of_zombies > 1) {
 					Destroy(transform.FindChild("GamePlayHUD/PowerContainer/InGamePowerArrows/Shield/CoolDownBar").gameObject);
-					Transform ChoppersHelp = UIManager.UIinstance.SpawnObjectFromResource("UIPrefabs", "HelpPowerInstruction").transform;
-					ChoppersHelp.parent = transform;
-					ChoppersHelp.position = new Vector3(3.5f, 0.85f, -6.5f);
-					UIManager.UIinstance.Push(ChoppersHelp.gameObject);
-					ChoppersHelp.GetComponent<DialogueManager>().CreateDialogue(Camera.main.orthographicSize, 520,175);
+					Transform ShieldHelp = UIManager.UIinstance.SpawnObjectFromResource("UIPrefabs", "HelpPowerInstruction").transform;
+					ShieldHelp.parent = transform;
+					ShieldHelp.position = new Vector3(3.5f, 0.85f, -6.5f);
+					UIManager.UIinstance.Push(ShieldHelp.gameObject);
+					ShieldHelp.GetComponent<DialogueManager>().CreateDialogue(Camera.main.orthographicSize, 520,175);
 					BoxCollider bc = transform.FindChild("GamePlayHUD/PowerContainer/InGamePowerArrows/Shield/Power-Bg-Box").GetComponent<BoxCollider>();
 					bc.center = new Vector3(bc.center.x, bc.center.y, -1);
-					ChoppersHelp.FindChild("btn-taptocontinue").gameObject.SetActive(false);
-					Transform Hand = ChoppersHelp.FindChild("Hand");
+					ShieldHelp.FindChild("btn-taptocontinue").gameObject.SetActive(false);
+					Transform Hand = ShieldHelp.FindChild("Hand");
 					Hand.gameObject.layer = 17;
 					Hand.parent = transform;
-					Vector3 choppersPower = transform.FindChild("GamePlayHUD/PowerContainer/InGamePowerArrows/Shield").position;
+					Vector3 shieldPower = transform.FindChild("GamePlayHUD/PowerContainer/InGamePowerArrows/Shield").position;
 					Hand.localEulerAngles = new Vector3(0,0,125);
-					Hand.position = new Vector3(choppersPower.x, choppersPower.y + 1.5f, -6.1f);
+					Hand.position = new Vector3(shieldPower.x, shieldPower.y + 1.5f, -6.1f);
 					Hand.gameObject.SetActive(true);
 					Hand.localScale = Vector3.one;
-					Hand.parent = ChoppersHelp;
+					Hand.parent = ShieldHelp;
 					iTween.MoveTo(Hand.gameObject, iTween.Hash("y", Hand.localPosition.y - 0.1f, "time", 0.5f, "easetype", "linear", "looptype", "pingpong" , "ignoretimescale", true, "islocal", true));
 					
-					ChoppersHelp.FindChild("txt-message").GetComponent<LocaleText>().SetLocaleTextID("Inst_29_1");
-					ChoppersHelp.FindChild("txt-message").GetComponent<WrapTextMesh>().desiredWidthOfMesh = 12;
-					ChoppersHelp.FindChild("txt-message").GetComponent<WrapTextMesh>().Wrap();
+					ShieldHelp.FindChild("txt-message").GetComponent<LocaleText>().SetLocaleTextID("Inst_29_1");
+					ShieldHelp.FindChild("txt-message").GetComponent<WrapTextMesh>().desiredWidthOfMesh = 12;
+					ShieldHelp.FindChild("txt-message").GetComponent<WrapTextMesh>().Wrap();
 					UIManager.UIinstance.SetTimeScale(0);
-					tk2dSprite sprite = ChoppersHelp.FindChild("Power").GetComponent<tk2dSprite>();
+					tk2dSprite sprite = ShieldHelp.FindChild("Power").GetComponent<tk2dSprite>();
 					sprite.spriteId = sprite.GetSpriteIdByName("Shield-Big-Enable");
-					ChoppersHelp.FindChild("Power/txt-name").GetComponent<LocaleText>().SetLocaleTextID("txt_thunder_cloud");
+					ShieldHelp.FindChild("Power/txt-name").GetComponent<LocaleText>().SetLocaleTextID("txt_thunder_cloud");
 				}
 			}
 			
