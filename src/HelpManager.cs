@@ -661,11 +661,11 @@ public class HelpManager : MonoBehaviour {
 					Hand.parent = transform;
 					Transform FreeSlot= transform.FindChild("GamePlayHUD/FreeSlot");
 					iTween.ScaleTo(FreeSlot.gameObject, iTween.Hash("x", 1.05f, "y", 1.05f, "time", 0.5f, "looptype", "pingpong", "easetype", "linear", "ignoretimescale", true, "islocal", true));
-					Vector3 posi = FreeSlot.position;
+					Vector3 FreeSlotPos = FreeSlot.position;
 					// The free slot is pulled to z -7.1, in front of the overlay at -6.5, so it
 					// stays visible and tappable over the dialog.
-					transform.FindChild("GamePlayHUD/FreeSlot").position = new Vector3(posi.x,posi.y, -7.1f);
-					Hand.position = new Vector3(posi.x, posi.y-1.5f, -0.1f);
+					transform.FindChild("GamePlayHUD/FreeSlot").position = new Vector3(FreeSlotPos.x,FreeSlotPos.y, -7.1f);
+					Hand.position = new Vector3(FreeSlotPos.x, FreeSlotPos.y-1.5f, -0.1f);
 					Hand.gameObject.SetActive(true);
 					Hand.localScale = Vector3.one;
 					Hand.localEulerAngles = new Vector3(0,0,-55);
@@ -787,9 +787,9 @@ public class HelpManager : MonoBehaviour {
 					UIManager.UIinstance.Push(HelpInstruction.gameObject);
 					HelpInstruction.GetComponent<DialogueManager>().CreateDialogue(Camera.main.orthographicSize, 820,175);
 					Transform Hand = HelpInstruction.FindChild("Hand");
-					Vector3 InocentBoyPos = transform.FindChild("InnocentBoy").position;
+					Vector3 InnocentBoyPos = transform.FindChild("InnocentBoy").position;
 					Hand.localEulerAngles = new Vector3(0,0,-145);
-					Hand.position = new Vector3(InocentBoyPos.x - 2.2f, InocentBoyPos.y  , -6.1f);
+					Hand.position = new Vector3(InnocentBoyPos.x - 2.2f, InnocentBoyPos.y  , -6.1f);
 					
 					Hand.gameObject.SetActive(true);
 					iTween.MoveTo(Hand.gameObject, iTween.Hash("x", Hand.localPosition.x - 0.2f, "time", 0.5f, "easetype", "linear", "looptype", "pingpong" , "ignoretimescale", true, "islocal", true));
@@ -862,8 +862,8 @@ public class HelpManager : MonoBehaviour {
 				HelpInstruction.GetComponent<DialogueManager>().CreateDialogue(Camera.main.orthographicSize, 700, 75);
 				HelpInstruction.position = new Vector3(2, 9, -6.5f);
 				Transform Hand = HelpInstruction.FindChild("Hand");
-				Vector3 PrisionerContainerPos = transform.FindChild("PrisonerZombieWithoutRagdoll").position;
-				Hand.position = new Vector3(PrisionerContainerPos.x, PrisionerContainerPos.y + 2.25f, -6.1f);
+				Vector3 PrisonerPos = transform.FindChild("PrisonerZombieWithoutRagdoll").position;
+				Hand.position = new Vector3(PrisonerPos.x, PrisonerPos.y + 2.25f, -6.1f);
 				Hand.gameObject.SetActive(true);
 				Hand.localEulerAngles = new Vector3(0,0,125);
 				iTween.MoveTo(Hand.gameObject, iTween.Hash("y", Hand.localPosition.y - 0.1f, "time", 0.5f, "easetype", "linear", "looptype", "pingpong" , "ignoretimescale", true, "islocal", true));
