@@ -263,7 +263,7 @@ public class HelpManager : MonoBehaviour {
 			// help levels and the case where the free boost screen was pushed.
 			if(!doShowBoost)
 			{
-				SuperSonicController.Instance.isLoadInterstitialAds((int)Constants.CURRENT_LEVEL);
+				SuperSonicController.Instance.isLoadInterstitialAds(Constants.CURRENT_LEVEL);
 			}
 		}
 		
