@@ -55,20 +55,20 @@ public class DynamiteScript : MonoBehaviour {
 	IEnumerator CreateParticle(float delay)
 	{
 		yield return new WaitForSeconds(delay);
-		GameObject detonator = InstantiatePoolObject.SpawnPoolObject("DynamiteExplosion").gameObject;
-		detonator.AddComponent<AutoDestroyScript>().DestoryGameObject(3, null);
+		GameObject explosion = InstantiatePoolObject.SpawnPoolObject("DynamiteExplosion").gameObject;
+		explosion.AddComponent<AutoDestroyScript>().DestoryGameObject(3, null);
 		if(Constants.GameMode == (int)Constants.GAMEMODE.DAILYCHALLANGE)
 		{
 			DailyChallanges_Manager.UpdateDailyChallengeObjectCounter((int)Constants.CHALLANGE_CONDITIONS.DYNAMITE, 1);
 			// Daily challenge mode gives a blast radius of 5 instead of 3 and counts the dynamite
 			// toward the challenge.
-			detonator.transform.FindChild("Sphere").GetComponent<SphereCollider>().radius = 5;
+			explosion.transform.FindChild("Sphere").GetComponent<SphereCollider>().radius = 5;
 		}
 		else
 		{
-			detonator.transform.FindChild("Sphere").GetComponent<SphereCollider>().radius = 3;
+			explosion.transform.FindChild("Sphere").GetComponent<SphereCollider>().radius = 3;
 		}
-		detonator.transform.position = transform.position;
+		explosion.transform.position = transform.position;
 		GameObject.Destroy(gameObject);
 	}
 }
