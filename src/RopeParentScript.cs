@@ -3,7 +3,7 @@ using System.Collections;
 
 public class RopeParentScript : MonoBehaviour {
 
-bool isFunctionCalled, isHangingZombieFound;
+bool isReleaseStarted, isHangingZombieFound;
 	public void CallDestroyRope(string arrowTag= "")
     {
 		StartCoroutine("DestroyRope",arrowTag);
@@ -18,9 +18,9 @@ bool isFunctionCalled, isHangingZombieFound;
 		
         // Guard makes the whole release run once per rope even if several arrows or explosions
         // call it; the flag is never reset.
-        if(!isFunctionCalled)
+        if(!isReleaseStarted)
         {
-		isFunctionCalled = true;
+		isReleaseStarted = true;
         if(arrowTag == "BounceArrow")
         {
             if(Constants.GameMode == 5)
