@@ -101,7 +101,7 @@ public class DialogueManager : MonoBehaviour
 			{
 				UIManager.UIinstance.DisableButtonTouch(0.25f);
 				UIManager.UIinstance.OnBtnClickSound(hit.transform.gameObject, true, true);
-				StartCoroutine(Disable1Touch(0.3f));
+				StartCoroutine(TapToContinueAfterDelay(0.3f));
 			}
 			else if(hit.transform.name == name && Constants.CURRENT_LEVEL == 3)
 			{
@@ -114,7 +114,7 @@ public class DialogueManager : MonoBehaviour
 		}
 	}
 	
-	IEnumerator Disable1Touch(float nextTouchDelay)
+	IEnumerator TapToContinueAfterDelay(float nextTouchDelay)
 	{
 		float pauseEndTime = Time.realtimeSinceStartup + nextTouchDelay;
 		while (Time.realtimeSinceStartup < pauseEndTime)
