@@ -6,9 +6,6 @@ public class s_HelpLevel_12 : MonoBehaviour {
 	
 	public GameObject BlastArrowHelp,ShapeCutterArrowHelp;
 	private bool isOkClicked;
-    public s_HelpLevel_12()
-    {
-    }
     void OnEnable () 
 	{
 		Constants.isPinchZoomAvailable = false;
