@@ -13,8 +13,8 @@ public class DialogueManager : MonoBehaviour
 	bool isAnotherHelpCalled;
 	Transform gamePlayHUD;
 	
-	float defaultCameraOrthiSize = 5f;
-	float currentCameraOrthiSize = 5f;
+	float defaultCameraOrthoSize = 5f;
+	float currentCameraOrthoSize = 5f;
 	float dialogueBoxScaleFactor = 1f;
 	
 	/*********************************
@@ -34,8 +34,8 @@ public class DialogueManager : MonoBehaviour
 	
 	public void CreateDialogue(float cameraOrthoSize,float width,float height,Vector3 dialoguePosition)
 	{
-		currentCameraOrthiSize = cameraOrthoSize;
-		dialogueBoxScaleFactor = currentCameraOrthiSize / defaultCameraOrthiSize;
+		currentCameraOrthoSize = cameraOrthoSize;
+		dialogueBoxScaleFactor = currentCameraOrthoSize / defaultCameraOrthoSize;
 		thisDialogueBox.localScale *= dialogueBoxScaleFactor;
 		mainPattern.GetComponent<tk2dTiledSprite>().dimensions = new Vector2(width-10,height-10);
 		borderPattern.GetComponent<tk2dSlicedSprite>().dimensions = new Vector2(width+2.5f,height+5);
@@ -101,7 +101,7 @@ public class DialogueManager : MonoBehaviour
 			{
 				UIManager.UIinstance.DisableButtonTouch(0.25f);
 				UIManager.UIinstance.OnBtnClickSound(hit.transform.gameObject, true, true);
-				StartCoroutine(Disable1Touch(0.3f));
+				StartCoroutine(TapToContinueAfterDelay(0.3f));
 			}
 			else if(hit.transform.name == name && Constants.CURRENT_LEVEL == 3)
 			{
@@ -114,10 +114,10 @@ public class DialogueManager : MonoBehaviour
 		}
 	}
 	
-	IEnumerator Disable1Touch(float nextTouchDelay)
+	IEnumerator TapToContinueAfterDelay(float nextTouchDelay)
 	{
-		float pauseEndTime1 = Time.realtimeSinceStartup + nextTouchDelay;
-		while (Time.realtimeSinceStartup < pauseEndTime1)
+		float pauseEndTime = Time.realtimeSinceStartup + nextTouchDelay;
+		while (Time.realtimeSinceStartup < pauseEndTime)
 		{
 			yield return 0;
 		}

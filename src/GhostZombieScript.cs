@@ -33,15 +33,13 @@ public class GhostZombieScript : MonoBehaviour
 			ZombiePositions.Add(pos);
 		}
 		
-		GameObject go = transform.parent.gameObject;
+		GameObject spotsParent = transform.parent.gameObject;
 		
 		// The ghost is moved to the root before its parent is destroyed, because destroying the
 		// parent would otherwise take the ghost down with it.
 		transform.parent = transform.root;
 		
-		Destroy(go);
-		
-		go = null;
+		Destroy(spotsParent);
 		
 		ghostAnimation = GetComponent<tk2dSpriteAnimator>();
 		
@@ -174,7 +172,7 @@ public class GhostZombieScript : MonoBehaviour
 		ReadFullLevel.UpdateTargetText();
 		
 		// In game mode 1 only, the last zombie killed triggers level completion after 2 seconds.
-		if (Constants.no_of_zombies <=0 && Constants.GameMode == 1)
+		if (Constants.no_of_zombies <=0 && Constants.GameMode == (int)Constants.GAMEMODE.NORMAL)
 		{
 			transform.root.GetComponent<GamePlayCameraScript>().CallLevelCompletedWithDelay(2);
 		}

@@ -129,7 +129,7 @@ public class ReadFullLevel : MonoBehaviour {
 		//HANDLING GAME-MODE LEVELS FROM HERE
 		if(!Constants.BalloonMode_LNO.Contains(id) && !Constants.AngelMode_LNO.Contains(id) && !Constants.TopToBottomMode_LNO.Contains(id) && !Constants.ShipMode_LNO.Contains(id))
 		{
-		  Constants.GameMode=1;
+		  Constants.GameMode=(int)Constants.GAMEMODE.NORMAL;
 		  gameObject.AddComponent<NormalModeScript>().arrowTransforms=arrowTransforms;
 		  GetComponent<NormalModeScript>().shapeMaterial=shapeMaterials[EpisodeNo-1];
 		}
@@ -209,11 +209,11 @@ public class ReadFullLevel : MonoBehaviour {
 		if(isCreateText){
 			Transform ScoreText=InstantiatePoolObject.SpawnPoolObject("ScoreAnimation");
 			tk2dTextMesh
-				t=ScoreText.GetChild(0).GetComponent<tk2dTextMesh>();
-			t.text=score.ToString();
-			t.transform.parent.position=pos;
+				popupText=ScoreText.GetChild(0).GetComponent<tk2dTextMesh>();
+			popupText.text=score.ToString();
+			popupText.transform.parent.position=pos;
 
-			t.transform.parent.gameObject.AddComponent<AutoDestroyScript>().DestoryGameObject(1f,null);
+			popupText.transform.parent.gameObject.AddComponent<AutoDestroyScript>().DestoryGameObject(1f,null);
 		}
 	}
 

@@ -3,7 +3,7 @@ using System.Collections;
 
 public class RopeParentScript : MonoBehaviour {
 
-bool isFunctionCalled, isHangingZombieFound;
+bool isReleaseStarted, isHangingZombieFound;
 	public void CallDestroyRope(string arrowTag= "")
     {
 		StartCoroutine("DestroyRope",arrowTag);
@@ -18,9 +18,9 @@ bool isFunctionCalled, isHangingZombieFound;
 		
         // Guard makes the whole release run once per rope even if several arrows or explosions
         // call it; the flag is never reset.
-        if(!isFunctionCalled)
+        if(!isReleaseStarted)
         {
-		isFunctionCalled = true;
+		isReleaseStarted = true;
         if(arrowTag == "BounceArrow")
         {
             if(Constants.GameMode == 5)
@@ -71,40 +71,37 @@ bool isFunctionCalled, isHangingZombieFound;
         // falls to the balloon and unicorn checks.
         if(transform.parent.name == "Zeppelin")
         {
-            Transform parentTranform = transform.parent;
-            float no_of_ropes = parentTranform.GetComponent<ZeppelineBalloonScript>().no_of_ropes;
+            Transform zeppelin = transform.parent;
+            float no_of_ropes = zeppelin.GetComponent<ZeppelineBalloonScript>().no_of_ropes;
             if (name == "RopeLeft" || name == "RopeRight")
             {
 				// Only the left and right ropes count down, and each one cut drops the front and
 				// back colliders 0.25 units.
 				no_of_ropes--;
-				Transform temp=parentTranform.FindChild("FrontCollider");
-				temp.position = new Vector3 (temp.position.x, temp.position.y - 0.25f, temp.position.z);
-				temp = null;
-				temp=parentTranform.FindChild("BackCollider");
-				temp.position = new Vector3 (temp.position.x, temp.position.y - 0.25f, temp.position.z);
-				temp = null;
-				parentTranform.GetComponent<ZeppelineBalloonScript>().no_of_ropes = no_of_ropes;
+				Transform colliderTransform=zeppelin.FindChild("FrontCollider");
+				colliderTransform.position = new Vector3 (colliderTransform.position.x, colliderTransform.position.y - 0.25f, colliderTransform.position.z);
+				colliderTransform=zeppelin.FindChild("BackCollider");
+				colliderTransform.position = new Vector3 (colliderTransform.position.x, colliderTransform.position.y - 0.25f, colliderTransform.position.z);
+				zeppelin.GetComponent<ZeppelineBalloonScript>().no_of_ropes = no_of_ropes;
             }
             // Setting -1 after reaching zero stops a later cut from detaching the basket a second
             // time.
             if (no_of_ropes == 0)
             {
 				no_of_ropes=-1;
-				parentTranform.GetComponent<ZeppelineBalloonScript>().no_of_ropes = no_of_ropes;
-                Transform temp = parentTranform.FindChild("Zeppelin-Basket-front");
+				zeppelin.GetComponent<ZeppelineBalloonScript>().no_of_ropes = no_of_ropes;
+                Transform basket = zeppelin.FindChild("Zeppelin-Basket-front");
                 // The basket and the zombies inside it are moved to the scene root so they no
                 // longer follow the zeppelin.
-                temp.parent = transform.root;
-                for (int i = temp.childCount - 1; i >= 0; i--)
+                basket.parent = transform.root;
+                for (int i = basket.childCount - 1; i >= 0; i--)
                 {
-                    Transform child = temp.GetChild(i);
+                    Transform child = basket.GetChild(i);
                     if (child.name.Contains("Zombie"))
                     {
                         child.parent = transform.root;
                     }
                 }
-                temp = null;
             }
         }
         else
@@ -158,14 +155,13 @@ bool isFunctionCalled, isHangingZombieFound;
                     // A dead hanging zombie is removed without a replacement.
                     if (!HangingZombie.GetComponent<ZombieScript>().isZombieDied)
                     {
-                        GameObject z = UIManager.UIinstance.SpawnObjectFromResource("Prefabs", "ZombieWithoutRagdoll");
-                        z.transform.parent = transform.root;
-                        z.transform.position = HangingZombie.position;
-                        z.name = "ZombieWithoutRagdoll";
+                        GameObject zombie = UIManager.UIinstance.SpawnObjectFromResource("Prefabs", "ZombieWithoutRagdoll");
+                        zombie.transform.parent = transform.root;
+                        zombie.transform.position = HangingZombie.position;
+                        zombie.name = "ZombieWithoutRagdoll";
                     }
            
                     Destroy(HangingZombie.gameObject);
-                    HangingZombie = null;
                 }
                 else
                 {
@@ -173,15 +169,14 @@ bool isFunctionCalled, isHangingZombieFound;
                     Transform HangingZombie = transform.parent.FindChild("HangingZombie");
                     if (!HangingZombie.GetComponent<ZombieScript>().isZombieDied)
                     {
-                        GameObject z = UIManager.UIinstance.SpawnObjectFromResource("Prefabs", "Zombie");
-                        z.transform.parent = transform.root;
-                        z.transform.position = HangingZombie.position;
-                        z.transform.eulerAngles = new Vector3(0, 0, 90);
-                        z.name = "Zombie";
+                        GameObject zombie = UIManager.UIinstance.SpawnObjectFromResource("Prefabs", "Zombie");
+                        zombie.transform.parent = transform.root;
+                        zombie.transform.position = HangingZombie.position;
+                        zombie.transform.eulerAngles = new Vector3(0, 0, 90);
+                        zombie.name = "Zombie";
                         ReadFullLevel.UpdateScore(500,true,HangingZombie.position);
                     }
                     Destroy(HangingZombie.gameObject);
-                    HangingZombie = null;
                 }
             }
        else if (transform.parent.FindChild("HangingZombie-1") && !isHangingZombieFound)
@@ -191,15 +186,14 @@ bool isFunctionCalled, isHangingZombieFound;
                 HangingZombie.collider.enabled = false;
                 if (!HangingZombie.GetComponent<ZombieScript>().isZombieDied)
                 {
-                    GameObject z = UIManager.UIinstance.SpawnObjectFromResource("Prefabs", "ZombieWithoutRagdoll");
-                    z.transform.parent = transform.root;
-                    z.transform.position = HangingZombie.position;
-                    z.transform.rotation = Quaternion.Euler(new Vector3(0, 0, 180));
-                    z.name = "ZombieWithoutRagdoll";
+                    GameObject zombie = UIManager.UIinstance.SpawnObjectFromResource("Prefabs", "ZombieWithoutRagdoll");
+                    zombie.transform.parent = transform.root;
+                    zombie.transform.position = HangingZombie.position;
+                    zombie.transform.rotation = Quaternion.Euler(new Vector3(0, 0, 180));
+                    zombie.name = "ZombieWithoutRagdoll";
                  }
            
                 Destroy(HangingZombie.gameObject);
-                HangingZombie = null;
            }
        else if (transform.parent.FindChild("HangingBridal") && !isHangingZombieFound)
         {
@@ -208,44 +202,43 @@ bool isFunctionCalled, isHangingZombieFound;
                 HangingZombie.collider.enabled = false;
                 if (!HangingZombie.GetComponent<ZombieScript>().isZombieDied)
                 {
-                   GameObject z = UIManager.UIinstance.SpawnObjectFromResource("Prefabs", "BridalZombieWithoutRagdoll");
-                   z.transform.parent = transform.root;
-                   z.transform.position = HangingZombie.position;
-                    z.name = "BridalZombieWithoutRagdoll";
+                   GameObject zombie = UIManager.UIinstance.SpawnObjectFromResource("Prefabs", "BridalZombieWithoutRagdoll");
+                   zombie.transform.parent = transform.root;
+                   zombie.transform.position = HangingZombie.position;
+                    zombie.name = "BridalZombieWithoutRagdoll";
                 }
                 Destroy(HangingZombie.gameObject);
-                HangingZombie = null;
         }
         // Rope pieces stop colliding and falling before the fade, so they stay in place while they
         // disappear.
-        foreach (Transform br in transform)
+        foreach (Transform ropePiece in transform)
         {
-            br.collider.enabled = false;
-            br.rigidbody.useGravity = false;
+            ropePiece.collider.enabled = false;
+            ropePiece.rigidbody.useGravity = false;
         }
-        float BR_tempCount = 1.0f;
+        float alpha = 1.0f;
         // Alpha steps 0.8, 0.6, 0.4, about 0.2, one step every 0.05 s, so the fade takes about 0.2
         // s.
-        while (BR_tempCount > 0.2f)
+        while (alpha > 0.2f)
         {
-            BR_tempCount -= 0.2f;
-            foreach (Transform br in transform)
+            alpha -= 0.2f;
+            foreach (Transform ropePiece in transform)
             {
 
-                br.GetComponent<tk2dSprite>().color = new Color(1, 1, 1, BR_tempCount);
+                ropePiece.GetComponent<tk2dSprite>().color = new Color(1, 1, 1, alpha);
 
             }
             yield return new WaitForSeconds(0.05f);
         }
         // In mode 1 every other child is detached before the rope is destroyed, since destroying
         // it would otherwise leave the parent and those children in place.
-        if (transform.parent.name != "Zeppelin" && Constants.GameMode == 1)
+        if (transform.parent.name != "Zeppelin" && Constants.GameMode == (int)Constants.GAMEMODE.NORMAL)
         {
             for (int i = transform.parent.childCount - 1; i >= 0; i--)
             {
-                Transform t = transform.parent.GetChild(i);
-                if (t != transform)
-                    t.parent = transform.root;
+                Transform child = transform.parent.GetChild(i);
+                if (child != transform)
+                    child.parent = transform.root;
             }
         }
         if (transform.parent.FindChild("Dynamite") && Constants.GameMode == 5)
