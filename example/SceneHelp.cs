@@ -1,7 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// The picture help screens (issue 12: job 26) that HelpManager pushes from Resources "Help/HelpDialog-N"
+/// The picture help screens that HelpManager pushes from Resources "Help/HelpDialog-N"
 /// on its help levels, and the pool entries their demos spawn. Each screen is one root (its script,
 /// an AudioSource) at z -9, in front of the HUD, holding what its script looks up: the demo bow
 /// "Bow/Back/Arrow" (a kinematic body, no collider, so the demo shot touches nothing), "Text" with

@@ -2,7 +2,7 @@ using System.Collections.Generic;
 using UnityEngine;
 
 /// <summary>
-/// The menus' objects (issue 11: jobs 21 to 25): the daily challenge's manager on the UI root with
+/// The menus' objects: the daily challenge's manager on the UI root with
 /// its screen, the popups the boost screen and the level load push (want more energy, the free
 /// boost with its free arrow, the characters popup of level 9), and the app's pause, which the
 /// engine sends to every script. Popups no script looks into (FreeEnergyReloaded, FBLoadingbar,

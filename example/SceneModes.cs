@@ -2,7 +2,7 @@ using System;
 using UnityEngine;
 
 /// <summary>
-/// The prefabs of the four other modes (issue 8: jobs 11 to 14), for levels 6 (balloon), 29
+/// The prefabs of the four other modes, for levels 6 (balloon), 29
 /// (angel), 35 (bottom-to-top) and 17 (ship): only what those levels and their mode scripts load.
 /// </summary>
 public static partial class Scene
@@ -296,7 +296,7 @@ public static partial class Scene
 			border.AddComponent<tk2dSlicedSprite>();
 			dialogue.borderPattern = border.transform;
 			// The hand's looping clip (levels 1 and 3); HelpInstruction's own collider (level 1 turns it
-			// off, a tap on it goes on on level 3) and level 1's guide line "HelpLine" (issue 12).
+			// off, a tap on it goes on on level 3) and level 1's guide line "HelpLine".
 			GameObject hand = Child(dialog, "Hand");
 			Sprite(hand);
 			hand.AddComponent<tk2dSpriteAnimator>();

@@ -2,7 +2,7 @@ using System;
 using UnityEngine;
 
 /// <summary>
-/// The obstacles' prefabs (issue 10: jobs 19 and 27), for levels 70 to 89: each with its real
+/// The obstacles' prefabs, for levels 70 to 89: each with its real
 /// script, the named children and colliders the script looks up, and the pool entries it spawns;
 /// the ground shape they stand on (layer 13, where arrow tips stick); the bonus banner. The
 /// obstacles are on the default layer, so an arrow's body hits them. Entries another part may

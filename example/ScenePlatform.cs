@@ -1,7 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// The jet platform (issue 20), placed by level 37: "Prefabs/MovingJet" (ZombieWithPlatformScript,
+/// The jet platform, placed by level 37: "Prefabs/MovingJet" (ZombieWithPlatformScript,
 /// the collider a zombie lands on and an arrow hits, its jets "SideJetFire1", "SideJetFire2",
 /// "DownJetFire1"), and "Prefabs/FallingZombieWithoutRagdoll", a plain zombie that is a falling
 /// body (ZombieWithoutRagdoll stands kinematic where the levels put it, in the air), so that placed

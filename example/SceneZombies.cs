@@ -2,7 +2,7 @@ using System;
 using UnityEngine;
 
 /// <summary>
-/// The zombies' and creatures' prefabs (issue 9: jobs 15 to 18), for levels 50 to 69: the named
+/// The zombies' and creatures' prefabs, for levels 50 to 69: the named
 /// zombie types, the explosion and poison spheres that kill them, their effects in the pool.
 /// Entries another part may also register (the arrows' blasts) are added only when missing.
 /// </summary>
@@ -55,7 +55,7 @@ public static partial class Scene
 	}
 
 	/// <summary>
-	/// Job 17's other creatures. "Prefabs/GhostZombiePoints" (five points the level moves) and
+	/// The other creatures. "Prefabs/GhostZombiePoints" (five points the level moves) and
 	/// "Prefabs/GhostZombie" (GhostZombieScript, and ZombieScript for blasts; its animator and
 	/// trigger on the root, "Chest"). "Prefabs/ZombieUnicorn": the level's holder, the flying holder
 	/// and the unicorn in it (UnicornScript, a trigger, "UnicornParticle"). "Prefabs/Lion"

@@ -2,7 +2,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-// Jobs 6 to 10 and 20 (issue 7) through the start: levels 41 to 49, played from the boost screen.
+// The arrows and the HUD through the start: levels 41 to 49, played from the boost screen.
 public class ArrowsHudTests
 {
 	// A fresh save with the given fields ("gd_" keys as GameDataManager keeps them), the scene
@@ -35,7 +35,7 @@ public class ArrowsHudTests
 		Scene.Tap(Scene.UIScreenPoint(Hud(path).position));
 	}
 
-	// Job 8: Trajectory paid from its count (48 dots, a cooldown bar), the laser arrow from gold
+	// Trajectory paid from its count (48 dots, a cooldown bar), the laser arrow from gold
 	// (put on the bow), the missile with neither (the shop opens on it), then, the shop closed, the
 	// pause screen.
 	[Fact]
@@ -74,7 +74,7 @@ public class ArrowsHudTests
 		Assert.Equal(850 + 750, Constants.LevelScore);
 	}
 
-	// Job 9: the missile takes the bow's place, turns toward the finger, flies into the first
+	// The missile takes the bow's place, turns toward the finger, flies into the first
 	// zombie and blows it up (+1000 for the power, +750 for the blast), and the bow comes back.
 	[Fact]
 	public void HomingMissileFollowsTheDragExplodesScoresBowBack()
@@ -96,7 +96,7 @@ public class ArrowsHudTests
 		Assert.True(Constants.LevelScore >= 1750);
 	}
 
-	// Job 10: pinching in from the intro's full zoom steps down to the minimum and no further;
+	// Pinching in from the intro's full zoom steps down to the minimum and no further;
 	// a drag then pans the camera (and the background) but not past the drag limit; pinching out
 	// goes back to the maximum. The intro's 0.2 steps end a float hair under 8 + 0.2 (8.2), so
 	// each end is reached within one 0.25 pinch step.
@@ -145,7 +145,7 @@ public class ArrowsHudTests
 		return Object.FindObjectsOfType(typeof(Transform)).Count(t => t.name == name || t.name == name + "(Clone)");
 	}
 
-	// Job 6, where a type's rule differs: the drill bores through the wooden box into the zombie
+	// Where a type's rule differs: the drill bores through the wooden box into the zombie
 	// behind it (level 44); the triple shot's second press splits it into three arrows 2.5 apart
 	// in vertical speed, fanned at zombies at three heights (46); the magnet turns a normal arrow back before the zombies
 	// behind it (48).
@@ -180,7 +180,7 @@ public class ArrowsHudTests
 		Assert.Equal(2, Constants.no_of_zombies);
 	}
 
-	// Job 6, bounce: on level 47 the bounce arrow, shot flat at the wall (p_Shape1, layer 13),
+	// Bounce: on level 47 the bounce arrow, shot flat at the wall (p_Shape1, layer 13),
 	// turns back off it instead of sticking in it.
 	[Fact]
 	public void BounceArrowTurnsBackOffTheWall()
@@ -200,7 +200,7 @@ public class ArrowsHudTests
 		Assert.True(bounce.rigidbody.velocity.x < 0f && bounce.transform.position.x < -1f, "at " + bounce.transform.position);
 	}
 
-	// Job 7: on balloon level 6 (normal and triple-shot arrows in the bag), tapping the second
+	// On balloon level 6 (normal and triple-shot arrows in the bag), tapping the second
 	// bag slot makes the triple shot the current arrow.
 	[Fact]
 	public void TappingABagSlotMakesItsTypeCurrent()
@@ -212,7 +212,7 @@ public class ArrowsHudTests
 		Assert.Equal(1, ReadFullLevel.selectedArrowIndex);
 	}
 
-	// Job 8, free slot: a free arrow a spin of the wheel left pending fills the free slot; tapping it puts that arrow on the bow and clears the pending reward.
+	// Free slot: a free arrow a spin of the wheel left pending fills the free slot; tapping it puts that arrow on the bow and clears the pending reward.
 	[Fact]
 	public void FreeSlotLoadsThePendingFreeArrow()
 	{
@@ -231,7 +231,7 @@ public class ArrowsHudTests
 		Assert.Contains(GameObject.Find("Bow").transform.FindChild("Back").Cast<Transform>(), t => t.tag == pending);
 	}
 
-	// Job 20: an arrow that hits the angel unicorn flying over level 49 gives the bow an extra
+	// An arrow that hits the angel unicorn flying over level 49 gives the bow an extra
 	// arrow (+300, one more arrow in the bag, its slot shown).
 	[Fact]
 	public void ShootingTheAngelUnicornAddsAnArrow()
@@ -252,7 +252,7 @@ public class ArrowsHudTests
 		Assert.True(Hud("ArrowContainer/ArrowBag3/Arrow3").gameObject.activeSelf);
 	}
 
-	// Job 8, unlock at its level: level 27 from a fresh save unlocks the homing missile
+	// Unlock at its level: level 27 from a fresh save unlocks the homing missile
 	// (GamePlayHUD.CheckForUnlock): its saved status becomes 1 and its HUD button is live (no lock,
 	// "∞" on this level, tappable), while the laser arrow (level 20's) stays locked.
 	[Fact]

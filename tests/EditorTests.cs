@@ -1,7 +1,7 @@
 using UnityEngine;
 using Xunit;
 
-// Jobs 28 and 29: the level editor's helpers and the frame counter, on the editor scene of the start.
+// The level editor's helpers and the frame counter, on the editor scene of the start.
 public class EditorTests
 {
 	static LevelEditor Editor()
@@ -50,7 +50,7 @@ public class EditorTests
 		Assert.Equal("60 FPS", counter.txtFPS.text);
 	}
 
-	// Issue 20: the path's points (ZombiePointsScript). A drag beside every cube moves none; a drag
+	// The path's points (ZombiePointsScript). A drag beside every cube moves none; a drag
 	// from Cube2 puts it under the mouse, 5 units in front of the camera, and the lines ending at
 	// it (Cube1's and its own) follow.
 	[Fact]

@@ -3,7 +3,7 @@ using Xunit;
 
 public class EngineScriptTests
 {
-	// Job 30: a game-data field the game saves is kept encrypted under the game's key and read back.
+	// A game-data field the game saves is kept encrypted under the game's key and read back.
 	[Fact]
 	public void SavedGameFieldIsEncryptedAndReadBack()
 	{

@@ -4,7 +4,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-// Job 26 from the start: the help HelpManager opens on a help level, its demo, its OK button, and
+// From the start: the help HelpManager opens on a help level, its demo, its OK button, and
 // the next step it names.
 public class HelpTests : IDisposable
 {

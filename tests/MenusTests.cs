@@ -4,7 +4,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-// The menus (issue 11): the boost wheel, energy, the daily challenge, the hero offer, the free
+// The menus: the boost wheel, energy, the daily challenge, the hero offer, the free
 // arrow and boost offer, through the start's scene and the player's taps.
 public class MenusTests
 {
@@ -53,7 +53,7 @@ public class MenusTests
 		return log.ToString();
 	}
 
-	// Job 21. Level 90: the curtain opens the wooden wheel; silver opens the shop without 20 gold
+	// Level 90: the curtain opens the wooden wheel; silver opens the shop without 20 gold
 	// and unlocks for 20; golden asks billing, which answers unpaid; a spin stops on a segment drawn
 	// from the wheel (free spins spin again on their wheel) and Let's Rock pays it.
 	[Fact]
@@ -128,7 +128,7 @@ public class MenusTests
 			Assert.Equal(segment, freeArrow);
 	}
 
-	// Job 22. Level 13 charges energy; with a 1-minute period it refills one per minute, across a
+	// Level 13 charges energy; with a 1-minute period it refills one per minute, across a
 	// pause (the saved clock 2 periods and 10 s back; another pause keeps the 10 s) and a restart
 	// (1 more period back), up to full; Let's Rock at full starts a whole period.
 	[Fact]
@@ -181,7 +181,7 @@ public class MenusTests
 		}
 	}
 
-	// Job 22. No energy: the first Let's Rock offers the free energy reload; the second, online,
+	// No energy: the first Let's Rock offers the free energy reload; the second, online,
 	// the free energy for signing in, which a player not signed in doesn't get: the
 	// want-more-energy popup follows.
 	[Fact]
@@ -205,7 +205,7 @@ public class MenusTests
 		Assert.True(GameObject.Find("GamePlayRootObject") == null);
 	}
 
-	// Job 23. The challenge starts with the game for the slot of the highest level, a kill in level
+	// The challenge starts with the game for the slot of the highest level, a kill in level
 	// 1 counts, reaching the count pays the reward, the pause saves it, and a day later (the saved
 	// stamp passed while paused) the next challenge starts, its time running down once.
 	[Fact]
@@ -246,7 +246,7 @@ public class MenusTests
 		Assert.Equal(5, Constants.gold);
 	}
 
-	// Job 24. The first win of level 9 opens the characters popup with the locked heroes and their
+	// The first win of level 9 opens the characters popup with the locked heroes and their
 	// prices; a price tap asks billing: unpaid keeps the hero locked, a paid answer unlocks it; the
 	// popup's OK then completes the level.
 	[Fact]
@@ -280,7 +280,7 @@ public class MenusTests
 		Assert.Equal("completed", Scene.Result());
 	}
 
-	// Job 25. Level 13, newest level, no free arrow pending, never cleared, 4 retries: the free
+	// Level 13, newest level, no free arrow pending, never cleared, 4 retries: the free
 	// boost is pushed and its free arrow (Trajectory while the homing missile is locked) counted;
 	// the next load offers nothing more; the interstitial is requested both times.
 	[Fact]

@@ -5,7 +5,7 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// The four other modes (issue 8, jobs 11 to 14), each played from the boost screen of its level.
+/// The four other modes, each played from the boost screen of its level.
 /// </summary>
 public class ModesTests
 {
@@ -46,13 +46,13 @@ public class ModesTests
 		return UIManager.UIinstance.FlowStack.Peek();
 	}
 
-	// Job 11, level 6 (BalloonModeLevel-Setup: 2 rising, 1 parachute, 1 bomb, kill 1): its two
+	// Level 6 (BalloonModeLevel-Setup: 2 rising, 1 parachute, 1 bomb, kill 1): its two
 	// help dialogs are closed as the player does (tap to continue, then the slow-down power it
 	// points at); the flyers come in from the setup's types; one is shot, then the flying bomb's
 	// balloon, whose pop is tinted its colour; the level ends when killed plus escaped reaches the
 	// total, completed since the one kill asked for was made.
 	[Fact]
-	public void Job11_BalloonWavesEndWhenKilledPlusEscapedReachTheTotal()
+	public void BalloonWavesEndWhenKilledPlusEscapedReachTheTotal()
 	{
 		Play("6");
 		Assert.Equal(5, Constants.GameMode);
@@ -106,14 +106,14 @@ public class ModesTests
 		Assert.True(Constants.isLevelCompleted);
 	}
 
-	// Job 12, level 29 (AngelModeLevel-Setup: 1 walker, 2 parachutes, one on screen at a time,
+	// Level 29 (AngelModeLevel-Setup: 1 walker, 2 parachutes, one on screen at a time,
 	// path from x 18 to the boy at x -5): the start reads the data and the layout; zombies come in
 	// one by one (in the game's shuffled order), a parachute lands at y -2 and walks on to the boy;
 	// when the first zombie starts its last leg the help points at the shield, and tapping it
 	// shields the boy, whose cloud kills that zombie; the next one arrives after the 10 s shield,
 	// beats the boy, and the level fails with zombies left.
 	[Fact]
-	public void Job12_AngelZombiesWalkToTheBoyParachuteLandsShieldKillsBoyBeatenFails()
+	public void AngelZombiesWalkToTheBoyParachuteLandsShieldKillsBoyBeatenFails()
 	{
 		using CultureScope german = new CultureScope("de-DE"); // a device whose locale writes decimals with a comma
 		Play("29");
@@ -161,11 +161,11 @@ public class ModesTests
 		Assert.Equal(2, Constants.no_of_zombies);
 	}
 
-	// Job 13, level 35 (BottomToTopModeLevel-Setup: 6 normal arrows, kill 2; two screens): its
+	// Level 35 (BottomToTopModeLevel-Setup: 6 normal arrows, kill 2; two screens): its
 	// help is closed as the player does; the bow rides the camera up 16 units, then rises off the
 	// screen on its own; with zombies left the level fails.
 	[Fact]
-	public void Job13_BottomToTopBowRidesTheCameraThenFailsOffScreen()
+	public void BottomToTopBowRidesTheCameraThenFailsOffScreen()
 	{
 		Play("35");
 		Assert.Equal(3, Constants.GameMode);
@@ -186,12 +186,12 @@ public class ModesTests
 		Assert.Equal(2, Constants.no_of_zombies);
 	}
 
-	// Job 14, level 17 (ShipModeLevel-Setup: 6 normal arrows, speed 4, kill 2): its dialog's OK
+	// Level 17 (ShipModeLevel-Setup: 6 normal arrows, speed 4, kill 2): its dialog's OK
 	// (shown after 3 s) closes it and sets the ship off; the ship's anchor takes the bow, the
 	// camera follows the ship along its path; a zombie shot from the moving bow is counted; at the
 	// path's end, with a zombie left, the level fails.
 	[Fact]
-	public void Job14_ShipSailsItsPathKillsCountedFailsAtTheEnd()
+	public void ShipSailsItsPathKillsCountedFailsAtTheEnd()
 	{
 		using CultureScope german = new CultureScope("de-DE"); // a device whose locale writes decimals with a comma
 		Play("17");

@@ -3,7 +3,7 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// Jobs 19 (the obstacles) and 27 (score popup, bonus banner), played from the start on the
+/// The obstacles, the score popup and the bonus banner, played from the start on the
 /// obstacle levels 70 to 74 (src/Resources/XML/NormalMode).
 /// </summary>
 public class ObstaclesTests
@@ -72,7 +72,7 @@ public class ObstaclesTests
 		return Object.FindObjectsOfType<ZombieScript>().Select(z => z.gameObject).ToArray();
 	}
 
-	// Job 19 from the start (level 70): an arrow hits the blast box (777); the spark burns along
+	// From the start (level 70): an arrow hits the blast box (777); the spark burns along
 	// the fuse's Bezier path to the dynamite at its end; that blast (radius 3) kills the zombie
 	// beside it but not the one 5 units off, and sets off the Dynamite 2.5 units away, whose blast
 	// kills the far one 0.2 s later; the level is won.
@@ -116,7 +116,7 @@ public class ObstaclesTests
 		Assert.True(Constants.isLevelCompleted);
 	}
 
-	// Job 27, as the start prints it ("level effects:"), on the balloon level 6 (modes that count
+	// The score popup and the bonus banner, as the start prints them ("level effects:"), on the balloon level 6 (modes that count
 	// "left/total"; 8 arrows, kill 1): its help closed as a player does, a flyer shot. The kill pops
 	// up its score and, the last zombie down with arrows left, the bonus banner (once, though the
 	// target text is updated again); seconds later both are gone.

@@ -3,7 +3,7 @@ using System.IO;
 using UnityEngine;
 using Xunit;
 
-// Jobs 1 to 5 from the start: the example's scene, the boost screen of a shipped level, the
+// From the start: the example's scene, the boost screen of a shipped level, the
 // player's touches. After the intro the Main Camera is at (0,0) with size 8: 40 px a unit, the
 // bow of levels 1 and 13 at (-8,-2) is at pixel (160,240).
 public class StartTests : IDisposable
@@ -50,7 +50,7 @@ public class StartTests : IDisposable
 	}
 
 	[Fact]
-	public void Job1_LetsRockChargesEnergyAndStartsTheLevel()
+	public void LetsRockChargesEnergyAndStartsTheLevel()
 	{
 		Open("13");
 		Assert.Equal(Scene.BoostScreenName, Scene.TopScreen().name);
@@ -67,7 +67,7 @@ public class StartTests : IDisposable
 	}
 
 	[Fact]
-	public void Job2_NormalLevelIsLaidOutFromItsXml()
+	public void NormalLevelIsLaidOutFromItsXml()
 	{
 		Play("1");
 
@@ -85,7 +85,7 @@ public class StartTests : IDisposable
 	}
 
 	[Fact]
-	public void Job3_DraggingTheBowAimsAndReleasingFires()
+	public void DraggingTheBowAimsAndReleasingFires()
 	{
 		Play("13");
 		BowScript bow = UnityEngine.Object.FindObjectOfType<BowScript>();
@@ -140,7 +140,7 @@ public class StartTests : IDisposable
 	}
 
 	[Fact]
-	public void Job4_AnArrowKillsAZombieAndScores()
+	public void AnArrowKillsAZombieAndScores()
 	{
 		Play("13");
 
@@ -156,7 +156,7 @@ public class StartTests : IDisposable
 	}
 
 	[Fact]
-	public void Job5_AllKilledWinsOutOfArrowsFails()
+	public void AllKilledWinsOutOfArrowsFails()
 	{
 		Play("13");
 		Scene.Drag(Bow, AimFirst);

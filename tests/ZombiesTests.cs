@@ -4,7 +4,7 @@ using System.IO;
 using UnityEngine;
 using Xunit;
 
-// Jobs 15 to 18 from the start: a shipped level (50 to 69) opened from its boost screen (one
+// From the start: a shipped level (50 to 69) opened from its boost screen (one
 // wooden spin, then Let's Rock), the player's drag on the bow. After the intro the Main Camera
 // is at (0,0) with size 8.2; the bow of these levels is at (-5,-2). A shot at 12.5 degrees
 // lands about x 1.5 to 2 at the bow's height.
@@ -32,11 +32,11 @@ public class ZombiesTests : IDisposable
 		File.Delete(prefs);
 	}
 
-	// Job 16: level 54's zombies idle, tease and patrol. X tilt 3 walks 3 units right and back
+	// Level 54's zombies idle, tease and patrol. X tilt 3 walks 3 units right and back
 	// (the walking clip), 357 walks 3 left; the plain one breathes then dances; Tarzan jumps and
 	// shakes the camera and the bow; the ancient king raises his shield.
 	[Fact]
-	public void Job16_ZombiesPatrolTeaseAndShake()
+	public void ZombiesPatrolTeaseAndShake()
 	{
 		Play("54");
 		ZombieScript right = Zombies().Find(z => z.transform.position.y < 0f && z.transform.position.x < 3f);
@@ -68,10 +68,10 @@ public class ZombiesTests : IDisposable
 		Assert.True(shield);
 	}
 
-	// Job 17, bats: the tilted bat patrols 3 units right; an arrow into the other one scores 1250
+	// Bats: the tilted bat patrols 3 units right; an arrow into the other one scores 1250
 	// plus the arrow's bonus, leaves its puff and counts it off.
 	[Fact]
-	public void Job17_BatPatrolsAndDiesToAnArrow()
+	public void BatPatrolsAndDiesToAnArrow()
 	{
 		Play("56");
 		BatScript flying = Array.Find(UnityEngine.Object.FindObjectsOfType<BatScript>(), b => b.transform.position.y > 0f);
@@ -94,11 +94,11 @@ public class ZombiesTests : IDisposable
 		Assert.NotNull(GameObject.Find("BatParticle"));
 	}
 
-	// Job 18: at load the rope's bottom link hinges the hanging zombie (a falling body), and the
+	// At load the rope's bottom link hinges the hanging zombie (a falling body), and the
 	// rope holds it in place; an arrow through the rope cuts it (44 points): the zombie is let go
 	// and swapped for a standing one at its place, still to be killed, and the rope goes.
 	[Fact]
-	public void Job18_RopeHoldsAndACutDropsTheHangingZombie()
+	public void RopeHoldsAndACutDropsTheHangingZombie()
 	{
 		Play("57");
 		GameObject hanging = GameObject.Find("HangingZombie");
@@ -119,13 +119,13 @@ public class ZombiesTests : IDisposable
 		Assert.Equal(1, Constants.no_of_zombies);
 	}
 
-	// Job 17, level 58's other creatures, each its own movement and kill: the zombie unicorn flies
+	// Level 58's other creatures, each its own movement and kill: the zombie unicorn flies
 	// right at its tilt's speed (2 units/s; an arrow kills it, 2000); the zeppelin crosses from
 	// x 20 leftwards (a normal arrow sets it on fire, 750, and it sinks); the lion breathes fire
 	// every 3 s (an arrow through the flame scores 63 and is burnt); the ghost blinks between its
 	// five points (an arrow tip kills it, 1000 + the normal arrow's 500). Both zombies dead: level won.
 	[Fact]
-	public void Job17_UnicornLionZeppelinAndGhostMoveAndDie()
+	public void UnicornLionZeppelinAndGhostMoveAndDie()
 	{
 		Play("58");
 		Transform unicorn = UnityEngine.Object.FindObjectOfType<UnicornScript>().transform;
@@ -273,11 +273,11 @@ public class ZombiesTests : IDisposable
 		return challenge;
 	}
 
-	// Job 15: a bomb arrow into the nearer zombie; its blast sphere (SpearCollisionScript's
+	// A bomb arrow into the nearer zombie; its blast sphere (SpearCollisionScript's
 	// "Sphere") kills the one beside it: a burnt ragdoll, the blast score (600), counters,
 	// the any-kill achievement and the blast daily challenge; the level is won.
 	[Fact]
-	public void Job15_BlastSphereKillsTheZombieBesideTheHitOne()
+	public void BlastSphereKillsTheZombieBesideTheHitOne()
 	{
 		Play("50");
 		DailyChallange blasts = Challenge((int)DailyChallengeModeType.ChallengeType_ZombieBlast);
@@ -296,11 +296,11 @@ public class ZombiesTests : IDisposable
 		Assert.Equal("completed", Scene.Result());
 	}
 
-	// Job 15, the named types: an arrow sets off the dynamite; the prisoner caught in its blast
+	// The named types: an arrow sets off the dynamite; the prisoner caught in its blast
 	// has no ragdoll but explodes, is counted (the prisoner challenge) and scores 1750; the
 	// ancient king beside him scores 2100; the level is won.
 	[Fact]
-	public void Job15_PrisonerExplodesAndTheKingDiesInTheBlast()
+	public void PrisonerExplodesAndTheKingDiesInTheBlast()
 	{
 		Play("53");
 		DailyChallange prisoners = Challenge((int)DailyChallengeModeType.ChallengeType_Prisoner);
@@ -319,11 +319,11 @@ public class ZombiesTests : IDisposable
 		Assert.Equal("completed", Scene.Result());
 	}
 
-	// Job 15, poison: level 59's poison arrow sticks in the wall before the zombie and leaves its
+	// Poison: level 59's poison arrow sticks in the wall before the zombie and leaves its
 	// cloud; the cloud's "PoisonSphere" reaches the zombie behind (not hit by the arrow), which dies
 	// a second later: a poisoned ragdoll, 347 points, no zombies left; the level is won.
 	[Fact]
-	public void Job15_PoisonCloudKillsTheZombieBehindTheWall()
+	public void PoisonCloudKillsTheZombieBehindTheWall()
 	{
 		Play("59");
 		ZombieScript zombie = Zombie("ZombieWithoutRagdoll");
@@ -348,12 +348,12 @@ public class ZombiesTests : IDisposable
 		Assert.Equal("completed", Scene.Result());
 	}
 
-	// Issue 20, level 37's jet platform (X tilt 4: 4 units right in 4 s and back, a second's rest
+	// Level 37's jet platform (X tilt 4: 4 units right in 4 s and back, a second's rest
 	// at each end): the zombie placed just above it lands on it and rides it there and back, the
 	// jet SideJetFire2 firing on the way out and SideJetFire1 on the way back; an arrow kills the
 	// rider, and a flat one into the platform's side scores 138.
 	[Fact]
-	public void Issue20_ZombieRidesTheJetPlatformAndArrowsHitBoth()
+	public void ZombieRidesTheJetPlatformAndArrowsHitBoth()
 	{
 		Play("37");
 		Scene.Play("tap:480,312");	// the level's help
