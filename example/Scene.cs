@@ -618,9 +618,9 @@ public static partial class Scene
 	public static void ApplicationQuit()
 	{
 		HashSet<GameObject> sent = new HashSet<GameObject>();
-		foreach (UnityEngine.Object found in UnityEngine.Object.FindObjectsOfType(typeof(MonoBehaviour)))
+		foreach (MonoBehaviour found in UnityEngine.Object.FindObjectsOfType(typeof(MonoBehaviour)))
 		{
-			GameObject go = ((MonoBehaviour)found).gameObject;
+			GameObject go = found.gameObject;
 			if (sent.Add(go))
 				go.SendMessage("OnApplicationQuit", SendMessageOptions.DontRequireReceiver);
 		}

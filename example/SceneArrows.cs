@@ -16,9 +16,9 @@ public static partial class Scene
 	static string ArrowsState()
 	{
 		string arrows = "";
-		foreach (UnityEngine.Object found in UnityEngine.Object.FindObjectsOfType(typeof(ArrowScript)))
+		foreach (ArrowScript found in UnityEngine.Object.FindObjectsOfType(typeof(ArrowScript)))
 		{
-			Transform t = ((ArrowScript)found).transform;
+			Transform t = found.transform;
 			Vector3 v = t.rigidbody != null ? t.rigidbody.velocity : Vector3.zero;
 			arrows += string.Format(System.Globalization.CultureInfo.InvariantCulture, " {0} at ({1:0.0},{2:0.0}) v ({3:0.0},{4:0.0});", t.name, t.position.x, t.position.y, v.x, v.y);
 		}
@@ -26,8 +26,8 @@ public static partial class Scene
 		foreach (string name in new[] { "WoodenBox", "WoodBlastParticle", "PoisonSmoke", "TrippleArrows", "ArrowLineRenderer", "ArrowDetonator", "ScoreAnimation", "BonusAnimation" })
 		{
 			int n = 0;
-			foreach (UnityEngine.Object found in UnityEngine.Object.FindObjectsOfType(typeof(Transform)))
-				if (((Transform)found).name == name || ((Transform)found).name == name + "(Clone)")
+			foreach (Transform found in UnityEngine.Object.FindObjectsOfType(typeof(Transform)))
+				if (found.name == name || found.name == name + "(Clone)")
 					n++;
 			effects += " " + name + " " + n;
 		}

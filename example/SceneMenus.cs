@@ -134,9 +134,9 @@ public static partial class Scene
 	public static void ApplicationPause(bool paused)
 	{
 		HashSet<GameObject> sent = new HashSet<GameObject>();
-		foreach (Object found in Object.FindObjectsOfType(typeof(MonoBehaviour)))
+		foreach (MonoBehaviour found in Object.FindObjectsOfType(typeof(MonoBehaviour)))
 		{
-			GameObject go = ((MonoBehaviour)found).gameObject;
+			GameObject go = found.gameObject;
 			if (sent.Add(go))
 				go.SendMessage("OnApplicationPause", paused, SendMessageOptions.DontRequireReceiver);
 		}

@@ -163,8 +163,8 @@ public class ArrowsHudTests
 		Shoot();
 		Engine.Run(0.15f);
 		Scene.Tap(new Vector2(480f, 500f));
-		float[] vy = Object.FindObjectsOfType(typeof(ArrowScript)).Where(a => a.name == "TrippleArrows(Clone)")
-			.Select(a => ((ArrowScript)a).rigidbody.velocity.y).OrderBy(v => v).ToArray();
+		float[] vy = Object.FindObjectsOfType<ArrowScript>().Where(a => a.name == "TrippleArrows(Clone)")
+			.Select(a => a.rigidbody.velocity.y).OrderBy(v => v).ToArray();
 		Assert.Equal(3, vy.Length);
 		Assert.InRange(vy[1] - vy[0], 2.4f, 2.6f);
 		Assert.InRange(vy[2] - vy[1], 2.4f, 2.6f);
@@ -174,7 +174,7 @@ public class ArrowsHudTests
 		Play("48");
 		Shoot();
 		Engine.Run(0.6f);
-		ArrowScript normal = (ArrowScript)Object.FindObjectsOfType(typeof(ArrowScript)).First(a => ((ArrowScript)a).tag == "NormalArrow" && ((ArrowScript)a).rigidbody.velocity != Vector3.zero);
+		ArrowScript normal = Object.FindObjectsOfType<ArrowScript>().First(a => a.tag == "NormalArrow" && a.rigidbody.velocity != Vector3.zero);
 		Engine.Run(0.6f);
 		Assert.True(normal.rigidbody.velocity.x < 0f, "vx " + normal.rigidbody.velocity.x);
 		Assert.Equal(2, Constants.no_of_zombies);
@@ -190,7 +190,7 @@ public class ArrowsHudTests
 		for (int i = 0; i < 4 && bounce == null; i++)
 		{
 			Scene.Play("drag:160,240:60,204");
-			bounce = (ArrowScript)Object.FindObjectsOfType(typeof(ArrowScript)).FirstOrDefault(a => ((ArrowScript)a).tag == "BounceArrow" && ((ArrowScript)a).transform.parent.name == "GamePlayRootObject");
+			bounce = Object.FindObjectsOfType<ArrowScript>().FirstOrDefault(a => a.tag == "BounceArrow" && a.transform.parent.name == "GamePlayRootObject");
 			if (bounce == null)
 				Engine.Run(0.6f);
 		}
