@@ -116,7 +116,7 @@ public class ObstaclesTests
 		Assert.True(Constants.isLevelCompleted);
 	}
 
-	// The score popup and the bonus banner, as the start prints them ("level effects:"), on the balloon level 6 (modes that count
+	// As the start prints them ("level effects:"), on the balloon level 6 (modes that count
 	// "left/total"; 8 arrows, kill 1): its help closed as a player does, a flyer shot. The kill pops
 	// up its score and, the last zombie down with arrows left, the bonus banner (once, though the
 	// target text is updated again); seconds later both are gone.
