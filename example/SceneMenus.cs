@@ -2,7 +2,7 @@ using System.Collections.Generic;
 using UnityEngine;
 
 /// <summary>
-/// The menus' objects (issue 11: jobs 21 to 25): the daily challenge's manager on the UI root with
+/// The menus' objects: the daily challenge's manager on the UI root with
 /// its screen, the popups the boost screen and the level load push (want more energy, the free
 /// boost with its free arrow, the characters popup of level 9), and the app's pause, which the
 /// engine sends to every script. Popups no script looks into (FreeEnergyReloaded, FBLoadingbar,
@@ -134,9 +134,9 @@ public static partial class Scene
 	public static void ApplicationPause(bool paused)
 	{
 		HashSet<GameObject> sent = new HashSet<GameObject>();
-		foreach (Object found in Object.FindObjectsOfType(typeof(MonoBehaviour)))
+		foreach (MonoBehaviour found in Object.FindObjectsOfType(typeof(MonoBehaviour)))
 		{
-			GameObject go = ((MonoBehaviour)found).gameObject;
+			GameObject go = found.gameObject;
 			if (sent.Add(go))
 				go.SendMessage("OnApplicationPause", paused, SendMessageOptions.DontRequireReceiver);
 		}
