@@ -2,8 +2,8 @@ using UnityEngine;
 using System.Collections;
 
 /// <summary>
-/// Daily-challenge goal ids counted by ZombieScript; the values are the literal ids the parallel
-/// code in BatScript, UnicornScript, AirBalloonScript and ZombieTriggerScript counts.
+/// Daily-challenge goal ids counted by ZombieScript; BatScript, UnicornScript, AirBalloonScript and
+/// ZombieTriggerScript count the same events by these names.
 /// </summary>
 public enum DailyChallengeModeType
 {

@@ -2,8 +2,8 @@ using UnityEngine;
 using System.Collections;
 
 /// <summary>
-/// Achievement ids counted by ZombieScript; the values are the literal ids BatScript and
-/// ZombieTriggerScript count for the same events.
+/// Achievement ids counted by ZombieScript; BatScript, UnicornScript and ZombieTriggerScript
+/// count the same events by these names.
 /// </summary>
 public enum ObjectivesType
 {
