@@ -21,7 +21,7 @@ public class BatScript : MonoBehaviour
         {
             // Tilting the parent on X between 0.5 and 10 degrees encodes a rightward patrol of
             // that many units. For example, 4 degrees at x = 2 ping-pongs the parent between x = 2
-            // and x = 6. The tween reads the angles before lines 28 and 55 zero them.
+            // and x = 6. The tween reads the angles before the lines below zero them.
             iTween.MoveTo(transform.parent.gameObject, iTween.Hash("oncomplete", "ChangeDirection", "oncompletetarget",
                  gameObject, "x", transform.parent.eulerAngles.x + transform.parent.position.x, "loopType", "PingPong", "time", transform.eulerAngles.x, "delay", 1f, "easeType", "linear"));
             // The angle has served as data, so it is cleared to keep the bat upright while it

@@ -24,9 +24,9 @@ public class MovableObjects : MonoBehaviour
     IEnumerator FreezeObject()
     {
         yield return new WaitForSeconds(10f);
-        // Freezing happens only in ship mode and never to objects under a DynamicRope. A missing
+        // Freezing happens only in normal mode and never to objects under a DynamicRope. A missing
         // parent makes transform.parent.name throw.
-        if (rigidbody && !transform.parent.name.Contains("DynamicRope") && Constants.GameMode == (int)Constants.GAMEMODE.NORMAL) // 1 for shipmode
+        if (rigidbody && !transform.parent.name.Contains("DynamicRope") && Constants.GameMode == (int)Constants.GAMEMODE.NORMAL)
         {
             rigidbody.constraints = RigidbodyConstraints.FreezeAll;
         }
