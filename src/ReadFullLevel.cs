@@ -27,7 +27,7 @@ public class ReadFullLevel : MonoBehaviour {
 	public List<Transform> arrowTransforms=new List<Transform>();
 
 	public static bool isStrongZombieSoundPlaying=false;
-	public static float isGlassSoundPlaying=0f;
+	public static float glassSoundState=0f;
 	int EpisodeNo=1;
 	// Use this for initialization
 	void Start () {
@@ -91,7 +91,7 @@ public class ReadFullLevel : MonoBehaviour {
 		isBowAttached=false;
 
 		isStrongZombieSoundPlaying=false;
-		isGlassSoundPlaying=0f;
+		glassSoundState=0f;
 		Constants.isLevelCompleted=false;
 		Constants.isLevelFailed=false;
 		Constants.isTrajectoryPowerActive=false;

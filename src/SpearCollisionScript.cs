@@ -81,8 +81,8 @@ IEnumerator DestroySphere(){
 					float randomValue = Random.Range (0, 3f);
 					// The state is 1 when glass was hit; it goes to 2 so only one explosion plays
 					// the glass-break variant.
-					if (ReadFullLevel.isGlassSoundPlaying == 1f) {
-						ReadFullLevel.isGlassSoundPlaying = 2;
+					if (ReadFullLevel.glassSoundState == 1f) {
+						ReadFullLevel.glassSoundState = 2;
 						if (randomValue < 1.5f) {
 							audio.clip = a_blastwithglassbreak;
 							audio.Play ();
@@ -114,7 +114,7 @@ IEnumerator DestroySphere(){
 					// The shared flag clears only after the clip ends, then the sphere is
 					// destroyed.
 					yield return new WaitForSeconds (audio.clip.length);
-					ReadFullLevel.isGlassSoundPlaying = 0;
+					ReadFullLevel.glassSoundState = 0;
 				
 			}
 		}
@@ -144,9 +144,9 @@ IEnumerator DestroySphere(){
 			}
 			else if(c.name.Contains("Glass"))
 			{
-					if(ReadFullLevel.isGlassSoundPlaying == 0)
+					if(ReadFullLevel.glassSoundState == 0)
 					{
-						ReadFullLevel.isGlassSoundPlaying = 1;
+						ReadFullLevel.glassSoundState = 1;
 					}
 					DailyChallanges_Manager.UpdateDailyChallengeObjectCounter(2,1);
                 Achievements_Manager.UpdateAchievementObjectCounter(1,1);
