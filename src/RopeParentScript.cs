@@ -130,12 +130,12 @@ bool isReleaseStarted, isHangingZombieFound;
             else if (transform.parent.FindChild("ZombieUnicorn"))
             {
                 iTween.Stop(transform.parent.gameObject);
-                transform.parent.FindChild("ZombieUnicorn").FindChild("ZombieUnicorn").GetComponent<UnicornScript>().SendBirdOutofScreen();
+                transform.parent.FindChild("ZombieUnicorn").FindChild("ZombieUnicorn").GetComponent<UnicornScript>().SendUnicornOutOfScreen();
             }
             else if (transform.parent.FindChild("AngelUnicorn"))
             {
                 iTween.Stop(transform.parent.gameObject);
-                transform.parent.FindChild("AngelUnicorn").FindChild("AngelUnicorn").GetComponent<UnicornScript>().SendBirdOutofScreen();
+                transform.parent.FindChild("AngelUnicorn").FindChild("AngelUnicorn").GetComponent<UnicornScript>().SendUnicornOutOfScreen();
             }
         }
 

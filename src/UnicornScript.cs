@@ -225,7 +225,7 @@ public class UnicornScript : MonoBehaviour {
         Destroy(transform.parent.gameObject);
     }
 
-    public void SendBirdOutofScreen() {
+    public void SendUnicornOutOfScreen() {
         // Moves at 2 units per second, so 30 units of distance takes 15 s. No completion callback
         // is set.
         iTween.MoveTo(transform.parent.gameObject, iTween.Hash("x", endPos, "time", Mathf.Abs(endPos - transform.position.x) / 2, "easetype", "linear", "looptype", "none"));
