@@ -30,7 +30,7 @@ public class s_Energy : MonoBehaviour
 		ReadLocalTime();
 	}
 	
-	void ReadSavedTime()
+	void SaveLocalTime()
 	{
 		long savedTimeBinary = System.Int64.Parse(PlayerPrefs.GetString("LocalTime","0"));
 		System.DateTime savedTime = System.DateTime.FromBinary(savedTimeBinary);
@@ -46,7 +46,7 @@ public class s_Energy : MonoBehaviour
 			// IF TIME DOESN'T EXIST YET, SET TO CURRENT
 			if(PlayerPrefs.GetString("LocalTime", "0") == "0")
 			{
-				ReadSavedTime();
+				SaveLocalTime();
 			}
 			
 			long savedTimeBinary = System.Int64.Parse(PlayerPrefs.GetString("LocalTime","0"));
@@ -188,7 +188,7 @@ public class s_Energy : MonoBehaviour
 		StopTimer();
 		
 		StartTime = initialtimer;
-		ReadSavedTime();
+		SaveLocalTime();
 		StartCoroutine("CallTimer");
 	}
 	
@@ -227,7 +227,7 @@ public class s_Energy : MonoBehaviour
 						StopCoroutine("CallTimer");
 					}
 					
-					ReadSavedTime();
+					SaveLocalTime();
 				}
 			}
 			else
