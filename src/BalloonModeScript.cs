@@ -555,13 +555,13 @@ public class BalloonModeScript : MonoBehaviour
 		// RemainZombies starts at the full total and only drops when an enemy escapes, in
 		// DestroyObject.
 		ReadFullLevel.RemainZombies = ReadFullLevel.LevelTotalZombies;
-		int bombAvgTime = 0;
+		int zombiesPerBomb = 0;
 		if (ReadFullLevel.bombcount > 0)
 		{
 			// This uses integer division. For example, 10 enemies and 3 bombs give 3, so bombs
 			// spawn with the 3rd, 6th and 9th enemies. With more bombs than enemies the result is
 			// 0 and no bombs spawn.
-			bombAvgTime = ReadFullLevel.RemainZombies / ReadFullLevel.bombcount;
+			zombiesPerBomb = ReadFullLevel.RemainZombies / ReadFullLevel.bombcount;
 		}
 		for (int k = 0; k < ReadFullLevel.LevelTotalZombies; k++)
 		{
@@ -669,7 +669,7 @@ public class BalloonModeScript : MonoBehaviour
 				// second never share a lane.
 				base.StartCoroutine(this.AddPositionInList(this.posArray[index]));
 				this.posArray.RemoveAt(index);
-				if (bombAvgTime > 0 && ZombieCounter % bombAvgTime == 0)
+				if (zombiesPerBomb > 0 && ZombieCounter % zombiesPerBomb == 0)
 				{
 					index = UnityEngine.Random.Range(0, this.posArray.Count);
 					ReadFullLevel.bombcount--;
